@@ -1,0 +1,14 @@
+using UI2.Achievement;
+using UI2.Common;
+
+namespace Achievement
+{
+	/// <summary>
+	/// Achievement categories.
+	/// </summary>
+	public enum Type
+	{
+		MysticOrb,
+		TierLeague,
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Logger;
+
+public class GameConsoleChecker : MonoBehaviour
+{
+    private void Start()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Logger
+{
+	[DisallowMultipleComponent]
+	public class NLogConfig : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using Common.StaticData;
+
+namespace Mission.Steps
+{
+    /// <summary>
+    /// Empty base type; no members.
+    /// </summary>
+    public abstract class AbstractStep
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using Common.Types;
+
+/// <summary>
+/// Holds no behaviour.
+/// </summary>
+public class TimeController : MonoBehaviour
+{
+
+}

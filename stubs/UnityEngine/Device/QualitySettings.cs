@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: the rendering quality settings.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+        public static int vSyncCount { get; set; } = 1;
+    }
+}

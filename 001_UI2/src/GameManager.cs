@@ -4,7 +4,6 @@ using AiUnity.Common.Log;
 using Events;
 using Game;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using System.Threading.Tasks;
 using Logger;

@@ -22,7 +22,7 @@ public class InfoMessage : MonoBehaviour {
     /// </summary>
     private void Update()
     {
-        if (_message.activeSelf && Input.GetMouseButton(0) && EventSystem.current.currentSelectedGameObject != _button.gameObject)
+        if (_message.activeSelf && UnityEngine.Input.GetMouseButton(0) && EventSystem.current.currentSelectedGameObject != _button.gameObject)
         {
             _message.SetActive(false);
         }

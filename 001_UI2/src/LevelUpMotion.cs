@@ -27,7 +27,7 @@ public class LevelUpMotion : MonoBehaviour
     {
         // _skipAction is replaced at every stage, so a tap only finishes the stage that is playing
         // at that moment.
-        if (Input.GetMouseButtonDown(0) && _isAbleSkip && _skipAction != null)
+        if (UnityEngine.Input.GetMouseButtonDown(0) && _isAbleSkip && _skipAction != null)
         {
             _skipAction();
         }

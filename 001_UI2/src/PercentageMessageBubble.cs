@@ -23,7 +23,7 @@ public class PercentageMessageBubble : MonoBehaviour
     {
         // Any press while the message is open closes it. The link opens only if the link button is
         // the currently selected object.
-        if (_message.activeSelf && Input.GetMouseButton(0))
+        if (_message.activeSelf && UnityEngine.Input.GetMouseButton(0))
         {
             if(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject == _linkButton.gameObject)
                 Application.OpenURL(Localizing.Instance.GetValue(_url));

@@ -13,7 +13,7 @@ public class TouchClose : MonoBehaviour
 	{
 		// Any held left button or touch anywhere hides the panel. Listeners run before it is
 		// deactivated.
-		if (base.gameObject.activeSelf && Input.GetMouseButton(0))
+		if (base.gameObject.activeSelf && UnityEngine.Input.GetMouseButton(0))
 		{
 			OnHide.Invoke();
 			base.gameObject.SetActive(false);

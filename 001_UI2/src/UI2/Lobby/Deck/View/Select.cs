@@ -183,7 +183,7 @@ namespace UI2.Lobby.Deck.View
 
         private void Update()
         {
-            if (Input.GetMouseButtonDown(0))
+            if (UnityEngine.Input.GetMouseButtonDown(0))
             {
                 // Any press that didn't select one of the panel's buttons closes it, including
                 // presses outside the panel.

@@ -6,6 +6,8 @@ namespace UnityEngine
         private Material[] _materials = new Material[0];
         private bool _instanced;
 
+        public bool enabled { get; set; } = true;
+
         // As in the engine, the first read gives this renderer its own copies of the materials.
         public Material material
         {

@@ -57,7 +57,11 @@ namespace UnityEngine
         private static float ToPositiveDegrees(float radians)
         {
             float degrees = radians * Mathf.Rad2Deg % 360f;
-            return degrees < 0f ? degrees + 360f : degrees;
+            if (degrees < 0f)
+            {
+                degrees += 360f;
+            }
+            return degrees >= 360f ? 0f : degrees + 0f;
         }
 
         public static Quaternion Euler(float x, float y, float z)

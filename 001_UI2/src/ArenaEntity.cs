@@ -521,7 +521,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         if (_missionController.Active)
         {
             SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnTurnEndAvailable, new EventParamType());
-            yield return new WaitUntil(() => _missionController.TurnEndAvailable);
+            yield return new UnityEngine.WaitUntil(() => _missionController.TurnEndAvailable);
         }
 
         _actorContainer.ActorRenderQueue();

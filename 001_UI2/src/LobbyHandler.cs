@@ -288,7 +288,7 @@ public class LobbyHandler : MonoBehaviour
 	/// </summary>
 	private IEnumerator WaitForCheckMatch(LoginInfoModel loginInfo)
 	{
-		yield return new WaitUntil(() => MyInfo.Instance.CheckReconnect != MyInfo.ReconnectStateInfo.Checking);
+		yield return new UnityEngine.WaitUntil(() => MyInfo.Instance.CheckReconnect != MyInfo.ReconnectStateInfo.Checking);
 
 		if (MyInfo.Instance.CheckReconnect != MyInfo.ReconnectStateInfo.None)
 		{

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine: scenes hold no objects here. A load takes effect at the start
+// of the next frame: a Single load destroys every root object not kept by DontDestroyOnLoad and
+// makes the scene active, then sceneLoaded is raised.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        private static readonly Queue<(string, LoadSceneMode)> _pending = new Queue<(string, LoadSceneMode)>();
+        private static Scene _activeScene = new Scene(string.Empty);
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
+
+        public static Scene GetActiveScene()
+        {
+            return _activeScene;
+        }
+
+        public static bool SetActiveScene(Scene scene)
+        {
+            Scene previous = _activeScene;
+            _activeScene = scene;
+            if (previous.name != scene.name)
+            {
+                activeSceneChanged?.Invoke(previous, scene);
+            }
+            return true;
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            LoadScene(sceneName, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            _pending.Enqueue((sceneName, mode));
+        }
+
+        internal static void ProcessPendingLoad()
+        {
+            while (_pending.Count > 0)
+            {
+                (string sceneName, LoadSceneMode mode) = _pending.Dequeue();
+                var scene = new Scene(sceneName);
+                if (mode == LoadSceneMode.Single)
+                {
+                    foreach (GameObject go in EngineLoop.Objects.ToArray())
+                    {
+                        if (go.transform.parent == null && !go._dontDestroyOnLoad)
+                        {
+                            EngineLoop.DestroyNow(go);
+                        }
+                    }
+                    SetActiveScene(scene);
+                }
+                sceneLoaded?.Invoke(scene, mode);
+            }
+        }
+
+        internal static void ResetScenes()
+        {
+            _pending.Clear();
+            _activeScene = new Scene(string.Empty);
+            sceneLoaded = null;
+            activeSceneChanged = null;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IAchievement
+    {
+        string id { get; set; }
+
+        double percentCompleted { get; set; }
+
+        bool completed { get; }
+
+        void ReportProgress(Action<bool> callback);
+    }
+}

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -31,11 +29,6 @@ namespace UnityEngine
         internal override void SetName(string value)
         {
             _gameObject.name = value;
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
         }
 
         public T GetComponent<T>()

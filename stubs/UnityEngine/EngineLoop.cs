@@ -205,6 +205,10 @@ namespace UnityEngine
         /// </summary>
         internal static void ComponentAdded(Component component)
         {
+            if (component.gameObject._asset)
+            {
+                return;
+            }
             if (component is MonoBehaviour behaviour)
             {
                 Behaviours.Add(behaviour);
@@ -242,6 +246,10 @@ namespace UnityEngine
         /// </summary>
         internal static void HierarchyActiveChanged(GameObject go, bool nowActive)
         {
+            if (go._asset)
+            {
+                return;
+            }
             foreach (Component component in go._components.ToArray())
             {
                 if (!(component is MonoBehaviour behaviour) || behaviour._destroyed)
@@ -267,6 +275,24 @@ namespace UnityEngine
                 {
                     HierarchyActiveChanged(child.gameObject, nowActive);
                 }
+            }
+        }
+
+        internal static void MakeAsset(GameObject go)
+        {
+            go._asset = true;
+            Objects.Remove(go);
+            foreach (Component component in go._components)
+            {
+                if (component is MonoBehaviour behaviour)
+                {
+                    behaviour.StopAllCoroutinesInternal();
+                    Behaviours.Remove(behaviour);
+                }
+            }
+            foreach (Transform child in go.transform._children)
+            {
+                MakeAsset(child.gameObject);
             }
         }
 

@@ -9,6 +9,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> _components = new List<Component>();
         internal bool _dontDestroyOnLoad;
+        internal bool _asset;
         internal bool _activeSelf = true;
 
         public GameObject() : this("New Game Object")
@@ -82,7 +83,7 @@ namespace UnityEngine
         /// Adds the components named by RequireComponent first. A Transform type replaces the
         /// current transform, keeping its place and values.
         /// </summary>
-        public Component AddComponent(Type componentType)
+        internal Component AddComponent(Type componentType)
         {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {
@@ -101,7 +102,7 @@ namespace UnityEngine
             return component;
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return _components.FirstOrDefault(c => type.IsInstanceOfType(c));
         }

@@ -115,7 +115,7 @@ namespace UnityEngine
             return (T)FindObjectOfType(typeof(T));
         }
 
-        public static Object FindObjectOfType(Type type)
+        private static Object FindObjectOfType(Type type)
         {
             foreach (GameObject go in EngineLoop.Objects.ToArray())
             {

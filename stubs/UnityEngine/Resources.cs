@@ -12,10 +12,16 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> _registered = new Dictionary<string, Object>();
 
         /// <summary>
-        /// Makes Load return obj for path, as an asset the editor would have put there.
+        /// Makes Load return obj for path, as an asset the editor would have put there. A game
+        /// object becomes a prefab with its children: out of the scene, with no messages even
+        /// when activated afterwards. Build it inactive so that its Awake does not run first.
         /// </summary>
         public static void Register(string path, Object obj)
         {
+            if (obj is GameObject go)
+            {
+                EngineLoop.MakeAsset(go);
+            }
             _registered[path] = obj;
         }
 

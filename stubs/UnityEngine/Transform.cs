@@ -48,16 +48,10 @@ namespace UnityEngine
             set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         /// <summary>
         /// The product of the local scales up the hierarchy.
         /// </summary>
-        public Vector3 lossyScale
+        internal Vector3 lossyScale
         {
             get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
         }
@@ -65,16 +59,7 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Matrix4x4 localToWorldMatrix
@@ -82,13 +67,13 @@ namespace UnityEngine
             get { return Matrix4x4.TRS(position, rotation, lossyScale); }
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             Vector3 inParent = _localPosition + _localRotation * Vector3.Scale(_localScale, point);
             return _parent == null ? inParent : _parent.TransformPoint(inParent);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        internal Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 inParent = _parent == null ? point : _parent.InverseTransformPoint(point);
             Vector3 scaled = Quaternion.Inverse(_localRotation) * (inParent - _localPosition);

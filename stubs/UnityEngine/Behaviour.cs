@@ -21,5 +21,10 @@ namespace UnityEngine
                 EngineLoop.EnabledChanged(this);
             }
         }
+
+        public bool isActiveAndEnabled
+        {
+            get { return _enabled && gameObject.activeInHierarchy; }
+        }
     }
 }

@@ -52,6 +52,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// In local space: the pivot is at the origin.
+        /// </summary>
+        public Rect rect
+        {
+            get
+            {
+                Vector2 size = Size();
+                return new Rect(-Scale(pivot, size), size);
+            }
+        }
+
         private Vector2 Size()
         {
             Vector2 parentSize = _parent is RectTransform p ? p.Size() : Vector2.zero;

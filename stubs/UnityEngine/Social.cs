@@ -14,11 +14,6 @@ namespace UnityEngine
             get { return Active.localUser; }
         }
 
-        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-        {
-            Active.LoadAchievementDescriptions(callback);
-        }
-
         public static void LoadAchievements(Action<IAchievement[]> callback)
         {
             Active.LoadAchievements(callback);

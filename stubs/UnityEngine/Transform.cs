@@ -107,11 +107,16 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        /// <summary>
-        /// Keeps the world position, rotation and scale. Becoming active or inactive through the
-        /// new parent runs the messages.
-        /// </summary>
         public void SetParent(Transform newParent)
+        {
+            SetParent(newParent, true);
+        }
+
+        /// <summary>
+        /// worldPositionStays keeps the world position, rotation and scale, otherwise the local
+        /// values are kept. Becoming active or inactive through the new parent runs the messages.
+        /// </summary>
+        public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == _parent)
             {
@@ -136,10 +141,13 @@ namespace UnityEngine
                 newParent._children.Add(this);
             }
 
-            position = worldPosition;
-            rotation = worldRotation;
-            Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
-            _localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+                Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+                _localScale = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
+            }
 
             if (wasActive != gameObject.activeInHierarchy)
             {

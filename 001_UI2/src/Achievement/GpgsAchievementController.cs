@@ -73,11 +73,11 @@ namespace Achievement
 		/// </summary>
 		public void LoadAchievements()
 		{
-			Log($"{LogPrefix}Try Load Achievements, user authenticated : {Social.localUser.authenticated}");
+			Log($"{LogPrefix}Try Load Achievements, user authenticated : {UnityEngine.Social.localUser.authenticated}");
 
 			// The callback runs when the platform answers; until then both dictionaries are empty
 			// and lookups fall back to 0 or are skipped.
-			Social.LoadAchievements(achievements =>
+			UnityEngine.Social.LoadAchievements(achievements =>
 			{
 				Log($"{LogPrefix}Achievement list :");
 
@@ -125,7 +125,7 @@ namespace Achievement
 		/// </summary>
 		public void ShowAchievementBoard()
 		{
-			Social.ShowAchievementsUI();
+			UnityEngine.Social.ShowAchievementsUI();
 			LogAchievements();
 		}
 

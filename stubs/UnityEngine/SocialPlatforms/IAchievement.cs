@@ -11,6 +11,8 @@ namespace UnityEngine.SocialPlatforms
 
         bool completed { get; }
 
+        DateTime lastReportedDate { get; }
+
         void ReportProgress(Action<bool> callback);
     }
 }

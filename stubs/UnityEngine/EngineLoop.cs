@@ -21,6 +21,7 @@ namespace UnityEngine
         private static readonly List<Object> _toDestroy = new List<Object>();
         private static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
         private static float _fixedTimeDebt;
+        private static MainThreadContext _context;
 
         /// <summary>
         /// Set by Application.Quit; Run stops after the frame in progress.
@@ -29,11 +30,18 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: the scene load asked for, Start of new behaviours, FixedUpdate for each
-        /// fixed step due, Update, coroutines, LateUpdate, end-of-frame coroutines and destroys.
-        /// Then time advances 1/60 s scaled by Time.timeScale.
+        /// fixed step due, Update, await continuations, coroutines, LateUpdate, end-of-frame
+        /// coroutines and destroys. Then time advances 1/60 s scaled by Time.timeScale.
+        /// A thread with no synchronization context of its own gets one that resumes its awaits
+        /// here.
         /// </summary>
         public static void RunFrame()
         {
+            if (SynchronizationContext.Current == null)
+            {
+                _context = new MainThreadContext();
+                SynchronizationContext.SetSynchronizationContext(_context);
+            }
             SceneManager.ProcessPendingLoad();
             RunStarts();
 
@@ -46,6 +54,10 @@ namespace UnityEngine
             }
 
             SendToAll("Update");
+            if (SynchronizationContext.Current == _context)
+            {
+                _context?.RunPosted();
+            }
             StepCoroutines(Coroutine.Phase.Update);
             SendToAll("LateUpdate");
             StepCoroutines(Coroutine.Phase.EndOfFrame);

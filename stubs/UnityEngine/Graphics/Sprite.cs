@@ -3,5 +3,7 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
+        // Where the sprite lies in its texture, in pixels.
+        public Rect rect { get; set; }
     }
 }

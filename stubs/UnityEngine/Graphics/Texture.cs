@@ -3,6 +3,10 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
+        public int width { get; set; }
+
+        public int height { get; set; }
+
         public FilterMode filterMode { get; set; }
     }
 }

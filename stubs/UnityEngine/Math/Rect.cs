@@ -21,6 +21,8 @@ namespace UnityEngine
         public float width { get { return _width; } set { _width = value; } }
         public float height { get { return _height; } set { _height = value; } }
 
+        public Vector2 size { get { return new Vector2(_width, _height); } }
+
         public float xMin { get { return _x; } }
         public float yMin { get { return _y; } }
         public float xMax { get { return _x + _width; } }

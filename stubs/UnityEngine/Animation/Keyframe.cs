@@ -4,16 +4,11 @@ namespace UnityEngine
     public struct Keyframe
     {
         public Keyframe(float time, float value)
-            : this(time, value, 0f, 0f)
-        {
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
         {
             this.time = time;
             this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
+            inTangent = 0f;
+            outTangent = 0f;
         }
 
         public float time { get; set; }

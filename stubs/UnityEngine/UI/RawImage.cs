@@ -1,0 +1,16 @@
+// Stands in for the Unity engine's UI: an image showing a texture.
+namespace UnityEngine.UI
+{
+    public class RawImage : Graphic
+    {
+        public Texture texture { get; set; }
+
+        public void SetNativeSize()
+        {
+            if (texture != null)
+            {
+                ((RectTransform)transform).sizeDelta = new Vector2(texture.width, texture.height);
+            }
+        }
+    }
+}

@@ -8,7 +8,5 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
 
         public float scaleFactor { get; set; } = 1f;
-
-        public Camera worldCamera { get; set; }
     }
 }

@@ -22,13 +22,5 @@ namespace UnityEngine.UI
             get { return _fillAmount; }
             set { _fillAmount = Mathf.Clamp01(value); }
         }
-
-        public void SetNativeSize()
-        {
-            if (sprite != null)
-            {
-                ((RectTransform)transform).sizeDelta = sprite.rect.size;
-            }
-        }
     }
 }

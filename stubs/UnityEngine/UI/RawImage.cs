@@ -4,13 +4,5 @@ namespace UnityEngine.UI
     public class RawImage : Graphic
     {
         public Texture texture { get; set; }
-
-        public void SetNativeSize()
-        {
-            if (texture != null)
-            {
-                ((RectTransform)transform).sizeDelta = new Vector2(texture.width, texture.height);
-            }
-        }
     }
 }

@@ -29,9 +29,10 @@ namespace UnityEngine.UI
             get
             {
                 Rect view = (viewport != null ? viewport : (RectTransform)transform).rect;
-                Vector2 room = content.rect.size - view.size;
+                float roomX = content.rect.width - view.width;
+                float roomY = content.rect.height - view.height;
                 Vector3 position = content.localPosition;
-                return new Vector2(room.x > 0f ? -position.x / room.x : 0f, room.y > 0f ? 1f - position.y / room.y : 1f);
+                return new Vector2(roomX > 0f ? -position.x / roomX : 0f, roomY > 0f ? 1f - position.y / roomY : 1f);
             }
         }
 

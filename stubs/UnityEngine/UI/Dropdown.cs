@@ -7,7 +7,7 @@ namespace UnityEngine.UI
 {
     public class Dropdown : Selectable, IPointerClickHandler
     {
-        protected internal class DropdownItem : MonoBehaviour, IPointerClickHandler
+        public class DropdownItem : MonoBehaviour, IPointerClickHandler
         {
             internal Dropdown _dropdown;
             internal int _index;
@@ -51,11 +51,12 @@ namespace UnityEngine.UI
             get { return _value; }
             set
             {
-                if (value == _value || options.Count == 0)
+                int clamped = Mathf.Clamp(value, 0, options.Count - 1);
+                if (clamped == _value || options.Count == 0)
                 {
                     return;
                 }
-                _value = Mathf.Clamp(value, 0, options.Count - 1);
+                _value = clamped;
                 onValueChanged.Invoke(_value);
             }
         }
@@ -81,7 +82,8 @@ namespace UnityEngine.UI
 
         public void Show()
         {
-            if (!IsActive() || !IsInteractable() || _dropdownList != null || template == null)
+            if (!IsActive() || !IsInteractable() || _dropdownList != null || template == null
+                || template.GetComponentInChildren<DropdownItem>(true) == null)
             {
                 return;
             }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AiUnity.Common.Log;
 using Events;
 using Game;
 using UnityEngine;

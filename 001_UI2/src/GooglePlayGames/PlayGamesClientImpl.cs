@@ -2,11 +2,7 @@ namespace GooglePlayGames
 {
 	using System;
 	using GooglePlayGames.BasicApi;
-	using GooglePlayGames.Native.PInvoke;
 	using UnityEngine;
-
-	using GooglePlayGames.OurUtils;
-	using GooglePlayGames.BasicApi.Nearby;
 
 	/// <summary>
 	/// Progress is a double, and the outcome arrives asynchronously through the bool callback.

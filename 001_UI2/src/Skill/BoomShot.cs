@@ -5,7 +5,6 @@ using UnityEngine;
 
 using Type = Common.Types;
 
-using AiUnity.Common.InspectorDrawer;
 
 using Skill.Effect;
 using Projectile;

@@ -11,7 +11,6 @@ using Common.StaticData.Skill;
 using Projectile;
 using Common.StaticData;
 
-using AiUnity.Common.InspectorDrawer;
 using Common.Util;
 using Controllers;
 using Utility;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common.Types;
 using Common.StaticData.Skill;
-using AiUnityCommon.Log;
 
 namespace Skill
 {

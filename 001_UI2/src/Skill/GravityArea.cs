@@ -1,4 +1,3 @@
-using AiUnityCommon.Log;
 using Common.StaticData;
 using Common.StaticData.Skill;
 using Common.Types;

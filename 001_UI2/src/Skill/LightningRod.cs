@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using AiUnityCommon.Log;
 using Common.Types;
 using Common.StaticData.Skill;
 using Events;

@@ -18,7 +18,6 @@ using Common.Types;
 using Common;
 using Common.StaticData.Actor;
 using Common.StaticData;
-using AiUnity.Common.Json;
 using DG.Tweening;
 
 namespace UI2.Common

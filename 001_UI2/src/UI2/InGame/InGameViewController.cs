@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UI2.InGame.View;
 using DynamicInfo;
 using Events;
-using Spine.Unity;
 using UI2.Common;
 using Effect;
 using System;

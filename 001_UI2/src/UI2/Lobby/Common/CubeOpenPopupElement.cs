@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using UI2.Lobby.Deck.View;
 using UI2.Lobby.Models;
 using UnityEngine;

@@ -1,8 +1,3 @@
-using Android.OS;
-
-using Com.Google.Android.Gms.Location;
-
-
 namespace Com.Google.Android.Gms.Common.Api
 {
 	public interface Result

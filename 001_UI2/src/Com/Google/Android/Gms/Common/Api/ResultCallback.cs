@@ -1,9 +1,4 @@
-using Android.OS;
-
 using Com.Google.Android.Gms.Common.Api;
-
-using Com.Google.Android.Gms.Drive;
-
 
 namespace Com.Google.Android.Gms.Common.Api
 {

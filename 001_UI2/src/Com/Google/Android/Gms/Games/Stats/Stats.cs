@@ -1,9 +1,6 @@
-using Android.OS;
-
 using Com.Google.Android.Gms.Common.Api;
 
 using Com.Google.Android.Gms.Games;
-
 
 namespace Com.Google.Android.Gms.Games.Stats
 {

@@ -1,0 +1,18 @@
+// Stand-in for Google Play services (Common.Api): the result of a call, handed to a callback.
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public class PendingResult<R> where R : Result
+    {
+        private readonly R _result;
+
+        public PendingResult(R result)
+        {
+            _result = result;
+        }
+
+        public void setResultCallback(ResultCallback<R> callback)
+        {
+            callback.onResult(_result);
+        }
+    }
+}

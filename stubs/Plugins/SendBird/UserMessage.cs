@@ -1,0 +1,10 @@
+// Stand-in for the SendBird chat SDK: a text message sent by a user.
+namespace SendBird
+{
+    public class UserMessage : BaseMessage
+    {
+        public string Message { get; internal set; }
+
+        public User Sender { get; internal set; }
+    }
+}

@@ -22,13 +22,16 @@ namespace GooglePlayGames
 
         public bool completed { get; private set; }
 
+        public DateTime lastReportedDate { get; private set; }
+
         public void ReportProgress(Action<bool> callback)
         {
             _platform.ReportProgress(id, percentCompleted, success =>
             {
-                if (success && percentCompleted >= 100d)
+                if (success)
                 {
-                    completed = true;
+                    lastReportedDate = DateTime.Now;
+                    completed = percentCompleted >= 100d;
                 }
 
                 callback?.Invoke(success);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Events;
 using Game;
 using UnityEngine;
-using UnityEngine.Rendering;
 using UnityEngine.UI;
 using System.Threading.Tasks;
 using Logger;

@@ -45,11 +45,15 @@ namespace DG.Tweening
             return this;
         }
 
+        /// <summary>
+        /// At its end every tween is taken to its own end, whatever the rounding of the times.
+        /// </summary>
         protected override void Apply(float position)
         {
+            bool atEnd = position >= _duration;
             foreach (var item in _items)
             {
-                float local = position - item.Key - item.Value.Delay;
+                float local = atEnd ? item.Value.Duration : position - item.Key - item.Value.Delay;
                 if (local >= 0f && !item.Value.IsKilled)
                 {
                     item.Value.GotoPosition(local);

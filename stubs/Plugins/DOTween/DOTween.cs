@@ -18,7 +18,7 @@ namespace DG.Tweening
         {
             if (_runner == null)
             {
-                var go = new GameObject("[DOTween]");
+                var go = new GameObject("[DOTween]") { hideFlags = HideFlags.HideInHierarchy };
                 Object.DontDestroyOnLoad(go);
                 _runner = go.AddComponent<DOTweenComponent>();
             }

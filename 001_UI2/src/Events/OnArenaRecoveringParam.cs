@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnArenaRecoveringParam : EventParamType
+    {
+        public bool Ended;
+
+        public OnArenaRecoveringParam(bool ended)
+        {
+            Ended = ended;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Net.WWW.Model;
+
+namespace Events
+{
+    public class OnChangeDeckOkParam : EventParamType
+    {
+        public DeckInfo DeckInfo;
+
+        public OnChangeDeckOkParam(DeckInfo deckInfo)
+        {
+            DeckInfo = deckInfo;
+        }
+    }
+}

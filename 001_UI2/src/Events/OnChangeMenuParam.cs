@@ -1,0 +1,10 @@
+using UI2.Lobby.Common;
+
+namespace Events
+{
+    public class OnChangeMenuParam : EventParamType
+    {
+        public BottomMenu.SceneName SceneName;
+        public bool Direct;
+    }
+}

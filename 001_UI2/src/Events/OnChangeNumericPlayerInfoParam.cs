@@ -1,0 +1,14 @@
+using Net.WWW.Model;
+
+namespace Events
+{
+    public class OnChangeNumericPlayerInfoParam : EventParamType
+    {
+        public NumericPlayerInfoModel NumericPlayerInfo;
+
+        public OnChangeNumericPlayerInfoParam(NumericPlayerInfoModel numericPlayerInfo)
+        {
+            NumericPlayerInfo = numericPlayerInfo;
+        }
+    }
+}

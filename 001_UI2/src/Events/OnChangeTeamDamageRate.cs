@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnChangeTeamDamageRate : EventParamType
+    {
+        public float DamageRate;
+
+        public OnChangeTeamDamageRate(float damageRate)
+        {
+            DamageRate = damageRate;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnFeedbackSubmitParam : EventParamType
+    {
+        public string FeedbackStr;
+
+        public OnFeedbackSubmitParam(string feedbackStr)
+        {
+            FeedbackStr = feedbackStr;
+        }
+    }
+}

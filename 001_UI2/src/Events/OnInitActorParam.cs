@@ -1,0 +1,7 @@
+namespace Events
+{
+    public class OnInitActorParam : EventParamType
+    {
+        public Actor.BaseInfo Info;
+    }
+}

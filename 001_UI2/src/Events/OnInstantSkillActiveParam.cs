@@ -1,0 +1,8 @@
+namespace Events
+{
+    public class OnInstantSkillActiveParam : EventParamType
+    {
+        public int SkillId;
+        public bool IsMyTeam;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnNormalDamageUpParam : EventParamType
+    {
+        public int Serial;
+
+        public OnNormalDamageUpParam(int serial)
+        {
+            Serial = serial;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Common.Types;
+
+namespace Events
+{
+    public class OnRageModeParam : EventParamType
+    {
+        public TeamType Team;
+        public bool Active;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Events
+{
+    public class OnReviveParam : EventParamType
+    {
+        public int Serial;
+
+        public OnReviveParam(int serial)
+        {
+            Serial = serial;
+        }
+    }
+}

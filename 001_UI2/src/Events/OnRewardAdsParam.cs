@@ -1,0 +1,14 @@
+using Net.WWW.Model;
+
+namespace Events
+{
+    public class OnRewardAdsParam : EventParamType
+    {
+        public RewardAdsModel Result;
+
+        public OnRewardAdsParam(RewardAdsModel result)
+        {
+            Result = result;
+        }
+    }
+}

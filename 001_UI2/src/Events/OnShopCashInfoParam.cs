@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Events
+{
+    public class OnShopCashInfoParam : EventParamType
+    {
+        public Dictionary<int, string> IdPriceList;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Events
+{
+    public class OnSlingActionActivateParam : EventParamType
+    {
+        public int Serial;
+    }
+}

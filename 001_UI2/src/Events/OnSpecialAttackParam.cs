@@ -1,0 +1,10 @@
+using Common.Types;
+
+namespace Events
+{
+    public class OnSpecialAttackParam : EventParamType
+    {
+        public int Serial;
+        public AttackType Type;
+    }
+}

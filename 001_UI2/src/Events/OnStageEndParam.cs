@@ -1,0 +1,9 @@
+using Common.Types;
+
+namespace Events
+{
+    public class OnStageEndParam : EventParamType
+    {
+        public TeamType WonTeam;
+    }
+}

@@ -1,0 +1,14 @@
+using Net.WWW.Model;
+
+namespace Events
+{
+    public class OnStatusAdsParam : EventParamType
+    {
+        public StatusAdsModel Result;
+
+        public OnStatusAdsParam(StatusAdsModel result)
+        {
+            Result = result;
+        }
+    }
+}

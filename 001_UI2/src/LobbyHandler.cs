@@ -7,7 +7,6 @@ using Achievement;
 using AchieveShop;
 using UI2.Lobby;
 using Common.Billing;
-using Common.Events;
 using Common.StaticInfo;
 using DynamicInfo;
 using Events;

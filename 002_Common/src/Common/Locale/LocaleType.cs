@@ -1,28 +1,24 @@
 using System;
+using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Newtonsoft.Json;
 
 namespace Common.Locale
 {
-	[Serializable]
-	[JsonConverter(typeof(LocaleJsonConverter))]
 	public partial class LocaleType : IXmlSerializable
 	{
-		public LocaleType() {
-			// Key starts empty, not null.
-			Key = string.Empty;
+		public string Key { get; set; }
+
+		public XmlSchema GetSchema() {
+			return null;
 		}
 
-		public LocaleType(string key) {
-			Key = key;
+		public void ReadXml(XmlReader reader) {
+			Key = reader.ReadElementContentAsString();
 		}
 
-		/// <summary>
-		/// Resolves the display text on each call through LocaleManager.Instance.
-		/// </summary>
-		public string GetValue() {
-			return LocaleManager.Instance.Get(this);
+		public void WriteXml(XmlWriter writer) {
+			writer.WriteString(Key);
 		}
 	}
 }

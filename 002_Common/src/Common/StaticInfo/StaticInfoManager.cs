@@ -6,8 +6,6 @@ using Common.StaticData.Cube;
 using Common.Types;
 using Common.StaticData.Mission;
 using Common.StaticData.SummonerAction;
-using Common.StaticData.VisualEffect;
-using Common.StaticData.AudioEffect;
 using Common.StaticData.ComboAction;
 using Common.StaticData.AutoAction;
 using Common.StaticData.SlingAction;
@@ -131,14 +129,17 @@ namespace Common.StaticInfo
         private readonly SpecificInfo<MakeCubeInfo> _makeCubeInfo = new SpecificInfo<MakeCubeInfo>("Cube/MakeCubeInfo.json");
         private readonly SpecificInfo<StageInfo> _stageInfo = new SpecificInfo<StageInfo>("StageInfo.xml");
         /// <summary>
-        /// The loaded value is a dictionary of lists keyed by int. No public accessor exposes it,
-        /// yet Init still loads it and a failure there still stops Init.
+        /// The loaded value is a dictionary of lists keyed by int, read through GetFixedCubeInfo. A
+        /// failure there still stops Init.
         /// </summary>
         private readonly SpecificInfo<Dictionary<int, List<FixedCubeInfo>>> _fixedCubeInfo = new SpecificInfo<Dictionary<int, List<FixedCubeInfo>>>("Cube/FixedCubeInfo.json");
         private readonly SpecificInfo<WinEloMatchRewardInfo> _winEloMatchRewardInfo = new SpecificInfo<WinEloMatchRewardInfo>("Mission/WinELOMatchRewardInfo.json");
         private readonly SpecificInfo<TierLeagueInfo> _tierLeagueInfo = new SpecificInfo<TierLeagueInfo>("Ranking/TierLeagueInfo.json");
         private readonly SpecificInfo<OneLineTipInfo> _oneLIneTipInfo = new SpecificInfo<OneLineTipInfo>("OneLineTipInfo.xml");
         private readonly SpecificInfo<VipInfo> _vipInfo = new SpecificInfo<VipInfo>("System/VipInfo.json");
+        private readonly SpecificInfo<EloAchievementMissionInfo> _eloAchievementMissionInfo = new SpecificInfo<EloAchievementMissionInfo>("Mission/EloAchievementMissionInfo.json");
+        private readonly SpecificInfo<NewTierEnterMissionInfo> _newTierEnterMissionInfo = new SpecificInfo<NewTierEnterMissionInfo>("Mission/NewTierEnterMissionInfo.json");
+        private readonly SpecificInfo<TierAdditionalInfo> _tierAdditionalInfo = new SpecificInfo<TierAdditionalInfo>("MysticOrbLevelTable/TierAdditionalInfo.json");
 
         #endregion
 
@@ -317,6 +318,32 @@ namespace Common.StaticInfo
             return _vipInfo.Get();
         }
 
+        public EloAchievementMissionInfo GetEloAchievementMissionInfo()
+        {
+            return _eloAchievementMissionInfo.Get();
+        }
+
+        public NewTierEnterMissionInfo GetNewTierEnterRewardInfo()
+        {
+            return _newTierEnterMissionInfo.Get();
+        }
+
+        public List<FixedCubeInfo> GetFixedCubeInfo(int cubeId)
+        {
+            return _fixedCubeInfo.Get()[cubeId];
+        }
+
+        /// <summary>
+        /// The extra summoner hp of the orb level the rating reaches; 0 when that level has none.
+        /// </summary>
+        public int GetAdditionalSummonerHp(int elo)
+        {
+            var level = GetMysticOrbLevel(elo);
+            var info = _tierAdditionalInfo.Get().items.Find(x => x.Level == level);
+
+            return info == null ? 0 : info.AdditionalSummonerHp;
+        }
+
         /// <summary>
         /// Walks grades in ascending Elo order and keeps the last grade whose threshold the rating
         /// has reached. With thresholds 0, 1000 and 2000, a rating of 1500 gets the 1000 grade. A
@@ -343,6 +370,7 @@ namespace Common.StaticInfo
         public StaticTableInfo<IntegerKeyType, ActorTable> ActorTable { get { return _actorTable; } }
         public StaticTableInfo<ActionKeyType, MonsterActionParam> ComboActionParamTable { get { return _comboActionTable; } }
         public StaticTableInfo<ActionKeyType, MonsterActionParam> SlingActionParamTable { get { return _slingActionTable; } }
+        public StaticTableInfo<ActionKeyType, MonsterActionParam> AutoActionParamTable { get { return _autoActionTable; } }
         public StaticTableInfo<IntegerKeyType, SummonerActionParam> SummonerActionParamTable { get { return _summonerActionTable; } }
         public StaticTableInfo<SkillKeyType, SkillTable> SkillTable { get { return _skillTable; } }
         public StaticTableInfo<BuffKeyType, BuffTable> BuffTable { get { return _buffTable; } }

@@ -26,6 +26,8 @@ namespace Common.StaticData.Action
 		/// </summary>
 		public bool IsRotateModel = true;
 
+		public OffsetInfo StartOffset = new OffsetInfo();
+
 		public Vector2 ShotDirection;
         public bool IsRandomDirection = false;
 

@@ -18,5 +18,9 @@ namespace Common.StaticData.Action
 
         [XmlAttribute]
         public float Damping;
+
+        public VAHeader TrailEffectPath;
+        public VAHeader CollisionEffectPath;
+        public string CollisionCameraShakeId;
     }
 }

@@ -15,6 +15,7 @@ namespace Common.StaticData.Action
 	public class RushInfo
 	{
         public int SealComboActionTurn;
+        public string FirstHitCameraShakeId;
         public VAHeader RushTrailEffectPath;
         public VAHeader StrongRushTrailEffectPath;
         public VAHeader RushHitWallEffectPath;

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 
 using Common.Types;
+using Common.Locale;
 using Common.Logic;
 using Common.StaticData.Action;
 using System.Xml.Serialization;
@@ -99,6 +101,8 @@ namespace Common.StaticData.Actor
 		public string ReviveCapsule_ModelPath;
 
         public int PickShotTurn;
+
+		public LocaleType CharacterName;
 	}
 
 	[Serializable]
@@ -117,11 +121,97 @@ namespace Common.StaticData.Actor
 		public VAHeader ActiveTurnIdleEffectPath;
 		public VAHeader PressActiveMonsterEffectPath;
 		public VAHeader BarrierEffectPath;
+
+		public VAHeader IdleEffectPath;
+		public VAHeader ActiveTurnEffectPath;
+		public VAHeader ArrowSpinEffectPath;
+		public VAHeader CurvedArrowTargetEffectPath;
+		public VAHeader EnemyCollideRangeEffectPath;
+		public VAHeader EnemyNextTurnEffectPath;
+		public VAHeader HitWallEffectPath;
+		public VAHeader InstantSkillPickableMonsterEffectPath;
+		public VAHeader OurMonsterHitEffectPath;
+		public VAHeader OurSummonerHitEffectPath;
+		public VAHeader OurTeamCollideRangeEffectPath;
+		public VAHeader OurTeamNotShotableMonsterEffectPath;
+		public VAHeader OurTeamShotableMonsterEffectPath;
+		public VAHeader ProtectionDestroyEffectPath;
+		public VAHeader PushedTrailEffectPath;
+		public VAHeader SealComboActionEffectPath;
+		public VAHeader ShotReleaseEffectPath;
+		public VAHeader SlingShotCancelEffectPath;
+		public VAHeader SlingShotGuideLineHeaderEffectPath;
+		public VAHeader SummonerDeadEffectPath;
+		public VAHeader SummonerFaintEffectPath;
+		public VAHeader SummonerFaintHitEffectPath;
+		public VAHeader SummonerPreotectionEmergeEffectPath;
+		public VAHeader SummonerProtectionEffectPath;
+		public VAHeader SummonerProtectionHitEffectPath;
+		public VAHeader TutorialEnemyMarkPath;
+		public VAHeader TutorialOurTeamMarkPath;
 	}
 
 	[Serializable]
 	public class SoundInfo
 	{
+		[Serializable]
+		public class BgmInfo
+		{
+			public string LobbyBgmPath;
+			public string StoryBgmPath;
+		}
+
+		[Serializable]
+		public class ShotGradeSound
+		{
+			public ShotGradeType Type;
+			public string Path;
+		}
+
+		public BgmInfo Bgm;
+
+		[XmlElement("ShotGradeSound")]
+		public List<ShotGradeSound> ShotGradeSounds = new List<ShotGradeSound>();
+
+		public string AdsRewardSfxPath;
+		public string BattleQuestRewardSfxPath;
+		public string BattleQuestSfxPath;
+		public string BattleQuestStarSfxPath;
+		public string BuyElixirSfxPath;
+		public string BuyGoldSfxPath;
+		public string BuyJemSfxPath;
+		public string ChangeCubeSfxPath;
+		public string CommonButtonSfxPath;
+		public string CommonPageSlideSfxPath;
+		public string CommonPopupHideSfxPath;
+		public string CommonPopupShowSfxPath;
+		public string CraftResultOpenSfxPath;
+		public string CraftResultRandomInfoSfxPath;
+		public string CraftResultRandomSfxPath;
+		public string DamageBonusApplySfxPath;
+		public string DamageBonusSfxPath;
+		public string DeckPageCardSelecSfxPath;
+		public string EnemyTurnSfxPath;
+		public string MakeCubeSfxPath;
+		public string MyTurnSfxPath;
+		public string OpenCardEpicSfxPath;
+		public string OpenCardSfxPath;
+		public string OpenCubeEpicSfxPath;
+		public string OpenCubeSfxPath;
+		public string PickShotSfxPath;
+		public string RageModePopupSfxPath;
+		public string SkillActiveButtonSfxPath;
+		public string SkillInactiveButtonSfxPath;
+		public string SkillTargetSelectSfxPath;
+		public string StartButtonSfxPath;
+		public string SystemMessageSfxPath;
+		public string TimeOverSfxPath;
+		public string TimeWarningSfxPath;
+		public string ToolTipActiveSfxPath;
+		public string UpgradeRewardSfxPath;
+		public string UpgradeShowStatsEndSfxPath;
+		public string UpgradeShowStatsSfxPath;
+		public string UpgradeUseCardSfxPath;
 	}
 
 	[Serializable]

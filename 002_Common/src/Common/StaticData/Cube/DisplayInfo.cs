@@ -7,10 +7,11 @@ using Common.Locale;
 namespace Common.StaticData.Cube
 {
 	/// <summary>
-	/// Integer-keyed display record that adds no fields of its own.
+	/// Integer-keyed display record holding a cube description.
 	/// </summary>
 	[Serializable]
 	public class DisplayInfo : IntegerKeyData
 	{
+		public LocaleType Description;
     }
 }

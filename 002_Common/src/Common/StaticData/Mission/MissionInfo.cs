@@ -121,6 +121,8 @@ namespace Common.StaticData.Mission
 		}
 
 		public float EnemyStatusModifier;
+
+		public LocaleType AINickname;
 	}
 
 	[Serializable]
@@ -169,6 +171,8 @@ namespace Common.StaticData.Mission
 		/// </summary>
 		public bool SkillCoolTimeReset = true;
 
+		public LocaleType Description;
+
 		[XmlElement("SummonInfo")]
 		public List<SummonInfo> SummonInfos = new List<SummonInfo>();
 
@@ -215,6 +219,11 @@ namespace Common.StaticData.Mission
 		public int Battery;
 
 		public MissionRewardType Type;
+
+		public CubeType CubeType;
+		public int CubeId;
+		public int CubeLevel;
+		public LocaleType Message;
 	}
 
 	[Serializable]

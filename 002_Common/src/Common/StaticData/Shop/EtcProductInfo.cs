@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common.Locale;
 using Common.Types;
 using System.Xml.Serialization;
 
@@ -11,5 +12,7 @@ namespace Common.StaticData.Shop
         public ShopEtcType Type;
 
         public List<int> IntValues;
+
+        public LocaleType Description;
     }
 }

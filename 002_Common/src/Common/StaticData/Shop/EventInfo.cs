@@ -1,4 +1,5 @@
 using System;
+using Common.Locale;
 using Common.Types;
 using System.Xml.Serialization;
 
@@ -16,5 +17,7 @@ namespace Common.StaticData.Shop
         public float FloatValue;
 
         public string StringValue;
+
+        public LocaleType Name;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common.Locale;
 using Common.Types;
 using System.Xml.Serialization;
 
@@ -85,5 +86,8 @@ namespace Common.StaticData.Shop
         /// 상품의 이미지.
         /// </summary>
         public string Image;
+
+        public LocaleType Name;
+        public LocaleType Description;
     }
 }

@@ -14,6 +14,13 @@ namespace Common.StaticData.Skill
     [Serializable]
     public class BoomShot : SkillInfo
     {
+        public enum ActivePositionType
+        {
+            Target,
+            Self,
+        }
+
+        public ActivePositionType PositionType;
         public PushInfo PushInfo = new PushInfo();
         public float Radius;
         public VAHeader ExplosionEffectPath;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Common.Mathmatics;
 using Common.StaticData.Skill.Projectile;
 using Common.SkillTooltip;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Common.Locale;
 using Common.Types;
 using MessagePack;
 using UnityEngine;
@@ -117,6 +118,12 @@ namespace Common.StaticData.Skill
         protected List<string> _buffIds;
 
         public string ActionMessage;
+
+        public LocaleType Name;
+        public LocaleType DescText;
+        public LocaleType SpeechText;
+        public LocaleType CastType_Tooltip;
+
         // Each subtype names the type used to build its tooltip.
         public abstract Type GetTooltipType();
     }
@@ -157,6 +164,7 @@ namespace Common.StaticData.Skill
         public int SummonerAnimationIndex;
         public float AttackStartTime;
         public VAHeader Summoner_Effect;
+        public LocaleType SpeechText;
 
         /// <summary>
         /// 오디오 Id와 딜레이 시간이 담겨 있는 Speech 사운드 정보.
@@ -197,6 +205,8 @@ namespace Common.StaticData.Skill
             /// Numeric format string for the value; "0" shows it as a whole number.
             /// </summary>
             public string NumberForamt = "0";
+
+            public LocaleType Title;
         }
     }
 }

@@ -11,6 +11,9 @@ using Common.StaticData.ComboAction;
 using Common.StaticInfo;
 
 using Common.StaticData.Actor;
+using Slash = Common.StaticData.SlingAction.Slash;
+using ChainSlash = Common.StaticData.SlingAction.ChainSlash;
+using Rush = Common.StaticData.SlingAction.Rush;
 using Common.StaticData.SummonerAction;
 
 namespace Common.StaticData.Tooltip
@@ -683,5 +686,25 @@ namespace Common.StaticData.Tooltip
 
             return 0;
         }
-    }
+    
+
+        /// <summary>
+        /// The damage of an auto action from its param table; other types return 0.
+        /// </summary>
+        public static float GetNumberOnAutoAction(MonsterTooltipType type, int id, int level)
+        {
+            var autoActionParamTable = StaticInfoManager.Instance.AutoActionParamTable;
+
+            if (type == MonsterTooltipType.DamageForActor)
+            {
+                return autoActionParamTable.Get(new ActionKeyType(id, level, ActionTableType.Damage)).MonsterValue;
+            }
+            else if (type == MonsterTooltipType.DamageForSummoner)
+            {
+                return autoActionParamTable.Get(new ActionKeyType(id, level, ActionTableType.Damage)).SummonerValue;
+            }
+
+            return 0;
+        }
+}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common.Locale;
 
 namespace Common.StaticData.Tooltip
 {
@@ -15,11 +16,14 @@ namespace Common.StaticData.Tooltip
         {
             public string SpriteName;
             public MonsterTooltipType TooltipType;
+            public LocaleType Title;
         }
 
         [Serializable]
         public class DescriptionInfo
         {
+            public LocaleType Name;
+            public LocaleType Description;
         }
 
         /// <summary>
@@ -29,7 +33,10 @@ namespace Common.StaticData.Tooltip
         public List<TooltipInfo> SlingActionParams;
 
         [System.Xml.Serialization.XmlElement("ComboActionParam")]
-        public List<TooltipInfo> ComboActionParams;     
+        public List<TooltipInfo> ComboActionParams;
+
+        [System.Xml.Serialization.XmlElement("AutoActionParam")]
+        public List<TooltipInfo> AutoActionParams;     
      
         public DescriptionInfo ComboActionDescription;        
         public DescriptionInfo SlingActionDescription;

@@ -1,0 +1,18 @@
+using System;
+
+namespace Common.StaticData
+{
+    /// <summary>
+    /// Colors as HTML color strings.
+    /// </summary>
+    [Serializable]
+    public class ColorInfo
+    {
+        public string MyTeamHitColor;
+        public string EnemyTeamHitColor;
+        public string MyTeamShotAbleColor;
+        public string EnemyTeamShotAbleColor;
+        public string ShotDisableColor;
+        public float ShotAbleOutlineWidth;
+    }
+}

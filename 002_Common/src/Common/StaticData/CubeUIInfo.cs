@@ -1,0 +1,16 @@
+using System;
+using Common.Locale;
+using Common.Types;
+
+namespace Common.StaticData
+{
+    [Serializable]
+    public class CubeUIInfo : IStaticData<ConsumeGrade>
+    {
+        public ConsumeGrade Grade;
+        public LocaleType Name;
+        public VAHeader MakeEffectPathHeader;
+
+        public ConsumeGrade Key { get { return Grade; } }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Common.StaticData
+{
+    [Serializable]
+    public class FixedCubeInfo
+    {
+        public int DiscCapsuleId;
+        public int Count;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Common.StaticData
+{
+    public interface IPercentDamagable
+    {
+        float GetPercentDamageForActor();
+        float GetPercentDamageForSummoner();
+    }
+}

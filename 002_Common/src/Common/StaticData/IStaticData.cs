@@ -1,0 +1,7 @@
+namespace Common.StaticData
+{
+    public interface IStaticData<T>
+    {
+        T Key { get; }
+    }
+}

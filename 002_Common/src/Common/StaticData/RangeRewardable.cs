@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.StaticData
+{
+    public interface RangeRewardable
+    {
+        Tuple<int, int> GetRewardIdRange();
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.StaticData
+{
+    [Serializable]
+    public class StageInfo
+    {
+    }
+}

@@ -1,0 +1,32 @@
+namespace Common.StaticData.Tooltip
+{
+	public enum MonsterTooltipType
+	{
+		DamageForActor,
+		DamageForSummoner,
+		NormalDamageRate,
+		Shield,
+		TargetCount,
+		HitCount,
+		Count,
+		Distance,
+		Width,
+		Height,
+		Radius,
+		LaserDistance,
+		LaserRadius,
+		ReturnDistance,
+		AreaDamageForActor,
+		AreaDamageForSummoner,
+		PercentDamageForActor,
+		PercentDamageForSummoner,
+		MaxChainCount,
+		MaxShootCount,
+		MinionCount,
+		MinionHp,
+		AliveTurn,
+		AliveGainMp,
+		GainMp,
+		SealComboActionTurn,
+	}
+}

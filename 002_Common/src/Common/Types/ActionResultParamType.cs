@@ -1,0 +1,7 @@
+namespace Common.Types
+{
+	public enum ActionResultParamType
+	{
+		Target,
+	}
+}

@@ -1,0 +1,10 @@
+namespace Common.Types
+{
+	public enum ActionTableType
+	{
+		Damage,
+		NormalDamageRate,
+		Shield,
+		Protect,
+	}
+}

@@ -1,0 +1,9 @@
+namespace Common.Types
+{
+	public enum ActorType
+	{
+		Monster,
+		Summoner,
+		Hero,
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+
+namespace Common.Utility.Serializer
+{
+    [Serializable]
+    public class ListWrapper<T>
+    {
+        public List<T> items;
+    }
+}

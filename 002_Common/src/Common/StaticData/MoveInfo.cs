@@ -1,8 +1,14 @@
 using System;
+using System.Xml.Serialization;
 
 namespace Common.StaticData
 {
+    /// <summary>
+    /// How an actor moves when shot; SlingInfo and ParabolicInfo add what their moves need.
+    /// </summary>
     [Serializable]
+    [XmlInclude(typeof(SlingInfo)), XmlInclude(typeof(ParabolicInfo))]
+    [XmlType("MoveInfo")]
     public class MoveInfo : IntegerKeyData
     {
         public float AttackSize;

@@ -1,26 +1,28 @@
 using System.IO;
-using Bundle;
 using UnityEngine;
 
 namespace Common.Utility
 {
     /// <summary>
-    /// Loads an asset by a "folder:file" path: through the bundle service once one is set,
-    /// otherwise from the packaged Resources, where the path is the folder, the file name and no
-    /// extension.
+    /// Loads an asset by a "folder:file" path: through the bundle service once one is set
+    /// (FileUtil.2.cs), otherwise from the packaged Resources, where the path is the folder, the
+    /// file name and no extension.
     /// </summary>
-    public static class FileUtil
+    public static partial class FileUtil
     {
-        public static IBundleService BundleService;
-
         public static T LoadResource<T>(string path) where T : UnityEngine.Object
         {
-            if (BundleService != null)
+            T asset = null;
+            bool isLoaded = false;
+            LoadFromBundleService(path, ref asset, ref isLoaded);
+            if (isLoaded)
             {
-                return BundleService.Load<T>(path);
+                return asset;
             }
 
             return Resources.Load<T>(Path.ChangeExtension(path.Replace(':', '/'), null));
         }
+
+        static partial void LoadFromBundleService<T>(string path, ref T asset, ref bool isLoaded) where T : UnityEngine.Object;
     }
 }

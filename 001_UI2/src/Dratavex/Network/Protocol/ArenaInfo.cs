@@ -579,7 +579,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
         if (Id != 0) hash ^= Id.GetHashCode();
         if (Level != 0) hash ^= Level.GetHashCode();
         if (MonsterUid != 0) hash ^= MonsterUid.GetHashCode();
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) hash ^= Team.GetHashCode();
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Team.GetHashCode();
         if (direction_ != null) hash ^= Direction.GetHashCode();
         if (position_ != null) hash ^= Position.GetHashCode();
         // This must use the same bitwise comparer as Equals so that equal messages hash equally.
@@ -610,7 +610,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
           output.WriteRawTag(24);
           output.WriteInt32(MonsterUid);
         }
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           output.WriteRawTag(32);
           output.WriteEnum((int) Team);
         }
@@ -651,7 +651,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
         if (MonsterUid != 0) {
           size += 1 + pb::CodedOutputStream.ComputeInt32Size(MonsterUid);
         }
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Team);
         }
         if (direction_ != null) {
@@ -689,7 +689,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
         if (other.MonsterUid != 0) {
           MonsterUid = other.MonsterUid;
         }
-        if (other.Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (other.Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           Team = other.Team;
         }
         if (other.direction_ != null) {
@@ -1144,7 +1144,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public override int GetHashCode() {
         int hash = 1;
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) hash ^= Team.GetHashCode();
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Team.GetHashCode();
         if (NickName.Length != 0) hash ^= NickName.GetHashCode();
         if (PlayerLevel != 0) hash ^= PlayerLevel.GetHashCode();
         if (summoner_ != null) hash ^= Summoner.GetHashCode();
@@ -1168,7 +1168,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
 
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public void WriteTo(pb::CodedOutputStream output) {
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           output.WriteRawTag(8);
           output.WriteEnum((int) Team);
         }
@@ -1214,7 +1214,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
       [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
       public int CalculateSize() {
         int size = 0;
-        if (Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Team);
         }
         if (NickName.Length != 0) {
@@ -1249,7 +1249,7 @@ public sealed class ArenaInfo : pb::IMessage<ArenaInfo> {
         if (other == null) {
           return;
         }
-        if (other.Team != global::Dratavex.Network.Protocol.TeamType.Invalid) {
+        if (other.Team != global::Dratavex.Network.Protocol.TeamType.Black) {
           Team = other.Team;
         }
         // An empty nickname counts as absent, so merging cannot clear a name that is already set.

@@ -1157,6 +1157,8 @@ public sealed partial class ShotResult : IMessage<ShotResult>, IMessage, IEquata
 					}
 				}
 			}
+
+			private static readonly MessageParser<SlingActionExtendInfo> _parser = new MessageParser<SlingActionExtendInfo>(() => new SlingActionExtendInfo());
 		}
 	}
 }

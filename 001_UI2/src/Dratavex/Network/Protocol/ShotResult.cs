@@ -661,6 +661,2983 @@ namespace Dratavex.Network.Protocol {
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
     }
 
+    public static partial class Types {
+      public sealed partial class SlingActionDamageInfo : pb::IMessage<SlingActionDamageInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<SlingActionDamageInfo> _parser = new pb::MessageParser<SlingActionDamageInfo>(() => new SlingActionDamageInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<SlingActionDamageInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[9]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SlingActionDamageInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SlingActionDamageInfo(SlingActionDamageInfo other) : this() {
+          frameCount_ = other.frameCount_;
+          ownerSerial_ = other.ownerSerial_;
+          index_ = other.index_;
+          targetSerial_ = other.targetSerial_;
+          damage_ = other.damage_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SlingActionDamageInfo Clone() {
+          return new SlingActionDamageInfo(this);
+        }
+
+        /// <summary>Field number for the "frameCount" field.</summary>
+        public const int FrameCountFieldNumber = 1;
+        private int frameCount_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int FrameCount {
+          get { return frameCount_; }
+          set {
+            frameCount_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "ownerSerial" field.</summary>
+        public const int OwnerSerialFieldNumber = 2;
+        private int ownerSerial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int OwnerSerial {
+          get { return ownerSerial_; }
+          set {
+            ownerSerial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "index" field.</summary>
+        public const int IndexFieldNumber = 3;
+        private int index_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Index {
+          get { return index_; }
+          set {
+            index_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "targetSerial" field.</summary>
+        public const int TargetSerialFieldNumber = 4;
+        private int targetSerial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int TargetSerial {
+          get { return targetSerial_; }
+          set {
+            targetSerial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "damage" field.</summary>
+        public const int DamageFieldNumber = 5;
+        private int damage_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Damage {
+          get { return damage_; }
+          set {
+            damage_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as SlingActionDamageInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(SlingActionDamageInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (FrameCount != other.FrameCount) return false;
+          if (OwnerSerial != other.OwnerSerial) return false;
+          if (Index != other.Index) return false;
+          if (TargetSerial != other.TargetSerial) return false;
+          if (Damage != other.Damage) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (FrameCount != 0) hash ^= FrameCount.GetHashCode();
+          if (OwnerSerial != 0) hash ^= OwnerSerial.GetHashCode();
+          if (Index != 0) hash ^= Index.GetHashCode();
+          if (TargetSerial != 0) hash ^= TargetSerial.GetHashCode();
+          if (Damage != 0) hash ^= Damage.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (FrameCount != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(FrameCount);
+          }
+          if (OwnerSerial != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(OwnerSerial);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (TargetSerial != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(TargetSerial);
+          }
+          if (Damage != 0) {
+            output.WriteRawTag(40);
+            output.WriteInt32(Damage);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (FrameCount != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(FrameCount);
+          }
+          if (OwnerSerial != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(OwnerSerial);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (TargetSerial != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(TargetSerial);
+          }
+          if (Damage != 0) {
+            output.WriteRawTag(40);
+            output.WriteInt32(Damage);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (FrameCount != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(FrameCount);
+          }
+          if (OwnerSerial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(OwnerSerial);
+          }
+          if (Index != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Index);
+          }
+          if (TargetSerial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(TargetSerial);
+          }
+          if (Damage != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Damage);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(SlingActionDamageInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.FrameCount != 0) {
+            FrameCount = other.FrameCount;
+          }
+          if (other.OwnerSerial != 0) {
+            OwnerSerial = other.OwnerSerial;
+          }
+          if (other.Index != 0) {
+            Index = other.Index;
+          }
+          if (other.TargetSerial != 0) {
+            TargetSerial = other.TargetSerial;
+          }
+          if (other.Damage != 0) {
+            Damage = other.Damage;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                FrameCount = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                OwnerSerial = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                TargetSerial = input.ReadInt32();
+                break;
+              }
+              case 40: {
+                Damage = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                FrameCount = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                OwnerSerial = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                TargetSerial = input.ReadInt32();
+                break;
+              }
+              case 40: {
+                Damage = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class NumberActionResultParam : pb::IMessage<NumberActionResultParam>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<NumberActionResultParam> _parser = new pb::MessageParser<NumberActionResultParam>(() => new NumberActionResultParam());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<NumberActionResultParam> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[10]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public NumberActionResultParam() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public NumberActionResultParam(NumberActionResultParam other) : this() {
+          type_ = other.type_;
+          frame_ = other.frame_;
+          index_ = other.index_;
+          param_ = other.param_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public NumberActionResultParam Clone() {
+          return new NumberActionResultParam(this);
+        }
+
+        /// <summary>Field number for the "Type" field.</summary>
+        public const int TypeFieldNumber = 1;
+        private int type_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Type {
+          get { return type_; }
+          set {
+            type_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Frame" field.</summary>
+        public const int FrameFieldNumber = 2;
+        private int frame_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Frame {
+          get { return frame_; }
+          set {
+            frame_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Index" field.</summary>
+        public const int IndexFieldNumber = 3;
+        private int index_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Index {
+          get { return index_; }
+          set {
+            index_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Param" field.</summary>
+        public const int ParamFieldNumber = 4;
+        private float param_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public float Param {
+          get { return param_; }
+          set {
+            param_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as NumberActionResultParam);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(NumberActionResultParam other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Type != other.Type) return false;
+          if (Frame != other.Frame) return false;
+          if (Index != other.Index) return false;
+          if (!pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.Equals(Param, other.Param)) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Type != 0) hash ^= Type.GetHashCode();
+          if (Frame != 0) hash ^= Frame.GetHashCode();
+          if (Index != 0) hash ^= Index.GetHashCode();
+          if (Param != 0F) hash ^= pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.GetHashCode(Param);
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (Param != 0F) {
+            output.WriteRawTag(37);
+            output.WriteFloat(Param);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (Param != 0F) {
+            output.WriteRawTag(37);
+            output.WriteFloat(Param);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Type != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Type);
+          }
+          if (Frame != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Frame);
+          }
+          if (Index != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Index);
+          }
+          if (Param != 0F) {
+            size += 1 + 4;
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(NumberActionResultParam other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Type != 0) {
+            Type = other.Type;
+          }
+          if (other.Frame != 0) {
+            Frame = other.Frame;
+          }
+          if (other.Index != 0) {
+            Index = other.Index;
+          }
+          if (other.Param != 0F) {
+            Param = other.Param;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 37: {
+                Param = input.ReadFloat();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 37: {
+                Param = input.ReadFloat();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class EntityActionResultParam : pb::IMessage<EntityActionResultParam>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<EntityActionResultParam> _parser = new pb::MessageParser<EntityActionResultParam>(() => new EntityActionResultParam());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<EntityActionResultParam> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[11]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public EntityActionResultParam() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public EntityActionResultParam(EntityActionResultParam other) : this() {
+          type_ = other.type_;
+          frame_ = other.frame_;
+          index_ = other.index_;
+          serial_ = other.serial_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public EntityActionResultParam Clone() {
+          return new EntityActionResultParam(this);
+        }
+
+        /// <summary>Field number for the "Type" field.</summary>
+        public const int TypeFieldNumber = 1;
+        private int type_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Type {
+          get { return type_; }
+          set {
+            type_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Frame" field.</summary>
+        public const int FrameFieldNumber = 2;
+        private int frame_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Frame {
+          get { return frame_; }
+          set {
+            frame_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Index" field.</summary>
+        public const int IndexFieldNumber = 3;
+        private int index_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Index {
+          get { return index_; }
+          set {
+            index_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Serial" field.</summary>
+        public const int SerialFieldNumber = 4;
+        private int serial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Serial {
+          get { return serial_; }
+          set {
+            serial_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as EntityActionResultParam);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(EntityActionResultParam other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Type != other.Type) return false;
+          if (Frame != other.Frame) return false;
+          if (Index != other.Index) return false;
+          if (Serial != other.Serial) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Type != 0) hash ^= Type.GetHashCode();
+          if (Frame != 0) hash ^= Frame.GetHashCode();
+          if (Index != 0) hash ^= Index.GetHashCode();
+          if (Serial != 0) hash ^= Serial.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (Serial != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(Serial);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (Serial != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(Serial);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Type != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Type);
+          }
+          if (Frame != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Frame);
+          }
+          if (Index != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Index);
+          }
+          if (Serial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Serial);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(EntityActionResultParam other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Type != 0) {
+            Type = other.Type;
+          }
+          if (other.Frame != 0) {
+            Frame = other.Frame;
+          }
+          if (other.Index != 0) {
+            Index = other.Index;
+          }
+          if (other.Serial != 0) {
+            Serial = other.Serial;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                Serial = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                Serial = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class Vector2ActionResultParam : pb::IMessage<Vector2ActionResultParam>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<Vector2ActionResultParam> _parser = new pb::MessageParser<Vector2ActionResultParam>(() => new Vector2ActionResultParam());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<Vector2ActionResultParam> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[12]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public Vector2ActionResultParam() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public Vector2ActionResultParam(Vector2ActionResultParam other) : this() {
+          type_ = other.type_;
+          frame_ = other.frame_;
+          index_ = other.index_;
+          param_ = other.param_ != null ? other.param_.Clone() : null;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public Vector2ActionResultParam Clone() {
+          return new Vector2ActionResultParam(this);
+        }
+
+        /// <summary>Field number for the "Type" field.</summary>
+        public const int TypeFieldNumber = 1;
+        private int type_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Type {
+          get { return type_; }
+          set {
+            type_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Frame" field.</summary>
+        public const int FrameFieldNumber = 2;
+        private int frame_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Frame {
+          get { return frame_; }
+          set {
+            frame_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Index" field.</summary>
+        public const int IndexFieldNumber = 3;
+        private int index_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Index {
+          get { return index_; }
+          set {
+            index_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "Param" field.</summary>
+        public const int ParamFieldNumber = 4;
+        private global::Dratavex.Network.Protocol.Vector2 param_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public global::Dratavex.Network.Protocol.Vector2 Param {
+          get { return param_; }
+          set {
+            param_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as Vector2ActionResultParam);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(Vector2ActionResultParam other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Type != other.Type) return false;
+          if (Frame != other.Frame) return false;
+          if (Index != other.Index) return false;
+          if (!object.Equals(Param, other.Param)) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Type != 0) hash ^= Type.GetHashCode();
+          if (Frame != 0) hash ^= Frame.GetHashCode();
+          if (Index != 0) hash ^= Index.GetHashCode();
+          if (param_ != null) hash ^= Param.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (param_ != null) {
+            output.WriteRawTag(34);
+            output.WriteMessage(Param);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (Index != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Index);
+          }
+          if (param_ != null) {
+            output.WriteRawTag(34);
+            output.WriteMessage(Param);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Type != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Type);
+          }
+          if (Frame != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Frame);
+          }
+          if (Index != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Index);
+          }
+          if (param_ != null) {
+            size += 1 + pb::CodedOutputStream.ComputeMessageSize(Param);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(Vector2ActionResultParam other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Type != 0) {
+            Type = other.Type;
+          }
+          if (other.Frame != 0) {
+            Frame = other.Frame;
+          }
+          if (other.Index != 0) {
+            Index = other.Index;
+          }
+          if (other.param_ != null) {
+            if (param_ == null) {
+              Param = new global::Dratavex.Network.Protocol.Vector2();
+            }
+            Param.MergeFrom(other.Param);
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 34: {
+                if (param_ == null) {
+                  Param = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Param);
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Index = input.ReadInt32();
+                break;
+              }
+              case 34: {
+                if (param_ == null) {
+                  Param = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Param);
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class AutoActionResultInfo : pb::IMessage<AutoActionResultInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<AutoActionResultInfo> _parser = new pb::MessageParser<AutoActionResultInfo>(() => new AutoActionResultInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<AutoActionResultInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[13]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public AutoActionResultInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public AutoActionResultInfo(AutoActionResultInfo other) : this() {
+          numberParams_ = other.numberParams_.Clone();
+          entityParams_ = other.entityParams_.Clone();
+          vector2Params_ = other.vector2Params_.Clone();
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public AutoActionResultInfo Clone() {
+          return new AutoActionResultInfo(this);
+        }
+
+        /// <summary>Field number for the "NumberParams" field.</summary>
+        public const int NumberParamsFieldNumber = 1;
+        private static readonly pb::FieldCodec<global::Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam> _repeated_numberParams_codec
+            = pb::FieldCodec.ForMessage(10, global::Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam.Parser);
+        private readonly pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam> numberParams_ = new pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam>();
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam> NumberParams {
+          get { return numberParams_; }
+        }
+
+        /// <summary>Field number for the "EntityParams" field.</summary>
+        public const int EntityParamsFieldNumber = 2;
+        private static readonly pb::FieldCodec<global::Dratavex.Network.Protocol.ShotResult.Types.EntityActionResultParam> _repeated_entityParams_codec
+            = pb::FieldCodec.ForMessage(18, global::Dratavex.Network.Protocol.ShotResult.Types.EntityActionResultParam.Parser);
+        private readonly pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.EntityActionResultParam> entityParams_ = new pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.EntityActionResultParam>();
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.EntityActionResultParam> EntityParams {
+          get { return entityParams_; }
+        }
+
+        /// <summary>Field number for the "Vector2Params" field.</summary>
+        public const int Vector2ParamsFieldNumber = 3;
+        private static readonly pb::FieldCodec<global::Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam> _repeated_vector2Params_codec
+            = pb::FieldCodec.ForMessage(26, global::Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam.Parser);
+        private readonly pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam> vector2Params_ = new pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam>();
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public pbc::RepeatedField<global::Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam> Vector2Params {
+          get { return vector2Params_; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as AutoActionResultInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(AutoActionResultInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if(!numberParams_.Equals(other.numberParams_)) return false;
+          if(!entityParams_.Equals(other.entityParams_)) return false;
+          if(!vector2Params_.Equals(other.vector2Params_)) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          hash ^= numberParams_.GetHashCode();
+          hash ^= entityParams_.GetHashCode();
+          hash ^= vector2Params_.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          numberParams_.WriteTo(output, _repeated_numberParams_codec);
+          entityParams_.WriteTo(output, _repeated_entityParams_codec);
+          vector2Params_.WriteTo(output, _repeated_vector2Params_codec);
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          numberParams_.WriteTo(ref output, _repeated_numberParams_codec);
+          entityParams_.WriteTo(ref output, _repeated_entityParams_codec);
+          vector2Params_.WriteTo(ref output, _repeated_vector2Params_codec);
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          size += numberParams_.CalculateSize(_repeated_numberParams_codec);
+          size += entityParams_.CalculateSize(_repeated_entityParams_codec);
+          size += vector2Params_.CalculateSize(_repeated_vector2Params_codec);
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(AutoActionResultInfo other) {
+          if (other == null) {
+            return;
+          }
+          numberParams_.Add(other.numberParams_);
+          entityParams_.Add(other.entityParams_);
+          vector2Params_.Add(other.vector2Params_);
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 10: {
+                numberParams_.AddEntriesFrom(input, _repeated_numberParams_codec);
+                break;
+              }
+              case 18: {
+                entityParams_.AddEntriesFrom(input, _repeated_entityParams_codec);
+                break;
+              }
+              case 26: {
+                vector2Params_.AddEntriesFrom(input, _repeated_vector2Params_codec);
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 10: {
+                numberParams_.AddEntriesFrom(ref input, _repeated_numberParams_codec);
+                break;
+              }
+              case 18: {
+                entityParams_.AddEntriesFrom(ref input, _repeated_entityParams_codec);
+                break;
+              }
+              case 26: {
+                vector2Params_.AddEntriesFrom(ref input, _repeated_vector2Params_codec);
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class MonsterSyncInfo : pb::IMessage<MonsterSyncInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<MonsterSyncInfo> _parser = new pb::MessageParser<MonsterSyncInfo>(() => new MonsterSyncInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<MonsterSyncInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[14]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public MonsterSyncInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public MonsterSyncInfo(MonsterSyncInfo other) : this() {
+          serial_ = other.serial_;
+          level_ = other.level_;
+          hp_ = other.hp_;
+          shield_ = other.shield_;
+          position_ = other.position_ != null ? other.position_.Clone() : null;
+          direction_ = other.direction_ != null ? other.direction_.Clone() : null;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public MonsterSyncInfo Clone() {
+          return new MonsterSyncInfo(this);
+        }
+
+        /// <summary>Field number for the "serial" field.</summary>
+        public const int SerialFieldNumber = 1;
+        private int serial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Serial {
+          get { return serial_; }
+          set {
+            serial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "level" field.</summary>
+        public const int LevelFieldNumber = 2;
+        private int level_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Level {
+          get { return level_; }
+          set {
+            level_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "hp" field.</summary>
+        public const int HpFieldNumber = 3;
+        private float hp_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public float Hp {
+          get { return hp_; }
+          set {
+            hp_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "shield" field.</summary>
+        public const int ShieldFieldNumber = 4;
+        private float shield_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public float Shield {
+          get { return shield_; }
+          set {
+            shield_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "position" field.</summary>
+        public const int PositionFieldNumber = 5;
+        private global::Dratavex.Network.Protocol.Vector2 position_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public global::Dratavex.Network.Protocol.Vector2 Position {
+          get { return position_; }
+          set {
+            position_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "direction" field.</summary>
+        public const int DirectionFieldNumber = 6;
+        private global::Dratavex.Network.Protocol.Vector2 direction_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public global::Dratavex.Network.Protocol.Vector2 Direction {
+          get { return direction_; }
+          set {
+            direction_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as MonsterSyncInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(MonsterSyncInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Serial != other.Serial) return false;
+          if (Level != other.Level) return false;
+          if (!pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.Equals(Hp, other.Hp)) return false;
+          if (!pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.Equals(Shield, other.Shield)) return false;
+          if (!object.Equals(Position, other.Position)) return false;
+          if (!object.Equals(Direction, other.Direction)) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Serial != 0) hash ^= Serial.GetHashCode();
+          if (Level != 0) hash ^= Level.GetHashCode();
+          if (Hp != 0F) hash ^= pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.GetHashCode(Hp);
+          if (Shield != 0F) hash ^= pbc::ProtobufEqualityComparers.BitwiseSingleEqualityComparer.GetHashCode(Shield);
+          if (position_ != null) hash ^= Position.GetHashCode();
+          if (direction_ != null) hash ^= Direction.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Serial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Serial);
+          }
+          if (Level != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Level);
+          }
+          if (Hp != 0F) {
+            output.WriteRawTag(29);
+            output.WriteFloat(Hp);
+          }
+          if (Shield != 0F) {
+            output.WriteRawTag(37);
+            output.WriteFloat(Shield);
+          }
+          if (position_ != null) {
+            output.WriteRawTag(42);
+            output.WriteMessage(Position);
+          }
+          if (direction_ != null) {
+            output.WriteRawTag(50);
+            output.WriteMessage(Direction);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Serial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Serial);
+          }
+          if (Level != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Level);
+          }
+          if (Hp != 0F) {
+            output.WriteRawTag(29);
+            output.WriteFloat(Hp);
+          }
+          if (Shield != 0F) {
+            output.WriteRawTag(37);
+            output.WriteFloat(Shield);
+          }
+          if (position_ != null) {
+            output.WriteRawTag(42);
+            output.WriteMessage(Position);
+          }
+          if (direction_ != null) {
+            output.WriteRawTag(50);
+            output.WriteMessage(Direction);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Serial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Serial);
+          }
+          if (Level != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Level);
+          }
+          if (Hp != 0F) {
+            size += 1 + 4;
+          }
+          if (Shield != 0F) {
+            size += 1 + 4;
+          }
+          if (position_ != null) {
+            size += 1 + pb::CodedOutputStream.ComputeMessageSize(Position);
+          }
+          if (direction_ != null) {
+            size += 1 + pb::CodedOutputStream.ComputeMessageSize(Direction);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(MonsterSyncInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Serial != 0) {
+            Serial = other.Serial;
+          }
+          if (other.Level != 0) {
+            Level = other.Level;
+          }
+          if (other.Hp != 0F) {
+            Hp = other.Hp;
+          }
+          if (other.Shield != 0F) {
+            Shield = other.Shield;
+          }
+          if (other.position_ != null) {
+            if (position_ == null) {
+              Position = new global::Dratavex.Network.Protocol.Vector2();
+            }
+            Position.MergeFrom(other.Position);
+          }
+          if (other.direction_ != null) {
+            if (direction_ == null) {
+              Direction = new global::Dratavex.Network.Protocol.Vector2();
+            }
+            Direction.MergeFrom(other.Direction);
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Level = input.ReadInt32();
+                break;
+              }
+              case 29: {
+                Hp = input.ReadFloat();
+                break;
+              }
+              case 37: {
+                Shield = input.ReadFloat();
+                break;
+              }
+              case 42: {
+                if (position_ == null) {
+                  Position = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Position);
+                break;
+              }
+              case 50: {
+                if (direction_ == null) {
+                  Direction = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Direction);
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Level = input.ReadInt32();
+                break;
+              }
+              case 29: {
+                Hp = input.ReadFloat();
+                break;
+              }
+              case 37: {
+                Shield = input.ReadFloat();
+                break;
+              }
+              case 42: {
+                if (position_ == null) {
+                  Position = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Position);
+                break;
+              }
+              case 50: {
+                if (direction_ == null) {
+                  Direction = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Direction);
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class ActiveSkillInfo : pb::IMessage<ActiveSkillInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<ActiveSkillInfo> _parser = new pb::MessageParser<ActiveSkillInfo>(() => new ActiveSkillInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<ActiveSkillInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[15]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public ActiveSkillInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public ActiveSkillInfo(ActiveSkillInfo other) : this() {
+          serial_ = other.serial_;
+          id_ = other.id_;
+          level_ = other.level_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public ActiveSkillInfo Clone() {
+          return new ActiveSkillInfo(this);
+        }
+
+        /// <summary>Field number for the "serial" field.</summary>
+        public const int SerialFieldNumber = 1;
+        private int serial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Serial {
+          get { return serial_; }
+          set {
+            serial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "id" field.</summary>
+        public const int IdFieldNumber = 2;
+        private int id_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Id {
+          get { return id_; }
+          set {
+            id_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "level" field.</summary>
+        public const int LevelFieldNumber = 3;
+        private int level_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Level {
+          get { return level_; }
+          set {
+            level_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as ActiveSkillInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(ActiveSkillInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Serial != other.Serial) return false;
+          if (Id != other.Id) return false;
+          if (Level != other.Level) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Serial != 0) hash ^= Serial.GetHashCode();
+          if (Id != 0) hash ^= Id.GetHashCode();
+          if (Level != 0) hash ^= Level.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Serial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Serial);
+          }
+          if (Id != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Id);
+          }
+          if (Level != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Level);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Serial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Serial);
+          }
+          if (Id != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Id);
+          }
+          if (Level != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Level);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Serial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Serial);
+          }
+          if (Id != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+          }
+          if (Level != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Level);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(ActiveSkillInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Serial != 0) {
+            Serial = other.Serial;
+          }
+          if (other.Id != 0) {
+            Id = other.Id;
+          }
+          if (other.Level != 0) {
+            Level = other.Level;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Id = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Level = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Id = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Level = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class SummonInfo : pb::IMessage<SummonInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<SummonInfo> _parser = new pb::MessageParser<SummonInfo>(() => new SummonInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<SummonInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[16]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonInfo(SummonInfo other) : this() {
+          ownerSerial_ = other.ownerSerial_;
+          serial_ = other.serial_;
+          id_ = other.id_;
+          hp_ = other.hp_;
+          position_ = other.position_ != null ? other.position_.Clone() : null;
+          direction_ = other.direction_ != null ? other.direction_.Clone() : null;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonInfo Clone() {
+          return new SummonInfo(this);
+        }
+
+        /// <summary>Field number for the "ownerSerial" field.</summary>
+        public const int OwnerSerialFieldNumber = 1;
+        private int ownerSerial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int OwnerSerial {
+          get { return ownerSerial_; }
+          set {
+            ownerSerial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "serial" field.</summary>
+        public const int SerialFieldNumber = 2;
+        private int serial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Serial {
+          get { return serial_; }
+          set {
+            serial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "id" field.</summary>
+        public const int IdFieldNumber = 3;
+        private int id_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Id {
+          get { return id_; }
+          set {
+            id_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "hp" field.</summary>
+        public const int HpFieldNumber = 4;
+        private int hp_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Hp {
+          get { return hp_; }
+          set {
+            hp_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "position" field.</summary>
+        public const int PositionFieldNumber = 5;
+        private global::Dratavex.Network.Protocol.Vector2 position_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public global::Dratavex.Network.Protocol.Vector2 Position {
+          get { return position_; }
+          set {
+            position_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "direction" field.</summary>
+        public const int DirectionFieldNumber = 6;
+        private global::Dratavex.Network.Protocol.Vector2 direction_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public global::Dratavex.Network.Protocol.Vector2 Direction {
+          get { return direction_; }
+          set {
+            direction_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as SummonInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(SummonInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (OwnerSerial != other.OwnerSerial) return false;
+          if (Serial != other.Serial) return false;
+          if (Id != other.Id) return false;
+          if (Hp != other.Hp) return false;
+          if (!object.Equals(Position, other.Position)) return false;
+          if (!object.Equals(Direction, other.Direction)) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (OwnerSerial != 0) hash ^= OwnerSerial.GetHashCode();
+          if (Serial != 0) hash ^= Serial.GetHashCode();
+          if (Id != 0) hash ^= Id.GetHashCode();
+          if (Hp != 0) hash ^= Hp.GetHashCode();
+          if (position_ != null) hash ^= Position.GetHashCode();
+          if (direction_ != null) hash ^= Direction.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (OwnerSerial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(OwnerSerial);
+          }
+          if (Serial != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Serial);
+          }
+          if (Id != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Id);
+          }
+          if (Hp != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(Hp);
+          }
+          if (position_ != null) {
+            output.WriteRawTag(42);
+            output.WriteMessage(Position);
+          }
+          if (direction_ != null) {
+            output.WriteRawTag(50);
+            output.WriteMessage(Direction);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (OwnerSerial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(OwnerSerial);
+          }
+          if (Serial != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Serial);
+          }
+          if (Id != 0) {
+            output.WriteRawTag(24);
+            output.WriteInt32(Id);
+          }
+          if (Hp != 0) {
+            output.WriteRawTag(32);
+            output.WriteInt32(Hp);
+          }
+          if (position_ != null) {
+            output.WriteRawTag(42);
+            output.WriteMessage(Position);
+          }
+          if (direction_ != null) {
+            output.WriteRawTag(50);
+            output.WriteMessage(Direction);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (OwnerSerial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(OwnerSerial);
+          }
+          if (Serial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Serial);
+          }
+          if (Id != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Id);
+          }
+          if (Hp != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Hp);
+          }
+          if (position_ != null) {
+            size += 1 + pb::CodedOutputStream.ComputeMessageSize(Position);
+          }
+          if (direction_ != null) {
+            size += 1 + pb::CodedOutputStream.ComputeMessageSize(Direction);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(SummonInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.OwnerSerial != 0) {
+            OwnerSerial = other.OwnerSerial;
+          }
+          if (other.Serial != 0) {
+            Serial = other.Serial;
+          }
+          if (other.Id != 0) {
+            Id = other.Id;
+          }
+          if (other.Hp != 0) {
+            Hp = other.Hp;
+          }
+          if (other.position_ != null) {
+            if (position_ == null) {
+              Position = new global::Dratavex.Network.Protocol.Vector2();
+            }
+            Position.MergeFrom(other.Position);
+          }
+          if (other.direction_ != null) {
+            if (direction_ == null) {
+              Direction = new global::Dratavex.Network.Protocol.Vector2();
+            }
+            Direction.MergeFrom(other.Direction);
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                OwnerSerial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Id = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                Hp = input.ReadInt32();
+                break;
+              }
+              case 42: {
+                if (position_ == null) {
+                  Position = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Position);
+                break;
+              }
+              case 50: {
+                if (direction_ == null) {
+                  Direction = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Direction);
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                OwnerSerial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Serial = input.ReadInt32();
+                break;
+              }
+              case 24: {
+                Id = input.ReadInt32();
+                break;
+              }
+              case 32: {
+                Hp = input.ReadInt32();
+                break;
+              }
+              case 42: {
+                if (position_ == null) {
+                  Position = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Position);
+                break;
+              }
+              case 50: {
+                if (direction_ == null) {
+                  Direction = new global::Dratavex.Network.Protocol.Vector2();
+                }
+                input.ReadMessage(Direction);
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class SummonerActionResultInfo : pb::IMessage<SummonerActionResultInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<SummonerActionResultInfo> _parser = new pb::MessageParser<SummonerActionResultInfo>(() => new SummonerActionResultInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<SummonerActionResultInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[17]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonerActionResultInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonerActionResultInfo(SummonerActionResultInfo other) : this() {
+          targetSerial_ = other.targetSerial_;
+          damage_ = other.damage_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SummonerActionResultInfo Clone() {
+          return new SummonerActionResultInfo(this);
+        }
+
+        /// <summary>Field number for the "targetSerial" field.</summary>
+        public const int TargetSerialFieldNumber = 1;
+        private int targetSerial_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int TargetSerial {
+          get { return targetSerial_; }
+          set {
+            targetSerial_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "damage" field.</summary>
+        public const int DamageFieldNumber = 2;
+        private int damage_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Damage {
+          get { return damage_; }
+          set {
+            damage_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as SummonerActionResultInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(SummonerActionResultInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (TargetSerial != other.TargetSerial) return false;
+          if (Damage != other.Damage) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (TargetSerial != 0) hash ^= TargetSerial.GetHashCode();
+          if (Damage != 0) hash ^= Damage.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (TargetSerial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(TargetSerial);
+          }
+          if (Damage != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Damage);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (TargetSerial != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(TargetSerial);
+          }
+          if (Damage != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Damage);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (TargetSerial != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(TargetSerial);
+          }
+          if (Damage != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Damage);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(SummonerActionResultInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.TargetSerial != 0) {
+            TargetSerial = other.TargetSerial;
+          }
+          if (other.Damage != 0) {
+            Damage = other.Damage;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                TargetSerial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Damage = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                TargetSerial = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Damage = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+
+      public sealed partial class SituationInfo : pb::IMessage<SituationInfo>
+      #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          , pb::IBufferMessage
+      #endif
+      {
+        private static readonly pb::MessageParser<SituationInfo> _parser = new pb::MessageParser<SituationInfo>(() => new SituationInfo());
+        private pb::UnknownFieldSet _unknownFields;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pb::MessageParser<SituationInfo> Parser { get { return _parser; } }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public static pbr::MessageDescriptor Descriptor {
+          get { return global::Dratavex.Network.Protocol.ShotResult.Descriptor.NestedTypes[18]; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        pbr::MessageDescriptor pb::IMessage.Descriptor {
+          get { return Descriptor; }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SituationInfo() {
+          OnConstruction();
+        }
+
+        partial void OnConstruction();
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SituationInfo(SituationInfo other) : this() {
+          type_ = other.type_;
+          frame_ = other.frame_;
+          _unknownFields = pb::UnknownFieldSet.Clone(other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public SituationInfo Clone() {
+          return new SituationInfo(this);
+        }
+
+        /// <summary>Field number for the "type" field.</summary>
+        public const int TypeFieldNumber = 1;
+        private int type_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Type {
+          get { return type_; }
+          set {
+            type_ = value;
+          }
+        }
+
+        /// <summary>Field number for the "frame" field.</summary>
+        public const int FrameFieldNumber = 2;
+        private int frame_;
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int Frame {
+          get { return frame_; }
+          set {
+            frame_ = value;
+          }
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override bool Equals(object other) {
+          return Equals(other as SituationInfo);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public bool Equals(SituationInfo other) {
+          if (ReferenceEquals(other, null)) {
+            return false;
+          }
+          if (ReferenceEquals(other, this)) {
+            return true;
+          }
+          if (Type != other.Type) return false;
+          if (Frame != other.Frame) return false;
+          return Equals(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override int GetHashCode() {
+          int hash = 1;
+          if (Type != 0) hash ^= Type.GetHashCode();
+          if (Frame != 0) hash ^= Frame.GetHashCode();
+          if (_unknownFields != null) {
+            hash ^= _unknownFields.GetHashCode();
+          }
+          return hash;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public override string ToString() {
+          return pb::JsonFormatter.ToDiagnosticString(this);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void WriteTo(pb::CodedOutputStream output) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          output.WriteRawMessage(this);
+        #else
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(output);
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
+          if (Type != 0) {
+            output.WriteRawTag(8);
+            output.WriteInt32(Type);
+          }
+          if (Frame != 0) {
+            output.WriteRawTag(16);
+            output.WriteInt32(Frame);
+          }
+          if (_unknownFields != null) {
+            _unknownFields.WriteTo(ref output);
+          }
+        }
+        #endif
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public int CalculateSize() {
+          int size = 0;
+          if (Type != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Type);
+          }
+          if (Frame != 0) {
+            size += 1 + pb::CodedOutputStream.ComputeInt32Size(Frame);
+          }
+          if (_unknownFields != null) {
+            size += _unknownFields.CalculateSize();
+          }
+          return size;
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(SituationInfo other) {
+          if (other == null) {
+            return;
+          }
+          if (other.Type != 0) {
+            Type = other.Type;
+          }
+          if (other.Frame != 0) {
+            Frame = other.Frame;
+          }
+          _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        public void MergeFrom(pb::CodedInputStream input) {
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+          input.ReadRawMessage(this);
+        #else
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        #endif
+        }
+
+        #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+        [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+        void pb::IBufferMessage.InternalMergeFrom(ref pb::ParseContext input) {
+          uint tag;
+          while ((tag = input.ReadTag()) != 0) {
+            switch(tag) {
+              default:
+                _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
+                break;
+              case 8: {
+                Type = input.ReadInt32();
+                break;
+              }
+              case 16: {
+                Frame = input.ReadInt32();
+                break;
+              }
+            }
+          }
+        }
+        #endif
+
+      }
+    }
+
   }
 
 }

@@ -1,0 +1,9 @@
+namespace Google.Protobuf.Reflection
+{
+    public static class ReflectionUtil
+    {
+        public sealed class ReflectionHelper<T1, T2>
+        {
+        }
+    }
+}

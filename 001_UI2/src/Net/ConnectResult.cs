@@ -1,0 +1,9 @@
+namespace Net
+{
+    public enum ConnectResult
+    {
+        Success,
+        Refused,
+        Failed,
+    }
+}

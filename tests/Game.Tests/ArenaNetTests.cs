@@ -1,0 +1,205 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Dratavex.Network.Protocol;
+using Net;
+using Net.Dispatcher;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ArenaNetTests
+    {
+        [Fact]
+        public async Task WhoAmISentToTheGameServerIsAnsweredThroughTheBoundMethod()
+        {
+            int port = FreePort();
+            using (var server = StartGameServer(port))
+            {
+                try
+                {
+                    var dispatcher = new MessageDispatcher();
+                    var client = NetClient.Create(dispatcher);
+                    var receiver = new Receiver();
+                    dispatcher.RegisterHandler(receiver);
+
+                    Assert.Equal(ConnectResult.Success, await client.Connect("127.0.0.1", port));
+                    client.Send(new WhoAmI { Pid = 42 }, true);
+                    PollUntil(dispatcher, () => receiver.Auth != null);
+
+                    Assert.Equal(42, receiver.Auth.Pid);
+                    await client.Cleanup();
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void MessageWithNoBoundMethodIsDroppedAndTheNextOneDispatched()
+        {
+            var dispatcher = new MessageDispatcher();
+            var receiver = new Receiver();
+            dispatcher.RegisterHandler(receiver);
+
+            dispatcher.PushMessage(new Surrender { Pid = 1 });
+            dispatcher.PushMessage(new AuthResponse { Pid = 2 });
+            dispatcher.PollMessage(false);
+
+            Assert.Equal(2, receiver.Auth.Pid);
+        }
+
+        [Fact]
+        public void SecondBindingOfOneMessageTypeThrows()
+        {
+            var dispatcher = new MessageDispatcher();
+            dispatcher.RegisterHandler(new Receiver());
+
+            Assert.Throws<AlreadyMessageBindingException>(() => dispatcher.RegisterHandler(new Receiver()));
+
+            dispatcher.ClearAllHandlers();
+            dispatcher.RegisterHandler(new Receiver());
+        }
+
+        [Fact]
+        public void HeldMessageKeepsTheOnesAfterItWaitingUntilItsCheckPasses()
+        {
+            var dispatcher = new MessageDispatcher();
+            var receiver = new Receiver { Hold = true };
+            dispatcher.RegisterHandler(receiver);
+
+            dispatcher.PushMessage(new WaitForRecovery());
+            dispatcher.PushMessage(new AuthResponse { Pid = 3 });
+            dispatcher.PollMessage(false);
+            Assert.Equal(0, receiver.Recovered);
+            Assert.Null(receiver.Auth);
+
+            receiver.Hold = false;
+            dispatcher.PushMessage(new WaitForRecovery());
+            dispatcher.PollMessage(true);
+            Assert.Equal(1, receiver.Recovered);
+            Assert.Null(receiver.Auth);
+
+            dispatcher.PollMessage(false);
+            Assert.Equal(3, receiver.Auth.Pid);
+            Assert.Equal(2, receiver.Recovered);
+        }
+
+        [Fact]
+        public async Task LostConnectionIsHandedOnAsSessionClosedButAClosedSocketIsNot()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                var dispatcher = new MessageDispatcher();
+                var receiver = new Receiver();
+                dispatcher.RegisterHandler(receiver);
+                var client = NetClient.Create(dispatcher);
+
+                Assert.Equal(ConnectResult.Success, await client.Connect("127.0.0.1", port));
+                using (var peer = listener.AcceptTcpClient())
+                {
+                    await client.CloseSocket();
+                    Thread.Sleep(200);
+                    dispatcher.PollMessage(false);
+                    Assert.Equal(0, receiver.Closed);
+                }
+
+                Assert.Equal(ConnectResult.Success, await client.Connect("127.0.0.1", port));
+                listener.AcceptTcpClient().Close();
+                PollUntil(dispatcher, () => receiver.Closed > 0);
+                Assert.False(client.IsConnected);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task ConnectToAClosedPortIsRefused()
+        {
+            var client = NetClient.Create(new MessageDispatcher());
+
+            Assert.Equal(ConnectResult.Refused, await client.Connect("127.0.0.1", FreePort()));
+            Assert.False(client.IsConnected);
+        }
+
+        private class Receiver
+        {
+            public AuthResponse Auth;
+            public bool Hold;
+            public int Recovered;
+            public int Closed;
+
+            [BindMessage]
+            public void OnAuth(AuthResponse response)
+            {
+                Auth = response;
+            }
+
+            [CheckDispatchMethod]
+            public bool CanDispatch(WaitForRecovery message)
+            {
+                return !Hold;
+            }
+
+            [BindMessage]
+            private void OnRecovered(WaitForRecovery message)
+            {
+                Recovered++;
+            }
+
+            [BindMessage]
+            public void OnClosed(SessionClosed closed)
+            {
+                Closed++;
+            }
+        }
+
+        private static void PollUntil(IDispatcher dispatcher, Func<bool> done)
+        {
+            var timeout = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(timeout.Elapsed < TimeSpan.FromSeconds(20), "timed out");
+                dispatcher.PollMessage(false);
+                Thread.Sleep(10);
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Runs stubs/GameServer, built beside this test project, and waits for it to listen.
+        /// </summary>
+        private static Process StartGameServer(int port)
+        {
+            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            string root = output.Parent.Parent.Parent.Parent.Parent.FullName;
+            string server = Path.Combine(root, "stubs", "GameServer", "bin", output.Parent.Name, output.Name, "GameServer.dll");
+            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {port}")
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            process.StandardOutput.ReadLine();
+            return process;
+        }
+    }
+}

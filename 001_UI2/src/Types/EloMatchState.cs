@@ -1,0 +1,9 @@
+namespace Types
+{
+    public enum EloMatchState
+    {
+        Waiting,
+        Matched,
+        Canceled,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Types
+{
+    public enum EloMatchStatus
+    {
+        Pending,
+        Matched,
+        Canceled,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Types
+{
+    public enum HostAlias
+    {
+        Local,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Types
+{
+    public enum NewUserStep
+    {
+        None,
+        BeginBundleDownload,
+        CompleteBundleDownload,
+        Login,
+        LobbyEnter,
+        Max,
+    }
+}

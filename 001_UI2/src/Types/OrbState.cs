@@ -1,0 +1,9 @@
+namespace Types
+{
+    public enum OrbState
+    {
+        Locked,
+        Unlocking,
+        Opened,
+    }
+}

@@ -4,7 +4,6 @@ using Common.StaticData.Mission;
 using Common.StaticInfo;
 using Common.Types;
 using Events;
-using Net.WWW.Handler;
 using Net.WWW.Model;
 using UI2.Lobby;
 using UnityEngine;

@@ -1,4 +1,5 @@
 using Net.WWW;
+using Net.WWW.Information;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

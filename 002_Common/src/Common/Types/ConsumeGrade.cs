@@ -6,6 +6,7 @@ namespace Common.Types
 		/// Unknown is 0, then grades run from Bronze = 1 to Diamond = 9.
 		/// </summary>
 		Unknown,
+		Common = Unknown,
 		Bronze,
 		Silver,
 		Gold,

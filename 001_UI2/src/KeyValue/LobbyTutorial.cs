@@ -1,0 +1,7 @@
+namespace KeyValue
+{
+    public enum LobbyTutorial
+    {
+        FlowFinished = 8,
+    }
+}

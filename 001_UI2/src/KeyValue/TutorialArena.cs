@@ -1,0 +1,7 @@
+namespace KeyValue
+{
+    public enum TutorialArena
+    {
+        Battle = 3,
+    }
+}

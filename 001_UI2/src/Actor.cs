@@ -129,7 +129,7 @@ public class Actor : ActorBase
         public int Hp { get { return _hpCont?.Hp ?? 0; } }
         public int Shield { get { return _hpCont?.Shield ?? 0; } }
 
-        public float GetComboActionTableValue(Actor target, Types.ActionTableType type)
+        public float GetComboActionTableValue(Actor target, Common.Types.ActionTableType type)
         {
             MonsterActionParam param = null;
             if(false == IsMono)
@@ -144,7 +144,7 @@ public class Actor : ActorBase
                 return param.MonsterValue;
         }
 
-        public float GetSlingActionTableValue(Actor target, Types.ActionTableType type)
+        public float GetSlingActionTableValue(Actor target, Common.Types.ActionTableType type)
         {
             MonsterActionParam param = null;
             if (false == IsMono)
@@ -286,7 +286,7 @@ public class Actor : ActorBase
 
     public override int Serial { get { return _info.Serial; } }
     public override TeamType Team { get { return _info.Team; } }
-    public override TeamType OtherTeam { get { return Team == TeamType.A ? TeamType.B : TeamType.A; } }
+    public override TeamType OtherTeam { get { return Team == TeamType.Black ? TeamType.White : TeamType.Black; } }
     public override float DefenseSize { get { return Info.ActorInfo.DefenseSize; } }
     public bool IsSummoner { get { return Info.ActorInfo.Type == Common.Types.ActorType.Summoner; } }
     public bool IsShotable { get; private set; }
@@ -359,7 +359,7 @@ public class Actor : ActorBase
 
     static Func<Dratavex.Network.Protocol.ShotResult.Types.NumberActionResultParam, ActionParam<float>> _conv1 = p => new ActionParam<float>
     {
-        Type = (Types.ActionResultParamType)p.Type,
+        Type = (Common.Types.ActionResultParamType)p.Type,
         Frame = p.Frame,
         Index = p.Index,
         Param = p.Param
@@ -367,7 +367,7 @@ public class Actor : ActorBase
 
     static Func<Dratavex.Network.Protocol.ShotResult.Types.Vector2ActionResultParam, ActionParam<Vector3>> _conv3 = p => new ActionParam<Vector3>
     {
-        Type = (Types.ActionResultParamType)p.Type,
+        Type = (Common.Types.ActionResultParamType)p.Type,
         Frame = p.Frame,
         Index = p.Index,
         Param = new Vector3(p.Param.X, 0, p.Param.Y)
@@ -451,7 +451,7 @@ public class Actor : ActorBase
             _normalHitCont = new NormalHitController(this);
 
             // UserConfig를 읽어 프리뷰 설정 후 객체를 생성하도록 함
-            if (GameManager.Instance.UserConfig.InputType == InputType.Old)
+            if (GameManager.Instance.UserConfig.InputType == Common.Types.InputType.Old)
             {
                 _inputController = new InputController2(this);
             }
@@ -604,7 +604,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
         // Team B views flip the header and damage UI by 180 degrees, and flip the header z offset,
         // so they face the viewer.
-        bool flipDirection = Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.B) == flip;
+        bool flipDirection = Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.White) == flip;
 
         header.transform.SetParent(this.transform);
         header.transform.rotation = Quaternion.Euler(90f, flipDirection ? 180f : 0f, 0f);
@@ -620,7 +620,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         bool flip = true;
 
         _summonerDamageUI = damageUI;
-        bool flipDirection = Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.B) == flip;
+        bool flipDirection = Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.White) == flip;
         damageUI.transform.SetParent(this.transform);
         damageUI.transform.localPosition = new Vector3(0, 0, 0);
         damageUI.transform.rotation = Quaternion.Euler(90f, flipDirection ? 180f : 0f, 0f);
@@ -668,7 +668,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
             {
                 // Actors without a move controller face along the team's default direction:
                 // forward for A, back for B.
-                return (Team == TeamType.A) ? Vector3.forward : Vector3.back;
+                return (Team == TeamType.Black) ? Vector3.forward : Vector3.back;
             }
             else
             {
@@ -705,7 +705,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
     public Vector3 GetOffset(OffsetInfo offsetInfo)
     {
-        if (offsetInfo.Type == Types.OffsetType.World)
+        if (offsetInfo.Type == Common.Types.OffsetType.World)
         {
             return new Vector3(offsetInfo.X, offsetInfo.Y, offsetInfo.Z);
         }
@@ -724,11 +724,11 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
     public static Vector3 GetOffset(OffsetInfo offsetInfo, Vector3 dir)
     {
-        if (offsetInfo.Type == Types.OffsetType.World)
+        if (offsetInfo.Type == Common.Types.OffsetType.World)
         {
             return new Vector3(offsetInfo.X, offsetInfo.Y, offsetInfo.Z);
         }
-        else if (offsetInfo.Type == Types.OffsetType.Local)
+        else if (offsetInfo.Type == Common.Types.OffsetType.Local)
         {
             var forward = new Vector2(dir.x, dir.z);
             var right = new Vector2(forward.y, -forward.x);
@@ -742,7 +742,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         return Vector3.zero;
     }
 
-    public Quaternion DefaultRotation { get { return Team == TeamType.A ? Quaternion.Euler(Vector3.zero) : Quaternion.Euler(0, 180, 0); } }
+    public Quaternion DefaultRotation { get { return Team == TeamType.Black ? Quaternion.Euler(Vector3.zero) : Quaternion.Euler(0, 180, 0); } }
 
     /// <summary>
     /// 몹에 데미지를 가했을때 내가 주는 데미지(보정치)
@@ -762,7 +762,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         return damage;
     }
 
-    public void ProcessDamage(Actor attacker, int damage, Types.ChangeHpReason reason)
+    public void ProcessDamage(Actor attacker, int damage, Common.Types.ChangeHpReason reason)
     {
         var oldHp = Hp;
         _hpCont.ChangeHp(-damage, reason);
@@ -776,7 +776,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
 	public void RecoverHp(int delta)
     {
-        _hpCont.ChangeHp(delta, Types.ChangeHpReason.HpRecover);
+        _hpCont.ChangeHp(delta, Common.Types.ChangeHpReason.ActiveSkill);
     }
 
     private IEnumerator DelayComboActionAniamtion(float waitTime)
@@ -917,7 +917,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
             addAutoActionInfo.Numbers.AddRange(autoActionInfo.NumberParams.Select(_conv1));
             addAutoActionInfo.Actors.AddRange(autoActionInfo.EntityParams.Select(p => new ActionParam<ActorBase>
             {
-                Type = (Types.ActionResultParamType)p.Type,
+                Type = (Common.Types.ActionResultParamType)p.Type,
                 Frame = p.Frame,
                 Index = p.Index,
                 Param = _actorContainer.GetActor(p.Serial)
@@ -926,7 +926,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
             // An auto-action result with no Target actor, or one whose target is not an Actor, is
             // skipped.
-            var target = addAutoActionInfo.Actors.Find(p => p.Type == Types.ActionResultParamType.Target);
+            var target = addAutoActionInfo.Actors.Find(p => p.Type == Common.Types.ActionResultParamType.Target);
             if (null == target.Param)
                 continue;
 
@@ -1143,22 +1143,22 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         _inputController.Enable();
     }
 
-    public void SyncOthersArrow(Types.SyncArrowState state, Vector3 worldPosition)
+    public void SyncOthersArrow(Common.Types.SyncArrowState state, Vector3 worldPosition)
     {
         switch (state)
         {
-            case Types.SyncArrowState.PressDown:
+            case Common.Types.SyncArrowState.Press:
                 _inputController.Press(worldPosition, null);
                 _lastArrowSyncPosition = worldPosition;
                 break;
-            case Types.SyncArrowState.Drag:
+            case Common.Types.SyncArrowState.Drag:
                 // Each new drag point replaces the old lerp, which starts from the last synced
                 // point, so the remote arrow moves smoothly between server updates.
                 CoroutineManager.StopCoroutine(_syncArrowRoutine);
                 _syncArrowRoutine = CoroutineManager.StartCoroutine(SyncArrowLerpProcess(_lastArrowSyncPosition, worldPosition));
                 _lastArrowSyncPosition = worldPosition;
                 break;
-            case Types.SyncArrowState.Release:
+            case Common.Types.SyncArrowState.Release:
                 CoroutineManager.StopCoroutine(_syncArrowRoutine);
                 _syncArrowRoutine = null;
 
@@ -1223,11 +1223,11 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         if (LockDirection)
             return;
 
-        if (rotateInfo.Type == Types.ActionRotateType.Default)
+        if (rotateInfo.Type == Common.Types.ActionRotateType.Default)
         {
             RotateInSeconds(DefaultRotation, rotateInfo.Time);
         }
-        else if (rotateInfo.Type == Types.ActionRotateType.Monster)
+        else if (rotateInfo.Type == Common.Types.ActionRotateType.Monster)
         {
             RotateToTarget(target, rotateInfo.Time);
         }
@@ -1287,14 +1287,14 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         Utility.SingletonMonoBehaviour<Events.EventSystem>.Instance.SendMessage(Events.EventAttributeType.OnDead, new Events.OnDeadParam(Info.Serial, Info.Team));
     }
 
-    public void Hit(ActorBase defender, float damage, Types.AttackType attackType, Common.StaticData.VAPathInfo hitEffectPath = null, int skillId = 0)
+    public void Hit(ActorBase defender, float damage, Common.Types.AttackType attackType, Common.StaticData.VAPathInfo hitEffectPath = null, int skillId = 0)
     {
         if (null == defender)
             return;
 
         // AttackType is a bit mask. A back attack or class-type slash sends one shared
         // special-attack event, whose fields are overwritten on every hit.
-        if ((attackType & Types.AttackType.BackAttack) != 0 || (attackType & Types.AttackType.ClassTypeSlash) != 0)
+        if ((attackType & Common.Types.AttackType.BackAttack) != 0 || (attackType & Common.Types.AttackType.Counter) != 0)
         {
             _specialAttackParam.Serial = defender.Serial;
             _specialAttackParam.Type = attackType;
@@ -1316,28 +1316,28 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
             // plus BackAttack falls to default and gets no effect.
             switch (attackType)
             {
-                case Types.AttackType.Slash:
+                case Common.Types.AttackType.Normal:
                     eff = Info.ActorInfo.Effect.HitEffectPath?.GetValue();
                     break;
 
-                case Types.AttackType.BackAttack:
+                case Common.Types.AttackType.BackAttack:
                     eff = Info.ActorInfo.Effect.BackHitEffectPath?.GetValue();
                     break;
 
-                case Types.AttackType.ComboAction:
+                case Common.Types.AttackType.ComboAction:
                     eff = IsStrongComboAction ? Info.ComboActionInfo.ClientInfo.StrongHitEffectPath?.GetValue() : Info.ComboActionInfo.ClientInfo.HitEffectPath?.GetValue();
                     break;
 
-                case Types.AttackType.SlingAction:
+                case Common.Types.AttackType.SlingAction:
                     eff = IsStrongSlingAction ? Info.SlingActionInfo.ClientInfo.StrongHitEffectPath?.GetValue() : Info.SlingActionInfo.ClientInfo.HitEffectPath?.GetValue();
                     break;
 
-                case Types.AttackType.AutoAction:
+                case Common.Types.AttackType.AutoAction:
                     eff = IsStrongAutoAction ? Info.AutoActionInfo.ClientInfo.StrongHitEffectPath?.GetValue() : Info.AutoActionInfo.ClientInfo.HitEffectPath?.GetValue();
                     break;
 
-                case Types.AttackType.SummonerAction:
-                case Types.AttackType.SummonerSkill:
+                case Common.Types.AttackType.SummonerAction:
+                case Common.Types.AttackType.Skill:
                     break;
 
                 default:
@@ -1351,7 +1351,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
         HitFreezeInfo freezeInfo = null;
         // Only the first matching flag in this chain picks the freeze and shake, in the order
         // Slash, ComboAction, SlingAction, SummonerAction, SummonerSkill.
-        if ((attackType & Types.AttackType.Slash) != 0)
+        if ((attackType & Common.Types.AttackType.Normal) != 0)
         {
             // 적 피격 타입에 따른 프리즈 정보를 가져온다.
             if (_buffCont.IsStrongNormalHit())
@@ -1361,25 +1361,25 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
             defender.ShakeCont.StartShake(Info.ActorInfo.HitShakeId);
         }
-        else if ((attackType & Types.AttackType.ComboAction) != 0)
+        else if ((attackType & Common.Types.AttackType.ComboAction) != 0)
         {
             freezeInfo = Info.ComboActionInfo.FreezeInfo;
 
             defender.ShakeCont.StartShake(Info.ComboActionInfo.ClientInfo.HitActorShakeId);
         }
-        else if ((attackType & Types.AttackType.SlingAction) != 0)
+        else if ((attackType & Common.Types.AttackType.SlingAction) != 0)
         {
             freezeInfo = Info.SlingActionInfo.FreezeInfo;
 
             defender.ShakeCont.StartShake(Info.SlingActionInfo.ClientInfo.HitActorShakeId);
         }
-        else if ((attackType & Types.AttackType.SummonerAction) != 0)
+        else if ((attackType & Common.Types.AttackType.SummonerAction) != 0)
         {
             freezeInfo = Info.SummonerActionInfo.ClientInfo.FreezeInfo;
 
             defender.ShakeCont.StartShake(Info.SummonerActionInfo.ClientInfo.HitActorShakeId);
         }
-        else if ((attackType & Types.AttackType.SummonerSkill) != 0)
+        else if ((attackType & Common.Types.AttackType.Skill) != 0)
         {
             var info = StaticInfoManager.Instance.SkillInfos[skillId];
             freezeInfo = info.FreezeInfo;
@@ -1413,25 +1413,25 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
 
         // Skill hooks run only for slash hits, and are told whether the hit was also a back
         // attack.
-        if ((attackType & Types.AttackType.Slash) != 0)
+        if ((attackType & Common.Types.AttackType.Normal) != 0)
         {
-            _skillCont?.Hit(defender, 0 != (attackType & Types.AttackType.BackAttack));
+            _skillCont?.Hit(defender, 0 != (attackType & Common.Types.AttackType.BackAttack));
         }
     }
 
-    public override void GotHit(Actor attacker, float damage, Types.AttackType type)
+    public override void GotHit(Actor attacker, float damage, Common.Types.AttackType type)
     {
         if (_modelCont?.CurrentModel != null)
         {
             ShowHitScaleAnimation(_modelCont.CurrentModel.transform);
         }
 
-        if (0 != (type & Types.AttackType.BackAttack))
+        if (0 != (type & Common.Types.AttackType.BackAttack))
             Cameras.CameraShaker.Instance.StartShake(attacker.Info.ActorInfo.BackAttackCameraShakeId);
 
         // Damage is cut to an int by truncation, so 12.9 becomes 12.
         int damageInt = (int)GetDefenderDamage(damage, type);
-        ProcessDamage(attacker, damageInt, Types.ChangeHpReason.Attack);
+        ProcessDamage(attacker, damageInt, Common.Types.ChangeHpReason.NormalHit);
         _modelCont?.Animation.Hit();
 
         OnDamaged?.Invoke(attacker, this, type);
@@ -1591,7 +1591,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
     {
         // Deals hp plus shield at once so the shield cannot absorb part of it and leave the actor
         // alive.
-        _hpCont?.ChangeHp(-(_hpCont.Hp + _hpCont.Shield), Types.ChangeHpReason.Skill);
+        _hpCont?.ChangeHp(-(_hpCont.Hp + _hpCont.Shield), Common.Types.ChangeHpReason.ActiveSkill);
     }
 
     public void ChangeMove(string moveId)
@@ -1678,7 +1678,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
             // missions.
             if (Hp > 0 && false == DynamicInfo.MyInfo.Instance.IsSingleMission)
             {
-                ProcessDamage(null, Hp + Shield, Types.ChangeHpReason.Skill);
+                ProcessDamage(null, Hp + Shield, Common.Types.ChangeHpReason.ActiveSkill);
             }
 
             Cameras.CameraShaker.Instance.StartShake(Info.ActorInfo.DeadCameraShakeId);
@@ -1833,7 +1833,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
                 _shotableEffectSerial = 0;
                 _notShotableEffectSerial = Effect.EffectManager.Instance.Attach(_monsterHeader, effectInfo.OurTeamNotShotableMonsterEffectPath?.GetValue());
 
-                _modelCont.SetOutlineColor(_sharedData.ShotDisableColor);
+                _modelCont.SetOutlineColor(_sharedData.ShotDisableColor, 0);
             }
             _modelCont.SetSaturation(IsShotable ? 1.0f : 0.0f);
         }
@@ -1842,7 +1842,7 @@ public override void Sync(Vector3 position, Vector3 towardDir, int hp, int shiel
             Effect.EffectManager.Instance.Detach(_notShotableEffectSerial); _notShotableEffectSerial = 0;
             Effect.EffectManager.Instance.Detach(_shotableEffectSerial); _shotableEffectSerial = 0;
 
-            _modelCont.SetOutlineColor(Color.black);
+            _modelCont.SetOutlineColor(Color.black, 0);
             _modelCont.SetSaturation(1.0f);
         }
     }

@@ -2,10 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Dratavex.Network.Protocol;
-using Common.DB;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using Controllers;
+using Rule;
 using DynamicInfo;
 using Effect;
 using Events;
@@ -150,7 +151,7 @@ public class ActorContainer
         // does not see it overwritten.
         _onInitActorParam = new OnInitActorParam();
 
-        TeamType team = monster.Team;
+        TeamType team = (TeamType)monster.Team;
 
         if (!_monsters.ContainsKey(team))
         {

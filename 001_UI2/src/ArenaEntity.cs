@@ -5,10 +5,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Actors;
 using AI;
 using Types;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using Skill;
 using Rule;
 using Controllers;
@@ -262,7 +262,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         temp.AddRange(GetReservedSkillId());
         if (temp.Remove(skillId))
             SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnToggleSkillResult
-                                  , new OnToggleSkillResultParam(skillId, ToggleSkillResult.Off, temp));
+                                  , new OnToggleSkillResultParam(skillId, ToggleSkillResult.Deselect, temp));
 
         _skillActivator.RemoveTeamSkill(team, skillId);
     }
@@ -316,9 +316,9 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
             for (int i = 0; i < teamContext.Skills.Count; ++i)
             {
                 var info = teamContext.Skills[i];
-                _skillActivator.AddTeamSkill(teamContext.Team, info.Id, info.Level);
+                _skillActivator.AddTeamSkill((TeamType)teamContext.Team, info.Id, info.Level);
 
-                if (SingletonMonoBehaviour<MyInfo>.Instance.IsOurTeam(teamContext.Team))
+                if (SingletonMonoBehaviour<MyInfo>.Instance.IsOurTeam((TeamType)teamContext.Team))
                 {
                     mySkillIds.Add(info.Id);
                     uiSkillInfos.Add(new OnInitRoomParam.SkillInfo
@@ -791,9 +791,9 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         // The indexer result is checked for null here, but ReadyForBattle and OnShotReleased use
         // it without a check.
         var skillInfo = StaticInfoManager.Instance.SkillInfos[skillId];
-        if(skillInfo != null && skillInfo.InstantSkillType != InstantSkillType.NonInstant)
+        if(skillInfo != null && skillInfo.InstantSkillType != InstantSkillType.None)
         {
-            _inputHandler.SetMonsterPickSkillType(InstantSkillType.NonInstant);
+            _inputHandler.SetMonsterPickSkillType(InstantSkillType.None);
             _inputHandler.SetReady();
 
             _actorContainer.ShowShotableEffectAll(true);
@@ -832,25 +832,25 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
             return;
         }
 
-        _skillActivator.SetReservedActiveSkillId(skillId, result == ToggleSkillResult.On);
+        _skillActivator.SetReservedActiveSkillId(skillId, result == ToggleSkillResult.Select);
         _inputHandler.SetReady();
 
         var skillInfo = StaticInfoManager.Instance.SkillInfos[skillId];
 
-        if (skillInfo != null && skillInfo.InstantSkillType != InstantSkillType.NonInstant)
+        if (skillInfo != null && skillInfo.InstantSkillType != InstantSkillType.None)
         {
             // Turning an instant skill on switches input to target picking and hides the arrow and
             // the shotable effects. Turning it off restores all three.
-            if (result == ToggleSkillResult.On)
+            if (result == ToggleSkillResult.Select)
             {
                 _inputHandler.SetMonsterPickSkillType(skillInfo.InstantSkillType);
                 _skillActivator.InstantSkillPick(CurrentTurnActor.Team, skillId);
                 _actorContainer.ShowShotableEffectAll(false);
                 CurrentTurnActor.HideArrow();
             }
-            else if (result == ToggleSkillResult.Off)
+            else if (result == ToggleSkillResult.Deselect)
             {
-                _inputHandler.SetMonsterPickSkillType(InstantSkillType.NonInstant);
+                _inputHandler.SetMonsterPickSkillType(InstantSkillType.None);
                 _skillActivator.CancelInstantSkillPick();
                 _actorContainer.ShowShotableEffectAll(true);
                 CurrentTurnActor.ShowArrow();
@@ -955,7 +955,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
                 if (monster.SummonerFaintController != null)
                     monster.SummonerFaintController.SetFaintTurn(syncInfo.FaintTurn);
                 if (SingletonMonoBehaviour<MyInfo>.Instance.IsOurTeam(monster) == true)
-                    _skillActivator.ChangeMp(syncInfo.Mana, ChangeMpReason.Reset);
+                    _skillActivator.ChangeMp(syncInfo.Mana, ChangeMpReason.Init);
             }
 
             if (monster.Level != syncInfo.BaseSyncInfo.Level)
@@ -967,7 +967,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
     public void Speech(SpeechInfo speechInfo)
     {
         if (_actorContainer == null) return;
-        var summoner = _actorContainer.GetSummoner(speechInfo.Team);
+        var summoner = _actorContainer.GetSummoner((TeamType)speechInfo.Team);
         if (summoner == null) return;
 
         summoner.ShowEmotion(speechInfo.Speech);
@@ -999,7 +999,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
 
     public bool OnShotInputChanged(int monsterSerial, SyncArrowState state, Vector3 worldPosition)
     {
-        if (state == SyncArrowState.Down || state == SyncArrowState.Move)
+        if (state == SyncArrowState.Press || state == SyncArrowState.Drag)
             FPSRateTuner.ToHigh();
         else
             FPSRateTuner.ToLow();
@@ -1028,7 +1028,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
 
             if (!_pickShotController.CanShot(newMonster))
             {
-                SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnFailPickMonster, new OnFailPickMonsterParam(monsterSerial, FailPickMonsterReason.CantShot));
+                SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnFailPickMonster, new OnFailPickMonsterParam(monsterSerial, FailPickMonsterReason.AlreadyShoted));
                 return false;
             }
         }
@@ -1036,7 +1036,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         {
             if (!_pickShotController.CanShot(newMonster))
             {
-                SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnFailPickMonster, new OnFailPickMonsterParam(monsterSerial, FailPickMonsterReason.CantShot));
+                SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnFailPickMonster, new OnFailPickMonsterParam(monsterSerial, FailPickMonsterReason.AlreadyShoted));
                 return false;
             }
         }
@@ -1111,12 +1111,12 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
     #region AccessSystem
 
     /// <summary>
-    /// Mission id 1 blocks toggling skills; the call then reports NotMyTurn.
+    /// Mission id 1 blocks toggling skills; the call then reports Locked.
     /// </summary>
     public ToggleSkillResult ToggleSkill(int skillId)
     {
         if (SingletonMonoBehaviour<MyInfo>.Instance.SelectedMissionId == 1)
-            return ToggleSkillResult.NotMyTurn;
+            return ToggleSkillResult.Locked;
 
         return _skillActivator.ToggleSkill(CurrentTurnActor, skillId, false);
     }
@@ -1305,6 +1305,6 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
             _skillActivator.SetCoolTime(coolTime.Id, coolTime.CoolTime);
         }
 
-        _skillActivator.ChangeMp(info.Mana, ChangeMpReason.Reset);
+        _skillActivator.ChangeMp(info.Mana, ChangeMpReason.Init);
     }
 }

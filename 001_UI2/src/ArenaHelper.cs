@@ -1,33 +1,16 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Common.Scene.Arena.Actor;
-using Common.UI.Popup;
-using Common.UI.Popup.BP;
 using DynamicInfo;
-using RecordUtil;
 using Effect;
 using System;
 using Common.Types;
-using Common.UI;
 using Common.StaticInfo;
-using Common.Scene.Arena;
 using Controllers;
 using Common.StaticData;
 using Common.StaticData.ComboAction;
-using Common.Scene.Lobby;
 using Common;
-using Common.UI.Popup.BS;
-using Common.UI.Popup.BD;
-using Common.Scene.Arena.Actor.Arrow;
-using Common.UI.Popup.BD.Collection;
-using Common.Scene.Arena.Actor.AI;
-using UnityEngine.SocialPlatforms;
-using ArenaHistory;
-using Common.UI.Popup.BP.DirectTraining;
 using Utility;
-using static Common.Scene.Arena.Widget.VitaminButton;
-using static ArenaHelper;
 
 /// <summary>
 /// Static aiming helpers for the arena; Init must run before any method that uses the actor
@@ -244,8 +227,8 @@ public static class ArenaHelper
         rect.center = new Vector2(0.0f, 0.0f);
         
         List<ActorBase> allActor = new List<ActorBase>();
-        allActor.AddRange(_actorContainer.GetActors(TeamType.Blue));
-        allActor.AddRange(_actorContainer.GetActors(TeamType.Red));
+        allActor.AddRange(_actorContainer.GetActors(TeamType.Black));
+        allActor.AddRange(_actorContainer.GetActors(TeamType.White));
 
         List<Bounds> avoidPositons = new List<Bounds>();
         for (int i = 0; i < allActor.Count; i++)
@@ -264,7 +247,7 @@ public static class ArenaHelper
         {
             result = positions[i];
 
-            if(MyInfo.Instance.IsOurTeam(TeamType.Red))
+            if(MyInfo.Instance.IsOurTeam(TeamType.White))
             {
                 // The preset position is mirrored through the origin for the red side, so each
                 // side drags from its own end.
@@ -304,8 +287,8 @@ public static class ArenaHelper
         rect.center = new Vector2(0.0f, 0.0f);
 
         List<ActorBase> allActor = new List<ActorBase>();
-        allActor.AddRange(_actorContainer.GetActors(TeamType.Blue));
-        allActor.AddRange(_actorContainer.GetActors(TeamType.Red));
+        allActor.AddRange(_actorContainer.GetActors(TeamType.Black));
+        allActor.AddRange(_actorContainer.GetActors(TeamType.White));
 
         List<Bounds> avoidPositons = new List<Bounds>();
 

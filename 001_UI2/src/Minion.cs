@@ -19,7 +19,7 @@ public class Minion : ActorBase
     public override int Serial { get { return _serial; } }
     public override int Id { get { return _id; } }
     public override TeamType Team { get { return _team; } }
-    public override TeamType OtherTeam { get { return Team == TeamType.Blue ? TeamType.Red : TeamType.Blue; } }
+    public override TeamType OtherTeam { get { return Team == TeamType.Black ? TeamType.White : TeamType.Black; } }
     public override float DefenseSize { get { return Info.Size; } }
     public override bool IsDead { get { return _hp <= 0; } }
 
@@ -127,7 +127,7 @@ public class Minion : ActorBase
 
         /// Hp Changed
         if (OnHpChanged != null)
-            OnHpChanged(this, _hp, -(int)damage, ChangeHpReason.ActorAttack);
+            OnHpChanged(this, _hp, -(int)damage, ChangeHpReason.NormalHit);
 
         /// Damaged Callback
         if (OnDamaged != null)

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using Effect;
-using Common.Scene.Arena.Actor;
 
 namespace Arrows
 {

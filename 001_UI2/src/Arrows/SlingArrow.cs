@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using DynamicInfo;
-using Common.Scene.Lobby;
-using Common.Scene.Arena.Actor;
 using Common.StaticInfo;
 
 namespace Arrows

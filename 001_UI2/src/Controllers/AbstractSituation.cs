@@ -1,5 +1,3 @@
-using Types.VirtualActor;
-
 namespace Controllers
 {
     public abstract class AbstractSituation

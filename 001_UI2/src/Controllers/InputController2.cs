@@ -74,7 +74,7 @@ namespace Controllers
             if (!MyInfo.Instance.IsMyTeam(_actor))
                 return;
 
-            _dragRenderer.Show();
+            _dragRenderer.Show(true);
             // Both ends of the line are the press point, so the line starts with zero length.
             _dragRenderer.SetLine(_pressedWorldPos, _pressedWorldPos);
 

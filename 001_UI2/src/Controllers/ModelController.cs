@@ -55,7 +55,7 @@ namespace Controllers
             // The offset is mirrored when the local player is on the enemy team, so models keep
             // the same placement relative to the viewer's side.
             Offset = new Vector3(this._owner.Info.ActorInfo.Model.Offset.X, this._owner.Info.ActorInfo.Model.Offset.Y, this._owner.Info.ActorInfo.Model.Offset.Z);
-            if (Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.Enemy))
+            if (Utility.SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.IsOurTeam(TeamType.White))
             {
                 this.Offset *= -1;
             }

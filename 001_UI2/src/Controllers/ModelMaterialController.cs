@@ -6,6 +6,8 @@ using UnityEngine;
 using Utility;
 using Common;
 using Common.Types;
+using Common.StaticInfo;
+using DynamicInfo;
 
 namespace Controllers
 {

@@ -34,11 +34,11 @@ namespace Controllers
         public MonsterLifeCycleController(ActorContainer actorContainer)
         {
             this._actorContainer = actorContainer;
-            _monsterDeadDamages.Add(TeamType.Friendly, 0);
-            _monsterDeadDamages.Add(TeamType.Enemy, 0);
+            _monsterDeadDamages.Add(TeamType.Black, 0);
+            _monsterDeadDamages.Add(TeamType.White, 0);
 
-            _actorContainer.GetMonsters(TeamType.Friendly).ForEach(OnActorAdded);
-            _actorContainer.GetMonsters(TeamType.Enemy).ForEach(OnActorAdded);
+            _actorContainer.GetMonsters(TeamType.Black).ForEach(OnActorAdded);
+            _actorContainer.GetMonsters(TeamType.White).ForEach(OnActorAdded);
             _actorContainer.OnActorAdded += OnActorAdded;
             _actorContainer.OnActorRemoved += OnActorRemoved;
 
@@ -47,7 +47,7 @@ namespace Controllers
 
             _missiles = new List<MoveTargetWithCurvedMissileInfo>();
             // One missile is pooled per monster on each team that is present at construction.
-            var witchs = _actorContainer.GetMonsters(TeamType.Friendly);
+            var witchs = _actorContainer.GetMonsters(TeamType.Black);
             for(int i = 0; i < witchs.Count; ++i)
             {
                 var projectile = new MoveTargetWithCurvedMissileInfo(
@@ -56,7 +56,7 @@ namespace Controllers
                 projectile.OnArrived += OnArrived;
                 _missiles.Add(projectile);
             }
-            var mushrooms = _actorContainer.GetMonsters(TeamType.Enemy);
+            var mushrooms = _actorContainer.GetMonsters(TeamType.White);
             for (int i = 0; i < mushrooms.Count; ++i)
             {
                 var projectile = new MoveTargetWithCurvedMissileInfo(
@@ -195,7 +195,7 @@ namespace Controllers
             Actor hitActor = target.GetComponent<Actor>();
             hitActor.AnimationController.Hit();
             // The hit actor is passed as its own attacker.
-            hitActor.ProcessDamage(hitActor, (int)damage, ChangeHpReason.MonsterDeadDamage);
+            hitActor.ProcessDamage(hitActor, (int)damage, ChangeHpReason.MonsterDied);
             SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(
                 EventAttributeType.OnGotMonsterDeadDamage,
                 new OnGotMonsterDeadDamageParam(hitActor.MaxHp, hitActor.Hp, (int)damage));

@@ -1,4 +1,3 @@
-using Common.Const;
 using Pool;
 using Pool.Info;
 using System;
@@ -48,7 +47,7 @@ namespace Controllers
             return task;
         }
 
-        private IEnumerator AnimateProcess(WaitForTask task, AnimationCurve curve)
+        private IEnumerator AnimateProcess(WaitForTask task, UnityEngine.AnimationCurve curve)
         {
             float elapsedTime = 0f;
             // The curve's last key time marks the end; a curve with no keys would throw here.

@@ -5,6 +5,7 @@ using Common.Simulation;
 using Common.StaticData;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using DG.Tweening;
 using Effect;
 using UnityEngine;
@@ -41,7 +42,7 @@ namespace Controllers {
 
         private bool _nextTurnDamping;
 
-        private MoveActiveType _activeType = MoveActiveType.NORMAL;
+        private MoveActiveType _activeType = MoveActiveType.Undefined;
         
         private Utility.AnimationCurve _heightGraph;
 
@@ -111,9 +112,9 @@ namespace Controllers {
 
         public void Init() {
             _towardDir = Vector3.forward;
-            if(_actor.Team == TeamType.BLACK) {
+            if(_actor.Team == TeamType.Black) {
                 _towardDir = Vector3.forward;
-            }else if(_actor.Team == TeamType.WHITE) {
+            }else if(_actor.Team == TeamType.White) {
                 _towardDir = Vector3.back;
             }
             _moveDir = _towardDir;
@@ -143,7 +144,7 @@ namespace Controllers {
             _positionInfos.Clear();
             _dampingSpeed = 0;
             _nextTurnDamping = true;
-            _activeType = MoveActiveType.SHOT;
+            _activeType = MoveActiveType.Owner;
             _actor.AnimationController?.Shot();
 
             AttachTrailEffect();
@@ -265,7 +266,7 @@ namespace Controllers {
             _speed = 0;
             _dampingSpeed = 0;
             _nextTurnDamping = true;
-            _activeType = MoveActiveType.NORMAL;
+            _activeType = MoveActiveType.Undefined;
         }
 
         private void SetFreezeInfo(List<MoveFreezeInfo> freezeList) {
@@ -325,7 +326,7 @@ namespace Controllers {
                 if (info.Frame <= frameCount)
                 {
                     // 減速からの移動開始っぽい
-                    if (_activeType == MoveActiveType.NORMAL && info.Type == MoveActiveType.PUSHED)
+                    if (_activeType == MoveActiveType.Undefined && info.Type == MoveActiveType.Pushing)
                     {
                         _actor.AnimationController.Shot();
                         _towardDir = _moveDir;
@@ -356,7 +357,7 @@ namespace Controllers {
 
                 // ショット中か弾かれた時のみ方向を指定
                 if(LockDirection == false) {
-                    if(_activeType == MoveActiveType.SHOT || _activeType == MoveActiveType.PUSHED) {
+                    if(_activeType == MoveActiveType.Owner || _activeType == MoveActiveType.Pushing) {
                         _towardDir = _moveDir;
                         RotateByTowardDir();
                     }
@@ -432,7 +433,7 @@ namespace Controllers {
                          _speed = 0;
                     }
 
-                    if (_activeType == MoveActiveType.SHOT || _activeType == MoveActiveType.PUSHED)
+                    if (_activeType == MoveActiveType.Owner || _activeType == MoveActiveType.Pushing)
                     {
                         float moveSpeedRate = _speed / this.StaticInfo.MaxMovingSpeed;
                         _actor.SetMoveSpeedRate(moveSpeedRate);
@@ -480,7 +481,7 @@ namespace Controllers {
         private void RotateByTowardDir() {
             // Only shot and pushed movement turns the actor; a zero vector is skipped because
             // LookRotation needs a non-zero direction.
-            if (_activeType == MoveActiveType.SHOT || _activeType == MoveActiveType.PUSHED) {
+            if (_activeType == MoveActiveType.Owner || _activeType == MoveActiveType.Pushing) {
                 if (_towardDir != Vector3.zero) {
                     _actor.Rotate(Quaternion.LookRotation(_towardDir));
                 }
@@ -508,7 +509,7 @@ namespace Controllers {
                 return;
             }
             
-            if (_activeType == MoveActiveType.SHOT || _activeType == MoveActiveType.PUSHED)
+            if (_activeType == MoveActiveType.Owner || _activeType == MoveActiveType.Pushing)
             {
                 _trailEffectSerial = EffectManager.Instance.Attach(_actor.gameObject, _actor.Info.ActorInfo.Effect.ShotTrailEffectPath?.GetValue());
             }

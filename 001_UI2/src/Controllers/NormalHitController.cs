@@ -84,9 +84,9 @@ namespace Controllers {
                         CameraShaker.Instance.StartShake(_actor.Info.ActorInfo.HitCameraShakeId);
                     }
 
-                    var attackType = AttackType.NORMAL;
+                    var attackType = AttackType.Normal;
                     if (hitInfo.BackAttack) {
-                        attackType |= AttackType.BACK;
+                        attackType |= AttackType.BackAttack;
                     }
                     _actor.Hit(hitInfo.Target, hitInfo.Damage, attackType, null, 0);
                 }

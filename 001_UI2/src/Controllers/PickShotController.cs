@@ -19,8 +19,8 @@ namespace Controllers {
             _actorContainer = actorContainer;
             _turnController = turnController;
             _inputHandler = inputHandler;
-            _shotableMonsters.Add(TeamType.BLACK, new List<Actor>());
-            _shotableMonsters.Add(TeamType.WHITE, new List<Actor>());
+            _shotableMonsters.Add(TeamType.Black, new List<Actor>());
+            _shotableMonsters.Add(TeamType.White, new List<Actor>());
         }
 
         /// <summary>
@@ -53,8 +53,8 @@ namespace Controllers {
         public void SetShotableMonsters(TeamType currentTeam, Dictionary<int, int> blackShotRemainTurns, Dictionary<int, int> whiteShotRemainTurns, int turnCount) {
             // Both lists are cleared before refilling so a monster no longer ready cannot remain
             // shotable.
-            _shotableMonsters[TeamType.BLACK].Clear();
-            _shotableMonsters[TeamType.WHITE].Clear();
+            _shotableMonsters[TeamType.Black].Clear();
+            _shotableMonsters[TeamType.White].Clear();
 
             ApplyShotable(blackShotRemainTurns);
             ApplyShotable(whiteShotRemainTurns);

@@ -26,13 +26,13 @@ namespace Controllers {
             // bounds.
             float boundsMultiflier = 1f;
             switch(_actor.Info.ActorInfo.PusingInfo.SizeType) {
-                case Common.Types.SizeType.SMALL:
+                case Common.Types.SizeType.Small:
                     boundsMultiflier = directingInfo.SmallSizePressBoundMultiflier;
                     break;
-                case Common.Types.SizeType.MEDIUM:
+                case Common.Types.SizeType.Medium:
                     boundsMultiflier = directingInfo.MediumSizePressBoundMultiflier;
                     break;
-                case Common.Types.SizeType.LARGE:
+                case Common.Types.SizeType.Large:
                     boundsMultiflier = directingInfo.LargeSizePressBoundMultiflier;
                     break;
                 default:

@@ -5,11 +5,9 @@ using UnityEngine;
 using Common;
 using Common.Types;
 using Common.StaticData;
-using Stores;
 using Common.StaticInfo;
 using Cameras;
 using Effect;
-using Chaos;
 using Common.Enums;
 
 namespace Controllers
@@ -48,7 +46,7 @@ namespace Controllers
             _reviveCapsuleModel.transform.localScale = _ownerSummoner.CurrentModel.transform.localScale;
             _reviveCapsuleModel.transform.position = _ownerSummoner.transform.position;
 
-            if (_ownerSummoner.Team == Common.Types.TeamType.Enemy)
+            if (_ownerSummoner.Team == Common.Types.TeamType.White)
             {
                 // Enemy summoners face the other way, so their capsule is turned half a turn about
                 // the up axis.
@@ -78,7 +76,7 @@ namespace Controllers
             CameraManager.Instance.Director.Zoom(_ownerSummoner.transform, StaticInfoManager.Instance.DirectingInfo.CameraZoom.SummonerRevive);
             var directingInfo = StaticInfoManager.Instance.DirectingInfo.Revive;
 
-            _ownerSummoner.AnimationController.Summon(DirectingKey.One);
+            _ownerSummoner.AnimationController.Summon((int)DirectingKey.One);
             Utility.SingletonMonoBehaviour<EffectManager>.Instance.Attach(_ownerSummoner.gameObject, _ownerSummoner.Info.SummonerDirectingInfo?.Situation.ReviveMonster?.GetValue());
 
             yield return _ownerSummoner.AnimationController.WaitUntilAnimationFinish();
@@ -98,7 +96,7 @@ namespace Controllers
 
             for (int i = 0; i < reviveActors.Count; i++)
             {
-                reviveActors[i].Revive();
+                reviveActors[i].Revive(false, 1.0f);
                 yield return new WaitForSeconds(directingInfo.MonsterReviveInterval);
             }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using DynamicInfo;
-using Types.PositionProviders;
 
 namespace Controllers
 {
@@ -181,7 +180,7 @@ namespace Controllers
                 float rotateValue = (_rotateMaxValue - _rotateMinValue) * ratio + _rotateMinValue;
 
                 // The tilt's sign flips when IsOurTeam reports the Enemy side as ours.
-                if (Utility.SingletonMonoBehaviour<MyInfo>.Instance.IsOurTeam(Common.Types.TeamType.Enemy))
+                if (Utility.SingletonMonoBehaviour<MyInfo>.Instance.IsOurTeam(Common.Types.TeamType.White))
                 {
                     rotateValue = -rotateValue;
                 }

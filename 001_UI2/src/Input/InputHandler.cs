@@ -309,7 +309,7 @@ namespace Input
                 // Drag positions are sent at most once per sync interval rather than every step.
                 if (ChangeNotifyInterval < _inputSyncElapsed)
                 {
-                    InvokeShotInputChanged(SyncArrowState.Sliding, worldPosition);
+                    InvokeShotInputChanged(SyncArrowState.Drag, worldPosition);
                     _inputSyncElapsed = 0f;
                 }
             }

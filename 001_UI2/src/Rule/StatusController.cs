@@ -49,13 +49,13 @@ namespace Rule
         {
             // Summoners and ordinary actors read from separate procedure lists, so a modifier
             // added for one type never touches the other.
-            ControllableStatusType type = actor.IsSummoner ? ControllableStatusType.SummonerMaxHp : ControllableStatusType.ActorMaxHp;
+            ControllableStatusType type = actor.IsSummoner ? ControllableStatusType.SummonerHp : ControllableStatusType.MonsterHp;
             return CalculateStatus(type, actor, actor.Info.TableInfo.Hp);
         }
 
         public float GetMaxHp(Minion minion)
         {
-            return CalculateStatus(ControllableStatusType.MinionMaxHp, minion, minion.TableInfo.Hp);
+            return CalculateStatus(ControllableStatusType.MinionHp, minion, minion.TableInfo.Hp);
         }
     }
 }

@@ -26,6 +26,8 @@ namespace UnityEngine
 
         public int length { get { return _keys.Count; } }
 
+        public Keyframe this[int index] { get { return _keys[index]; } }
+
         public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));

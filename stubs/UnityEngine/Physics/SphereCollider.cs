@@ -21,5 +21,14 @@ namespace UnityEngine
         }
 
         public override Bounds bounds { get { return new Bounds(WorldCenter, Vector3.one * (2f * WorldRadius)); } }
+
+        public override Vector3 ClosestPoint(Vector3 position)
+        {
+            Vector3 offset = position - WorldCenter;
+            if (offset.magnitude <= WorldRadius)
+                return position;
+
+            return WorldCenter + offset.normalized * WorldRadius;
+        }
     }
 }

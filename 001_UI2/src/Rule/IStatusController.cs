@@ -1,0 +1,8 @@
+namespace Rule
+{
+    public interface IStatusController
+    {
+        float GetMaxHp(Actor actor);
+        float GetMaxHp(Minion minion);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Shake
+{
+    public enum ShakeState
+    {
+        FadingIn,
+        Sustained,
+        FadingOut,
+        Inactive,
+    }
+}

@@ -8,5 +8,7 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
 
         public float scaleFactor { get; set; } = 1f;
+
+        public Camera worldCamera { get; set; }
     }
 }

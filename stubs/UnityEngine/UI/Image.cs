@@ -22,5 +22,18 @@ namespace UnityEngine.UI
             get { return _fillAmount; }
             set { _fillAmount = Mathf.Clamp01(value); }
         }
+
+        /// <summary>
+        /// Sizes the image to its sprite's pixels.
+        /// </summary>
+        public void SetNativeSize()
+        {
+            if (sprite != null)
+            {
+                RectTransform rectTransform = (RectTransform)transform;
+                rectTransform.anchorMax = rectTransform.anchorMin;
+                rectTransform.sizeDelta = sprite.rect.size;
+            }
+        }
     }
 }

@@ -65,6 +65,8 @@ namespace Controllers
             if (_shakes.Count == 0)
                 return;
 
+            // A shake gives zero on the update that ends it, so the target is back at rest once the
+            // last one is removed.
             Vector3 offset = Vector3.zero;
             for (int i = 0; i < _shakes.Count; ++i)
                 offset += _shakes[i].UpdateShake(Time.deltaTime * _freezeSpeed);

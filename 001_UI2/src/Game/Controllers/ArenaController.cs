@@ -3,6 +3,7 @@ using Cameras;
 using Common;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using DynamicInfo;
 using Effect;
 using Events;
@@ -46,7 +47,7 @@ namespace Game.Controllers
         [BindMessage]
         public void OnTeamInfo(TeamInfo teamInfo)
         {
-            MyInfo.Instance.Team = teamInfo.Team;
+            MyInfo.Instance.Team = (TeamType)teamInfo.Team;
         }
 
         [BindMessage]
@@ -97,7 +98,7 @@ namespace Game.Controllers
             }
 
             _arenaEntity.DisableInput();
-            var wonTeam = result.Won;
+            var wonTeam = (TeamType)result.Won;
             EventSystem.Instance.SendMessage(EventAttributeType.OnStageEnd,
                 new OnStageEndParam() { WonTeam = wonTeam });
             var isWin = MyInfo.Instance.IsOurTeam(wonTeam);
@@ -134,7 +135,7 @@ namespace Game.Controllers
         {
             yield return new WaitForSeconds(StaticInfoManager.Instance.DirectingInfo.UI.ArenaResultDelayTime);
             
-            var wonTeam = result.Won;
+            var wonTeam = (TeamType)result.Won;
             var param = new OnStageResultParam
             {
                 IsWin = MyInfo.Instance.IsOurTeam(wonTeam),
@@ -347,7 +348,7 @@ namespace Game.Controllers
             var result = _arenaEntity.ToggleSkill(skillId);
             // The reserved id is updated only when the toggle actually switched, but the UI event
             // is sent for every outcome, together with the current reserved ids.
-            if (result == ToggleSkillResult.Active || result == ToggleSkillResult.Inactive)
+            if (result == ToggleSkillResult.Select || result == ToggleSkillResult.Deselect)
             {
                 _arenaEntity.SetReservedActiveSkillId(skillId, result);
             }
@@ -373,7 +374,7 @@ namespace Game.Controllers
             _netSender.Send(new SpeechInfo()
             {
                 Pid = MyInfo.Instance.Pid,
-                Team = MyInfo.Instance.Team,
+                Team = (Dratavex.Network.Protocol.TeamType)MyInfo.Instance.Team,
                 Speech = emotionInfo.States[emotionIndex].Id,
             }, true);
         }

@@ -2,6 +2,7 @@ using Dratavex.Network.Protocol;
 using Common;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using Controllers;
 using DynamicInfo;
 using Events;
@@ -100,7 +101,7 @@ namespace Game.Controllers
             // Set before anything else so the gated messages wait. It is cleared only in
             // WaitForChangeTurn, after the whole turn-change sequence finishes.
             _arenaEntity.IsChangeTurnProcessing = true;
-            var turn = nextTurn.CurrentTurnTeam;
+            var turn = (TeamType)nextTurn.CurrentTurnTeam;
             ArenaLogger.OnTurnChanged(turn);
             //로그
             Debug.Log($"CurrentTurn : {turn}, BlackTeam Mp : {nextTurn.BlackTeamMp}, WhiteTeam Mp : {nextTurn.WhiteTeamMp}");
@@ -109,11 +110,11 @@ namespace Game.Controllers
             if (MyInfo.Instance.IsOurTeam(turn))
             {
                 var mp = turn == TeamType.Black ? nextTurn.BlackTeamMp : nextTurn.WhiteTeamMp;
-                _arenaEntity.ChangeMp(mp, ChangeMpReason.NextTurnChange);
+                _arenaEntity.ChangeMp(mp, ChangeMpReason.ChangeTurn);
             }
 
-            // Sums only the Vacuum deltas of the team taking the turn. For example, Black deltas
-            // of -2 and -3 with reason Vacuum on Black's turn give -5.
+            // Sums only the AliveMonsterBonus deltas of the team taking the turn. For example, Black deltas
+            // of -2 and -3 with reason AliveMonsterBonus on Black's turn give -5.
             int totalVacuumDelta = 0;
             for (var i = 0; i < nextTurn.BlackTeamMpDelta.Count; ++i)
             {
@@ -128,7 +129,7 @@ namespace Game.Controllers
                     EventSystem.Instance.SendMessage(EventAttributeType.OnChangeMp, param);
                 }
 
-                if (turn == TeamType.Black && nextTurn.BlackTeamMpDelta[i].Reason == (int)ChangeMpReason.Vacuum)
+                if (turn == TeamType.Black && nextTurn.BlackTeamMpDelta[i].Reason == (int)ChangeMpReason.AliveMonsterBonus)
                 {
                     totalVacuumDelta += nextTurn.BlackTeamMpDelta[i].Delta;
                 }
@@ -148,7 +149,7 @@ namespace Game.Controllers
                     EventSystem.Instance.SendMessage(EventAttributeType.OnChangeMp, param);
                 }
 
-                if (turn == TeamType.White && nextTurn.WhiteTeamMpDelta[i].Reason == (int)ChangeMpReason.Vacuum)
+                if (turn == TeamType.White && nextTurn.WhiteTeamMpDelta[i].Reason == (int)ChangeMpReason.AliveMonsterBonus)
                 {
                     totalVacuumDelta += nextTurn.WhiteTeamMpDelta[i].Delta;
                 }
@@ -281,9 +282,9 @@ namespace Game.Controllers
         [BindMessage]
         public void OnChangeHp(ChangeHp changeHp)
         {
-            if (changeHp.Reason == (int)ChangeHpReason.NoHealthDamage)
+            if (changeHp.Reason == (int)ChangeHpReason.TimeOver)
             {
-                // Only NoHealthDamage is handled, and it uses the first entry only, so DeltaHps
+                // Only TimeOver is handled, and it uses the first entry only, so DeltaHps
                 // must not be empty.
                 _arenaEntity.TimeOver(changeHp.DeltaHps[0].DeltaHp);
             }

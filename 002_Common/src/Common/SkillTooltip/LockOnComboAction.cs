@@ -17,7 +17,7 @@ namespace Common.SkillTooltip {
         private BuffInfo _buffInfo;
 
         private List<int> _monsterIds;
-        private Logger _logger = LogManager.GetCurrentClassLogger();
+        private Common.NLog.Logger _logger = LogManager.GetCurrentClassLogger();
 
         /// <summary>
         /// The buff lookup runs once, at construction. If the buff table has no entry for BuffId,

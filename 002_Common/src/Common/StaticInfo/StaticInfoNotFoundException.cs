@@ -8,7 +8,7 @@ namespace Common.StaticInfo
     /// </summary>
     public class StaticInfoNotFoundException<T> : System.Exception
     {
-        Logger _logger = LogManager.GetCurrentClassLogger();
+        Common.NLog.Logger _logger = LogManager.GetCurrentClassLogger();
 
         public StaticInfoNotFoundException(string key)
             : base(String.Format("Type : {0} not found with key [{1}]", typeof(T).ToString(), key))

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Common.Locale;
+using Common.StaticData;
+using Common.StaticData.Actor;
+using Common.StaticInfo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("StaticInfo")]
+    public class StaticInfoTests : IDisposable
+    {
+        private const string Folder = "static_info_tests";
+
+        private static string FolderPath
+        {
+            get { return Path.Combine(AppContext.BaseDirectory, "Resources", Folder); }
+        }
+
+        private static void WriteResource(string file, string text)
+        {
+            Directory.CreateDirectory(FolderPath);
+            File.WriteAllText(Path.Combine(FolderPath, file), text);
+        }
+
+        private static string ActorTableJson(int hp, int secondId)
+        {
+            return "{\"items\":[{\"Id\":101,\"Level\":1,\"Hp\":" + hp + "},{\"Id\":" + secondId + ",\"Level\":1,\"Hp\":1}]}";
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(FolderPath))
+            {
+                Directory.Delete(FolderPath, true);
+            }
+
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
+
+        [Fact]
+        public void InitLikeGameManagerReadsRowsAndTextsFromTheShippedFiles()
+        {
+            StaticInfoManager.Instance.Init("static_data/common:", false, true, false);
+            MonoStaticInfoManager.Instance.Init("static_data/mono:", false, true, false);
+            LocaleManager.Instance.Init("static_data/locale:", "Supported.xml", false);
+            LocaleManager.Instance.SetLocale(SystemLanguage.Korean, false);
+
+            var slime = StaticInfoManager.Instance.ActorInfos[101];
+            Assert.Equal(Common.Types.ActorType.Monster, slime.Type);
+            Assert.Equal("슬라임", slime.CharacterName.GetValue());
+            Assert.Equal(SystemLanguage.Korean, LocaleManager.Instance.GetCurrentLocale());
+
+            Assert.Equal(100, StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
+            Assert.Equal(150, MonoStaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
+            Assert.Equal("effect:HitWall", StaticInfoManager.Instance.EffectInfo.HitWallEffectPath.GetValue().Visual);
+        }
+
+        [Fact]
+        public void MissingKeysAndFilesAreReportedAsTheLoadersDefine()
+        {
+            var table = new StaticTableInfo<IntegerKeyType, ActorTable>("Actors.json");
+            WriteResource("Actors.json", ActorTableJson(10, 102));
+            table.Init(Folder + ":");
+
+            Assert.False(table.IsExist(new IntegerKeyType(101, 2)));
+            Assert.Throws<StaticInfoNotFoundException<ActorTable>>(() => table.Get(new IntegerKeyType(101, 2)));
+            Assert.Equal("UI.NoSuchText", new LocaleType("UI.NoSuchText").GetValue());
+
+            var missing = new StaticInfo<int, MoveInfo>("NoSuchFile.xml");
+            Assert.Throws<ResourceLoadFailedException>(() => missing.Init(Folder + ":"));
+        }
+
+        [Fact]
+        public void RepeatedKeysFailAFirstLoad()
+        {
+            WriteResource("Repeated.json", ActorTableJson(10, 101));
+            var table = new StaticTableInfo<IntegerKeyType, ActorTable>("Repeated.json");
+            Assert.Throws<Exception>(() => table.Init(Folder + ":"));
+
+            WriteResource("Moves.xml", "<ArrayOfMoveInfo><MoveInfo><Id>1</Id></MoveInfo></ArrayOfMoveInfo>");
+            var moves = new StaticInfo<int, MoveInfo>("Moves.xml");
+            moves.Init(Folder + ":");
+            Assert.Throws<Exception>(() => moves.Init(Folder + ":", false, false, false));
+        }
+
+        [Fact]
+        public void ReloadKeepsTheStoredRowAndGivesItTheNewValues()
+        {
+            var table = new StaticTableInfo<IntegerKeyType, ActorTable>("Reload.json");
+            WriteResource("Reload.json", ActorTableJson(10, 102));
+            table.Init(Folder + ":");
+            var stored = table.Get(new IntegerKeyType(101, 1));
+
+            WriteResource("Reload.json", ActorTableJson(20, 103));
+            table.Init(Folder + ":", false, false, true);
+
+            Assert.Same(stored, table.Get(new IntegerKeyType(101, 1)));
+            Assert.Equal(20, stored.Hp);
+            Assert.True(table.IsExist(new IntegerKeyType(102, 1)));
+            Assert.True(table.IsExist(new IntegerKeyType(103, 1)));
+        }
+    }
+}

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Common.Types;
 using Common.StaticInfo;
-using Common.StaticData.Monster;
 
 /// <summary>
 /// Holds no behaviour.

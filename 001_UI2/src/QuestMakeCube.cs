@@ -8,7 +8,6 @@ using Net.WWW.Model;
 using UI2.Lobby;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = Events.Event;
 
 public class QuestMakeCube : MonoBehaviour
 {

@@ -3,6 +3,7 @@ using Cameras;
 using Common;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using DynamicInfo;
 using Effect;
 using Events;

@@ -2,6 +2,7 @@ using Dratavex.Network.Protocol;
 using Common;
 using Common.StaticInfo;
 using Common.Types;
+using TeamType = Common.Types.TeamType;
 using Controllers;
 using DynamicInfo;
 using Events;

@@ -1,0 +1,557 @@
+// Stand-in for the game's lobby server: plain HTTP on 127.0.0.1, answering the lobby's requests
+// in the shape of Net.WWW.Model and keeping every player's state in memory.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Common.Types;
+using Net.WWW;
+using Net.WWW.Information;
+using Net.WWW.Model;
+using Net.WWW.Model.Ranking;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Types;
+
+namespace LobbyServer
+{
+    public class LobbyServer
+    {
+        public const string VersionInfoPath = "/versions/version_info.json";
+        public const string CheckPath = "/check";
+        private static readonly TimeSpan SessionLifetime = TimeSpan.FromHours(1);
+        private static readonly TimeSpan MatchLifetime = TimeSpan.FromMinutes(30);
+
+        private delegate DefaultResponseModel PlayerApi(Player player, JObject body, string[] args);
+
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly string _gameServerAddress;
+        private readonly object _lock = new object();
+        private readonly Dictionary<long, Player> _players = new Dictionary<long, Player>();
+        private readonly Dictionary<string, PlayerApi> _playerApis;
+        private long _lastPid;
+
+        public LobbyServer(int port, string gameServerAddress)
+        {
+            BaseUrl = "http://127.0.0.1:" + port;
+            _gameServerAddress = gameServerAddress;
+            _listener.Prefixes.Add(BaseUrl + "/");
+            _playerApis = new Dictionary<string, PlayerApi>
+            {
+                { RestfulAPI.Lobby.GetSingleServer, (p, b, a) => new SingleServerModel { ServerUrl = _gameServerAddress } },
+                { RestfulAPI.Lobby.PlayerInfo, (p, b, a) => PlayerInfo(p) },
+                { RestfulAPI.Lobby.ChangeNick, ChangeNick },
+                { RestfulAPI.Lobby.UpdateDeck, UpdateDeck },
+                { RestfulAPI.Lobby.UpdateAllDeck, UpdateAllDeck },
+                { RestfulAPI.Lobby.SwapDeck, SwapDeck },
+                { RestfulAPI.Lobby.DeleteDeck, DeleteDeck },
+                { RestfulAPI.Lobby.UpdateCurrentDeck, UpdateCurrentDeck },
+                { RestfulAPI.Lobby.OpenCube, OpenCube },
+                { RestfulAPI.Lobby.MakeCube, MakeCube },
+                { RestfulAPI.Lobby.RefreshBattery, (p, b, a) => RefreshBattery(p) },
+                { RestfulAPI.Lobby.MonsterLevelUp, LevelUp },
+                { RestfulAPI.Lobby.SummonerSkillLevelUp, LevelUp },
+                { RestfulAPI.Lobby.CompleteMission, CompleteMission },
+                { RestfulAPI.Lobby.RewardCompletedMission, RewardCompletedMission },
+                { RestfulAPI.Lobby.RefreshPeriodicMission, (p, b, a) => p.GetPeriodicMission(int.Parse(a[1])) },
+                { RestfulAPI.Lobby.RewardPeriodicMission, RewardPeriodicMission },
+                { RestfulAPI.Lobby.ShopList, (p, b, a) => new ShopListResponseModel { List = new List<ShopListItem>(), Histories = p.Histories } },
+                { RestfulAPI.Lobby.ShopBuy, (p, b, a) => Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "no such shop entry") },
+                { RestfulAPI.Lobby.ShopCashBuy, (p, b, a) => Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "payment not received") },
+                { RestfulAPI.Lobby.StatusAds, (p, b, a) => new StatusAdsModel { LastReceive = p.AdsLastReceive } },
+                { RestfulAPI.Lobby.RewardAds, RewardAds },
+                { RestfulAPI.Lobby.LinkGooglePlay, (p, b, a) => Link(p, b, "google") },
+                { RestfulAPI.Lobby.LinkGameCenter, (p, b, a) => Link(p, b, "gamecenter") },
+                { RestfulAPI.Lobby.RefreshTierLeague, (p, b, a) => new RewardTierLeagueRankingModel { Elo = p.ArenaPoint } },
+                { RestfulAPI.Lobby.ReceiveVipGift, ReceiveVipGift },
+                { RestfulAPI.Lobby.PlayerProfile, PlayerProfile },
+                { RestfulAPI.Lobby.SubmitFeedback, (p, b, a) => new DefaultResponseModel() },
+                { RestfulAPI.Lobby.EnqueuePlayer, EnqueuePlayer },
+                { RestfulAPI.Lobby.DequeuePlayer, DequeuePlayer },
+                { RestfulAPI.Lobby.MakeMatchOrGet, MakeMatchOrGet },
+            };
+        }
+
+        public string BaseUrl { get; }
+
+        public void Start()
+        {
+            _listener.Start();
+            Task.Run(Listen);
+        }
+
+        public void Stop()
+        {
+            _listener.Close();
+        }
+
+        private async Task Listen()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await _listener.GetContextAsync();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+
+                Serve(context);
+            }
+        }
+
+        private void Serve(HttpListenerContext context)
+        {
+            string body;
+            using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+            {
+                body = reader.ReadToEnd();
+            }
+
+            var path = "/" + context.Request.Url.AbsolutePath.TrimStart('/');
+            object reply;
+            lock (_lock)
+            {
+                reply = Answer(path, string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body));
+            }
+
+            var response = context.Response;
+            if (reply == null)
+            {
+                response.StatusCode = 404;
+            }
+            else
+            {
+                var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
+                response.ContentType = "application/json";
+                response.ContentLength64 = bytes.Length;
+                response.OutputStream.Write(bytes, 0, bytes.Length);
+            }
+            response.Close();
+        }
+
+        private object Answer(string path, JObject body)
+        {
+            if (path == VersionInfoPath) return VersionInfos();
+            if (path == CheckPath) return new CheckInfo { CheckState = CheckInfo.CheckStateInfo.Pass };
+            if (path == RestfulAPI.Lobby.Login) return Login(body);
+            if (Match(RestfulAPI.Lobby.ListTierLeague, path) != null) return TierLeague();
+
+            foreach (var api in _playerApis)
+            {
+                var args = Match(api.Key, path);
+                if (args == null) continue;
+
+                Player player;
+                if (!_players.TryGetValue(long.Parse(args[0]), out player) || player.Session == null
+                    || player.Session.Key != (string)body["sessionKey"] || player.Session.TimeStamp < DateTime.UtcNow)
+                {
+                    return Error<DefaultResponseModel>(LobbyErrors.InvalidSession, "invalid session");
+                }
+                return api.Value(player, body, args);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gives the values of the template's {n} segments, or null when the path doesn't fit.
+        /// Literal segments compare without case, as the lobby writes "/Player" in one path.
+        /// </summary>
+        private static string[] Match(string template, string path)
+        {
+            var expected = template.Trim('/').Split('/');
+            var actual = path.Trim('/').Split('/');
+            if (expected.Length != actual.Length) return null;
+
+            var args = new List<string>();
+            for (int i = 0; i < expected.Length; ++i)
+            {
+                if (expected[i].StartsWith("{")) args.Add(actual[i]);
+                else if (!string.Equals(expected[i], actual[i], StringComparison.OrdinalIgnoreCase)) return null;
+            }
+            return args.ToArray();
+        }
+
+        private static T Error<T>(LobbyErrors error, string text) where T : DefaultResponseModel, new()
+        {
+            return new T { ErrorCode = error, ErrorText = text };
+        }
+
+        private List<VersionInfo> VersionInfos()
+        {
+            return new List<VersionInfo>
+            {
+                new VersionInfo
+                {
+                    Platform = "android",
+                    Versions = new List<string> { Constants.Version },
+                    Url = BaseUrl,
+                    AssetBundleUrl = BaseUrl + "/bundles",
+                    CheckUrl = BaseUrl + CheckPath,
+                },
+            };
+        }
+
+        /// <summary>
+        /// A login with no device id makes a new player and sends back the id made for it; a
+        /// known or new device id keeps its player. Every login gets a fresh session key.
+        /// </summary>
+        private LoginResultModel Login(JObject body)
+        {
+            var deviceId = (string)body["deviceId"];
+            string madeDeviceId = null;
+            if (string.IsNullOrEmpty(deviceId))
+            {
+                deviceId = madeDeviceId = Guid.NewGuid().ToString("N");
+            }
+
+            var player = _players.Values.FirstOrDefault(p => p.DeviceId == deviceId);
+            if (player == null)
+            {
+                player = new Player(++_lastPid, deviceId);
+                _players.Add(player.Pid, player);
+            }
+
+            if (body["Nickname"] != null) player.Info.Nickname = (string)body["Nickname"];
+            if (body["timezone"] != null) player.Info.Timezone = (int)body["timezone"];
+            if (body["country"] != null) player.Info.Country = (string)body["country"];
+
+            player.Session = new SessionKey { Key = Guid.NewGuid().ToString("N"), TimeStamp = DateTime.UtcNow + SessionLifetime };
+            return new LoginResultModel { oidAccount = player.Pid, deviceId = madeDeviceId, sessionKey = player.Session };
+        }
+
+        private LoginInfoModel PlayerInfo(Player p)
+        {
+            p.RefillBattery(DateTime.UtcNow);
+            return new LoginInfoModel
+            {
+                PlayerInfo = p.Info,
+                DynamicInfo = p.Dynamic,
+                MonsterList = p.Monsters.Values.ToList(),
+                DeckList = p.Decks,
+                DailyRewardInfo = p.DailyReward,
+                Battery = p.Battery,
+                EmptyCube = p.EmptyCube,
+                Achievement = new AchievementModel { numLevel = p.Numeric.Level, numElo = p.BestArenaPoint },
+                Cubes = p.Cubes,
+                ArenaPoint = p.ArenaPoint,
+                BestArenaPoint = p.BestArenaPoint,
+                CompletedMissions = p.CompletedMissions,
+                PeriodicMissions = p.PeriodicMissions.Values.ToList(),
+            };
+        }
+
+        private DefaultResponseModel ChangeNick(Player p, JObject body, string[] args)
+        {
+            var nick = (string)body["Nick"];
+            if (string.IsNullOrWhiteSpace(nick) || _players.Values.Any(o => o != p && o.Info.Nickname == nick))
+            {
+                var error = Error<ChangeNicknameModel>(LobbyErrors.InvalidNickname, "nickname refused");
+                error.Nick = p.Info.Nickname;
+                return error;
+            }
+
+            p.Info.Nickname = nick;
+            return new ChangeNicknameModel { Nick = nick };
+        }
+
+        private DefaultResponseModel UpdateDeck(Player p, JObject body, string[] args)
+        {
+            var deck = p.GetDeck(int.Parse(args[1]));
+            var slot = (int)body["SlotIndex"];
+            if (deck == null || !deck.SlotData.ContainsKey(slot)) return Error<DefaultResponseModel>(LobbyErrors.InternalError, "no such deck slot");
+
+            var slots = new Dictionary<int, int>(deck.SlotData) { [slot] = (int)body["MonsterId"] };
+            Player.SetDeckSlots(deck, slots);
+            return new DefaultResponseModel();
+        }
+
+        private DefaultResponseModel UpdateAllDeck(Player p, JObject body, string[] args)
+        {
+            var deck = p.GetDeck(int.Parse(args[1]));
+            var slots = body["MonsterList"]?.ToObject<Dictionary<int, int>>();
+            if (deck == null || slots == null || slots.Keys.Any(k => k < 1 || k > Player.DeckSlots))
+            {
+                return Error<DefaultResponseModel>(LobbyErrors.InternalError, "bad deck");
+            }
+
+            Player.SetDeckSlots(deck, slots);
+            return new DefaultResponseModel();
+        }
+
+        private DefaultResponseModel SwapDeck(Player p, JObject body, string[] args)
+        {
+            var deck = p.GetDeck(int.Parse(args[1]));
+            int slot1 = (int)body["slot1"], slot2 = (int)body["slot2"];
+            if (deck == null || !deck.SlotData.ContainsKey(slot1) || !deck.SlotData.ContainsKey(slot2))
+            {
+                return Error<DefaultResponseModel>(LobbyErrors.InternalError, "no such deck slot");
+            }
+
+            var slots = new Dictionary<int, int>(deck.SlotData) { [slot1] = deck.SlotData[slot2], [slot2] = deck.SlotData[slot1] };
+            Player.SetDeckSlots(deck, slots);
+            return new DefaultResponseModel();
+        }
+
+        private DefaultResponseModel DeleteDeck(Player p, JObject body, string[] args)
+        {
+            var deck = p.GetDeck(int.Parse(args[1]));
+            if (deck == null) return Error<DefaultResponseModel>(LobbyErrors.InternalError, "no such deck");
+
+            Player.SetDeckSlots(deck, deck.SlotData.ToDictionary(s => s.Key, s => s.Key == 1 ? s.Value : 0));
+            return new DefaultResponseModel();
+        }
+
+        private DefaultResponseModel UpdateCurrentDeck(Player p, JObject body, string[] args)
+        {
+            var deckNo = int.Parse(args[1]);
+            if (p.GetDeck(deckNo) == null) return Error<DefaultResponseModel>(LobbyErrors.InternalError, "no such deck");
+
+            p.Info.UsingDeck = deckNo;
+            return new DefaultResponseModel();
+        }
+
+        /// <summary>
+        /// Opens the oldest cube. The stand-in holds no cube tables, so a cube gives no monsters.
+        /// </summary>
+        private DefaultResponseModel OpenCube(Player p, JObject body, string[] args)
+        {
+            if (p.Cubes.Count == 0) return Error<OpenCubeResultModel>(LobbyErrors.InternalError, "no cube to open");
+
+            var cube = p.Cubes[0];
+            p.Cubes.RemoveAt(0);
+            return new OpenCubeResultModel
+            {
+                Type = CubeType.Random,
+                Grade = cube.Grade,
+                Level = cube.Level,
+                RewardList = new List<MonsterCapsuleModel>(),
+            };
+        }
+
+        /// <summary>
+        /// Making a cube of level n takes an empty cube and n batteries; with isUseJewel the
+        /// missing batteries are paid one jewel each.
+        /// </summary>
+        private DefaultResponseModel MakeCube(Player p, JObject body, string[] args)
+        {
+            var level = (int)body["amountLevel"];
+            var useJewel = (bool)body["isUseJewel"];
+            p.RefillBattery(DateTime.UtcNow);
+
+            var missing = Math.Max(0, level - p.Battery.count);
+            if (level < 1 || p.EmptyCube.count <= 0) return Error<MakeCubeResultModel>(LobbyErrors.InternalError, "cannot make cube");
+            if (missing > 0 && (!useJewel || p.Numeric.Jewel < missing)) return Error<MakeCubeResultModel>(LobbyErrors.NotEnoughBattery, "not enough battery");
+
+            p.Numeric.Jewel -= missing;
+            p.Battery.count -= level - missing;
+            p.EmptyCube.count--;
+            var grade = (ConsumeGrade)Math.Min(level, (int)ConsumeGrade.Diamond);
+            p.Cubes.Add(new CubeModel { Grade = grade, Level = level });
+
+            var mission = p.GetPeriodicMission((int)PeriodMissionType.MakeCube);
+            mission.completeCount++;
+            return new MakeCubeResultModel
+            {
+                Result = grade,
+                NumericPlayerInfo = p.Numeric,
+                EmptyCubeCount = p.EmptyCube.count,
+                PeriodicMission = mission,
+            };
+        }
+
+        private BatteryModel RefreshBattery(Player p)
+        {
+            p.RefillBattery(DateTime.UtcNow);
+            return new BatteryModel { count = p.Battery.count, maxCount = p.Battery.maxCount, lastReceive = p.Battery.lastReceive };
+        }
+
+        /// <summary>
+        /// A level-up takes one card of the monster (or skill) per current level; with isUseJewel
+        /// the missing cards are paid one jewel each.
+        /// </summary>
+        private DefaultResponseModel LevelUp(Player p, JObject body, string[] args)
+        {
+            var id = int.Parse(args[1]);
+            MonsterCapsuleModel monster;
+            if (!p.Monsters.TryGetValue(id, out monster)) return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "monster not owned");
+
+            var missing = Math.Max(0, monster.Level - monster.Count);
+            if (missing > 0 && (!(bool)body["isUseJewel"] || p.Numeric.Jewel < missing))
+            {
+                return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "not enough cards");
+            }
+
+            p.Numeric.Jewel -= missing;
+            monster.Count -= monster.Level - missing;
+            monster.Level++;
+            return new MonsterLevelUpResult
+            {
+                MonsterId = id,
+                MonsterCount = monster.Count,
+                MonsterLevel = monster.Level,
+                IsLevelUp = true,
+                NumericPlayerInfo = p.Numeric,
+            };
+        }
+
+        private DefaultResponseModel CompleteMission(Player p, JObject body, string[] args)
+        {
+            var id = int.Parse(args[1]);
+            if (p.CompletedMissions.ContainsKey(id)) return Error<DefaultResponseModel>(LobbyErrors.InternalError, "mission already completed");
+
+            p.CompletedMissions[id] = false;
+            return new DefaultResponseModel();
+        }
+
+        /// <summary>
+        /// Marks every completed, unrewarded mission rewarded. The stand-in holds no reward
+        /// tables, so the counts stay as they are (-1).
+        /// </summary>
+        private DefaultResponseModel RewardCompletedMission(Player p, JObject body, string[] args)
+        {
+            var ids = p.CompletedMissions.Where(m => !m.Value).Select(m => m.Key).ToList();
+            foreach (var id in ids) p.CompletedMissions[id] = true;
+            return new RewardMissionModel { Ids = ids, NumericPlayerInfo = p.Numeric, Elo = p.ArenaPoint };
+        }
+
+        private DefaultResponseModel RewardPeriodicMission(Player p, JObject body, string[] args)
+        {
+            var mission = p.GetPeriodicMission(int.Parse(args[1]));
+            if (mission.completeCount <= 0) return Error<RewardMissionModel>(LobbyErrors.InternalError, "nothing to reward");
+
+            mission.completeCount--;
+            mission.lastReceive = DateTime.UtcNow;
+            return new RewardMissionModel
+            {
+                Ids = new List<int> { mission.id },
+                NumericPlayerInfo = p.Numeric,
+                Elo = p.ArenaPoint,
+                PeriodicMission = mission,
+            };
+        }
+
+        private DefaultResponseModel RewardAds(Player p, JObject body, string[] args)
+        {
+            p.AdsLastReceive = DateTime.UtcNow;
+            return new RewardAdsModel { NumericPlayerInfo = p.Numeric, LastReceive = p.AdsLastReceive };
+        }
+
+        /// <summary>
+        /// Links the social account to this player when no other player holds it; otherwise
+        /// answers with the holder's device id and level so the client can offer to switch.
+        /// </summary>
+        private DefaultResponseModel Link(Player p, JObject body, string type)
+        {
+            var socialId = (string)body["playerId"];
+            if (string.IsNullOrEmpty(socialId)) return Error<LinkSocialResultModel>(LobbyErrors.InternalError, "no social id");
+
+            var holder = _players.Values.FirstOrDefault(o => o.Links.TryGetValue(type, out var id) && id == socialId);
+            if (holder != null && holder != p)
+            {
+                return new LinkSocialResultModel { link = false, playerId = socialId, deviceId = holder.DeviceId, level = holder.Numeric.Level };
+            }
+
+            p.Links[type] = socialId;
+            return new LinkSocialResultModel { link = true, playerId = socialId, deviceId = p.DeviceId, level = p.Numeric.Level };
+        }
+
+        private DefaultResponseModel ReceiveVipGift(Player p, JObject body, string[] args)
+        {
+            if (p.Dynamic.vipExpire <= DateTime.UtcNow) return Error<VipGiftModel>(LobbyErrors.InternalError, "not a vip");
+            if (!p.DailyReward.IsResetDaily(p.Info.Timezone) && p.DailyReward.paidVip) return Error<VipGiftModel>(LobbyErrors.InternalError, "gift already received");
+
+            p.DailyReward.paidVip = true;
+            p.DailyReward.dtmUpdatedDaily = DateTime.UtcNow;
+            return new VipGiftModel { DailyReward = p.DailyReward, NumericPlayerInfo = p.Numeric };
+        }
+
+        private DefaultResponseModel PlayerProfile(Player p, JObject body, string[] args)
+        {
+            Player other;
+            if (!_players.TryGetValue(long.Parse(args[1]), out other)) return Error<PlayerProfileModel>(LobbyErrors.InternalError, "no such player");
+
+            var deck = other.GetDeck(other.Info.UsingDeck);
+            return new PlayerProfileModel
+            {
+                Nickname = other.Info.Nickname,
+                Country = other.Info.Country,
+                SummonerId = deck.SummonerId,
+                ArenaPoint = other.ArenaPoint,
+                AccountLevel = other.Numeric.Level,
+                BestElo = other.BestArenaPoint,
+                CurrentDeck = new ProfileDeckInfo
+                {
+                    MonsterIds = deck.MonsterIds,
+                    SlotData = deck.SlotData,
+                    LevelData = deck.SlotData.ToDictionary(s => s.Key, s => other.Monsters.TryGetValue(s.Value, out var m) ? m.Level : 0),
+                },
+            };
+        }
+
+        /// <summary>
+        /// Rows of nickname, country and arena point, best first.
+        /// </summary>
+        private TierLeagueRankingModel TierLeague()
+        {
+            return new TierLeagueRankingModel
+            {
+                list = _players.Values.OrderByDescending(p => p.ArenaPoint)
+                    .Select(p => new List<string> { p.Pid.ToString(), p.Info.Nickname, p.Info.Country, p.ArenaPoint.ToString() })
+                    .ToList(),
+            };
+        }
+
+        private DefaultResponseModel EnqueuePlayer(Player p, JObject body, string[] args)
+        {
+            EloMatchType type;
+            if (!Enum.TryParse((string)body["KindMatch"], out type)) type = EloMatchType.Normal;
+
+            p.Match = null;
+            p.QueuedFor = type;
+            return new EnqueuePlayerResult { matchType = type };
+        }
+
+        private DefaultResponseModel DequeuePlayer(Player p, JObject body, string[] args)
+        {
+            p.QueuedFor = null;
+            if (p.Match != null) return new DequeuePlayerResult { status = EloMatchStatus.Matched, detail = p.Match };
+            return new DequeuePlayerResult { status = EloMatchStatus.Canceled };
+        }
+
+        /// <summary>
+        /// Gives the player's match, pairing two players queued for the same type on the way;
+        /// Pending while queued alone, Canceled when not queued at all. A match stands, for
+        /// reconnecting, until its timeout (Unix seconds).
+        /// </summary>
+        private DefaultResponseModel MakeMatchOrGet(Player p, JObject body, string[] args)
+        {
+            if (p.Match != null && p.Match.timeout < DateTimeOffset.UtcNow.ToUnixTimeSeconds()) p.Match = null;
+            if (p.Match == null && p.QueuedFor != null)
+            {
+                var other = _players.Values.FirstOrDefault(o => o != p && o.QueuedFor == p.QueuedFor);
+                if (other == null) return new MakeMatchOrGetResult { status = EloMatchStatus.Pending };
+
+                p.Match = other.Match = new MatchDetail
+                {
+                    token = Guid.NewGuid().ToString("N"),
+                    matchType = p.QueuedFor.Value,
+                    players = new[] { other.ToMatchPlayer(), p.ToMatchPlayer() },
+                    serverEndPoint = _gameServerAddress,
+                    timeout = DateTimeOffset.UtcNow.Add(MatchLifetime).ToUnixTimeSeconds(),
+                    firstTurnPid = other.Pid,
+                };
+                p.QueuedFor = other.QueuedFor = null;
+            }
+
+            if (p.Match == null) return new MakeMatchOrGetResult { status = EloMatchStatus.Canceled };
+            return new MakeMatchOrGetResult { status = EloMatchStatus.Matched, detail = p.Match };
+        }
+    }
+}

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Common.StaticData.Shop;
+using Common.StaticInfo;
 using Common.Types;
 using Net.WWW;
 using Net.WWW.Information;
@@ -32,6 +34,7 @@ namespace LobbyServer
         private readonly object _lock = new object();
         private readonly Dictionary<long, Player> _players = new Dictionary<long, Player>();
         private readonly Dictionary<string, PlayerApi> _playerApis;
+        private readonly HashSet<string> _receipts = new HashSet<string>();
         private long _lastPid;
 
         public LobbyServer(int port, string gameServerAddress)
@@ -58,9 +61,9 @@ namespace LobbyServer
                 { RestfulAPI.Lobby.RewardCompletedMission, RewardCompletedMission },
                 { RestfulAPI.Lobby.RefreshPeriodicMission, (p, b, a) => p.GetPeriodicMission(int.Parse(a[1])) },
                 { RestfulAPI.Lobby.RewardPeriodicMission, RewardPeriodicMission },
-                { RestfulAPI.Lobby.ShopList, (p, b, a) => new ShopListResponseModel { List = new List<ShopListItem>(), Histories = p.Histories } },
-                { RestfulAPI.Lobby.ShopBuy, (p, b, a) => Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "no such shop entry") },
-                { RestfulAPI.Lobby.ShopCashBuy, (p, b, a) => Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "payment not received") },
+                { RestfulAPI.Lobby.ShopList, (p, b, a) => new ShopListResponseModel { List = ShopList(), Histories = p.Histories } },
+                { RestfulAPI.Lobby.ShopBuy, (p, b, a) => ShopBuy(p, int.Parse(a[1]), (PaymentType)(int)b["paymentType"]) },
+                { RestfulAPI.Lobby.ShopCashBuy, ShopCashBuy },
                 { RestfulAPI.Lobby.StatusAds, (p, b, a) => new StatusAdsModel { LastReceive = p.AdsLastReceive } },
                 { RestfulAPI.Lobby.RewardAds, RewardAds },
                 { RestfulAPI.Lobby.LinkGooglePlay, (p, b, a) => Link(p, b, "google") },
@@ -79,6 +82,7 @@ namespace LobbyServer
 
         public void Start()
         {
+            StaticInfoManager.Instance.Init("static_data/common:");
             _listener.Start();
             Task.Run(Listen);
         }
@@ -434,6 +438,124 @@ namespace LobbyServer
                 NumericPlayerInfo = p.Numeric,
                 Elo = p.ArenaPoint,
                 PeriodicMission = mission,
+            };
+        }
+
+        private static IEnumerable<ProductInfo> Products => StaticInfoManager.Instance.ShopProductInfos.GetList();
+
+        /// <summary>
+        /// Every product of the design table, on the tab of what it gives: gold, elixir, jewels
+        /// (sold for cash), or anything else on the event tab.
+        /// </summary>
+        private static List<ShopListItem> ShopList()
+        {
+            return Products.Select(product => new ShopListItem
+            {
+                Id = product.Id,
+                ProductId = product.Id,
+                Order = product.Id,
+                Permanent = true,
+                TabType = product.GoldAmount > 0 ? ShopTabType.Gold
+                    : product.ElixirAmount > 0 ? ShopTabType.Elixir
+                    : product.JewelAmount > 0 ? ShopTabType.Jewel
+                    : ShopTabType.Event,
+                Events = new List<int> { 0 },
+            }).ToList();
+        }
+
+        private static DefaultResponseModel ShopBuy(Player p, int listId, PaymentType payType)
+        {
+            var product = Products.FirstOrDefault(x => x.Id == listId);
+            if (product == null || payType == PaymentType.Cash || !product.UsablePayTypes.Contains(payType))
+            {
+                return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "not for sale this way");
+            }
+
+            switch (payType)
+            {
+                case PaymentType.Gold:
+                    if (p.Numeric.Gold < product.GoldPrice) return Error<ShopBuyResponseModel>(LobbyErrors.NotEnoughGold, "not enough gold");
+                    break;
+                case PaymentType.Elixir:
+                    if (p.Numeric.Elixir < product.ElixirPrice) return Error<ShopBuyResponseModel>(LobbyErrors.NotEnoughElixir, "not enough elixir");
+                    break;
+                default:
+                    if (p.Numeric.Jewel < product.JewelPrice) return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "not enough jewel");
+                    break;
+            }
+
+            var history = BuyableHistory(p, product);
+            if (history == null) return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "buy limit reached");
+
+            p.Numeric.Gold -= payType == PaymentType.Gold ? product.GoldPrice : 0;
+            p.Numeric.Elixir -= payType == PaymentType.Elixir ? product.ElixirPrice : 0;
+            p.Numeric.Jewel -= payType == PaymentType.Jewel ? product.JewelPrice : 0;
+            return Grant(p, product, history);
+        }
+
+        /// <summary>
+        /// A cash product is granted once per store receipt; no receipt means the store took no
+        /// payment.
+        /// </summary>
+        private DefaultResponseModel ShopCashBuy(Player p, JObject body, string[] args)
+        {
+            var receipt = (string)body["receipt"];
+            var product = Products.FirstOrDefault(x => x.Id == (int?)body["listId"]);
+            if (string.IsNullOrEmpty(receipt) || _receipts.Contains(receipt)) return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "payment not received");
+            if (product == null || !product.UsablePayTypes.Contains(PaymentType.Cash)) return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "not for sale for cash");
+
+            var history = BuyableHistory(p, product);
+            if (history == null) return Error<ShopBuyResponseModel>(LobbyErrors.InternalError, "buy limit reached");
+
+            _receipts.Add(receipt);
+            return Grant(p, product, history);
+        }
+
+        /// <summary>
+        /// The player's history entry of the product, its count restarted when the last buy fell
+        /// in an earlier day, week or month of a limit of that kind; null when the limit is
+        /// reached.
+        /// </summary>
+        private static ShopHistoryItem BuyableHistory(Player p, ProductInfo product)
+        {
+            var now = DateTime.UtcNow;
+            var history = p.Histories.FirstOrDefault(h => h.numProductId == product.Id);
+            if (history == null)
+            {
+                history = new ShopHistoryItem { numProductId = product.Id, dtmUpdated = now };
+                p.Histories.Add(history);
+            }
+
+            var last = history.dtmUpdated;
+            bool newPeriod = product.BuyLimitType == BuyLimitType.Daily && last.Date != now.Date
+                || product.BuyLimitType == BuyLimitType.Weekly && last.Date.AddDays(-(int)last.DayOfWeek) != now.Date.AddDays(-(int)now.DayOfWeek)
+                || product.BuyLimitType == BuyLimitType.Monthly && (last.Year != now.Year || last.Month != now.Month);
+            if (newPeriod) history.numBuyCount = 0;
+
+            bool limited = product.BuyLimitType != BuyLimitType.Unknown && product.BuyLimitType != BuyLimitType.Unlimited;
+            return limited && history.numBuyCount >= product.BuyLimitCount ? null : history;
+        }
+
+        private static ShopBuyResponseModel Grant(Player p, ProductInfo product, ShopHistoryItem history)
+        {
+            p.Numeric.Gold += product.GoldAmount;
+            p.Numeric.Elixir += product.ElixirAmount;
+            p.Numeric.Jewel += product.JewelAmount;
+            for (int i = 0; i < product.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = product.CubeGrade, Level = 1 });
+            p.EmptyCube.count += product.EmptyCube;
+            p.Battery.count += product.Battery;
+            history.numBuyCount++;
+            history.dtmUpdated = DateTime.UtcNow;
+
+            return new ShopBuyResponseModel
+            {
+                ListId = product.Id,
+                ProductId = product.Id,
+                History = history,
+                NumericPlayerInfo = p.Numeric,
+                DynamicInfo = p.Dynamic,
+                Battery = product.Battery != 0 ? p.Battery.count : -1,
+                EmptyCube = product.EmptyCube != 0 ? p.EmptyCube.count : -1,
             };
         }
 

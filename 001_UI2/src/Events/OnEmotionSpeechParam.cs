@@ -6,9 +6,9 @@ namespace Events
     public class OnEmotionSpeechParam : EventParamType
     {
         public TeamType Team;
-        public EmotionStateInfo StateInfo;
+        public EmotionInfo.StateInfo StateInfo;
 
-        public OnEmotionSpeechParam(TeamType team, EmotionStateInfo stateInfo)
+        public OnEmotionSpeechParam(TeamType team, EmotionInfo.StateInfo stateInfo)
         {
             Team = team;
             StateInfo = stateInfo;

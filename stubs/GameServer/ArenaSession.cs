@@ -23,8 +23,8 @@ namespace GameServer
         private readonly Stream _stream;
         private long _pid;
         private ArenaInfo _arena;
-        private Common.Types.TeamType _currentTeam;
-        private readonly Dictionary<Common.Types.TeamType, int> _nextShooter = new Dictionary<Common.Types.TeamType, int>();
+        private TeamType _currentTeam;
+        private readonly Dictionary<TeamType, int> _nextShooter = new Dictionary<TeamType, int>();
 
         public ArenaSession(TcpClient client)
         {
@@ -62,11 +62,11 @@ namespace GameServer
                 case StartSingleArena _:
                 case ReservedMatch _:
                     _arena = CreateArena();
-                    Send(new TeamInfo { Team = Common.Types.TeamType.Black });
+                    Send(new TeamInfo { Team = TeamType.Black });
                     Send(_arena);
                     break;
                 case ArenaReady _:
-                    _currentTeam = Common.Types.TeamType.Black;
+                    _currentTeam = TeamType.Black;
                     Send(BeginTurn());
                     break;
                 case ShotInfo shot:
@@ -77,10 +77,10 @@ namespace GameServer
                     Send(BeginTurn());
                     break;
                 case Surrender _:
-                    Send(new ArenaResult { Won = Common.Types.TeamType.White });
+                    Send(new ArenaResult { Won = TeamType.White });
                     break;
                 case EndSingleArena end:
-                    Send(new ArenaResult { Won = end.IsCleared ? Common.Types.TeamType.Black : Common.Types.TeamType.White });
+                    Send(new ArenaResult { Won = end.IsCleared ? TeamType.Black : TeamType.White });
                     break;
             }
         }
@@ -138,14 +138,14 @@ namespace GameServer
             };
         }
 
-        private ArenaInfo.Types.TeamContext Team(Common.Types.TeamType team)
+        private ArenaInfo.Types.TeamContext Team(TeamType team)
         {
-            return team == Common.Types.TeamType.Black ? _arena.TeamBlack : _arena.TeamWhite;
+            return team == TeamType.Black ? _arena.TeamBlack : _arena.TeamWhite;
         }
 
-        private static Common.Types.TeamType Enemy(Common.Types.TeamType team)
+        private static TeamType Enemy(TeamType team)
         {
-            return team == Common.Types.TeamType.Black ? Common.Types.TeamType.White : Common.Types.TeamType.Black;
+            return team == TeamType.Black ? TeamType.White : TeamType.Black;
         }
 
         /// <summary>

@@ -24,17 +24,16 @@ namespace Dratavex.Network.Protocol {
     static ArenaResultReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChFBcmVuYVJlc3VsdC5wcm90bxobQ29tbW9uL1R5cGVzL1RlYW1UeXBlLnBy",
-            "b3RvIp4CCgtBcmVuYVJlc3VsdBIjCgN3b24YASABKA4yFi5Db21tb24uVHlw",
-            "ZXMuVGVhbVR5cGUSFgoOY29ubmVjdGlvbkxvc3QYAiABKAgSEAoIZWxvRGVs",
-            "dGEYAyABKAUSHwoXYWNoaWV2ZWREYW1hZ2VSYXRlQ291bnQYBCABKAUSIAoY",
-            "YWNoaWV2ZWREYW1hZ2VSYXRlRWxpeGlyGAUgASgFEhQKDHJld2FyZEVsaXhp",
-            "chgGIAEoBRISCgpyZXdhcmRHb2xkGAcgASgFEhsKE3Jld2FyZERpc2NDYXBz",
-            "dWxlSWQYCCABKAUSHgoWcmV3YXJkRGlzY0NhcHN1bGVDb3VudBgJIAEoBRIW",
-            "Cg5lbXB0eUN1YmVDb3VudBgKIAEoBUIcqgIZRHJhdGF2ZXguTmV0d29yay5Q",
-            "cm90b2NvbGIGcHJvdG8z"));
+            "ChFBcmVuYVJlc3VsdC5wcm90bxoOVGVhbVR5cGUucHJvdG8ikQIKC0FyZW5h",
+            "UmVzdWx0EhYKA3dvbhgBIAEoDjIJLlRlYW1UeXBlEhYKDmNvbm5lY3Rpb25M",
+            "b3N0GAIgASgIEhAKCGVsb0RlbHRhGAMgASgFEh8KF2FjaGlldmVkRGFtYWdl",
+            "UmF0ZUNvdW50GAQgASgFEiAKGGFjaGlldmVkRGFtYWdlUmF0ZUVsaXhpchgF",
+            "IAEoBRIUCgxyZXdhcmRFbGl4aXIYBiABKAUSEgoKcmV3YXJkR29sZBgHIAEo",
+            "BRIbChNyZXdhcmREaXNjQ2Fwc3VsZUlkGAggASgFEh4KFnJld2FyZERpc2ND",
+            "YXBzdWxlQ291bnQYCSABKAUSFgoOZW1wdHlDdWJlQ291bnQYCiABKAVCHKoC",
+            "GURyYXRhdmV4Lk5ldHdvcmsuUHJvdG9jb2xiBnByb3RvMw=="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::Common.Types.TeamTypeReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::Dratavex.Network.Protocol.TeamTypeReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Dratavex.Network.Protocol.ArenaResult), global::Dratavex.Network.Protocol.ArenaResult.Parser, new[]{ "Won", "ConnectionLost", "EloDelta", "AchievedDamageRateCount", "AchievedDamageRateElixir", "RewardElixir", "RewardGold", "RewardDiscCapsuleId", "RewardDiscCapsuleCount", "EmptyCubeCount" }, null, null, null, null)
           }));
@@ -98,10 +97,10 @@ namespace Dratavex.Network.Protocol {
 
     /// <summary>Field number for the "won" field.</summary>
     public const int WonFieldNumber = 1;
-    private global::Common.Types.TeamType won_ = global::Common.Types.TeamType.Black;
+    private global::Dratavex.Network.Protocol.TeamType won_ = global::Dratavex.Network.Protocol.TeamType.Black;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Common.Types.TeamType Won {
+    public global::Dratavex.Network.Protocol.TeamType Won {
       get { return won_; }
       set {
         won_ = value;
@@ -248,7 +247,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Won != global::Common.Types.TeamType.Black) hash ^= Won.GetHashCode();
+      if (Won != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Won.GetHashCode();
       if (ConnectionLost != false) hash ^= ConnectionLost.GetHashCode();
       if (EloDelta != 0) hash ^= EloDelta.GetHashCode();
       if (AchievedDamageRateCount != 0) hash ^= AchievedDamageRateCount.GetHashCode();
@@ -276,7 +275,7 @@ namespace Dratavex.Network.Protocol {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Won != global::Common.Types.TeamType.Black) {
+      if (Won != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Won);
       }
@@ -326,7 +325,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Won != global::Common.Types.TeamType.Black) {
+      if (Won != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Won);
       }
@@ -376,7 +375,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Won != global::Common.Types.TeamType.Black) {
+      if (Won != global::Dratavex.Network.Protocol.TeamType.Black) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Won);
       }
       if (ConnectionLost != false) {
@@ -418,7 +417,7 @@ namespace Dratavex.Network.Protocol {
       if (other == null) {
         return;
       }
-      if (other.Won != global::Common.Types.TeamType.Black) {
+      if (other.Won != global::Dratavex.Network.Protocol.TeamType.Black) {
         Won = other.Won;
       }
       if (other.ConnectionLost != false) {
@@ -464,7 +463,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            Won = (global::Common.Types.TeamType) input.ReadEnum();
+            Won = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 16: {
@@ -519,7 +518,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            Won = (global::Common.Types.TeamType) input.ReadEnum();
+            Won = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 16: {

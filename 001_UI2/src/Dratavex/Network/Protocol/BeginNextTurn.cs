@@ -24,22 +24,22 @@ namespace Dratavex.Network.Protocol {
     static BeginNextTurnReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChNCZWdpbk5leHRUdXJuLnByb3RvGhtDb21tb24vVHlwZXMvVGVhbVR5cGUu",
-            "cHJvdG8aGVRlYW1TZXJpYWxUdXJuUGFpcnMucHJvdG8aEFNob3RSZXN1bHQu",
-            "cHJvdG8i4QMKDUJlZ2luTmV4dFR1cm4SLwoPY3VycmVudFR1cm5UZWFtGAEg",
-            "ASgOMhYuQ29tbW9uLlR5cGVzLlRlYW1UeXBlEhkKEWN1cnJlbnRUdXJuU2Vy",
-            "aWFsGAIgASgFEhQKDHV0Y1N0YXJ0VGltZRgDIAEoAxITCgtibGFja1RlYW1N",
-            "cBgEIAEoBRITCgt3aGl0ZVRlYW1NcBgFIAEoBRIwChBibGFja1RlYW1NcERl",
-            "bHRhGAYgAygLMhYuQmVnaW5OZXh0VHVybi5NcERlbHRhEjAKEHdoaXRlVGVh",
-            "bU1wRGVsdGEYByADKAsyFi5CZWdpbk5leHRUdXJuLk1wRGVsdGESHgoWbmV4",
-            "dFR1cm5DaGFuZ2VNcEFtb3VudBgIIAEoBRIuChByZXZpdmVSZW1haW5UdXJu",
-            "GAkgASgLMhQuVGVhbVNlcmlhbFR1cm5QYWlycxIsCg5zaG90UmVtYWluVHVy",
-            "bhgKIAEoCzIULlRlYW1TZXJpYWxUdXJuUGFpcnMSEwoLdHVyblNraXBwZWQY",
-            "CyABKAgSIwoOc2tpcFR1cm5SZXN1bHQYDCABKAsyCy5TaG90UmVzdWx0GigK",
-            "B01wRGVsdGESDQoFZGVsdGEYASABKAUSDgoGcmVhc29uGAIgASgFQhyqAhlE",
-            "cmF0YXZleC5OZXR3b3JrLlByb3RvY29sYgZwcm90bzM="));
+            "ChNCZWdpbk5leHRUdXJuLnByb3RvGg5UZWFtVHlwZS5wcm90bxoZVGVhbVNl",
+            "cmlhbFR1cm5QYWlycy5wcm90bxoQU2hvdFJlc3VsdC5wcm90byLUAwoNQmVn",
+            "aW5OZXh0VHVybhIiCg9jdXJyZW50VHVyblRlYW0YASABKA4yCS5UZWFtVHlw",
+            "ZRIZChFjdXJyZW50VHVyblNlcmlhbBgCIAEoBRIUCgx1dGNTdGFydFRpbWUY",
+            "AyABKAMSEwoLYmxhY2tUZWFtTXAYBCABKAUSEwoLd2hpdGVUZWFtTXAYBSAB",
+            "KAUSMAoQYmxhY2tUZWFtTXBEZWx0YRgGIAMoCzIWLkJlZ2luTmV4dFR1cm4u",
+            "TXBEZWx0YRIwChB3aGl0ZVRlYW1NcERlbHRhGAcgAygLMhYuQmVnaW5OZXh0",
+            "VHVybi5NcERlbHRhEh4KFm5leHRUdXJuQ2hhbmdlTXBBbW91bnQYCCABKAUS",
+            "LgoQcmV2aXZlUmVtYWluVHVybhgJIAEoCzIULlRlYW1TZXJpYWxUdXJuUGFp",
+            "cnMSLAoOc2hvdFJlbWFpblR1cm4YCiABKAsyFC5UZWFtU2VyaWFsVHVyblBh",
+            "aXJzEhMKC3R1cm5Ta2lwcGVkGAsgASgIEiMKDnNraXBUdXJuUmVzdWx0GAwg",
+            "ASgLMgsuU2hvdFJlc3VsdBooCgdNcERlbHRhEg0KBWRlbHRhGAEgASgFEg4K",
+            "BnJlYXNvbhgCIAEoBUIcqgIZRHJhdGF2ZXguTmV0d29yay5Qcm90b2NvbGIG",
+            "cHJvdG8z"));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::Common.Types.TeamTypeReflection.Descriptor, global::Dratavex.Network.Protocol.TeamSerialTurnPairsReflection.Descriptor, global::Dratavex.Network.Protocol.ShotResultReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::Dratavex.Network.Protocol.TeamTypeReflection.Descriptor, global::Dratavex.Network.Protocol.TeamSerialTurnPairsReflection.Descriptor, global::Dratavex.Network.Protocol.ShotResultReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Dratavex.Network.Protocol.BeginNextTurn), global::Dratavex.Network.Protocol.BeginNextTurn.Parser, new[]{ "CurrentTurnTeam", "CurrentTurnSerial", "UtcStartTime", "BlackTeamMp", "WhiteTeamMp", "BlackTeamMpDelta", "WhiteTeamMpDelta", "NextTurnChangeMpAmount", "ReviveRemainTurn", "ShotRemainTurn", "TurnSkipped", "SkipTurnResult" }, null, null, null, new pbr::GeneratedClrTypeInfo[] { new pbr::GeneratedClrTypeInfo(typeof(global::Dratavex.Network.Protocol.BeginNextTurn.Types.MpDelta), global::Dratavex.Network.Protocol.BeginNextTurn.Types.MpDelta.Parser, new[]{ "Delta", "Reason" }, null, null, null, null)})
           }));
@@ -105,10 +105,10 @@ namespace Dratavex.Network.Protocol {
 
     /// <summary>Field number for the "currentTurnTeam" field.</summary>
     public const int CurrentTurnTeamFieldNumber = 1;
-    private global::Common.Types.TeamType currentTurnTeam_ = global::Common.Types.TeamType.Black;
+    private global::Dratavex.Network.Protocol.TeamType currentTurnTeam_ = global::Dratavex.Network.Protocol.TeamType.Black;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Common.Types.TeamType CurrentTurnTeam {
+    public global::Dratavex.Network.Protocol.TeamType CurrentTurnTeam {
       get { return currentTurnTeam_; }
       set {
         currentTurnTeam_ = value;
@@ -279,7 +279,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (CurrentTurnTeam != global::Common.Types.TeamType.Black) hash ^= CurrentTurnTeam.GetHashCode();
+      if (CurrentTurnTeam != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= CurrentTurnTeam.GetHashCode();
       if (CurrentTurnSerial != 0) hash ^= CurrentTurnSerial.GetHashCode();
       if (UtcStartTime != 0L) hash ^= UtcStartTime.GetHashCode();
       if (BlackTeamMp != 0) hash ^= BlackTeamMp.GetHashCode();
@@ -309,7 +309,7 @@ namespace Dratavex.Network.Protocol {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (CurrentTurnTeam != global::Common.Types.TeamType.Black) {
+      if (CurrentTurnTeam != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) CurrentTurnTeam);
       }
@@ -361,7 +361,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (CurrentTurnTeam != global::Common.Types.TeamType.Black) {
+      if (CurrentTurnTeam != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) CurrentTurnTeam);
       }
@@ -413,7 +413,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (CurrentTurnTeam != global::Common.Types.TeamType.Black) {
+      if (CurrentTurnTeam != global::Dratavex.Network.Protocol.TeamType.Black) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) CurrentTurnTeam);
       }
       if (CurrentTurnSerial != 0) {
@@ -457,7 +457,7 @@ namespace Dratavex.Network.Protocol {
       if (other == null) {
         return;
       }
-      if (other.CurrentTurnTeam != global::Common.Types.TeamType.Black) {
+      if (other.CurrentTurnTeam != global::Dratavex.Network.Protocol.TeamType.Black) {
         CurrentTurnTeam = other.CurrentTurnTeam;
       }
       if (other.CurrentTurnSerial != 0) {
@@ -514,7 +514,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            CurrentTurnTeam = (global::Common.Types.TeamType) input.ReadEnum();
+            CurrentTurnTeam = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 16: {
@@ -586,7 +586,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            CurrentTurnTeam = (global::Common.Types.TeamType) input.ReadEnum();
+            CurrentTurnTeam = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 16: {

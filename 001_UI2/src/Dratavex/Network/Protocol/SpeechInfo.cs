@@ -24,12 +24,12 @@ namespace Dratavex.Network.Protocol {
     static SpeechInfoReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "ChBTcGVlY2hJbmZvLnByb3RvGhtDb21tb24vVHlwZXMvVGVhbVR5cGUucHJv",
-            "dG8iTwoKU3BlZWNoSW5mbxILCgNwaWQYASABKAMSJAoEdGVhbRgCIAEoDjIW",
-            "LkNvbW1vbi5UeXBlcy5UZWFtVHlwZRIOCgZzcGVlY2gYAyABKAVCHKoCGURy",
-            "YXRhdmV4Lk5ldHdvcmsuUHJvdG9jb2xiBnByb3RvMw=="));
+            "ChBTcGVlY2hJbmZvLnByb3RvGg5UZWFtVHlwZS5wcm90byJCCgpTcGVlY2hJ",
+            "bmZvEgsKA3BpZBgBIAEoAxIXCgR0ZWFtGAIgASgOMgkuVGVhbVR5cGUSDgoG",
+            "c3BlZWNoGAMgASgFQhyqAhlEcmF0YXZleC5OZXR3b3JrLlByb3RvY29sYgZw",
+            "cm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::Common.Types.TeamTypeReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::Dratavex.Network.Protocol.TeamTypeReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Dratavex.Network.Protocol.SpeechInfo), global::Dratavex.Network.Protocol.SpeechInfo.Parser, new[]{ "Pid", "Team", "Speech" }, null, null, null, null)
           }));
@@ -98,10 +98,10 @@ namespace Dratavex.Network.Protocol {
 
     /// <summary>Field number for the "team" field.</summary>
     public const int TeamFieldNumber = 2;
-    private global::Common.Types.TeamType team_ = global::Common.Types.TeamType.Black;
+    private global::Dratavex.Network.Protocol.TeamType team_ = global::Dratavex.Network.Protocol.TeamType.Black;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Common.Types.TeamType Team {
+    public global::Dratavex.Network.Protocol.TeamType Team {
       get { return team_; }
       set {
         team_ = value;
@@ -146,7 +146,7 @@ namespace Dratavex.Network.Protocol {
     public override int GetHashCode() {
       int hash = 1;
       if (Pid != 0L) hash ^= Pid.GetHashCode();
-      if (Team != global::Common.Types.TeamType.Black) hash ^= Team.GetHashCode();
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Team.GetHashCode();
       if (Speech != 0) hash ^= Speech.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
@@ -170,7 +170,7 @@ namespace Dratavex.Network.Protocol {
         output.WriteRawTag(8);
         output.WriteInt64(Pid);
       }
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(16);
         output.WriteEnum((int) Team);
       }
@@ -192,7 +192,7 @@ namespace Dratavex.Network.Protocol {
         output.WriteRawTag(8);
         output.WriteInt64(Pid);
       }
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(16);
         output.WriteEnum((int) Team);
       }
@@ -213,7 +213,7 @@ namespace Dratavex.Network.Protocol {
       if (Pid != 0L) {
         size += 1 + pb::CodedOutputStream.ComputeInt64Size(Pid);
       }
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Team);
       }
       if (Speech != 0) {
@@ -234,7 +234,7 @@ namespace Dratavex.Network.Protocol {
       if (other.Pid != 0L) {
         Pid = other.Pid;
       }
-      if (other.Team != global::Common.Types.TeamType.Black) {
+      if (other.Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         Team = other.Team;
       }
       if (other.Speech != 0) {
@@ -260,7 +260,7 @@ namespace Dratavex.Network.Protocol {
             break;
           }
           case 16: {
-            Team = (global::Common.Types.TeamType) input.ReadEnum();
+            Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 24: {
@@ -287,7 +287,7 @@ namespace Dratavex.Network.Protocol {
             break;
           }
           case 16: {
-            Team = (global::Common.Types.TeamType) input.ReadEnum();
+            Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
           case 24: {

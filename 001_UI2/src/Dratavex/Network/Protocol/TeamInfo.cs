@@ -24,11 +24,11 @@ namespace Dratavex.Network.Protocol {
     static TeamInfoReflection() {
       byte[] descriptorData = global::System.Convert.FromBase64String(
           string.Concat(
-            "Cg5UZWFtSW5mby5wcm90bxobQ29tbW9uL1R5cGVzL1RlYW1UeXBlLnByb3Rv",
-            "IjAKCFRlYW1JbmZvEiQKBHRlYW0YASABKA4yFi5Db21tb24uVHlwZXMuVGVh",
-            "bVR5cGVCHKoCGURyYXRhdmV4Lk5ldHdvcmsuUHJvdG9jb2xiBnByb3RvMw=="));
+            "Cg5UZWFtSW5mby5wcm90bxoOVGVhbVR5cGUucHJvdG8iIwoIVGVhbUluZm8S",
+            "FwoEdGVhbRgBIAEoDjIJLlRlYW1UeXBlQhyqAhlEcmF0YXZleC5OZXR3b3Jr",
+            "LlByb3RvY29sYgZwcm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
-          new pbr::FileDescriptor[] { global::Common.Types.TeamTypeReflection.Descriptor, },
+          new pbr::FileDescriptor[] { global::Dratavex.Network.Protocol.TeamTypeReflection.Descriptor, },
           new pbr::GeneratedClrTypeInfo(null, null, new pbr::GeneratedClrTypeInfo[] {
             new pbr::GeneratedClrTypeInfo(typeof(global::Dratavex.Network.Protocol.TeamInfo), global::Dratavex.Network.Protocol.TeamInfo.Parser, new[]{ "Team" }, null, null, null, null)
           }));
@@ -83,10 +83,10 @@ namespace Dratavex.Network.Protocol {
 
     /// <summary>Field number for the "team" field.</summary>
     public const int TeamFieldNumber = 1;
-    private global::Common.Types.TeamType team_ = global::Common.Types.TeamType.Black;
+    private global::Dratavex.Network.Protocol.TeamType team_ = global::Dratavex.Network.Protocol.TeamType.Black;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public global::Common.Types.TeamType Team {
+    public global::Dratavex.Network.Protocol.TeamType Team {
       get { return team_; }
       set {
         team_ = value;
@@ -116,7 +116,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public override int GetHashCode() {
       int hash = 1;
-      if (Team != global::Common.Types.TeamType.Black) hash ^= Team.GetHashCode();
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Team.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -135,7 +135,7 @@ namespace Dratavex.Network.Protocol {
     #if !GOOGLE_PROTOBUF_REFSTRUCT_COMPATIBILITY_MODE
       output.WriteRawMessage(this);
     #else
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Team);
       }
@@ -149,7 +149,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     void pb::IBufferMessage.InternalWriteTo(ref pb::WriteContext output) {
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         output.WriteRawTag(8);
         output.WriteEnum((int) Team);
       }
@@ -163,7 +163,7 @@ namespace Dratavex.Network.Protocol {
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public int CalculateSize() {
       int size = 0;
-      if (Team != global::Common.Types.TeamType.Black) {
+      if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Team);
       }
       if (_unknownFields != null) {
@@ -178,7 +178,7 @@ namespace Dratavex.Network.Protocol {
       if (other == null) {
         return;
       }
-      if (other.Team != global::Common.Types.TeamType.Black) {
+      if (other.Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         Team = other.Team;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -197,7 +197,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, input);
             break;
           case 8: {
-            Team = (global::Common.Types.TeamType) input.ReadEnum();
+            Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
         }
@@ -216,7 +216,7 @@ namespace Dratavex.Network.Protocol {
             _unknownFields = pb::UnknownFieldSet.MergeFieldFrom(_unknownFields, ref input);
             break;
           case 8: {
-            Team = (global::Common.Types.TeamType) input.ReadEnum();
+            Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Events;
-using Net.EventUI; 
 using Net.WWW;
 using UnityEngine.UI;
 using Navigator.Info;

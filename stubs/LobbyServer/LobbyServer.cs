@@ -415,14 +415,27 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// Marks every completed, unrewarded mission rewarded. The stand-in holds no reward
-        /// tables, so the counts stay as they are (-1).
+        /// Pays every completed, unrewarded mission its row of the mission reward table.
         /// </summary>
         private DefaultResponseModel RewardCompletedMission(Player p, JObject body, string[] args)
         {
             var ids = p.CompletedMissions.Where(m => !m.Value).Select(m => m.Key).ToList();
-            foreach (var id in ids) p.CompletedMissions[id] = true;
-            return new RewardMissionModel { Ids = ids, NumericPlayerInfo = p.Numeric, Elo = p.ArenaPoint };
+            var result = new RewardMissionModel { Ids = ids, NumericPlayerInfo = p.Numeric, Elo = p.ArenaPoint, Cubes = new List<RewardCubeModel>() };
+            foreach (var id in ids)
+            {
+                p.CompletedMissions[id] = true;
+                if (!StaticInfoManager.Instance.MissionRewardInfos.Exist(id)) continue;
+
+                var reward = StaticInfoManager.Instance.MissionRewardInfos[id];
+                p.Numeric.Gold += reward.Gold;
+                p.Numeric.Elixir += reward.Elixir;
+                p.Numeric.Jewel += reward.Jewel;
+                for (int i = 0; i < reward.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = reward.CubeGrade, Level = reward.CubeLevel });
+                if (reward.CubeCount > 0) result.Cubes.Add(new RewardCubeModel { grade = reward.CubeGrade, level = reward.CubeLevel, count = reward.CubeCount });
+                if (reward.EmptyCube != 0) result.EmptyCube = p.EmptyCube.count += reward.EmptyCube;
+                if (reward.Battery != 0) result.Battery = p.Battery.count += reward.Battery;
+            }
+            return result;
         }
 
         private DefaultResponseModel RewardPeriodicMission(Player p, JObject body, string[] args)
@@ -559,8 +572,14 @@ namespace LobbyServer
             };
         }
 
+        /// <summary>
+        /// An ad pays the jewels of its reward row while AdsHelper counts a reward due.
+        /// </summary>
         private DefaultResponseModel RewardAds(Player p, JObject body, string[] args)
         {
+            if (AdsHelper.CalculateRewardableCount(p.AdsLastReceive) <= 0) return Error<RewardAdsModel>(LobbyErrors.IntervalError, "no ad reward due");
+
+            p.Numeric.Jewel += StaticInfoManager.Instance.AdsRewardInfos[(int)AdsRewardType.AdColony1].Jewel;
             p.AdsLastReceive = DateTime.UtcNow;
             return new RewardAdsModel { NumericPlayerInfo = p.Numeric, LastReceive = p.AdsLastReceive };
         }

@@ -10,7 +10,6 @@ using Xunit;
 
 namespace Game.Tests
 {
-    [Collection("StaticInfo")]
     public class LobbyNetTests : IDisposable
     {
         private readonly LobbyServer.LobbyServer _server;

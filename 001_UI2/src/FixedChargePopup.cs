@@ -1,9 +1,7 @@
 using UnityEngine;
 using Events;
-using Net.EventUI; 
 using Net.WWW;
 using UnityEngine.UI;
-using Navigator.Info;
 
 using UI2.Lobby;
 using Common.StaticData.MetaSystem;
@@ -14,7 +12,6 @@ using DynamicInfo;
 using Effect;
 using Net.WWW.Model;
 
-using UI2.Shop;
 
 /// <summary>
 /// Subscription popup showing remaining days and the daily gift, with the OK button claiming the

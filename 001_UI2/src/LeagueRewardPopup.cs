@@ -1,6 +1,5 @@
 using Common.StaticData;
 using Common.Types;
-using Environment;
 using UI2.Lobby;
 using UnityEngine;
 using UnityEngine.Assertions;

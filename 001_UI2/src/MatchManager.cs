@@ -1,5 +1,4 @@
 using Events;
-using Common.Job;
 using Common.StaticInfo;
 using Common.Types;
 using DynamicInfo;

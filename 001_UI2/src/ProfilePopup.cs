@@ -1,8 +1,5 @@
 using Events;
-using Common.Pc;
-using Common.SlothAPI;
 using DynamicInfo;
-using SlothAPI;
 using UI2.Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +10,6 @@ using Common.StaticInfo;
 using Common.StaticData;
 using Common.StaticData.Ranking;
 using Common.StaticData.Actor;
-using Common.StaticData.Actor.Monster;
 using Common.Types;
 
 

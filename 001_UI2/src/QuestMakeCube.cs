@@ -1,5 +1,4 @@
 using System;
-using Common.Constant;
 using Common.StaticData.Mission;
 using Common.StaticInfo;
 using Common.Types;

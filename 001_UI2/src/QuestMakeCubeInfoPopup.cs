@@ -1,4 +1,3 @@
-using Common.Constant;
 using Common.StaticInfo;
 using UI2.Lobby;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Common.Constant;
 using Common.StaticData.Mission;
 using Common.StaticInfo;
 using UI2.Lobby;

@@ -1,8 +1,5 @@
-using IxsarenPublisher;
 using System.Collections.Generic;
 using UI2.Common;
-using UI2.NetworkInfo;
-using UI2.Shop;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: touch and mouse input. This machine has neither a touch
-// screen nor a pointer the game reads, so no touch or button is ever down.
+// screen nor a pointer or keyboard the game reads, so no touch, button or key is ever down.
 namespace UnityEngine
 {
     public static class Input
@@ -22,5 +22,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButtonUp(int button) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
     }
 }

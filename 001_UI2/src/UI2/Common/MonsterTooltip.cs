@@ -11,7 +11,6 @@ using UI2.Lobby;
 using UI2.Lobby.Deck;
 using UI2.Lobby.Common;
 using UI2.Lobby.Models;
-using Re;
 using Net.WWW;
 using Utility;
 using Common.Types;

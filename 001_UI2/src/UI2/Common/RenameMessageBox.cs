@@ -1,5 +1,4 @@
 using System;
-using SlothAPI;
 using UnityEngine;
 using UnityEngine.UI;
 using Utility;

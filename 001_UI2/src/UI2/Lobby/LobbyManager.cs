@@ -1,8 +1,5 @@
 using Bgm;
 using Common;
-using Common.ClientData;
-using Common.Job;
-using Common.StaticData.Arena;
 using Common.StaticData.Cube;
 using Common.StaticData.Mission;
 using Common.StaticData.Ranking;
@@ -22,7 +19,6 @@ using UI2.Lobby.Common;
 using UI2.Lobby.Craft;
 using UI2.Lobby.Deck;
 using UI2.Lobby.Shop;
-using UI2.Shared.Tooltip;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Utility;

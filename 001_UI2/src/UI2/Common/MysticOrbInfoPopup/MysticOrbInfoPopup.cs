@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Events;
-using Common.Pc;
-using Common.SlothAPI;
-using SlothAPI;
 using UI2.Lobby;
 using UnityEngine;
 using UnityEngine.UI;

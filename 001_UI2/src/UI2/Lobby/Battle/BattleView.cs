@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using Common.StaticData.Game;
-using Common.StaticData.Quest;
 using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
@@ -9,8 +7,6 @@ using DynamicInfo;
 using Events;
 using Net.WWW;
 using Net.WWW.Model;
-using Schema.Game;
-using UI2.Inventory;
 using UI2.Lobby.Battle.View;
 using UI2.Mission;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UI2.Lobby.Craft.Model;
 using UnityEngine;
 using UnityEngine.UI;
 using Events;

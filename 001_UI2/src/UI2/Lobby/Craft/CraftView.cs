@@ -4,7 +4,6 @@ using Common.StaticInfo;
 using Common.Types;
 using UI2.Common;
 using UI2.Lobby.Battle.View;
-using IxsarenUI.Scene;
 using Common.StaticData;
 
 namespace UI2.Lobby.Craft

@@ -5,7 +5,6 @@ using Common.StaticData.Actor;
 using Common.StaticInfo;
 using DynamicInfo;
 using Events;
-using UI.LoadingScreen;
 using UI2.Common;
 using UI2.Lobby.Common;
 using UnityEngine;

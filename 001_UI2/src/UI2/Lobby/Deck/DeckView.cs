@@ -5,7 +5,6 @@ using Common;
 using Common.StaticData.Actor;
 using Common.StaticInfo;
 using DynamicInfo;
-using DynamicInfo.CollectionModel;
 using Events;
 using Net.WWW.Model;
 using UI2.Common;

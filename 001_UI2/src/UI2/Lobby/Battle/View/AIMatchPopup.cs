@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using Common.StaticInfo;
 using Common.StaticData.Mission;
 using Common.Types;
-using UI2.Indicator;
 using UnityEngine.EventSystems;
-using UI2.Inventory;
 
 namespace UI2.Lobby.Battle.View
 {

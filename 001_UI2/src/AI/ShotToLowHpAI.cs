@@ -36,7 +36,7 @@ namespace AI
 			var pressPos = Vector3.zero;
 			var shotMonster = actorContainer.CurrentTurnActor;
 
-			aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.Begin, pressPos);
+			aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.Press, pressPos);
 
 			yield return new WaitForSeconds(InputHandler.ChangeNotifyInterval);
 
@@ -61,13 +61,13 @@ namespace AI
 				// step moves 10 units.
 				dragDelta -= direction * dragSpeed;
 
-				aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.Move, dragDelta);
+				aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.Drag, dragDelta);
 
 				elapsedTime += InputHandler.ChangeNotifyInterval;
 				yield return new WaitForSeconds(InputHandler.ChangeNotifyInterval);
 			}
 
-			aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.End, dragDelta);
+			aiHandler?.OnShotInputChanged(shotMonster.Serial, Common.Types.SyncArrowState.Release, dragDelta);
 			// The release direction is minus the drag, which brings back the chosen direction.
 			aiHandler?.OnShotReleased((pressPos - dragDelta).normalized, 1f, Vector3.zero);
 		}

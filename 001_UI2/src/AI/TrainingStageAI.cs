@@ -207,7 +207,7 @@ namespace AI
         {
             Common.Types.SizeType mySize = shotOwner.Info.ActorInfo.PusingInfo.SizeType;
 
-            if (shotOwner.Info.ActorInfo.SlingActionInfoId == 0 && mySize != Common.Types.SizeType.Giant && mySize != Common.Types.SizeType.Legend)
+            if (shotOwner.Info.ActorInfo.SlingActionInfoId == 0 && mySize != Common.Types.SizeType.Large && mySize != Common.Types.SizeType.Extra_Large)
             {
                 return;
             }

@@ -10,7 +10,6 @@ using DG.Tweening;
 using Events;
 using Input;
 using Mission.Conditions;
-using UI;
 using UI2.Mission;
 using UnityEngine;
 using Utility;

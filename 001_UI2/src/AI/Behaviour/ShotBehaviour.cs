@@ -70,7 +70,7 @@ namespace AI.Behaviour
                 yield return new WaitForSeconds(UnityEngine.Random.Range(0.6f, 2f));
 
                 var pressPos = Vector3.zero;
-                _aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Begin, pressPos);
+                _aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Press, pressPos);
 
                 yield return new WaitForSeconds(InputHandler.ChangeNotifyInterval);
                 var totalTime = UnityEngine.Random.Range(0.6f, 1f);
@@ -89,7 +89,7 @@ namespace AI.Behaviour
 							pressPos -= randomDirection * dragSpeed;
 							elapsedTime += InputHandler.ChangeNotifyInterval;
 
-							_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Move, pressPos);
+							_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Drag, pressPos);
 							yield return new WaitForSeconds(InputHandler.ChangeNotifyInterval);
 						}
 
@@ -106,21 +106,21 @@ namespace AI.Behaviour
 				{
 					pressPos -= direction * 10f;
 					elapsedTime += InputHandler.ChangeNotifyInterval;
-					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Move, pressPos);
+					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Drag, pressPos);
 
 					yield return new WaitForSeconds(InputHandler.ChangeNotifyInterval);
 				}
 
 				if (realShot)
 				{
-					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.End, pressPos);
+					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Release, pressPos);
 					// The shot goes along the given direction while the drag trail points the
 					// other way.
 					_aiHandler.OnShotReleased(direction, 1f, Vector3.zero);
 				}
 				else
 				{
-					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.End, pressPos);
+					_aiHandler.OnShotInputChanged(shotOwner.Serial, Common.Types.SyncArrowState.Release, pressPos);
 					yield return new WaitForSeconds(UnityEngine.Random.Range(0.2f, 1.3f));
 				}
 			}

@@ -59,7 +59,7 @@ namespace AI.Behaviour
 
                 var targetSerial = 0;
                 // A passive skill, or one with no pickable actors, is sent with target serial 0.
-                if (skillInfo.InstantSkillType != InstantSkillType.Passive)
+                if (skillInfo.InstantSkillType != InstantSkillType.None)
                 {
                     var actors = Skill.SkillImpl.GetPickableActorsDefault(skillInfo, _actorContainer, _team);
                     if (actors.Count > 0)

@@ -153,7 +153,7 @@ namespace Mission.Conditions
 
         private void OnDamaged(Actor attacker, ActorBase defender, AttackType attackType)
         {
-            if (attackType != AttackType.AppliedWayBack || _isCleared)
+            if (attackType != AttackType.Normal || _isCleared)
                 return;
 
             _isCleared = true;

@@ -27,7 +27,7 @@ namespace Mission.Conditions
 
         private void OnEnemyDamaged(Actor attacker, ActorBase defender, AttackType type)
         {
-            if (type != AttackType.Combo)
+            if (type != AttackType.ComboAction)
                 return;
 
             // Unsubscribes from every target before clearing, so a later combo hit cannot clear

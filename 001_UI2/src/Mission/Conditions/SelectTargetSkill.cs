@@ -29,7 +29,7 @@ namespace Mission.Conditions
         {
             var skillResult = param as OnToggleSkillResultParam;
             // Failed or non-success toggles are ignored, and so is a success on another skill.
-            if (skillResult.Result != Common.Types.ToggleSkillResult.ToggleSucceed)
+            if (skillResult.Result != Common.Types.ToggleSkillResult.Select)
             {
                 return;
             }

@@ -212,7 +212,7 @@ namespace Mission.Conditions
                 shotMonster.GuideLineMonsterBoundCount, info.WallBoundCount, shotMonster.MaxGuideLineBoundCount, ApplyTouchActor);
 
             _hintGuideLine.Active(true);
-            _hintGuideLine.SetPosition(hitPositions, shotMonster.Info.MoveInfo.AttackSize);
+            _hintGuideLine.SetPosition(hitPositions, shotMonster.Info.MoveInfo.AttackSize, false);
         }
 
         /// <summary>

@@ -1,0 +1,8 @@
+namespace Mission
+{
+    public enum ConditionType
+    {
+        Normal,
+        OnlyFail,
+    }
+}

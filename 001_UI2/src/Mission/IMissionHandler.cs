@@ -1,0 +1,8 @@
+namespace Mission
+{
+    public interface IMissionHandler
+    {
+        void OnRequestReset(int stepIndex);
+        void OnRequestEndMission(bool isCleared);
+    }
+}

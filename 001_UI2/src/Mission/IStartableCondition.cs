@@ -1,0 +1,9 @@
+using System.Collections;
+
+namespace Mission
+{
+    public interface IStartableCondition
+    {
+        IEnumerator Start();
+    }
+}

@@ -7,6 +7,7 @@ namespace UnityEngine
     public enum HideFlags
     {
         None = 0,
-        HideInHierarchy = 1
+        HideInHierarchy = 1,
+        HideAndDontSave = 61
     }
 }

@@ -10,6 +10,8 @@ namespace UnityEngine.SceneManagement
     {
         private static readonly Queue<(string, LoadSceneMode)> _pending = new Queue<(string, LoadSceneMode)>();
         private static Scene _activeScene = new Scene(string.Empty);
+        private static int _queuedCount;
+        private static int _loadedCount;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
@@ -39,6 +41,17 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             _pending.Enqueue((sceneName, mode));
+            ++_queuedCount;
+        }
+
+        /// <summary>
+        /// Done once the load has taken effect, at the start of the next frame.
+        /// </summary>
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            LoadScene(sceneName, mode);
+            int count = _queuedCount;
+            return new AsyncOperation(() => _loadedCount >= count);
         }
 
         internal static void ProcessPendingLoad()
@@ -46,6 +59,7 @@ namespace UnityEngine.SceneManagement
             while (_pending.Count > 0)
             {
                 (string sceneName, LoadSceneMode mode) = _pending.Dequeue();
+                ++_loadedCount;
                 var scene = new Scene(sceneName);
                 if (mode == LoadSceneMode.Single)
                 {
@@ -65,6 +79,8 @@ namespace UnityEngine.SceneManagement
         internal static void ResetScenes()
         {
             _pending.Clear();
+            _queuedCount = 0;
+            _loadedCount = 0;
             _activeScene = new Scene(string.Empty);
             sceneLoaded = null;
             activeSceneChanged = null;

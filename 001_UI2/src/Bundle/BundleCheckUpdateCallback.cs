@@ -1,0 +1,4 @@
+namespace Bundle
+{
+    public delegate void BundleCheckUpdateCallback(string error, long size, string other);
+}

@@ -1,0 +1,4 @@
+namespace Bundle
+{
+    public delegate void BundleUpdateCallback(BundleUpdateProgressInfo progressInfo);
+}

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Common.Types;
 using Events;
+using Net.WWW.Model;
+using UI2.Lobby;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +20,28 @@ namespace Game.Tests
         public void Dispose()
         {
             EngineLoop.Reset();
+            typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        [Fact]
+        public void PlayerLevelSetOnTheLobbyModelReachesTheElixirMatchLockThatRegisteredItself()
+        {
+            var elixirLock = new GameObject("ElixirMatchLock").AddComponent<ElixirMatchLock>();
+            SetField(elixirLock, "_limitLevel", new GameObject("LimitLevel"));
+            SetField(elixirLock, "_notOpen", new GameObject("NotOpen"));
+            LobbyModel.Instance.PlayerInfo = new PlayerInfoModel { NumericPlayerInfo = new NumericPlayerInfoModel { Level = 1 } };
+            elixirLock.OnShow(true);
+            bool opened = false;
+            elixirLock.Open.AddListener(() => opened = true);
+
+            LobbyModel.Instance.NumericPlayerInfo = new NumericPlayerInfoModel { Level = 1 };
+            Assert.False(opened);
+
+            LobbyModel.Instance.NumericPlayerInfo = new NumericPlayerInfoModel { Level = 2 };
+            EngineLoop.RunFrame();
+
+            Assert.True(opened);
+            Assert.True(elixirLock == null);
         }
 
         [Fact]
@@ -50,6 +75,11 @@ namespace Game.Tests
 
             Assert.Same(param, Assert.Single(first.Received));
             Assert.Same(param, Assert.Single(second.Received));
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         private class DeadReceiver

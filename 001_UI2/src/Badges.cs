@@ -74,10 +74,10 @@ public class Badges : MonoBehaviour {
 
 	[Events.Event(Events.EventAttributeType.OnStatusAds)]
 	public void OnStatusAds(Events.OnStatusAdsParam param) {
-		if (param.Result.ErrorCode == Common.Types.ErrorCode.None) {
+		if (param.Result.ErrorCode == Types.LobbyErrors.Success) {
 			DateTime dtmLastReceive = param.Result.LastReceive;
 			// The reset time is last receive plus the configured refill interval.
-			_adResetTime = dtmLastReceive.AddSeconds(Common.StaticInfo.StaticInfoManager.Instance.AdsRewardInfos[Common.ADS_TYPE.ADS_TYPE_ADFUNMAX_REWARDED].RefillInterval);
+			_adResetTime = dtmLastReceive.AddSeconds(Common.StaticInfo.StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].RefillInterval);
 			_adCount = AdsHelper.CalculateRewardableCount(dtmLastReceive);
 			OnSetAdBadge();
 		}
@@ -90,9 +90,9 @@ public class Badges : MonoBehaviour {
 
 	[Events.Event(Events.EventAttributeType.OnRewardAds)]
 	public void OnRewardAds(Events.OnRewardAdsParam param) {
-		if (param.Result.ErrorCode == Common.Types.ErrorCode.None) {
+		if (param.Result.ErrorCode == Types.LobbyErrors.Success) {
 			DateTime dtmLastReceive = param.Result.LastReceive;
-			_adResetTime = dtmLastReceive.AddSeconds(Common.StaticInfo.StaticInfoManager.Instance.AdsRewardInfos[Common.ADS_TYPE.ADS_TYPE_ADFUNMAX_REWARDED].RefillInterval);
+			_adResetTime = dtmLastReceive.AddSeconds(Common.StaticInfo.StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].RefillInterval);
 			_adCount = AdsHelper.CalculateRewardableCount(dtmLastReceive);
 			OnSetAdBadge();
 		}
@@ -139,7 +139,7 @@ public class Badges : MonoBehaviour {
 	[Events.Event(Events.EventAttributeType.OnShopInfo)]
 	public void OnShopCashInfo(Events.OnShopInfoParam param) {
 		var list = param.Result.List;
-		int count = list == null ? 0 : list.FindAll(x => x.TabType == Common.Types.ShopTabType.Cash).Count;
+		int count = list == null ? 0 : list.FindAll(x => x.TabType == Common.Types.ShopTabType.Jewel).Count;
 		OnSetShopBadge(UI2.Lobby.Shop.Helper.GetActiveEventElements(list, param.Result.Histories, true) > 0);
 	}
 

@@ -143,7 +143,7 @@ public class BuyMessageBox : PopupController
                 // Equipment, like any other type without a case, leaves the path empty and the
                 // icon hidden.
                 break;
-            case PaymentType.Equipment:
+            case PaymentType.Unknown:
                 break;
         }
 

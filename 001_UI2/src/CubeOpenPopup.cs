@@ -181,11 +181,11 @@ public class CubeOpenPopup : PopupController
 
             // If items of both grades are present both flags are set, and the open motion checks
             // epic first.
-            if (element.Grade == MonsterGrade.EPIC)
+            if (element.Grade == MonsterGrade.Epic)
             {
                 isEpic = true;
             }
-            else if (element.Grade == MonsterGrade.LEGENDARY)
+            else if (element.Grade == MonsterGrade.Legendary)
             {
                 isLegendary = true;
             }
@@ -217,11 +217,11 @@ public class CubeOpenPopup : PopupController
             var element = go.GetComponent<UI2.Lobby.Common.CubeOpenPopupElement>();
             element.OnSetDataDummy(id, grades[i], list[i].Count, _points[i].transform.localPosition, i);
 
-            if (element.Grade == MonsterGrade.EPIC)
+            if (element.Grade == MonsterGrade.Epic)
             {
                 isEpic = true;
             }
-            else if (element.Grade == MonsterGrade.LEGENDARY)
+            else if (element.Grade == MonsterGrade.Legendary)
             {
                 isLegendary = true;
             }

@@ -376,7 +376,7 @@ public class OptionPopup : PopupController
             return;
         }
         Debug.Log("OnInputTypeChange value : " + value);
-        GameManager.Instance.UserConfig.InputType = (InputType)value;
+        GameManager.Instance.UserConfig.InputType = (Common.Types.InputType)value;
     }
 
     private void OnChangeSoundLanguage(int value)

@@ -119,7 +119,7 @@ public class ProfilePopup : PopupController
     {
 
         // Any server error closes the popup, so no partial profile is ever shown.
-        if (param.ProfileModel.ErrorCode != Net.WWW.ErrorMessageHandler.Errorcode.Success)
+        if (param.ProfileModel.ErrorCode != Types.LobbyErrors.Success)
         {
             Close();
             return;
@@ -135,7 +135,7 @@ public class ProfilePopup : PopupController
         var tierLeagueInfo = StaticInfoManager.Instance.GetTierLeagueInfo();
 
         ConsumeGrade grade = StaticInfoManager.Instance.GetTierLeagueGrade(elo);
-        if (grade != ConsumeGrade.None)
+        if (grade != ConsumeGrade.Unknown)
         {
             // The league badge prefab is named "League_" plus the grade. No badge is added when
             // the Elo has no grade.
@@ -145,7 +145,7 @@ public class ProfilePopup : PopupController
         }
 
         ConsumeGrade bestleagueGrade = StaticInfoManager.Instance.GetTierLeagueGrade(param.ProfileModel.BestElo);
-        if (bestleagueGrade != ConsumeGrade.None)
+        if (bestleagueGrade != ConsumeGrade.Unknown)
         {
             _bestElo.text = param.ProfileModel.BestElo.ToString();
 

@@ -85,7 +85,7 @@ public class QuestMakeCube : MonoBehaviour
             var model = periodicMissions[i];
             var info = StaticInfoManager.Instance.PeriodicMissionInfos[model.id];
 
-            if (info.Type != PeriodMissionType.Repeat)
+            if (info.Type != PeriodMissionType.MakeCube)
                 continue;
 
             SetModelInfo(model, info);

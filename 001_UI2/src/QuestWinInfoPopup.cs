@@ -84,7 +84,7 @@ public class QuestWinInfoPopup : MonoBehaviour
         // the result is the same however many there are, and nothing changes when there are none.
         foreach (var periodicMissionInfo in periodicMissionInfos)
         {
-            if (periodicMissionInfo.Type == Common.Types.PeriodMissionType.OneTime)
+            if (periodicMissionInfo.Type == Common.Types.PeriodMissionType.WinELOMatch)
             {
                 var winEloMatchReward      = StaticInfoManager.Instance.GetWinEloMatchRewards(mysticOrbLevel);
                 var completeEloMatchReward = StaticInfoManager.Instance.GetCompleteEloMatchRewards(mysticOrbLevel);

@@ -217,7 +217,7 @@ public class QuestWinRewardComplete : MonoBehaviour {
 		for (int i = 0; i < missions.Count; ++i) {
 			var model = missions[i];
 			var data = StaticInfoManager.Instance.PeriodicMissionInfos[model.id];
-			if (data.Type == Common.Types.PeriodMissionType.BattleWin) {
+			if (data.Type == Common.Types.PeriodMissionType.WinELOMatch) {
 				// A mission counts as completed for this cycle when both completeCount and
 				// remainCount are zero.
 				_isComplete = (model.completeCount == 0 && model.remainCount == 0);

@@ -61,6 +61,11 @@ namespace UnityEngine
             return WebUtility.UrlEncode(s);
         }
 
+        public static string EscapeURL(string s, System.Text.Encoding e)
+        {
+            return System.Web.HttpUtility.UrlEncode(s, e);
+        }
+
         public void Dispose()
         {
             _request.Dispose();

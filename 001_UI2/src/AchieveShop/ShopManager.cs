@@ -49,10 +49,10 @@ namespace AchieveShop
                 realProducts = new List<ShopListItem>(result.List);
                 // The ladder-set offer takes priority. The mystic orb pack is tried only when no
                 // ladder-set offer qualifies.
-                var addItem = PickAPeriodicProduct(hideList, result.Histories, ShopEventType.ProductAchievement_LTP_LadderSet, LocalAchievementType.TierLeague);
+                var addItem = PickAPeriodicProduct(hideList, result.Histories, ShopEventType.TierLeague, LocalAchievementType.TierLeague);
                 if(addItem == null)
                 {
-                    addItem = PickAPeriodicProduct(hideList, result.Histories, ShopEventType.ProductAchievement_LTP_MysticOrb_Pack, LocalAchievementType.MysticOrb);
+                    addItem = PickAPeriodicProduct(hideList, result.Histories, ShopEventType.MysticOrb, LocalAchievementType.MysticOrb);
                 }
 
                 if (addItem != null)
@@ -112,7 +112,7 @@ namespace AchieveShop
 
                         switch (eventType)
                         {
-                            case ShopEventType.ProductAchievement_LTP_LadderSet:
+                            case ShopEventType.TierLeague:
                                 // StringValue must name a ConsumeGrade member. A bad name throws
                                 // and is caught below, returning null for this event type.
                                 ConsumeGrade consumeGrade = (ConsumeGrade)Enum.Parse(typeof(ConsumeGrade), eventInfo.StringValue);
@@ -125,7 +125,7 @@ namespace AchieveShop
 
                                 return displayTierLeagueProduct;
                                 
-                            case ShopEventType.ProductAchievement_LTP_MysticOrb_Pack:
+                            case ShopEventType.MysticOrb:
                                 var displayMysticOrbProduct = GetDisplayMysticOrbProduct(
                                     hideList, histories, item, now, _achievementManager.Get(achievementType, eventInfo.IntValue));
                                 if (displayMysticOrbProduct == null)

@@ -66,7 +66,7 @@ namespace UI2.Common
             });
         }
 
-        public Button AddButton(string text, Action action, UIButton.ColorType colorType = UIButton.ColorType.Blue)
+        public Button AddButton(string text, Action action = null, UIButton.ColorType colorType = UIButton.ColorType.Blue)
         {
             var buttonObject = Instantiate(_buttonElement.gameObject);
             var _button = buttonObject.GetComponent<Button>();

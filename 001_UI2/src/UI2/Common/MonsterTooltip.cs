@@ -439,7 +439,7 @@ namespace UI2.Common
                 this._gradeField.color = grade.Color;
             }
 
-            if(_gradeImage != null && info.MonsterGrade != MonsterGrade.None)
+            if(_gradeImage != null && info.MonsterGrade != MonsterGrade.Unknown)
             {
                 this._gradeImage.color = grade.Color;
             }

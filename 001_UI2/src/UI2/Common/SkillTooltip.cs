@@ -444,7 +444,7 @@ namespace UI2.Common
             if (_gradeImage != null)
             {
                 // Skills of the Default grade keep the image's own color.
-                if (skillInfo.SkillGrade != MonsterGrade.Default)
+                if (skillInfo.SkillGrade != MonsterGrade.Common)
                 {
                     _gradeImage.color = gradeInfo.Color;
                 }
@@ -763,7 +763,7 @@ namespace UI2.Common
             }
 
             var needCost = 0;
-            var paymentType = PaymentType.Default;
+            var paymentType = PaymentType.Unknown;
             var numeric = LobbyModel.Instance.NumericPlayerInfo;
 
             if (isSummonerSkill)

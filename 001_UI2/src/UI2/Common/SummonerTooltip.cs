@@ -20,10 +20,25 @@ namespace UI2.Common
         public void OnShow(int id)
         {
             _summonerId = id;
-            SummonerModel summoner = DeckModel.Instance.GetSummoner(id);
-
             _skillTooltip.OnUseButtonClick += skillId => OnUseButtonClick(_summonerId);
-            _skillTooltip.OnShow(summoner.SummonerSkillId);
+            OnSetSkillInfo(false);
+        }
+
+        /// <summary>
+        /// Shows the summoner skill at its level now; with isHideNextLevel, without the next
+        /// level and the buttons.
+        /// </summary>
+        public void OnSetSkillInfo(bool isHideNextLevel)
+        {
+            SummonerModel summoner = DeckModel.Instance.GetSummoner(_summonerId);
+            if (isHideNextLevel)
+            {
+                _skillTooltip.OnShowLevelInfo(summoner.SummonerSkillId, DeckModel.Instance.GetSkill(summoner.SummonerSkillId).Level);
+            }
+            else
+            {
+                _skillTooltip.OnShow(summoner.SummonerSkillId);
+            }
         }
     }
 }

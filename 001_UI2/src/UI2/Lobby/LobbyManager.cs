@@ -127,7 +127,7 @@ namespace UI2.Lobby
 
             if (isShow)
             {
-                MysticOrbInfoPopup.MysticOrbInfoPopup.Instance.OnShow(true, LobbyModel.Instance.BestArenaPoint < param.LoginInfo.BestArenaPoint && LobbyModel.Instance.BestArenaPoint != -1);
+                UI2.Common.MysticOrbInfoPopup.MysticOrbInfoPopup.Instance.OnShow(true, LobbyModel.Instance.BestArenaPoint < param.LoginInfo.BestArenaPoint && LobbyModel.Instance.BestArenaPoint != -1);
             }
             // The best point is stored only after the comparisons above. Assigning it earlier
             // would make the "best increased" test always false.
@@ -175,7 +175,7 @@ namespace UI2.Lobby
         [Event(EventAttributeType.OnMonsterLevelUp)]
         public void OnMonsterLevelUp(OnMonsterLevelUpParam param)
         {
-            if (param.Result.ErrorCode == ErrorCode.Success)
+            if (param.Result.ErrorCode == LobbyErrors.Success)
             {
                 // The old level is compared before the model is overwritten. The flag is only ever
                 // set here, never cleared.
@@ -198,7 +198,7 @@ namespace UI2.Lobby
         [Event(EventAttributeType.OnMakeCube)]
         public void OnMakeCube(OnMakeCubeParam param)
         {
-            if (param.ErrorCode == ErrorCode.Success)
+            if (param.ErrorCode == LobbyErrors.Success)
             {
                 LobbyModel.Instance.NumericPlayerInfo = param.NumericPlayerInfo;
                 if(param.DailyRewardInfo != null)
@@ -223,7 +223,7 @@ namespace UI2.Lobby
         [Event(EventAttributeType.OnChangeNickName)]
         public void OnChangeNickName(OnChangeNickNameParam param)
         {
-            if (param.Result.ErrorCode == ErrorCode.Success)
+            if (param.Result.ErrorCode == LobbyErrors.Success)
             {
                 LobbyModel.Instance.Nickname = param.Result.Nick;
             }
@@ -269,7 +269,7 @@ namespace UI2.Lobby
                 MissionRewardInfo mission = StaticInfoManager.Instance.MissionRewardInfos[param.Result.Ids[i]];
                 switch (mission.Type)
                 {
-                    case MissionRewardType.GradeRewardCube:
+                    case MissionRewardType.AwardForLeague:
                         showTierLeague.Add(mission);
                         break;
                     case MissionRewardType.EloAchievementRewardCube:
@@ -327,7 +327,7 @@ namespace UI2.Lobby
         [Event(EventAttributeType.OnRewardAds)]        
         public void OnRewardAds(OnRewardAdsParam param)
         {
-            if (param.Result.ErrorCode == ErrorCode.Success)
+            if (param.Result.ErrorCode == LobbyErrors.Success)
             {
                 LobbyModel.Instance.NumericPlayerInfo = param.Result.NumericPlayerInfo;
             }
@@ -363,7 +363,7 @@ namespace UI2.Lobby
                 MissionRewardInfo missionRewardInfo = StaticInfoManager.Instance.MissionRewardInfos[param.MissionRewardId];
                 switch (missionRewardInfo.Type)
                 {
-                    case MissionRewardType.GradeRewardCube:
+                    case MissionRewardType.AwardForLeague:
                     case MissionRewardType.EloAchievementRewardCube:
                         LobbyModel.Instance.OpenCubeInfo.Add(param);
                         _lobbyHandler._OnCubeOpenPopupClosed();
@@ -373,7 +373,7 @@ namespace UI2.Lobby
                 }
             }
             
-            if (param.Errors == ErrorCode.Success)
+            if (param.Errors == LobbyErrors.Success)
             {
                 // The description is empty when the display id has no entry.
                 string desc = StaticInfoManager.Instance.CubeDisplayInfos.Exist(param.DisplayId) ? StaticInfoManager.Instance.CubeDisplayInfos[param.DisplayId].Description.GetValue() : string.Empty;
@@ -445,7 +445,7 @@ namespace UI2.Lobby
         [Event(EventAttributeType.OnReceiveVipGift)]        
         public void OnRewardAds(GenericEventParamType<VipGiftModel> param)
         {
-            if (param.Model.ErrorCode == ErrorCode.Success)
+            if (param.Model.ErrorCode == LobbyErrors.Success)
             {
                 LobbyModel.Instance.NumericPlayerInfo = param.Model.NumericPlayerInfo;
                 if (param.Model.DailyReward != null)

@@ -76,7 +76,7 @@ namespace UI2.Common.MysticOrbInfoPopup
             _element.gameObject.SetActive(false);
             ConsumeGrade grade = StaticInfoManager.Instance.GetTierLeagueGrade(_arenaPoint);
 
-            if (grade == ConsumeGrade.None)
+            if (grade == ConsumeGrade.Unknown)
             {
                 _nameField.text = Localizing.Instance.GetValue("UI.ArenaInfoWindow.Title"); ;
 

@@ -59,7 +59,7 @@ namespace UI2.Lobby.Battle
         [Event(EventAttributeType.OnChangeNickName)]
         public void OnChangeNickName(OnChangeNickNameParam param)
         {
-            if(param.Result.ErrorCode == global::Common.Types.NetError.NoError)
+            if(param.Result.ErrorCode == Types.LobbyErrors.Success)
                 _view.OnChangeNickName(param.Result.Nick);
         }
 
@@ -100,7 +100,7 @@ namespace UI2.Lobby.Battle
         [Event(EventAttributeType.OnReceiveVipGift)]
         public void OnReceiveVipGift(GenericEventParamType<VipGiftModel> param)
         {
-            if (param.Model.ErrorCode == global::Common.Types.NetError.NoError)
+            if (param.Model.ErrorCode == Types.LobbyErrors.Success)
                 _view.RefreshFixedChargeButtonState();
         }
     }

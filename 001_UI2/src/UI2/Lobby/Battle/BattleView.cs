@@ -221,7 +221,7 @@ namespace UI2.Lobby.Battle
                 _message.Append("\\n");
             }
 
-            var _messagebox = Common.MessageBox.Instance;
+            var _messagebox = UI2.Common.MessageBox.Instance;
             _messagebox.AddButton("Close", null, UIButton.ColorType.Blue);
             _messagebox.Open(_notice.title, _message.ToString());
         }
@@ -298,13 +298,13 @@ namespace UI2.Lobby.Battle
         [Event(EventAttributeType.OnShopBuy)]
         public void OnShopBuy(OnShopBuyParam param)
         {
-            if(param.Result.ErrorCode != global::Common.ErrorCode.None)
+            if(param.Result.ErrorCode != Types.LobbyErrors.Success)
                 return;
 
             ProductInfo _productInfo = StaticInfoManager.Instance.ShopProductInfos[param.Result.ProductId];
             // Only a successful purchase of a Fixed etc-product brings the charge button back.
             // EtcId 0 or below means the product is not an etc item.
-            if( _productInfo.EtcId > 0 && StaticInfoManager.Instance.EtcProductInfos[_productInfo.EtcId].Type == ShopEtcType.Fixed)
+            if( _productInfo.EtcId > 0 && StaticInfoManager.Instance.EtcProductInfos[_productInfo.EtcId].Type == ShopEtcType.Vip)
             {
                 _fixedChargeButton.gameObject.SetActive(true);
             }

@@ -3,10 +3,8 @@ using Net.WWW;
 using Net.WWW.Model;
 using UI2.InGame.View;
 using UnityEngine;
-using Utility = Utility;
 using System.Collections;
 using Common.NLog;
-using Types = Types;
 
 namespace UI2.Lobby.Battle
 {
@@ -137,7 +135,7 @@ namespace UI2.Lobby.Battle
         {
             Debug.Log(string.Format("[Result] ErrorCode : {0}", result.ErrorCode));
 
-            if(result.ErrorCode != global::Common.ErrorCode.None)
+            if(result.ErrorCode != global::Types.LobbyErrors.Success)
             {
                 return;
             }
@@ -172,7 +170,7 @@ namespace UI2.Lobby.Battle
             // Resets the retry count so the next queue starts at zero, which keeps the vibration
             // threshold per queue.
             _currentRetryCount = 0;
-            if (result.ErrorCode != global::Common.ErrorCode.None)
+            if (result.ErrorCode != global::Types.LobbyErrors.Success)
             {
                 if (result.status == Types.EloMatchStatus.Canceled)
                 {

@@ -86,7 +86,7 @@ namespace UI2.Lobby.Common
             // Drawing last keeps the growing item above its neighbours.
             transform.SetAsLastSibling();
 
-            if (_grade == MonsterGrade.EPIC)
+            if (_grade == MonsterGrade.Epic)
             {
                 var s = DOTween.Sequence();
                 s.Append(transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.12f).SetEase(Ease.OutExpo));
@@ -98,7 +98,7 @@ namespace UI2.Lobby.Common
                     OnShowCard();
                 });
             }
-            else if (_grade == MonsterGrade.LEGENDARY)
+            else if (_grade == MonsterGrade.Legendary)
             {
                 var s = DOTween.Sequence();
                 s.Append(transform.DOScale(new Vector3(1.7f, 1.7f, 1.7f), 0.12f).SetEase(Ease.InOutBounce));
@@ -129,7 +129,7 @@ namespace UI2.Lobby.Common
             _countText.gameObject.SetActive(true);
 
             // Open Effect
-            if (_grade == MonsterGrade.EPIC)
+            if (_grade == MonsterGrade.Epic)
             {
                 TapticManager.Impact(ImpactFeedback.Heavy);
 
@@ -140,7 +140,7 @@ namespace UI2.Lobby.Common
                     Utility.SingletonMonoBehaviour<EffectManager>.Instance.PlayUISound(StaticInfoManager.Instance.SoundInfo.OpenCardEpicSfxPath);
                 }
             }
-            else if (_grade == MonsterGrade.LEGENDARY)
+            else if (_grade == MonsterGrade.Legendary)
             {
                 TapticManager.Impact(ImpactFeedback.Heavy);
 

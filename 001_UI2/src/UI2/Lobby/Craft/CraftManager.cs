@@ -120,9 +120,9 @@ namespace UI2.Lobby.Craft
                 }
 
                 BuyMessageBox messageBox = BuyMessageBox.OnShow();
-                messageBox.AddButton(_needJewel.ToString(), PaymentType.JEWEL).onClick.AddListener(() =>
+                messageBox.AddButton(_needJewel.ToString(), PaymentType.Jewel).onClick.AddListener(() =>
                 {
-                    MakeCube(messageBox, PaymentType.JEWEL);
+                    MakeCube(messageBox, PaymentType.Jewel);
                 });
                 messageBox.OnSetMessage( Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughWindow.Title"), 
                                          Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughWindow.Description") + "\n" + builder.ToString());

@@ -106,7 +106,7 @@ namespace UI2.Lobby.Deck
             int level = param.Result.MonsterLevel;
             int count = param.Result.MonsterCount;
 
-            if (param.Result.ErrorCode == Errors.NoError)
+            if (param.Result.ErrorCode == Types.LobbyErrors.Success)
             {
                 ElementModel _currentElement = DeckModel.Instance.ElementList.Find(x => x.Id == monsterId);
 
@@ -181,7 +181,7 @@ namespace UI2.Lobby.Deck
             // never raise OnGetNewCard again.
             LobbyModel.Instance.TakeNewCard.Clear();
 
-            if (param.Errors == Errors.NoError)
+            if (param.Errors == Types.LobbyErrors.Success)
             {
                 List<ElementModel> updateElements = new List<ElementModel>();
                 for (int i = 0; i < param.RewardList.Count; i++)

@@ -582,7 +582,7 @@ namespace UI2.Lobby.Shop
                 case global::Common.Types.PaymentType.Jewel:
                     enough = OnCheckNotEnough(useType, product.JewelPrice);
                     break;
-                case global::Common.Types.PaymentType.MoneyBuy:
+                case global::Common.Types.PaymentType.Cash:
                     _shopManager.OnShopCashBuy(id);
                     return;
                 default:

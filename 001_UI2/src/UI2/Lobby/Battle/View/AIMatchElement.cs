@@ -96,7 +96,7 @@ namespace UI2.Lobby.Battle.View
 
             // The doubled-reward mark appears only if the newbie flag is set and this reward is an
             // EventBonus.
-            isNewbieBonus = isNewbieBonus && rewardInfo.Type == MissionRewardType.EventBonus;
+            isNewbieBonus = isNewbieBonus && rewardInfo.Type == MissionRewardType.NewbieDouble;
             if (rewardInfo.Elixir > 0)
             {
                 _rewardElixir.SetActive(true);

@@ -82,7 +82,7 @@ namespace UI2.Lobby.Battle.View
                 var open = false;
                 var openLevel = 0;
 
-                MissionInfo.ActivateCondition myosuCondition = itr.ActivateConditions.Find(c => c.Type == MissionActivateConditionType.MyosuLevel);
+                MissionInfo.ActivateCondition myosuCondition = itr.ActivateConditions.Find(c => c.Type == MissionActivateConditionType.BestMysticOrbLevel);
                 if( myosuCondition != null )
                 {
                     openLevel = int.Parse(myosuCondition.Param);

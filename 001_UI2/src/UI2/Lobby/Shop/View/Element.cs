@@ -90,7 +90,7 @@ namespace UI2.Lobby.Shop.View
                 count = this._info.ElixirAmount;
                 _price1.text = this._info.JewelPrice.ToString();
             }
-            else if (type == ShopTabType.Shop)
+            else if (type == ShopTabType.Gold)
             {
                 count = this._info.GoldAmount;
 

@@ -129,7 +129,7 @@ namespace UI2.Lobby.Shop.View
                     this._priceField.color = UIStaticInfo.Instance.JEWEL_LIGHT_COLOR;
                     break;
                 }
-                case PaymentType.CashKorea:
+                case PaymentType.Cash:
                 {
                     // Fallback text kept when ShopCashInfo is null or lacks this buy id.
                     string priceText = "$9999.99";
@@ -217,7 +217,7 @@ namespace UI2.Lobby.Shop.View
                 lackJewelMessageBox.Open(Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughJemWindow.Title"), Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughJemWindow.Description"));
                 return;
             }
-            if (paymentType == PaymentType.CashKorea) {
+            if (paymentType == PaymentType.Cash) {
                 this.OnBuy(this._buyId, paymentType);
             } else {
                 BuyMessageBox messageBox = BuyMessageBox.OnShow();

@@ -104,7 +104,7 @@ namespace UI2.Lobby.Shop.View
                     this._priceIcon.gameObject.SetActive(true);
                     break;
                 }
-                case PaymentType.CashKorea:
+                case PaymentType.Cash:
                 {
                     string priceText = "$9999.99";
                     if (LobbyModel.Instance.ShopCashInfo?.ContainsKey(this._buyId) == true)
@@ -204,7 +204,7 @@ namespace UI2.Lobby.Shop.View
                 lackJewelMessageBox.Open(Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughJemWindow.Title"), Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughJemWindow.Description"));
                 return;
             }
-            if (paymentType == PaymentType.CashKorea) {
+            if (paymentType == PaymentType.Cash) {
                 this.OnBuy(this._buyId, paymentType);
             } else {
                 BuyMessageBox messageBox = BuyMessageBox.OnShow();

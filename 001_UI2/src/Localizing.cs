@@ -1,6 +1,4 @@
 using Common.Locale;
-using global::Common.Data.Table;
-using global::Common.Graphql.InGameQuery;
 using global::Common.StaticInfo;
 using System;
 

@@ -14,6 +14,11 @@ namespace UnityEngine
             get { return Active.localUser; }
         }
 
+        public static void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
+        {
+            Active.LoadAchievementDescriptions(callback);
+        }
+
         public static void LoadAchievements(Action<IAchievement[]> callback)
         {
             Active.LoadAchievements(callback);

@@ -213,11 +213,11 @@ namespace Achievement
 
                 // Ids without static info are skipped, and only entries whose actor type is
                 // monster are counted.
-                if (Common.StaticInfo.StaticInfoManager.Instance.ActorInfos.GetInfos().ContainsKey(model.Id))
+                if (Common.StaticInfo.StaticInfoManager.Instance.ActorInfos.Exist(model.Id))
                 {
                     Common.StaticData.Actor.ActorInfo info = Common.StaticInfo.StaticInfoManager.Instance.ActorInfos[model.Id];
 
-                    if (info.Type == Common.Types.ActorType.monster)
+                    if (info.Type == Common.Types.ActorType.Monster)
                     {
                         ++monsterCount;
                     }
@@ -234,7 +234,7 @@ namespace Achievement
                     continue;
                 }
 
-                if (Common.StaticInfo.StaticInfoManager.Instance.SkillInfos.GetInfos().ContainsKey(model.Id))
+                if (Common.StaticInfo.StaticInfoManager.Instance.SkillInfos.Exist(model.Id))
                 {
                     ++skillCount;
                 }

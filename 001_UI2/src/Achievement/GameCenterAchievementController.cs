@@ -56,9 +56,9 @@ namespace Achievement
 
         public void LoadAchievements()
         {
-            Log(string.Format("{0}Try Load Achievements, user authenticated : {1}", LogPrefix, Social.localUser.authenticated));
+            Log(string.Format("{0}Try Load Achievements, user authenticated : {1}", LogPrefix, UnityEngine.Social.localUser.authenticated));
 
-            Social.LoadAchievementDescriptions(delegate (IAchievementDescription[] descriptions)
+            UnityEngine.Social.LoadAchievementDescriptions(delegate (IAchievementDescription[] descriptions)
             {
                 Log(string.Format("{0}AchievementDescription list :", LogPrefix));
 
@@ -69,7 +69,7 @@ namespace Achievement
                 }
             });
 
-            Social.LoadAchievements(delegate (IAchievement[] achievements)
+            UnityEngine.Social.LoadAchievements(delegate (IAchievement[] achievements)
             {
                 Log(string.Format("{0}Achievement list :", LogPrefix));
 
@@ -101,7 +101,7 @@ namespace Achievement
 
         public void ShowAchievementBoard()
         {
-            Social.ShowAchievementsUI();
+            UnityEngine.Social.ShowAchievementsUI();
 
             LogAchievements();
         }

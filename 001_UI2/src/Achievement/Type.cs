@@ -1,4 +1,3 @@
-using UI2.Achievement;
 using UI2.Common;
 
 namespace Achievement

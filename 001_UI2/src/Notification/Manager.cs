@@ -81,7 +81,7 @@ namespace Notification
                 var missionStatic =
                     StaticInfoManager.Instance.PeriodicMissionInfos[mission.id];
 
-                if (missionStatic.Type == Common.Types.PeriodMissionType.WinELO)
+                if (missionStatic.Type == Common.Types.PeriodMissionType.WinELOMatch)
                 {
                     RefreshFirstPeriodicMission(Types.OnWinELOMatchRefilled, mission, missionStatic);
                     RefreshFullPeriodicMission(Types.WinELOMatchIsFull, mission, missionStatic);

@@ -85,6 +85,20 @@ namespace GooglePlayGames
             return _tokenClient == null ? null : _tokenClient.GetIdToken();
         }
 
+        /// <summary>
+        /// One description for each achievement that AchievementIds names, titled by its name.
+        /// </summary>
+        public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
+        {
+            var descriptions = new List<IAchievementDescription>();
+            foreach (var field in typeof(AchievementIds).GetFields())
+            {
+                descriptions.Add(new PlayGamesAchievementDescription((string)field.GetValue(null), field.Name));
+            }
+
+            callback(descriptions.ToArray());
+        }
+
         public void LoadAchievements(Action<IAchievement[]> callback)
         {
             var achievements = new List<IAchievement>();

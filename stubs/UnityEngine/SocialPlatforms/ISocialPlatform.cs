@@ -7,6 +7,8 @@ namespace UnityEngine.SocialPlatforms
     {
         ILocalUser localUser { get; }
 
+        void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback);
+
         void LoadAchievements(Action<IAchievement[]> callback);
 
         void ShowAchievementsUI();

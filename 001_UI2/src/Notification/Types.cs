@@ -1,0 +1,15 @@
+namespace Notification
+{
+    public enum Types
+    {
+        OnBatteryCharged,
+        BatteryIsFull,
+        OnWinELOMatchRefilled,
+        WinELOMatchIsFull,
+        OnMakeCubeRefilled,
+        MakeCubeIsFull,
+        WhyNotMakeCube,
+        EnticeUser,
+        EnticeUser24,
+    }
+}

@@ -132,8 +132,8 @@ namespace LobbyServer
             }
             else
             {
-                var bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
-                response.ContentType = "application/json";
+                var bytes = reply as byte[] ?? Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
+                response.ContentType = reply is byte[] ? "application/octet-stream" : "application/json";
                 response.ContentLength64 = bytes.Length;
                 response.OutputStream.Write(bytes, 0, bytes.Length);
             }
@@ -143,6 +143,7 @@ namespace LobbyServer
         private object Answer(string path, JObject body)
         {
             if (path == VersionInfoPath) return VersionInfos();
+            if (path.StartsWith(Bundles.Prefix)) return Bundles.Answer(path.Substring(Bundles.Prefix.Length));
             if (path == CheckPath) return new CheckInfo { CheckState = CheckInfo.CheckStateInfo.Pass };
             if (path == RestfulAPI.Lobby.Login) return Login(body);
             if (Match(RestfulAPI.Lobby.ListTierLeague, path) != null) return TierLeague();

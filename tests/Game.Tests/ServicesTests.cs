@@ -2,11 +2,16 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Bundle;
+using Common.StaticInfo;
 using Common.Utility;
+using Logger;
+using Net.WWW.Model;
+using Notification;
 using UnityEngine;
 using Utility;
 using Xunit;
@@ -34,6 +39,8 @@ namespace Game.Tests
         {
             _server.Stop();
             FileUtil.BundleService = null;
+            Notifier.LocalTimezone = -99;
+            Notifier.IsUseNightNotification = false;
             EngineLoop.Reset();
         }
 
@@ -143,6 +150,88 @@ namespace Game.Tests
             Assert.Same(placeholder, _bundles.Load<GameObject>("prefab:Arrows/GuideLine"));
             Assert.Equal("Button", _bundles.Load<RuntimeAnimatorController>("ui/animation:Button").name);
             Assert.Empty(_bundles.LoadAllSprites("ui/atlas/card_atlas"));
+        }
+
+        [Fact]
+        public void LogLinesOfTheGameAreCollectedInTheLogFileWithTheirLevel()
+        {
+            var id = Guid.NewGuid().ToString("N");
+            LogCollector.Instance.Init();
+
+            Debug.Log("started " + id);
+            Debug.LogWarning("slow " + id);
+            Debug.LogError("failed " + id);
+
+            var lines = File.ReadAllLines(Path.Combine(Application.persistentDataPath, "Logs", "Game.log")).Where(l => l.Contains(id)).ToArray();
+            Assert.Equal(3, lines.Length);
+            Assert.Contains("Debug Logger.LogCollector started " + id, lines[0]);
+            Assert.Contains("Warn Logger.LogCollector slow " + id, lines[1]);
+            Assert.Contains("Error Logger.LogCollector failed " + id, lines[2]);
+        }
+
+        private static BatteryModel Battery(int count)
+        {
+            return new BatteryModel { count = count, maxCount = 3, lastReceive = DateTime.UtcNow };
+        }
+
+        private static Notifier.PrefsData Scheduled(Notification.Types type)
+        {
+            return PlayerPrefsManager.Instance.Get<Notifier.PrefsData>(type.ToString(), null);
+        }
+
+        /// <summary>
+        /// The local time zone that puts the coming hours in the daytime (10:00 from now).
+        /// </summary>
+        private static int DaytimeZone()
+        {
+            return 10 - DateTime.UtcNow.Hour;
+        }
+
+        [Fact]
+        public void BatteryRefreshSchedulesTheNextChargeAndTheFullBatteryNotifications()
+        {
+            Notifier.LocalTimezone = DaytimeZone();
+            var interval = StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond;
+            var now = DateTime.UtcNow;
+
+            Manager.RefreshBattery(Battery(1));
+
+            var charged = Scheduled(Notification.Types.OnBatteryCharged);
+            var full = Scheduled(Notification.Types.BatteryIsFull);
+            Assert.InRange((charged.DisplayTime - now).TotalSeconds, interval + 59, interval + 62);
+            Assert.InRange((full.DisplayTime - now).TotalSeconds, 2 * interval + 59, 2 * interval + 62);
+            Assert.NotEqual(charged.Id, full.Id);
+            Assert.True(charged.Id > 0 && full.Id > 0);
+        }
+
+        [Fact]
+        public void OneMissingChargeOnlyRemindsOfTheFullBatteryAndAFullBatteryCancelsBoth()
+        {
+            Notifier.LocalTimezone = DaytimeZone();
+            Manager.RefreshBattery(Battery(1));
+
+            Manager.RefreshBattery(Battery(2));
+            Assert.Null(Scheduled(Notification.Types.OnBatteryCharged));
+            Assert.NotNull(Scheduled(Notification.Types.BatteryIsFull));
+
+            Manager.RefreshBattery(Battery(3));
+            Assert.Null(Scheduled(Notification.Types.BatteryIsFull));
+        }
+
+        [Fact]
+        public void NightTimesAndAnUnknownTimeZoneScheduleNothingUnlessNightNotificationsAreOn()
+        {
+            Notifier.LocalTimezone = 23 - DateTime.UtcNow.AddMinutes(5).Hour;
+            Manager.ReserveWhyNotMakeCube();
+            Assert.Null(Scheduled(Notification.Types.WhyNotMakeCube));
+
+            Notifier.LocalTimezone = -99;
+            Manager.ReserveWhyNotMakeCube();
+            Assert.Null(Scheduled(Notification.Types.WhyNotMakeCube));
+
+            Notifier.IsUseNightNotification = true;
+            Manager.ReserveWhyNotMakeCube();
+            Assert.NotNull(Scheduled(Notification.Types.WhyNotMakeCube));
         }
     }
 }

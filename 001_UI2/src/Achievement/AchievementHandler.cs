@@ -53,41 +53,41 @@ namespace Achievement
         // NumericSteps
         List<NumericStep> _collectMonsterAcievements = new List<NumericStep>()
         {
-            new NumericStep(10,     "ACHIEVEMENT_ID_COLLECT_MONSTERS_10"),
-            new NumericStep(15,     "ACHIEVEMENT_ID_COLLECT_MONSTERS_15"),
+            new NumericStep(10,     AchievementIds.achievement_collect_10_monsters),
+            new NumericStep(15,     AchievementIds.achievement_collect_15_monsters),
         };
 
         List<NumericStep> _collectSkillAcievements = new List<NumericStep>()
         {
-            new NumericStep(10,     "ACHIEVEMENT_ID_COLLECT_SKILLS_10"),
-            new NumericStep(15,     "ACHIEVEMENT_ID_COLLECT_SKILLS_15"),
+            new NumericStep(10,     AchievementIds.achievement_collect_10_skills),
+            new NumericStep(15,     AchievementIds.achievement_collect_15_skills),
         };
 
         List<NumericStep> _collectGoldAchievements = new List<NumericStep>()
         {
-            new NumericStep(10000,   "ACHIEVEMENT_ID_COLLECT_GOLD_10000"),
-            new NumericStep(100000,   "ACHIEVEMENT_ID_COLLECT_GOLD_100000"),
+            new NumericStep(10000,   AchievementIds.achievement_collect_10000_gold),
+            new NumericStep(100000,   AchievementIds.achievement_collect_100000_gold),
         };
 
         List<NumericStep> _collectElixirAchievements = new List<NumericStep>()
         {
-            new NumericStep(10000,      "ACHIEVEMENT_ID_COLLECT_ELIXIR_10000"),
-            new NumericStep(100000,     "ACHIEVEMENT_ID_COLLECT_ELIXIR_100000"),
+            new NumericStep(10000,      AchievementIds.achievement_collect_10000_elixir),
+            new NumericStep(100000,     AchievementIds.achievement_collect_100000_elixir),
         };
 
         List<NumericStep> _achivePlayerLevelAchievements = new List<NumericStep>()
         {
-            new NumericStep(3,      "ACHIEVEMENT_ID_PLAYER_LEVEL_3"),
-            new NumericStep(5,      "ACHIEVEMENT_ID_PLAYER_LEVEL_5"),
-            new NumericStep(7,      "ACHIEVEMENT_ID_PLAYER_LEVEL_7"),
+            new NumericStep(3,      AchievementIds.achievement_achieve_player_level_3),
+            new NumericStep(5,      AchievementIds.achievement_achieve_player_level_5),
+            new NumericStep(7,      AchievementIds.achievement_achieve_player_level_7),
         };
 
         List<NumericStep> _killMonsterAchievements = new List<NumericStep>()
         {
-            new NumericStep(5,      "ACHIEVEMENT_ID_KILL_MONSTERS_5"),
-            new NumericStep(10,     "ACHIEVEMENT_ID_KILL_MONSTERS_10"),
-            new NumericStep(100,    "ACHIEVEMENT_ID_KILL_MONSTERS_100"),
-            new NumericStep(1000,   "ACHIEVEMENT_ID_KILL_MONSTERS_1000"),
+            new NumericStep(5,      AchievementIds.achievement_kill_5_monsters),
+            new NumericStep(10,     AchievementIds.achievement_kill_10_monsters),
+            new NumericStep(100,    AchievementIds.achievement_kill_100_monsters),
+            new NumericStep(1000,   AchievementIds.achievement_kill_1000_monsters),
         };
 
         public void Init()
@@ -183,7 +183,7 @@ namespace Achievement
         {
             // Sent by the controller once stored progress has arrived, so the welcome award is
             // written after the loaded values and is not overwritten by them.
-            PlatformAchievementManager.Instance.Achieve("ACHIEVEMENT_ID_WELCOME");
+            PlatformAchievementManager.Instance.Achieve(AchievementIds.achievement_hello);
         }
 
         [Event(EventAttributeType.OnOpenCube)]
@@ -300,12 +300,12 @@ namespace Achievement
             if (param.IsWin)
             {
                 // win achievement
-                PlatformAchievementManager.Instance.Achieve("ACHIEVEMENT_ID_PVP_WIN");
+                PlatformAchievementManager.Instance.Achieve(AchievementIds.achievement_win);
             }
             else
             {
                 // lose achievement
-                PlatformAchievementManager.Instance.Achieve("ACHIEVEMENT_ID_PVP_LOSE");
+                PlatformAchievementManager.Instance.Achieve(AchievementIds.achievement_lose);
             }
         }
     }

@@ -53,11 +53,11 @@ namespace Logger
 
             Debug.Log(string.Format("My turn count : {0}, Total turn count : {1}", _myTurnCount, _totalTurnCount));
 
-            var myMonsters = _deadMonsters.FindAll(mon => mon.Team == TeamType.Blue);
-            var otherMonsters = _deadMonsters.FindAll(mon => mon.Team == TeamType.Red);
+            var myMonsters = _deadMonsters.FindAll(mon => mon.Team == TeamType.Black);
+            var otherMonsters = _deadMonsters.FindAll(mon => mon.Team == TeamType.White);
 
-            LogDeadMonsters(TeamType.Blue, myMonsters);
-            LogDeadMonsters(TeamType.Red, otherMonsters);
+            LogDeadMonsters(TeamType.Black, myMonsters);
+            LogDeadMonsters(TeamType.White, otherMonsters);
         }
 
         private static void LogDeadMonsters(TeamType team, System.Collections.Generic.List<Actor> monsters)

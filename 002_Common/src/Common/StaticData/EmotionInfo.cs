@@ -10,15 +10,7 @@ namespace Common.StaticData
     [Serializable]
     public class EmotionInfo : IntegerKeyData
     {
-        [Serializable]
-        public class StateInfo
-        {
-            public string Id;
-            public string AnimationPath;
-            public string SpeechSoundPath;
-        }
-
         [XmlElement("State")]
-        public List<StateInfo> States = new List<StateInfo>();
+        public List<EmotionStateInfo> States = new List<EmotionStateInfo>();
     }
 }

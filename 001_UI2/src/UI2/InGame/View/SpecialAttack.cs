@@ -19,8 +19,8 @@ namespace UI2.InGame.View
 
         public void OnSetAttack(AttackType type)
         {
-            // AttackType is treated as flags; the marker shows when the Direct bit is set.
-            _backAttack.gameObject.SetActive((type & AttackType.Direct) != 0);
+            // AttackType is treated as flags; the marker shows when the BackAttack bit is set.
+            _backAttack.gameObject.SetActive((type & AttackType.BackAttack) != 0);
 
             CoroutineManager.StartCoroutine(OnShowOut());
         }

@@ -1,5 +1,5 @@
 using UI2.Common;
-using UI2.InGame.DynamicInfo;
+using DynamicInfo;
 
 namespace UI2.InGame.View
 {

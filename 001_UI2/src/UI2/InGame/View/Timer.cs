@@ -1,5 +1,4 @@
 using UI2.Common;
-using UI2.InGame.DynamicInfo;
 
 namespace UI2.InGame.View
 {

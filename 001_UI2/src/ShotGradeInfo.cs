@@ -5,6 +5,7 @@ using DG.Tweening;
 using Effect;
 using UnityEngine;
 using UnityEngine.UI;
+using Utility;
 
 [System.Serializable]
 public class ShotGrade

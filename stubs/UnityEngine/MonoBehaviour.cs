@@ -11,6 +11,11 @@ namespace UnityEngine
         internal readonly List<Coroutine> _coroutines = new List<Coroutine>();
 
         /// <summary>
+        /// Kept only: no OnGUI runs here.
+        /// </summary>
+        public bool useGUILayout { get; set; } = true;
+
+        /// <summary>
         /// Runs the routine up to its first yield now, then once a frame. It stops when the object
         /// is deactivated or destroyed. An inactive object starts nothing and gets null.
         /// </summary>

@@ -362,13 +362,13 @@ namespace UI2.InGame
 		{
 			switch (reason)
 			{
-				case global::Common.Types.ChangeMpReason.RoundAdd:
+				case global::Common.Types.ChangeMpReason.ChangeTurn:
 					break;
-				case global::Common.Types.ChangeMpReason.GetEssence:
-				case global::Common.Types.ChangeMpReason.Cost:
-				case global::Common.Types.ChangeMpReason.GetOrb:
+				case global::Common.Types.ChangeMpReason.AliveMonsterBonus:
+				case global::Common.Types.ChangeMpReason.ActiveSkill:
+				case global::Common.Types.ChangeMpReason.SlingAction:
 					break;
-				case global::Common.Types.ChangeMpReason.Effect:
+				case global::Common.Types.ChangeMpReason.RageMode:
 					break;
 			}
 
@@ -516,7 +516,7 @@ namespace UI2.InGame
                 // the gauge first would always show 0.
                 _myDamageFont.OnSetValue(current - _mySummonerGauge.Value);
 
-				_mySummonerGauge.OnSetValue(current, max, reason == global::Common.Types.ChangeHpReason.RoundRecover);
+				_mySummonerGauge.OnSetValue(current, max, reason == global::Common.Types.ChangeHpReason.MonsterDied);
                 // Rage mode starts at most once per match, because the model flag stays set. It
                 // never starts after the stage has ended.
                 if (!InGameModel.Instance.IsRageMode)
@@ -539,7 +539,7 @@ namespace UI2.InGame
                     _totalDMG.OnSetAddValue(Mathf.Abs(deltaHP));
 				_enemyDamageFont.OnSetValue(deltaHP);
 
-				_enemySummonerGauge.OnSetValue(current, max, reason == global::Common.Types.ChangeHpReason.RoundRecover);
+				_enemySummonerGauge.OnSetValue(current, max, reason == global::Common.Types.ChangeHpReason.MonsterDied);
 			}
 		}
 
@@ -623,18 +623,18 @@ namespace UI2.InGame
 		{
 			switch (result)
 			{
-				case global::Common.Types.ToggleSkillResult.NotEnoughMp:
+				case global::Common.Types.ToggleSkillResult.Not_Enough_Mana:
 					_stateMessage.OnShowErrorMessage(Localizing.Instance.InGame_Not_Enough_Mana.GetValue());
 					break;
 				case global::Common.Types.ToggleSkillResult.Locked:
 					_stateMessage.OnShowErrorMessage(Localizing.Instance.GetValue("UI.InGame.MissionInfo.SkillLocked"));
 					break;
-				case  global::Common.Types.ToggleSkillResult.On:
-					if (type != global::Common.Types.InstantSkillType.Continue)
+				case  global::Common.Types.ToggleSkillResult.Select:
+					if (type != global::Common.Types.InstantSkillType.None)
 					{
 						var icon = _skillContainer.GetSkillIcon(id);
 						string msg = string.Empty;
-						if (type == global::Common.Types.InstantSkillType.Summoner)
+						if (type == global::Common.Types.InstantSkillType.MyTeam_Summoner)
 							msg = Localizing.Instance.GetValue("UI.InGame.ToggleSkillResult.InstantSkillType.Summoner");
 						else
 							msg = Localizing.Instance.GetValue("UI.InGame.ToggleSkillResult.Instant");
@@ -642,13 +642,13 @@ namespace UI2.InGame
 						_instantSkillCasting.OnShow(msg, icon);
 					}
 					break;
-				case global::Common.Types.ToggleSkillResult.Off:
-					if (type != global::Common.Types.InstantSkillType.Continue)
+				case global::Common.Types.ToggleSkillResult.Deselect:
+					if (type != global::Common.Types.InstantSkillType.None)
 						_instantSkillCasting.OnHide();
 					break;
 			}
 
-			_skillContainer.OnToggleSkill(id, result, toggledSkillIds, type != global::Common.Types.InstantSkillType.Continue);
+			_skillContainer.OnToggleSkill(id, result, toggledSkillIds, type != global::Common.Types.InstantSkillType.None);
 			// The gauge previews the mana the currently toggled skills will cost.
 			_manaGauge.OnSetPrev(_skillContainer.GetActiveSkillUsingCost());
 		}
@@ -669,7 +669,7 @@ namespace UI2.InGame
 		public void OnInstantSkillActive(int id)
 		{
 			// An instant skill firing is handled as an Off toggle, which hides the casting banner.
-			OnToggleSkillResult(id, global::Common.Types.ToggleSkillResult.Off, null, global::Common.Types.InstantSkillType.Instant);
+			OnToggleSkillResult(id, global::Common.Types.ToggleSkillResult.Deselect, null, global::Common.StaticInfo.StaticInfoManager.Instance.SkillInfos[id].InstantSkillType);
 		}
 
 		public void OnShowSkillMarking(int serial, int skillId)
@@ -871,7 +871,7 @@ namespace UI2.InGame
 		{
 			switch (reason)
 			{
-				case global::Common.Types.FailPickMonsterReason.AlreadyShot :
+				case global::Common.Types.FailPickMonsterReason.AlreadyShoted :
 					var target = _monsterHeaders.Find(x => x.Info.Serial == serial);
 					OnShowErrorMessage(string.Format(Localizing.Instance.InGame_FailPickMonster_AleadyShot.GetValue(), target.CurrentTurn));					
 					break;
@@ -924,7 +924,7 @@ namespace UI2.InGame
 		{
 			// For the red team the hand is mirrored by 180 degrees on Y, so the drag angle reads
 			// the same from either side.
-			_shotMessage.transform.Find("ShotHandMotion").transform.rotation = Quaternion.Euler(0, MyInfo.Instance.Team == global::Common.Types.TeamType.BLUE ? 0 : 180, angle);
+			_shotMessage.transform.Find("ShotHandMotion").transform.rotation = Quaternion.Euler(0, MyInfo.Instance.Team == global::Common.Types.TeamType.Black ? 0 : 180, angle);
 		}
 
 		public void OnHideMonsterPress(bool isForceHide)

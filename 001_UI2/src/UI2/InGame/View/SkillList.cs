@@ -93,7 +93,7 @@ namespace UI2.InGame.View
 
             switch (result)
             {
-                case ToggleSkillResult.ActivatedByUser:
+                case ToggleSkillResult.Select:
                     {
                         SingletonMonoBehaviour<EffectManager>.Instance.PlayUISound(
                             StaticInfoManager.Instance.SoundInfo.SkillActiveButtonSfxPath);
@@ -115,7 +115,7 @@ namespace UI2.InGame.View
                     }
                     break;
 
-                case ToggleSkillResult.CanceledByUser:
+                case ToggleSkillResult.Deselect:
                     {
                         SingletonMonoBehaviour<EffectManager>.Instance.PlayUISound(
                             StaticInfoManager.Instance.SoundInfo.SkillInactiveButtonSfxPath);
@@ -132,7 +132,7 @@ namespace UI2.InGame.View
                     }
                     break;
 
-                case ToggleSkillResult.RefreshedByUser:
+                case ToggleSkillResult.Instant:
                     break;
             }
         }

@@ -39,5 +39,6 @@ namespace Common.StaticData.SummonerAction
         /// </summary>
         public float AnimationStartTime = 0.0f;
         public HitFreezeInfo FreezeInfo;
+        public Common.Locale.LocaleType SpeechText;
     }
 }

@@ -10,7 +10,15 @@ namespace Common.StaticData
     [Serializable]
     public class EmotionInfo : IntegerKeyData
     {
+        [Serializable]
+        public class StateInfo
+        {
+            public string Id;
+            public string AnimationPath;
+            public string SpeechSoundPath;
+        }
+
         [XmlElement("State")]
-        public List<EmotionStateInfo> States = new List<EmotionStateInfo>();
+        public List<StateInfo> States = new List<StateInfo>();
     }
 }

@@ -415,10 +415,10 @@ namespace UI2.InGame
 			{
 				if (isSkipTurn)
 					_stateMessage.OnShowSkipTurnMessage(isMyTeam);
-				else if (InGameModel.Instance.ArenaMissionType != ArenaMissionType.OUT)
+				else if (InGameModel.Instance.ArenaMissionType != ArenaMissionType.None)
 				{
 					// In missions, the my-turn message only appears for AI missions, AI match
-					// missions and tutorials. In OUT play it always appears.
+					// missions and tutorials. Outside missions it always appears.
 					var info = (global::Common.StaticData.Mission.ArenaMissionInfo)global::Common.StaticInfo.StaticInfoManager.Instance.MissionInfos[MyInfo.Instance.SelectedMissionId];
 					if (!string.IsNullOrEmpty(info.AIId) || info is global::Common.StaticData.Mission.AIMatchMissionInfo || info.MissionType == ArenaMissionType.Tutorial)
 						_stateMessage.OnShowMyTurn();
@@ -573,8 +573,8 @@ namespace UI2.InGame
 			target?.OnDead();
 
 			// In missions, dead-unit icons are only added when the mission has an AI id or is an
-			// AI match mission. In OUT play, no mission lookup is done.
-			if (InGameModel.Instance.ArenaMissionType != ArenaMissionType.OUT)
+			// AI match mission. Outside missions, no mission lookup is done.
+			if (InGameModel.Instance.ArenaMissionType != ArenaMissionType.None)
 			{               
 				var info = (global::Common.StaticData.Mission.ArenaMissionInfo)global::Common.StaticInfo.StaticInfoManager.Instance.MissionInfos[MyInfo.Instance.SelectedMissionId];
 				if (string.IsNullOrEmpty(info.AIId) && !(info is global::Common.StaticData.Mission.AIMatchMissionInfo))

@@ -159,14 +159,14 @@ namespace DynamicInfo
 		{
 			switch (_myTeam)
 			{
-				case TeamType.One:
-					return TeamType.Two;
+				case TeamType.Black:
+					return TeamType.White;
 
-				case TeamType.Two:
-					return TeamType.One;
+				case TeamType.White:
+					return TeamType.Black;
 
 				default:
-					return TeamType.None;
+					return TeamType.Gray;
 			}
 		}
 

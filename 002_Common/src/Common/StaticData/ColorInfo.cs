@@ -14,5 +14,9 @@ namespace Common.StaticData
         public string EnemyTeamShotAbleColor;
         public string ShotDisableColor;
         public float ShotAbleOutlineWidth;
+        public string MyTeamColor;
+        public string EnemyTeamColor;
+        public string ComboActivateOutlineColor;
+        public float ComboActivateOutlineWidth;
     }
 }

@@ -26,7 +26,7 @@ namespace Dratavex.Network.Protocol {
           string.Concat(
             "ChBTcGVlY2hJbmZvLnByb3RvGg5UZWFtVHlwZS5wcm90byJCCgpTcGVlY2hJ",
             "bmZvEgsKA3BpZBgBIAEoAxIXCgR0ZWFtGAIgASgOMgkuVGVhbVR5cGUSDgoG",
-            "c3BlZWNoGAMgASgFQhyqAhlEcmF0YXZleC5OZXR3b3JrLlByb3RvY29sYgZw",
+            "c3BlZWNoGAMgASgJQhyqAhlEcmF0YXZleC5OZXR3b3JrLlByb3RvY29sYgZw",
             "cm90bzM="));
       descriptor = pbr::FileDescriptor.FromGeneratedCode(descriptorData,
           new pbr::FileDescriptor[] { global::Dratavex.Network.Protocol.TeamTypeReflection.Descriptor, },
@@ -110,13 +110,13 @@ namespace Dratavex.Network.Protocol {
 
     /// <summary>Field number for the "speech" field.</summary>
     public const int SpeechFieldNumber = 3;
-    private int speech_;
+    private string speech_ = "";
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
-    public int Speech {
+    public string Speech {
       get { return speech_; }
       set {
-        speech_ = value;
+        speech_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
 
@@ -147,7 +147,7 @@ namespace Dratavex.Network.Protocol {
       int hash = 1;
       if (Pid != 0L) hash ^= Pid.GetHashCode();
       if (Team != global::Dratavex.Network.Protocol.TeamType.Black) hash ^= Team.GetHashCode();
-      if (Speech != 0) hash ^= Speech.GetHashCode();
+      if (Speech.Length != 0) hash ^= Speech.GetHashCode();
       if (_unknownFields != null) {
         hash ^= _unknownFields.GetHashCode();
       }
@@ -174,9 +174,9 @@ namespace Dratavex.Network.Protocol {
         output.WriteRawTag(16);
         output.WriteEnum((int) Team);
       }
-      if (Speech != 0) {
-        output.WriteRawTag(24);
-        output.WriteInt32(Speech);
+      if (Speech.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(Speech);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(output);
@@ -196,9 +196,9 @@ namespace Dratavex.Network.Protocol {
         output.WriteRawTag(16);
         output.WriteEnum((int) Team);
       }
-      if (Speech != 0) {
-        output.WriteRawTag(24);
-        output.WriteInt32(Speech);
+      if (Speech.Length != 0) {
+        output.WriteRawTag(26);
+        output.WriteString(Speech);
       }
       if (_unknownFields != null) {
         _unknownFields.WriteTo(ref output);
@@ -216,8 +216,8 @@ namespace Dratavex.Network.Protocol {
       if (Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         size += 1 + pb::CodedOutputStream.ComputeEnumSize((int) Team);
       }
-      if (Speech != 0) {
-        size += 1 + pb::CodedOutputStream.ComputeInt32Size(Speech);
+      if (Speech.Length != 0) {
+        size += 1 + pb::CodedOutputStream.ComputeStringSize(Speech);
       }
       if (_unknownFields != null) {
         size += _unknownFields.CalculateSize();
@@ -237,7 +237,7 @@ namespace Dratavex.Network.Protocol {
       if (other.Team != global::Dratavex.Network.Protocol.TeamType.Black) {
         Team = other.Team;
       }
-      if (other.Speech != 0) {
+      if (other.Speech.Length != 0) {
         Speech = other.Speech;
       }
       _unknownFields = pb::UnknownFieldSet.MergeFrom(_unknownFields, other._unknownFields);
@@ -263,8 +263,8 @@ namespace Dratavex.Network.Protocol {
             Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
-          case 24: {
-            Speech = input.ReadInt32();
+          case 26: {
+            Speech = input.ReadString();
             break;
           }
         }
@@ -290,8 +290,8 @@ namespace Dratavex.Network.Protocol {
             Team = (global::Dratavex.Network.Protocol.TeamType) input.ReadEnum();
             break;
           }
-          case 24: {
-            Speech = input.ReadInt32();
+          case 26: {
+            Speech = input.ReadString();
             break;
           }
         }

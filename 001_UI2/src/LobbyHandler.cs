@@ -14,6 +14,7 @@ using Net.WWW;
 using Net.WWW.Model;
 using Newtonsoft.Json;
 using Notification;
+using NotificationType = Notification.Types;
 using Social;
 using UnityEngine;
 using UnityEngine.Events;
@@ -141,7 +142,7 @@ public class LobbyHandler : MonoBehaviour
 			return false;
 		}
 		
-		if (_wordChecker.CheckWord(nickName) != WordChecker.ResultCode.Successful)
+		if (_wordChecker.CheckWord(nickName) != WordChecker.CheckResult.Success)
 		{
 			var messageBox = MessageBox.Instance;
 			messageBox.AddButton(Localizing.Instance.MessageBox_OK.GetValue());

@@ -11,5 +11,6 @@ namespace Notification
         WhyNotMakeCube,
         EnticeUser,
         EnticeUser24,
+        ResetSchedule,
     }
 }

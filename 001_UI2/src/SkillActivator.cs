@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dratavex.Network.Protocol;
 using Common.StaticData.Skill;
 using Common.StaticInfo;
 using Common.Types;
@@ -10,6 +9,7 @@ using DynamicInfo;
 using Types;
 using Controllers;
 using Events;
+using Effect;
 
 /// <summary>
 /// Keeps each team's owned skills, reusable skill instances, cooldowns, reserved skill ids, MP and
@@ -250,11 +250,11 @@ public class SkillActivator
   /// </summary>
   public ToggleSkillResult ToggleSkill(Actor target, int id, bool ignoreCost = false)
   {
-    ToggleSkillResult result = ToggleSkillResult.TOGGLE_ON;
+    ToggleSkillResult result = ToggleSkillResult.Deselect;
 
     if (_coolTimes.ContainsKey(id) && _coolTimes[id] > 0)
     {
-      return ToggleSkillResult.TOGGLE_NOACTIVE;
+      return ToggleSkillResult.Locked;
     }
 
     int readyCost = 0;
@@ -271,7 +271,7 @@ public class SkillActivator
     {
       // A new skill cannot be reserved while an instant skill is being picked.
       if (ToggledInstantSkillId != 0)
-        return ToggleSkillResult.TOGGLE_NOACTIVE;
+        return ToggleSkillResult.Locked;
 
       if (ignoreCost)
       {
@@ -282,19 +282,19 @@ public class SkillActivator
       // For example, MP 10 with 6 already reserved leaves 4, so a skill costing 5 needs more MP.
       if (instance.Info.UsingCost > MyMp - readyCost)
       {
-        result = ToggleSkillResult.TOGGLE_NEED_MORE_MP;
+        result = ToggleSkillResult.Not_Enough_Mana;
       }
       else
       {
-        result = ToggleSkillResult.TOGGLE_PASSIVE;
+        result = ToggleSkillResult.Select;
       }
     }
 
-    if (result == ToggleSkillResult.TOGGLE_ON)
+    if (result == ToggleSkillResult.Deselect)
     {
       instance.CancelToActive();
     }
-    else if (result == ToggleSkillResult.TOGGLE_PASSIVE)
+    else if (result == ToggleSkillResult.Select)
     {
       instance.ReadyToActive(target);
     }
@@ -313,7 +313,7 @@ public class SkillActivator
 
     // Relies on the enum order: types from SummonerOfCurrent upward are cast by the current turn's
     // summoner, with the picked actor as the enemy.
-    if ((int)info.InstantSkillType >= (int)Common.Types.InstantSkillType.SummonerOfCurrent)
+    if ((int)info.InstantSkillType >= (int)Common.Types.InstantSkillType.Enemy_Monster)
     {
       owner = currentActor.GetActorContainer().GetSummoner(currentActor.Team);
       actorSerial = target;
@@ -340,27 +340,27 @@ public class SkillActivator
     if (info == null)
       return false;
 
-    if (info.InstantSkillType == Common.Types.InstantSkillType.Passive)
+    if (info.InstantSkillType == Common.Types.InstantSkillType.None)
       return false;
 
     var currentActor = target.GetActorContainer().CurrentTurnActor;
 
     // On the opponent's turn, only types that act through the current side are allowed.
-    if (currentActor.Team != target.Team && (info.InstantSkillType & (Common.Types.InstantSkillType.SummonerOfCurrent | Common.Types.InstantSkillType.CurrentActor)) == 0)
+    if (currentActor.Team != target.Team && (info.InstantSkillType & (Common.Types.InstantSkillType.Enemy_Monster | Common.Types.InstantSkillType.Enemy_Summoner)) == 0)
       return false;
 
     // On our own turn, only types that act on a target are allowed.
-    if (currentActor.Team == target.Team && (info.InstantSkillType & (Common.Types.InstantSkillType.TargetActor | Common.Types.InstantSkillType.SummonerOfTarget)) == 0)
+    if (currentActor.Team == target.Team && (info.InstantSkillType & (Common.Types.InstantSkillType.MyTeam_Monster | Common.Types.InstantSkillType.MyTeam_Summoner)) == 0)
       return false;
 
-    if ((info.InstantSkillType & (Common.Types.InstantSkillType.SummonerOfCurrent | Common.Types.InstantSkillType.CurrentActor)) != 0)
+    if ((info.InstantSkillType & (Common.Types.InstantSkillType.Enemy_Monster | Common.Types.InstantSkillType.Enemy_Summoner)) != 0)
     {
       actorOwner = target.GetActorContainer().GetSummoner(currentActor.Team);
     }
 
     var instance = GetSleepSkill( actorOwner.Team, id);
 
-    if (instance.CanActive(actorOwner, null) != ToggleSkillResult.TOGGLE_PASSIVE)
+    if (instance.CanActive(actorOwner, null) != ToggleSkillResult.Select)
       return false;
 
     return true;
@@ -375,7 +375,7 @@ public class SkillActivator
     // MP and cooldown are spent only for our team; the reservation is dropped for both teams.
     if (MyInfo.Instance.IsMyTeam(target))
     {
-      ChangeMp(MyMp - info.UsingCost, ChangeMpReason.Using);
+      ChangeMp(MyMp - info.UsingCost, ChangeMpReason.ActiveSkill);
       SetCoolTime(skill.Id, skill.Info.CoolTimeTurn);
     }
 

@@ -28,8 +28,8 @@ namespace Debugger
 
 			// Draws nothing until both summoners exist.
 			if (actorContainer == null ||
-				actorContainer.GetSummoner(Common.Types.TeamType.One) == null ||
-				actorContainer.GetSummoner(Common.Types.TeamType.Two) == null)
+				actorContainer.GetSummoner(Common.Types.TeamType.Black) == null ||
+				actorContainer.GetSummoner(Common.Types.TeamType.White) == null)
 				return;
 
 			// Extents are counted in snap cells on each side of the centre: an x extent of 2 with
@@ -57,17 +57,17 @@ namespace Debugger
 
 			Gizmos.color = Color.red;
 
-			DrawCube(actorContainer.GetSummoner(Common.Types.TeamType.One));
-			DrawCube(actorContainer.GetSummoner(Common.Types.TeamType.Two));
+			DrawCube(actorContainer.GetSummoner(Common.Types.TeamType.Black));
+			DrawCube(actorContainer.GetSummoner(Common.Types.TeamType.White));
 
 
-			var monstersOne = actorContainer.GetMonsters(Common.Types.TeamType.One);
+			var monstersOne = actorContainer.GetMonsters(Common.Types.TeamType.Black);
 			for (int i = 0; i < monstersOne.Count; i++)
 			{
 				DrawCube(monstersOne[i]);
 			}
 
-			var monstersTwo = actorContainer.GetMonsters(Common.Types.TeamType.Two);
+			var monstersTwo = actorContainer.GetMonsters(Common.Types.TeamType.White);
 			for (int i = 0; i < monstersTwo.Count; i++)
 			{
 				DrawCube(monstersTwo[i]);

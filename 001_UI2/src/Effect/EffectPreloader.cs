@@ -1,7 +1,6 @@
 namespace Effect
 {
     using Dratavex.Network.Protocol;
-    using Common.ManagedMemory;
     using Common.StaticData;
     using System.Collections;
     using System.Collections.Generic;

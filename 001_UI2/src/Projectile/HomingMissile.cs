@@ -1,10 +1,10 @@
 using System.Collections;
-using Dratavex.Common.Types;
+using Common.Types;
 using Effect;
 using UnityEngine;
-using Dratavex.Common;
-using Dratavex.Common.StaticData;
-using Dratavex.Common.StaticData.Skill.Projectile;
+using Common;
+using Common.StaticData;
+using Common.StaticData.Skill.Projectile;
 using Utility;
 
 namespace Projectile
@@ -63,7 +63,7 @@ namespace Projectile
             }
             else
             {
-                transform.rotation = owner.Team == TeamType.Red
+                transform.rotation = owner.Team == TeamType.Black
                     ? Quaternion.LookRotation(dir)
                     : Quaternion.LookRotation(-dir);
             }

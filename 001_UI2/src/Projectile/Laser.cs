@@ -1,6 +1,6 @@
 using System.Collections;
-using Dratavex.Common.StaticData;
-using Dratavex.Common.StaticData.Skill.Projectile;
+using Common.StaticData;
+using Common.StaticData.Skill.Projectile;
 using Effect;
 using UnityEngine;
 using Utility;

@@ -1,5 +1,5 @@
-using Dratavex.Common.StaticData;
-using Dratavex.Common.StaticData.Action;
+using Common.StaticData;
+using Common.StaticData.Action;
 using Effect;
 using UnityEngine;
 using Utility;

@@ -1,5 +1,5 @@
 using System.Collections;
-using Dratavex.Common.StaticData.Skill.Projectile;
+using Common.StaticData.Skill.Projectile;
 using Effect;
 using UnityEngine;
 
@@ -21,11 +21,11 @@ namespace Projectile
         private int                        _effectSerial;
         private float                      _damage;
         private YieldInstruction           _activeCoroutine;
-        private Dratavex.Common.StaticData.Skill.Projectile.Parabolic _info;
+        private Common.StaticData.Skill.Projectile.Parabolic _info;
 
         public override void Init(IProjectileMove info)
         {
-            _info = (Dratavex.Common.StaticData.Skill.Projectile.Parabolic) info;
+            _info = (Common.StaticData.Skill.Projectile.Parabolic) info;
             // The curve is loaded from a prefab instance parented under this projectile.
             var heightGraphPrefab = BundleManager.Load<GameObject>(_info.HeightGraphPrefabPath);
             var heightGraphInstance   = Instantiate(heightGraphPrefab);

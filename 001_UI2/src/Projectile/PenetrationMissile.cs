@@ -1,5 +1,5 @@
-using Dratavex.Common.StaticData;
-using Dratavex.Common.StaticData.Skill.Projectile;
+using Common.StaticData;
+using Common.StaticData.Skill.Projectile;
 using Effect;
 using UnityEngine;
 using Utility;

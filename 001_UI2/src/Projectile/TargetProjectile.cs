@@ -1,4 +1,4 @@
-using Dratavex.Common.StaticData.Skill.Projectile;
+using Common.StaticData.Skill.Projectile;
 using UnityEngine;
 
 namespace Projectile

@@ -35,7 +35,7 @@ namespace Skill
 		{
 			base.SetSkillResult(infos);
 
-			var info = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Target);
+			var info = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 			// With no Target result, the skill ends at the next TurnEnd without applying a buff.
 			_currentState = State.End;
 			if (info != null)

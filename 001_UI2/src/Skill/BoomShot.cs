@@ -6,7 +6,6 @@ using UnityEngine;
 using Type = Common.Types;
 
 
-using Skill.Effect;
 using Projectile;
 
 using Common.StaticData.Skill.Projectile;
@@ -14,7 +13,6 @@ using Common.StaticData.Skill.Projectile;
 using Controllers;
 using Effect;
 using Events;
-using Common.Util;
 using Cameras;
 using Utility;
 
@@ -87,7 +85,7 @@ namespace Skill
 
             // Only the AttackTarget entry decides when the attack starts. Without that entry, info
             // is null and reading FrameCount throws.
-            var info = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.AttackTarget);
+            var info = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Attack);
             _activeTime = info.FrameCount;
         }
 
@@ -194,7 +192,7 @@ namespace Skill
                         break;
                     }
 
-                    if (resultInfo.Param.Key == Type.SkillResultParameterType.HitActor)
+                    if (resultInfo.Param.Key == Type.SkillResultParameterType.Damage)
                     {
                         // The damage value is carried as text in Param.Value. A value that is not
                         // a number makes float.Parse throw.

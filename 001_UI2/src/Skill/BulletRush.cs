@@ -6,7 +6,6 @@ using Type = Common.Types;
 using Controllers;
 using Effect;
 using Events;
-using Common.Util;
 using Actions.Effect;
 using Cameras;
 using Utility;
@@ -64,21 +63,21 @@ namespace Skill
 
             _bulletPositionIndex = 0;
 
-            _attackInfo = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.AttackTarget);
+            _attackInfo = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Attack);
 
             // _endFrame is the later of the last result frame and the SkillEndFrame entry. For
             // example, a last entry at 40 with SkillEndFrame at 55 gives 55. A missing
             // SkillEndFrame entry makes Find return null and this line throws.
             _endFrame = _resultInfos[_resultInfos.Count - 1].FrameCount;
             _endFrame = Mathf.Max(_endFrame,
-                _resultInfos.Find(i => i.Param.Key == Type.SkillResultParameterType.SkillEndFrame).FrameCount);
+                _resultInfos.Find(i => i.Param.Key == Type.SkillResultParameterType.EndFrame).FrameCount);
 
             // A value of -1 means the event is absent. The equality checks below then never match,
             // but the frameCount >= _splashStartFrame checks always pass.
-            _rushTargetCollidedFrame = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.RushTargetCollidedFrame)?.FrameCount ?? -1;
-            _splashStartFrame = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.SplashStartFrame)?.FrameCount ?? -1;
+            _rushTargetCollidedFrame = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Marking)?.FrameCount ?? -1;
+            _splashStartFrame = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.SkillEnd)?.FrameCount ?? -1;
 
-            _rushTarget = _resultInfos.Find(i => i.Param.Key == Type.SkillResultParameterType.RushTarget)?.HitActor;
+            _rushTarget = _resultInfos.Find(i => i.Param.Key == Type.SkillResultParameterType.LockOnTarget)?.HitActor;
 
             _splashFinished = false;
             // _summoner is assigned in ActiveSkill, so SetSkillResult must run after ActiveSkill
@@ -179,7 +178,7 @@ namespace Skill
             while (_index < _resultInfos.Count && _resultInfos[_index].FrameCount <= frameCount)
             {
                 var resultInfo = _resultInfos[_index];
-                if (resultInfo.Param.Key == Type.SkillResultParameterType.HitActor)
+                if (resultInfo.Param.Key == Type.SkillResultParameterType.Damage)
                 {
                     if (frameCount >= _splashStartFrame)
                     {
@@ -198,7 +197,7 @@ namespace Skill
                 // The splash direction depends on team. Blue goes forward and the other team goes
                 // back, away from the side that fired.
                 _splash.Follow(
-                    Owner.Team == Type.TeamType.Blue ? Vector3.forward : Vector3.back,
+                    Owner.Team == Type.TeamType.Black ? Vector3.forward : Vector3.back,
                     false,
                     true);
             }
@@ -232,7 +231,7 @@ namespace Skill
             for (int i = _bulletPositionIndex; i < _resultInfos.Count; i++)
             {
                 SkillResultInfo info = _resultInfos[i];
-                if (info.Param.Key != Type.SkillResultParameterType.BulletPosition)
+                if (info.Param.Key != Type.SkillResultParameterType.MissileActivate)
                 {
                     continue;
                 }

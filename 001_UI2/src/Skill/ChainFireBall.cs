@@ -11,7 +11,6 @@ using Common.StaticData.Skill;
 using Projectile;
 using Common.StaticData;
 
-using Common.Util;
 using Controllers;
 using Utility;
 
@@ -89,9 +88,9 @@ namespace Skill
 
             // This count must match the arrivals in OnMissileArrived, or IsDoing is never cleared
             // there.
-            _missileCount = _resultInfos.FindAll(e => e.Param.Key == Type.SkillResultParameterType.HitActor).Count;
+            _missileCount = _resultInfos.FindAll(e => e.Param.Key == Type.SkillResultParameterType.Damage).Count;
 
-            var activeInfo = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.AttackTarget);
+            var activeInfo = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Attack);
             if (activeInfo != null)
             {
                 // The active frame is converted to seconds, because UpdateAction accumulates _time
@@ -100,7 +99,7 @@ namespace Skill
                 _activeTime = activeInfo.FrameCount * Time.fixedDeltaTime;
             }
 
-            _markingInfos = _resultInfos.FindAll(e => e.Param.Key == Type.SkillResultParameterType.MarkingTarget);
+            _markingInfos = _resultInfos.FindAll(e => e.Param.Key == Type.SkillResultParameterType.Marking);
         }
 
         public override void ActiveSkill(Actor owner)
@@ -140,7 +139,7 @@ namespace Skill
                 }
 
                 SkillResultInfo infos = _resultInfos[i];
-                if (infos.Param.Key != Type.SkillResultParameterType.HitActor)
+                if (infos.Param.Key != Type.SkillResultParameterType.Damage)
                 {
                     continue;
                 }

@@ -131,13 +131,13 @@ namespace Skill
             {
                 switch(_staticInfo.FreezeInfo.FreezingType)
                 {
-                    case Common.StaticData.HitFreezeInfo.FreezeType.Source:
+                    case Common.StaticData.HitFreezeInfo.FreezeType.Attacker:
                         Owner.Freeze(_staticInfo.FreezeInfo, Owner);
                         break;
-                    case Common.StaticData.HitFreezeInfo.FreezeType.Target:
+                    case Common.StaticData.HitFreezeInfo.FreezeType.Defense:
                         defender.Freeze(_staticInfo.FreezeInfo, Owner);
                         break;
-                    case Common.StaticData.HitFreezeInfo.FreezeType.Both:
+                    case Common.StaticData.HitFreezeInfo.FreezeType.All:
                         Owner.Freeze(_staticInfo.FreezeInfo, Owner);
                         defender.Freeze(_staticInfo.FreezeInfo, Owner);
                         break;

@@ -16,7 +16,7 @@ namespace Skill
         /// <summary>
         /// Maps a static projectile type to its runtime component; any other type gives null.
         /// </summary>
-        public static TargetProjectile AddComponentByType(GameObject go, Type type)
+        public static TargetProjectile AddComponentByType(this GameObject go, Type type)
         {
             if (type == typeof(Common.StaticData.Skill.Projectile.Parabolic))
                 return go.AddComponent<Projectile.Parabolic>();
@@ -26,10 +26,20 @@ namespace Skill
             return null;
         }        
 
+        /// <summary>
+        /// Runs the action on the object and returns the object, so it can be set up where it is
+        /// created.
+        /// </summary>
+        public static T With<T>(this T obj, Action<T> action)
+        {
+            action(obj);
+            return obj;
+        }
+
         public static bool IsCanActive(ToggleSkillResult type)
         {
             // Active and Sum both count as activatable.
-            if (type == ToggleSkillResult.Active || type == ToggleSkillResult.Sum)
+            if (type == ToggleSkillResult.Select || type == ToggleSkillResult.Instant)
                 return true;
             return false;
         }

@@ -60,7 +60,7 @@ namespace Skill
 
             var action = _resultInfos.FindIndex((e) =>
             {
-                return e.Param.Key == SkillResultParameterType.TiggerActionFrame;
+                return e.Param.Key == SkillResultParameterType.Attack;
             });
 
             if (action != -1)

@@ -34,7 +34,7 @@ namespace Skill
             base.ActiveSkill(target);
 
             // OnlyAction skills do the attack later inside DoAction, after an animation delay.
-            if(_skillInfo.InstantSkillType != InstantSkillType.OnlyAction)
+            if(_skillInfo.InstantSkillType != InstantSkillType.None)
                 DoAttackSkillAction();
 
             _targetEffectSerial = EffectManager.Instance.Attach(target.gameObject, _skillInfo.TargetEffectPath?.GetValue());
@@ -57,7 +57,7 @@ namespace Skill
 
         private IEnumerator DoAction()
         {
-            if(_skillInfo.InstantSkillType == InstantSkillType.OnlyAction)
+            if(_skillInfo.InstantSkillType == InstantSkillType.None)
             {
                 yield return new WaitForSeconds(_skillInfo.ShotAction.SkillAtk_Animation_DelayTime);
 
@@ -70,7 +70,7 @@ namespace Skill
 
             var findInfo =  _resultInfos.Find((e) =>
             {
-                return e.Param.Key == SkillResultParameterType.RcvHp;
+                return e.Param.Key == SkillResultParameterType.HpDelta;
             });
 
             // With no RcvHp result nothing is healed, but the target effect is still cleared.

@@ -73,7 +73,7 @@ namespace Skill
         {
             for (int i = 0; i < _resultInfos.Count; i++)
             {
-                if (_resultInfos[i].Param.Key != SkillResultParameterType.Resurrection)
+                if (_resultInfos[i].Param.Key != SkillResultParameterType.Buff)
                     continue;
 
                 // The cast throws if the hit actor is not an Actor.
@@ -85,7 +85,7 @@ namespace Skill
 
             var resurrection = _resultInfos.Find((e) =>
             {
-                return e.Param.Key == SkillResultParameterType.MaxStackResurrection;
+                return e.Param.Key == SkillResultParameterType.SkillEnd;
             });
 
             if (resurrection != null)

@@ -41,7 +41,7 @@ namespace Skill
             {
                 var findInfo = _resultInfos.Find((e) =>
                 {
-                    return e.Param.Key == SkillResultParameterType.Target;
+                    return e.Param.Key == SkillResultParameterType.LockOnTarget;
                 });
 
                 if(findInfo != null)

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Actions.Effect;
-using Common.Protocols;
 using Common.StaticData;
 using Common.StaticData.Skill;
 using Common.Types;
@@ -66,7 +65,7 @@ namespace Skill
             // LockOn leave the chosen target unchanged.
             if (_currentState == State.Ready)
             {
-                var targetSkillResult = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnComboTeid);
+                var targetSkillResult = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 
                 _target = targetSkillResult == null
                     ? null

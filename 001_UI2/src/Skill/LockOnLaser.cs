@@ -60,7 +60,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            var targetSkillResult = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnLaserTid);
+            var targetSkillResult = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 
             // This assumes a LockOnLaserTid result exists; Find returns null otherwise.
             _target = targetSkillResult.HitActor;
@@ -153,10 +153,10 @@ namespace Skill
                 {
                     var slotInfo = _resultInfos[_index];
 
-                    if (slotInfo.Param.Key == SkillResultParameterType.NormalDamage)
+                    if (slotInfo.Param.Key == SkillResultParameterType.Damage)
                     {
                         DoHitCameraShake();
-                        _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.SkillDamageByLockOnLaser, _info.HitEffectPath?.GetValue(), Id);
+                        _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.Skill, _info.HitEffectPath?.GetValue(), Id);
                     }
 
                     _index += 1;

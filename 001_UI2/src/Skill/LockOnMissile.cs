@@ -53,9 +53,9 @@ namespace Skill
 
             // Find returns null when LockOnMissileActiveFrame is absent, so that result must be
             // present.
-            _lockOnFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileActiveFrame).FrameCount;
-            _attackInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileTid);
-            _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileEnd);
+            _lockOnFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack).FrameCount;
+            _attackInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
+            _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.EndFrame);
 
             // The line starts from the summoner to the owner and is pointed at the real target
             // when Hit runs.
@@ -149,7 +149,7 @@ namespace Skill
                 {
                     // Each missile index i matches the result whose value parses to i; a missile
                     // with no matching result is not launched.
-                    var resultInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileMissileTargetPosition && int.Parse(e.Param.Value) == i);
+                    var resultInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.MissileActivate && int.Parse(e.Param.Value) == i);
                     if (resultInfo == null)
                     {
                         continue;
@@ -174,10 +174,10 @@ namespace Skill
             {
                 var slotInfo = _resultInfos[_index];
 
-                if (slotInfo.Param.Key == SkillResultParameterType.NormalDamage)
+                if (slotInfo.Param.Key == SkillResultParameterType.Damage)
                 {
                     DoHitCameraShake();
-                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.SkillDamageByLockOnMissile, _skillInfo.HitEffectPath?.GetValue(), Id);
+                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.Skill, _skillInfo.HitEffectPath?.GetValue(), Id);
                 }
 
                 _index += 1;

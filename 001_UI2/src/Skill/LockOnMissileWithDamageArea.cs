@@ -60,13 +60,13 @@ namespace Skill
             // frames; they only stop the per-frame update.
             if (_currentState == State.Ready)
             {
-                _attackInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileTid);
-                _lockOnInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileActiveFrame);
-                _targetInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileBuff);
-                _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileEnd);
+                _attackInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
+                _lockOnInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack);
+                _targetInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Buff);
+                _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.EndFrame);
                 // The frame the missile flies for is taken from the value of the target-position
                 // result, not from its FrameCount.
-                _endFrame = int.Parse(_resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnMissileMissileTargetPosition).Param.Value);
+                _endFrame = int.Parse(_resultInfos.Find(e => e.Param.Key == SkillResultParameterType.MissileActivate).Param.Value);
 
                 // With no buff result, the missile aims at the actor from the lock-on result.
                 _targetInfo = _targetInfo ?? _lockOnInfo;
@@ -180,10 +180,10 @@ namespace Skill
             {
                 var slotInfo = _resultInfos[_index];
 
-                if (slotInfo.Param.Key == SkillResultParameterType.NormalDamage)
+                if (slotInfo.Param.Key == SkillResultParameterType.Damage)
                 {
                     DoHitCameraShake();
-                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.SkillDamageByLockOnMissile, _skillInfo.HitEffectPath?.GetValue(), Id);
+                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.Skill, _skillInfo.HitEffectPath?.GetValue(), Id);
                 }
 
                 _index += 1;
@@ -204,9 +204,9 @@ namespace Skill
                 var slotInfo = _resultInfos[i];
                 // Only damage stamped with int.MaxValue counts as area-tick damage; every other
                 // result is dropped by the Clear below.
-                if (slotInfo.Param.Key == SkillResultParameterType.NormalDamage && slotInfo.FrameCount == int.MaxValue)
+                if (slotInfo.Param.Key == SkillResultParameterType.Damage && slotInfo.FrameCount == int.MaxValue)
                 {
-                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.SkillDamageByLockOnMissile, _skillInfo.HitEffectPath?.GetValue(), Id);
+                    _summoner.Hit(slotInfo.HitActor, float.Parse(slotInfo.Param.Value), AttackType.Skill, _skillInfo.HitEffectPath?.GetValue(), Id);
                 }
             }
 

@@ -5,7 +5,6 @@ using Common.StaticData.Skill;
 
 using Controllers;
 using Effect;
-using Sounds;
 
 namespace Skill
 {
@@ -66,7 +65,7 @@ namespace Skill
 
             switch (_info.InstantSkillType)
             {
-                case Common.Types.InstantSkillType.OneSubordinate:
+                case Common.Types.InstantSkillType.MyTeam_Summoner:
                     // Every monster on the owner's team gets the raised bounce limit, not only the
                     // target.
                     _actors.AddRange(Owner.GetActorContainer().GetMonsters(Owner.Team));

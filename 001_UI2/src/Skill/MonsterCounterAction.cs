@@ -5,7 +5,6 @@ using Common.StaticData.Skill;
 
 using Controllers;
 using Effect;
-using Sounds;
 
 namespace Skill
 {
@@ -42,7 +41,7 @@ namespace Skill
         {
             // The owner's shield entry is applied immediately and taken out of the list, so it is
             // never replayed as a counter hit.
-            SkillResultInfo shieldInfo = infos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.AddShield && e.HitActor == Owner; });
+            SkillResultInfo shieldInfo = infos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Shield && e.HitActor == Owner; });
 
             if (shieldInfo != null)
             {
@@ -116,7 +115,7 @@ namespace Skill
                 Owner.Hit(
                             previousInfo.HitActor,
                             float.Parse(previousInfo.Param.Value),
-                            Common.Types.AttackType.Hit,
+                            Common.Types.AttackType.Skill,
                             _staticInfo.HitEffectPath?.GetValue(),
                             _staticInfo.Id);
 

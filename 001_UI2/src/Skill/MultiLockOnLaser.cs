@@ -53,9 +53,9 @@ namespace Skill
             base.SetSkillResult(infos);
 
             // At most one Active entry is expected; it gates the attack animation frame.
-            _attackInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Active; });
-            _lockonInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.CtrlBuff; });
-            _markingInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.MarkingAttackedTargetActor; });
+            _attackInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Attack; });
+            _lockonInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.LockOnTarget; });
+            _markingInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Marking; });
 
             _activeFrameCount = 0;
 
@@ -168,14 +168,14 @@ namespace Skill
             {
                 SkillResultInfo previousInfo = _resultInfos[_index];
 
-                if (previousInfo.Param.Key == Common.Types.SkillResultParameterType.HP)
+                if (previousInfo.Param.Key == Common.Types.SkillResultParameterType.Damage)
                 {
                     DoHitCameraShake();
 
                     _summoner.Hit(
                         previousInfo.HitActor,
                         float.Parse(previousInfo.Param.Value),
-                        Common.Types.AttackType.Hit,
+                        Common.Types.AttackType.Skill,
                         _skillInfo.HitEffectPath?.GetValue(),
                         Id);
                 }
@@ -209,14 +209,14 @@ namespace Skill
                 {
                     SkillResultInfo previousInfo = _resultInfos[_index];
 
-                    if (previousInfo.Param.Key == Common.Types.SkillResultParameterType.HP)
+                    if (previousInfo.Param.Key == Common.Types.SkillResultParameterType.Damage)
                     {
                         DoHitCameraShake();
 
                         _summoner.Hit(
                             previousInfo.HitActor,
                             float.Parse(previousInfo.Param.Value),
-                            Common.Types.AttackType.Hit,
+                            Common.Types.AttackType.Skill,
                             _skillInfo.HitEffectPath?.GetValue(),
                             Id);
                     }

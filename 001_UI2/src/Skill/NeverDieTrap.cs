@@ -7,7 +7,6 @@ using Common.StaticData.Skill;
 using Controllers;
 using Effect;
 using Events;
-using Sounds;
 using Utility;
 
 namespace Skill
@@ -72,7 +71,7 @@ namespace Skill
                         continue;
                     }
 
-                    if (info.Param.Key != Common.Types.SkillResultParameterType.Heal)
+                    if (info.Param.Key != Common.Types.SkillResultParameterType.HpDelta)
                     {
                         continue;
                     }

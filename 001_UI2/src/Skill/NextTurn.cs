@@ -23,7 +23,7 @@ namespace Skill
             IsDoing = false;
         }
 
-        public override void TurnEnd(Types.TeamType currentTurnTeam)
+        public override void TurnEnd(Common.Types.TeamType currentTurnTeam)
         {
             base.TurnEnd(currentTurnTeam);
             SkillEnd();

@@ -2,14 +2,12 @@ using UnityEngine;
 
 using Common.StaticData.Skill;
 using Common;
-using Common.Tools;
 
 using Controllers;
 using Effect;
 using Actions;
 using Actions.Effect;
 using Events;
-using Sounds;
 using Utility;
 
 namespace Skill

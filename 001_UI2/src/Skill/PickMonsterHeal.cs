@@ -6,8 +6,6 @@ using Common.StaticData.Skill;
 using Controllers;
 using Effect;
 using Events;
-using Scenes;
-using Sounds;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using Utility;
@@ -53,7 +51,7 @@ namespace Skill
             {
                 SkillResultInfo info = _resultInfos[i];
 
-                if (info.Param.Key == Common.Types.SkillResultParameterType.Heal)
+                if (info.Param.Key == Common.Types.SkillResultParameterType.HpDelta)
                 {
                     Actor target = info.HitActor as Actor;
 

@@ -8,7 +8,6 @@ using Actions;
 using Common;
 using Common.StaticData;
 using Events;
-using Sounds;
 using Utility;
 
 namespace Skill
@@ -41,7 +40,7 @@ namespace Skill
             {
                 SkillResultInfo info = _resultInfos[i];
 
-                if (info.Param.Key != Common.Types.SkillResultParameterType.AddShield)
+                if (info.Param.Key != Common.Types.SkillResultParameterType.Shield)
                 {
                     continue;
                 }

@@ -52,7 +52,7 @@ namespace Skill
 
             if (_currentState == State.Ready)
             {
-                _targetInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.TargetPos);
+                _targetInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
                 // _summoner is set in ActiveSkill, so results must arrive after activation or the
                 // line renderer gets null.
                 _renderer.Active(_summoner, _targetInfo.HitActor);
@@ -62,8 +62,8 @@ namespace Skill
             {
                 // Find returns null when a key is absent, so all three timing entries must be
                 // present or this throws.
-                _activeFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.ActionTime).FrameCount;
-                _activeMissileFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.MissileTime).FrameCount;
+                _activeFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack).FrameCount;
+                _activeMissileFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.MissileActivate).FrameCount;
                 _skillEndFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.SkillEnd).FrameCount;
                 this.IsDoing = false;
                 _currentState = State.IntervalAction;
@@ -170,7 +170,7 @@ namespace Skill
             if (_currentState == State.Active && _activeMissileFrameCount <= _intervalActionFrameCount)
             {
                 _currentState = State.ActiveMissile;
-                var firstTargetCorrectInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.MissilePosition);
+                var firstTargetCorrectInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Marking);
                 if (firstTargetCorrectInfo != null)
                 {
                     this._missile.Go(firstTargetCorrectInfo.Position);
@@ -190,7 +190,7 @@ namespace Skill
                 if (currentInfo.Param.Key == SkillResultParameterType.Damage)
                 {
                     this.DoHitCameraShake();
-                    this._summoner.Hit(currentInfo.HitActor, float.Parse(currentInfo.Param.Value), AttackType.NormalAttack, this._skillInfo.HitEffectPath?.GetValue(), Id);
+                    this._summoner.Hit(currentInfo.HitActor, float.Parse(currentInfo.Param.Value), AttackType.Skill, this._skillInfo.HitEffectPath?.GetValue(), Id);
                 }
 
                 ++this._index;

@@ -7,7 +7,6 @@ using Common.StaticData.Skill;
 using Controllers;
 using Effect;
 using Events;
-using Sounds;
 using Utility;
 
 namespace Skill
@@ -48,7 +47,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            SkillResultInfo activeInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Active; });
+            SkillResultInfo activeInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Attack; });
 
             // Reset first so a result set with no Active entry never keeps a target from an
             // earlier cast.
@@ -78,7 +77,7 @@ namespace Skill
             _markingSerial = 0;
             _remainTurn = _skillInfo.AliveTurn;
 
-            if (_skillInfo.InstantSkillType != Common.Types.InstantSkillType.Instant)
+            if (_skillInfo.InstantSkillType != Common.Types.InstantSkillType.Enemy_Monster)
             {
                 _currentState = State.Active;
 
@@ -144,7 +143,7 @@ namespace Skill
 
                 // Only HP entries with frame int.MaxValue are periodic poison ticks; framed
                 // entries are not applied here.
-                if (info.Param.Key != Common.Types.SkillResultParameterType.HP ||
+                if (info.Param.Key != Common.Types.SkillResultParameterType.Damage ||
                     info.FrameCount != int.MaxValue)
                 {
                     continue;
@@ -153,7 +152,7 @@ namespace Skill
                 Owner.Hit(
                             info.HitActor,
                             float.Parse(info.Param.Value),
-                            Common.Types.AttackType.Hit,
+                            Common.Types.AttackType.Skill,
                             _skillInfo.HitEffectPath?.GetValue(),
                             _skillInfo.Id);
             }

@@ -46,7 +46,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            _activeInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Active; });
+            _activeInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Attack; });
 
             if (_activeInfo == null)
             {
@@ -57,12 +57,12 @@ namespace Skill
             else
             {
                 // Only the owner's own Heal entry counts; none yields a zero heal.
-                SkillResultInfo recoverHpInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Heal && e.HitActor.Serial == Owner.Serial; });
+                SkillResultInfo recoverHpInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.HpDelta && e.HitActor.Serial == Owner.Serial; });
 
                 _recoverHp = recoverHpInfo != null ? float.Parse(recoverHpInfo.Param.Value) : 0f;
             }
 
-            _endInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.End; });
+            _endInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.EndFrame; });
         }
 
         public override void ActiveSkill(Actor owner)

@@ -42,7 +42,7 @@ namespace Skill
       _activeFrameCount = 0;
       // Only the first HostFunction result sets the trigger frame; with none, _activeFrameCount
       // stays 0 and the attack fires on the first update after Hit.
-      int attackFrameIndex = _resultInfos.FindIndex(e => e.Param.Key == Common.Types.SkillResultParameterType.HostFunction);
+      int attackFrameIndex = _resultInfos.FindIndex(e => e.Param.Key == Common.Types.SkillResultParameterType.Attack);
       if (attackFrameIndex != -1)
       {
         _activeFrameCount = _resultInfos[attackFrameIndex].FrameCount;
@@ -176,7 +176,7 @@ namespace Skill
         var info = _resultInfos[_index];
         // Non-HP entries and entries without an actor are skipped permanently, even if their frame
         // is still ahead.
-        if (info.HitActor == null || info.Param.Key != Common.Types.SkillResultParameterType.HP)
+        if (info.HitActor == null || info.Param.Key != Common.Types.SkillResultParameterType.Damage)
         {
           _index++;
           continue;
@@ -193,7 +193,7 @@ namespace Skill
 
         // Param.Value is parsed with float.Parse under the current culture; a non-numeric value
         // throws and stops processing.
-        Owner.Hit(info.HitActor, float.Parse(info.Param.Value), Common.Types.AttackType.Push, _staticInfo.HitEffectPath?.GetValue(), Id);
+        Owner.Hit(info.HitActor, float.Parse(info.Param.Value), Common.Types.AttackType.Skill, _staticInfo.HitEffectPath?.GetValue(), Id);
 
         Actor actor = info.HitActor as Actor;
         actor?.SealComboAction(_staticInfo.SealedTurn);

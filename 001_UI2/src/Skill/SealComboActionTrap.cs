@@ -78,7 +78,7 @@ namespace Skill
 
           DoHitCameraShake();
 
-          Owner.Hit(info.HitActor, float.Parse(info.Param.Value), Common.Types.AttackType.Push, _staticInfo.HitEffectPath?.GetValue(), Id);
+          Owner.Hit(info.HitActor, float.Parse(info.Param.Value), Common.Types.AttackType.Skill, _staticInfo.HitEffectPath?.GetValue(), Id);
 
           Actor actor = info.HitActor as Actor;
           if(actor!=null)

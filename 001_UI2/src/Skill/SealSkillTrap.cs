@@ -36,7 +36,7 @@ namespace Skill
       base.ActiveSkill(owner);
       _isActivated = true;
 
-      var opponentTeam = Helper.GetEnemyTeam(owner.Team);
+      var opponentTeam = Types.Helper.GetEnemyTeam(owner.Team);
       var opponent = owner.GetActorContainer().GetSummoner(opponentTeam);
 
       // Assumes the opposing team has a summoner; a null summoner throws here.

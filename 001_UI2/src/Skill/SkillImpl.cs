@@ -8,11 +8,9 @@ namespace Skill
     using Common.Types;
     using Cameras;
     using DynamicInfo;
-    using Underlay;
     using Common.StaticData;
     using Effect;
     using Events;
-    using ResultInfo;
     using Controllers;
     /// <summary>
     /// Base lifecycle for one skill instance: ActiveSkill starts it, UpdateAction and UpdateMove
@@ -139,7 +137,7 @@ namespace Skill
 
             // Auto skills fire without the instant-skill event; every other type announces itself
             // with its team flag.
-            if (_intergrateInfo.InstantSkillType != InstantSkillType.Auto)
+            if (_intergrateInfo.InstantSkillType != InstantSkillType.None)
             {
                 if (_instantSkillActiveParam == null)
                 {
@@ -208,7 +206,7 @@ namespace Skill
 
         public virtual ToggleSkillResult CanActive(Actor owner, Actor enemyTarget = null)
         {
-            return ToggleSkillResult.Success;
+            return ToggleSkillResult.Select;
         }
 
         /// <summary>
@@ -282,7 +280,7 @@ namespace Skill
         /// Each non-null effect replaces any earlier one of the same kind, so a skill holds at most
         /// one summoner and one monster effect.
         /// </summary>
-        public IEnumerator AttachEffect(float delay, VAPathInfo summonerEffect, VAPathInfo monsterEffect)
+        public IEnumerator AttachEffect(float delay, VAPathInfo summonerEffect, VAPathInfo monsterEffect = null)
         {
             yield return new WaitForSeconds(delay);
 
@@ -378,7 +376,7 @@ namespace Skill
             {
                 var resultInfo = _resultInfos[i];
 
-                if (resultInfo.Param.Key != SkillResultParameterType.Move)
+                if (resultInfo.Param.Key != SkillResultParameterType.Arrive)
                     continue;
 
                 if (resultInfo.FrameCount > frameCount)
@@ -403,16 +401,16 @@ namespace Skill
         {
             var actors = new List<Actor>();
 
-            if ((skillInfo.InstantSkillType & InstantSkillType.MyMonster) != 0)
+            if ((skillInfo.InstantSkillType & InstantSkillType.MyTeam_Monster) != 0)
                 actors.AddRange(actorContainer.GetMonsters(ownerTeam));
 
-            if ((skillInfo.InstantSkillType & InstantSkillType.MySummoner) != 0)
+            if ((skillInfo.InstantSkillType & InstantSkillType.MyTeam_Summoner) != 0)
                 actors.Add(actorContainer.GetSummoner(ownerTeam));
 
-            if ((skillInfo.InstantSkillType & InstantSkillType.EnemyMonster) != 0)
+            if ((skillInfo.InstantSkillType & InstantSkillType.Enemy_Monster) != 0)
                 actors.AddRange(actorContainer.GetMonsters(Types.Helper.GetEnemyTeam(ownerTeam)));
 
-            if ((skillInfo.InstantSkillType & InstantSkillType.EnemySummoner) != 0)
+            if ((skillInfo.InstantSkillType & InstantSkillType.Enemy_Summoner) != 0)
                 actors.Add(actorContainer.GetSummoner(Types.Helper.GetEnemyTeam(ownerTeam)));
 
             return actors;

@@ -52,8 +52,8 @@ namespace Skill
             base.SetSkillResult(infos);
             // Find returns null when either entry is missing, and UpdateAction then fails on
             // FrameCount while IsDoing is set.
-            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.BuffSuccess);
-            _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.BuffEnd);
+            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Buff);
+            _endInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.EndFrame);
         }
 
         public override void ActiveSkill(Actor owner)
@@ -64,7 +64,7 @@ namespace Skill
 
             // Non-Auto skills buff immediately and again after ProcessTime, because
             // DoAttackSkillAction below schedules AddBuffCoroutine too.
-            if (_intergrateInfo.InstantSkillType != InstantSkillType.Auto)
+            if (_intergrateInfo.InstantSkillType != InstantSkillType.None)
             {
                 DoAttackSkillAction();
                 AddBuff();

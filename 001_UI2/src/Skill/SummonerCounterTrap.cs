@@ -162,7 +162,7 @@ namespace Skill
         {
             Debug.Log("CounterAction OnMissileArrived");
             DoHitCameraShake();
-            _summoner.Hit(target, damage, AttackType.Defensive, _staticInfo.HitEffectPath?.GetValue(), _staticInfo.Id);
+            _summoner.Hit(target, damage, AttackType.Skill, _staticInfo.HitEffectPath?.GetValue(), _staticInfo.Id);
             _arrivedCount += 1;
 
             // The skill ends once every launched projectile has arrived. The counters are reset

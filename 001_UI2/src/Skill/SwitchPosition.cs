@@ -34,7 +34,7 @@ namespace Skill
         public override void SetSkillResult(List<SkillResultInfo> infos)
         {
             base.SetSkillResult(infos);
-            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.TargetPosBind);
+            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 
             // Without a TargetPosBind result the skill ends with no swap. RestorePositionCoroutine
             // would still dereference _targetActor if started.
@@ -55,12 +55,12 @@ namespace Skill
         {
             // Returns Interactable, not Success, when the owner is the actor whose turn it is or
             // is the summoner, so the swap cannot start.
-            if (owner.Serial == owner.GetActorContainer().CurrentTurnActor.Serial) return ToggleSkillResult.Interactable;
+            if (owner.Serial == owner.GetActorContainer().CurrentTurnActor.Serial) return ToggleSkillResult.Locked;
 
-            if (owner.IsSummoner) return ToggleSkillResult.Interactable; //you can not switch with summoner
+            if (owner.IsSummoner) return ToggleSkillResult.Locked; //you can not switch with summoner
 
 
-            return ToggleSkillResult.Success;
+            return ToggleSkillResult.Select;
         }
 
         public override List<Actor> GetPickableActors(ActorContainer actorContainer, TeamType ownerTeam)

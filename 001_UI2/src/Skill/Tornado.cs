@@ -57,7 +57,7 @@ namespace Skill
         public override void SetSkillResult(List<SkillResultInfo> infos)
         {
             base.SetSkillResult(infos);
-            var activeTimeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.ActionTime);
+            var activeTimeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack);
             // Turns the ActionTime frame into seconds, e.g. 30 frames at 0.02 s fixed step = 0.6
             // s. Find returns null if absent, and this throws.
             _activeTime = activeTimeInfo.FrameCount * Time.fixedDeltaTime;
@@ -163,7 +163,7 @@ namespace Skill
                         return;
 
                     this.DoHitCameraShake();
-                    this.Owner.Hit(currentInfo.HitActor, float.Parse(currentInfo.Param.Value), AttackType.NormalAttack, this._staticInfo.HitEffectPath?.GetValue(), this._staticInfo.Id);
+                    this.Owner.Hit(currentInfo.HitActor, float.Parse(currentInfo.Param.Value), AttackType.Skill, this._staticInfo.HitEffectPath?.GetValue(), this._staticInfo.Id);
                 }
 
                 ++this._index;

@@ -72,7 +72,7 @@ namespace Actions.AutoAction
 
 				for (int i = 0; i < _followers.Count; i++)
 				{
-					_followers[i].Follow(owner.Team == Common.Types.TeamType.Our ? Vector3.forward : Vector3.back, IsStrongAction);
+					_followers[i].Follow(owner.Team == Common.Types.TeamType.Black ? Vector3.forward : Vector3.back, IsStrongAction);
 				}
 
 				_currentState = State.Active;
@@ -101,7 +101,7 @@ namespace Actions.AutoAction
 					// entries.
 					if (damageInfo.Target != null)
 					{
-						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.IntervalComplex);
+						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.AutoAction);
 						DoHitCameraShake(damageInfo.Target);
 					}
 
@@ -134,7 +134,7 @@ namespace Actions.AutoAction
 				// Leftover damage is applied without camera shakes, and only when it is positive.
 				if (damageInfo.Target != null && damageInfo.Damage > 0f)
 				{
-					owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.IntervalComplex);
+					owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.AutoAction);
 				}
 
 				_currentDamageIndex++;

@@ -44,9 +44,9 @@ namespace Actions.ComboAction
 				return;
 			}
 
-			// ahw holds the frame set by InitDoActionFrame; the acceleration starts once, on the
+			// doActionFrame holds the frame set by InitDoActionFrame; the acceleration starts once, on the
 			// first frame at or after it.
-			if (_currentState == State.Wait_Active && frameCount >= ahw)
+			if (_currentState == State.Wait_Active && frameCount >= doActionFrame)
 			{
 				this.owner.RotateByInfo(_info.RotateInfo, this.activator.transform);
 
@@ -64,13 +64,13 @@ namespace Actions.ComboAction
 					// frozen.
 					switch (_info.FreezeInfo.FreezingType)
 					{
-						case HitFreezeInfo.FreezeType.owner:
+						case HitFreezeInfo.FreezeType.Attacker:
 							this.owner.Freeze(_info.FreezeInfo, this.owner);
 							break;
-						case HitFreezeInfo.FreezeType.target:
+						case HitFreezeInfo.FreezeType.Defense:
 							this.activator.Freeze(_info.FreezeInfo, this.owner);
 							break;
-						case HitFreezeInfo.FreezeType.both:
+						case HitFreezeInfo.FreezeType.All:
 							this.owner.Freeze(_info.FreezeInfo, this.owner);
 							this.activator.Freeze(_info.FreezeInfo, this.owner);
 							break;
@@ -80,7 +80,7 @@ namespace Actions.ComboAction
 				}
 
 				//이벤트 메세지 전달 부분
-				EventSystem.Instance.SendMessage(EventAttributeType.OnMonsterAcceleration, new OnMonsterAccelerationParam(this.activator.Serial, AttackType.Acceleration));
+				EventSystem.Instance.SendMessage(EventAttributeType.OnMonsterAcceleration, new OnMonsterAccelerationParam(this.activator.Serial, AttackType.ComboAction));
 			}
 
 			// Checked on every frame, even before the start frame, so the action can end without

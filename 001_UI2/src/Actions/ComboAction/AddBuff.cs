@@ -42,7 +42,7 @@ namespace Actions.ComboAction
                 return;
             }
 
-            if (_currentState == State.Wait_Active && frameCount >= ahw)
+            if (_currentState == State.Wait_Active && frameCount >= doActionFrame)
             {
                 this.owner.RotateByInfo(_info.RotateInfo, this.activator.transform);
 
@@ -59,7 +59,7 @@ namespace Actions.ComboAction
                 BuffInfo buffInfo = StaticInfoManager.Instance.BuffInfos[_info.BuffId];
                 if (buffInfo != null)
                 {
-                    if (buffInfo.TypeList.Contains(StatusType.AttackUP) || buffInfo.TypeList.Contains(StatusType.NormalDamageUp))
+                    if (buffInfo.TypeList.Contains(StatusType.NormalDamageRate) || buffInfo.TypeList.Contains(StatusType.AddNormalDamageToMonster))
                     {
                         EventSystem.Instance.SendMessage(EventAttributeType.OnNormalDamageUp, new OnNormalDamageUpParam(activator.Serial));
                     }

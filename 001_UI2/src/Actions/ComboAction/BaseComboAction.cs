@@ -120,7 +120,7 @@ namespace Actions.ComboAction
 		/// <summary>
 		/// 여러명의 대상을 때릴 수 있는 스킬에 사용하자!
 		/// </summary>
-		protected Shake.ShakeHolder DoHitCameraShake(ActorBase target)
+		protected Shake.ShakeHolder DoHitCameraShake(ActorBase target = null)
 		{
 			// A null target means nothing was hit, so the no-hit shake plays.
 			if (target == null)

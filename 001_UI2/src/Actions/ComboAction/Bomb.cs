@@ -66,7 +66,7 @@ namespace Actions.ComboAction
 					{
 						// The direction depends on the team: allies face forward and the other
 						// team faces back.
-						_followers[i].Follow(owner.Team == TeamType.Ally ? Vector3.forward : Vector3.back, owner.IsStrongComboAction);
+						_followers[i].Follow(owner.Team == TeamType.Black ? Vector3.forward : Vector3.back, owner.IsStrongComboAction);
 					}
 
 					_currentState = State.Active;
@@ -91,7 +91,7 @@ namespace Actions.ComboAction
 				{
 					if (info.Target != null)
 					{
-						owner.Hit(info.Target, info.Damage, AttackType.Spell);
+						owner.Hit(info.Target, info.Damage, AttackType.ComboAction);
 						DoHitCameraShake(info.Target);
 					}
 					
@@ -121,7 +121,7 @@ namespace Actions.ComboAction
 					ActionDamageInfo info = damageInfos[_currentIndex];
 					if (info.Target != null && info.Damage > 0.0f)
 					{
-						owner.Hit(info.Target, info.Damage, AttackType.Spell);
+						owner.Hit(info.Target, info.Damage, AttackType.ComboAction);
 					}
 					_currentIndex++;
 				}

@@ -142,7 +142,7 @@ namespace Actions.ComboAction
 					if (info.Target != null && info.Damage > 0.0f)
 					{
 						DoHitCameraShake(info.Target);
-						owner.Hit(info.Target, info.Damage, AttackType.Spell);
+						owner.Hit(info.Target, info.Damage, AttackType.ComboAction);
 					}
 
 					_currentIndex++;

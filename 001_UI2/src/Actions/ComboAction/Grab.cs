@@ -183,7 +183,7 @@ namespace Actions.ComboAction
 			{
 				// 데미지 입힘.
 				DoHitCameraShake(hitInfo.Target);
-				owner.Hit(hitInfo.Target, hitInfo.Damage, AttackType.Spell);
+				owner.Hit(hitInfo.Target, hitInfo.Damage, AttackType.ComboAction);
 
 				// 대상 끌고 가기 시작.
 				_currentState = State.Pull;

@@ -113,7 +113,7 @@ namespace Actions.ComboAction
 				return;
 			
 			DoHitCameraShake(actor);
-			owner.Hit(actor, damage, AttackType.Spell);
+			owner.Hit(actor, damage, AttackType.ComboAction);
 		}
 
 		private Common.StaticData.ComboAction.HomingMissile		_info;       // 스킬정보

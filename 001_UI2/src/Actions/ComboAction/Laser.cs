@@ -66,7 +66,7 @@ namespace Actions.ComboAction
 
       // The attack starts on the first frame at or after DoActionFrame, so a late update still
       // fires it once.
-      if (_currentState == State.Wait_Active && frameCount >= DoActionFrame)
+      if (_currentState == State.Wait_Active && frameCount >= doActionFrame)
       {
         _currentState = State.Active;
         owner.PlayComboActionAnimation();
@@ -84,7 +84,7 @@ namespace Actions.ComboAction
           Vector3 dirVec = new Vector3(_info.LaserInfos[i].WorldDirection.X, 0f, _info.LaserInfos[i].WorldDirection.Y);
           // Beam directions are authored from the home side; Away owners mirror them so the beam
           // still points at the other team.
-          if (owner.Team == Common.Types.TeamType.Away)
+          if (owner.Team == Common.Types.TeamType.White)
             dirVec *= -1f;
           dirVec.Normalize();
 
@@ -103,7 +103,7 @@ namespace Actions.ComboAction
           if (enemy != null && enemy.Info.ActorInfo.HasBarrier)
           {
             Vector3 dirVec = new Vector3(_info.LaserInfos[extend.Index].WorldDirection.X, 0f, _info.LaserInfos[extend.Index].WorldDirection.Y);
-            if (owner.Team == Common.Types.TeamType.Away)
+            if (owner.Team == Common.Types.TeamType.White)
               dirVec *= -1f;
             _hider.Active(owner, enemy, dirVec);
           }

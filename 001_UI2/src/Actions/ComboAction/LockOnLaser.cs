@@ -94,7 +94,7 @@ namespace Actions.ComboAction
           _renderer.SetTarget(_lockOnTarget);
         }
       }
-      else if (_currentState == State.Wait_Active && DoActionFrame <= frameCount)
+      else if (_currentState == State.Wait_Active && doActionFrame <= frameCount)
       {
         DoAction();
       }

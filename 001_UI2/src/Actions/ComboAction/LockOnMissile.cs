@@ -93,7 +93,7 @@ namespace Actions.ComboAction
           _renderer.SetTarget(_missileTarget);
         }
       }
-      else if (_currentState == State.Wait_Active && DoActionFrame <= frameCount)
+      else if (_currentState == State.Wait_Active && doActionFrame <= frameCount)
       {
         DoAction();
       }

@@ -100,7 +100,7 @@ namespace Actions.ComboAction
         _renderer.SetTarget(_rushTarget);
       }
 
-      if (_currentState == State.Wait_Active && DoActionFrame <= frameCount)
+      if (_currentState == State.Wait_Active && doActionFrame <= frameCount)
       {
         DoAction();
       }

@@ -59,7 +59,7 @@ namespace Actions.ComboAction
         public override void UpdateAction(int frameCount)
         {
             if (_currentState == State.Wait_Active &&
-                frameCount >= combatActionWaitFrame)
+                frameCount >= doActionFrame)
             {
                 // Switching state first makes this block run only once per activation, even though
                 // frameCount keeps satisfying the wait condition.

@@ -121,7 +121,7 @@ namespace Actions.ComboAction
 			{
 				// DoAction may end the action when there are no targets instead of entering
 				// Active.
-				if (combatActionWaitFrame <= frameCount)
+				if (doActionFrame <= frameCount)
 				{
                     DoAction();
 				}
@@ -188,7 +188,7 @@ namespace Actions.ComboAction
         {
             // Only targeted extend infos with a non-null target count as missile targets; their
             // order decides which missile flies at which target.
-            _lockOnInfos = extendInfos.FindAll(e => e.Index == Constants.Action.LockOnIndex);
+            _lockOnInfos = extendInfos.FindAll(e => e.Index == Common.Constants.Action.LockOnIndex);
             for (int i = 0; i < _lockOnInfos.Count; ++i)
             {
                 var extendInfo = _lockOnInfos[i];

@@ -62,7 +62,7 @@ namespace Actions.ComboAction
 
             if (_currentState == State.Wait_Active)
             {
-                if (combatActionWaitFrame <= frameCount)
+                if (doActionFrame <= frameCount)
                 {
                     _currentState = State.Active;
                     // Needs a target in extend info 0; without one _missileTarget is null and this

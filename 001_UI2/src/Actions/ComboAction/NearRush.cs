@@ -72,7 +72,7 @@ namespace Actions.ComboAction
                 return;
 
             if (_currentState == State.Wait_Active &&
-                frameCount >= combatActionWaitFrame)
+                frameCount >= doActionFrame)
             {
                 DoAction();
             }

@@ -108,7 +108,7 @@ namespace Actions.Effect
         /// Ready restarts the timers, speed steps and finished-holder count, so calling Go again
         /// while the missile is still flying restarts it from the owner.
         /// </summary>
-        public void Go(Vector3 targetPosition, bool isStrong)
+        public void Go(Vector3 targetPosition, bool isStrong = false)
         {
             _targetTransform = null;
             _targetPosition = targetPosition;
@@ -127,7 +127,7 @@ namespace Actions.Effect
         /// With a target transform, arrival is decided only by the frame number reaching endFrame,
         /// not by distance.
         /// </summary>
-        public void Go(Transform targetTransform, int endFrame, bool isStrong)
+        public void Go(Transform targetTransform, int endFrame, bool isStrong = false)
         {
             _targetTransform = targetTransform;
             _endFrame = endFrame;
@@ -208,7 +208,7 @@ namespace Actions.Effect
 
                 // Dereferences _ownerActor without the null check used above, so this path expects
                 // the owner to carry an Actor.
-                _moveObj.transform.localRotation = Quaternion.LookRotation(_ownerActor.Team == TeamType.Attacker ? Vector3.forward : Vector3.back);
+                _moveObj.transform.localRotation = Quaternion.LookRotation(_ownerActor.Team == TeamType.Black ? Vector3.forward : Vector3.back);
             }
         }
 

@@ -41,6 +41,8 @@ namespace Actions.Effect
 
 		Vector3 shotDirFromInfo;
 
+		State _currentState = State.Wait;
+
 		public OnArrivedFunc OnArrived = null;
 		
 		/// <summary>
@@ -104,7 +106,7 @@ namespace Actions.Effect
 			}
 			else
 			{
-				shotDirFromInfo = team == TeamType.Attacker ? _info.ShotDirection.Convert() : -_info.ShotDirection.Convert();
+				shotDirFromInfo = team == TeamType.Black ? _info.ShotDirection.Convert() : -_info.ShotDirection.Convert();
 				// The 2D shot direction is moved onto the XZ plane; the Defender team gets it
 				// mirrored.
 				shotDirFromInfo.z = shotDirFromInfo.y;

@@ -47,7 +47,7 @@ namespace Actions.Effect
         {
             get { return _target; }
         }
-        public OwnerFollowerWithBaseHitInfo(GameObject owner, BaseHitInfo info, float rotateTime, MoveParamApplier moveParamApplier = null)
+        public OwnerFollowerWithBaseHitInfo(GameObject owner, BaseHitInfo info, float rotateTime = 0.0f, MoveParamApplier moveParamApplier = null)
         {
             _owner = owner;
             _ownerActor = owner.GetComponent<Actor>();

@@ -57,7 +57,7 @@ namespace Actions.SlingAction
 				// Config directions are 2D; Y maps to world Z on the ground plane.
 				var laserDirection = new Vector3(_info.LaserInfos[i].WorldDirection.X, 0f, _info.LaserInfos[i].WorldDirection.Y);
 				// Enemy team faces the opposite way, so its directions are mirrored.
-				if (owner.Team == TeamType.EnemyTeam)
+				if (owner.Team == TeamType.White)
 					laserDirection *= -1f;
 				laserDirection.Normalize();
 				_followers[i].Follow(laserDirection, owner.IsStrongSlingAction, true); 
@@ -73,7 +73,7 @@ namespace Actions.SlingAction
 				if (target != null && target.Info.ActorInfo.HasBarrier)
 				{
 					var laserDirection = new Vector3(_info.LaserInfos[extendInfo.Index].WorldDirection.X, 0f, _info.LaserInfos[extendInfo.Index].WorldDirection.Y);
-					if (owner.Team == TeamType.EnemyTeam)
+					if (owner.Team == TeamType.White)
 						laserDirection *= -1f;
 					_hider.Active(owner, target, laserDirection);
 				}
@@ -101,7 +101,7 @@ namespace Actions.SlingAction
 					if (damageInfo.Target != null)
 					{
 						DoHitCameraShake(damageInfo.Target);
-						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.DefaultSling);
+						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.SlingAction);
 					}
 					_currentIndex++;
 				}
@@ -129,7 +129,7 @@ namespace Actions.SlingAction
 					var damageInfo = damageInfos[_currentIndex];
 					if (damageInfo.Target != null && damageInfo.Damage > 0)
 					{
-						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.DefaultSling);
+						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.SlingAction);
 					}
 					_currentIndex++;
 				}

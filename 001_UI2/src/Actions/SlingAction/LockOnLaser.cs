@@ -103,7 +103,7 @@ namespace Actions.SlingAction
                     if (damageInfo.Target != null && damageInfo.Damage > 0)
                     {
                         DoHitCameraShake(damageInfo.Target);
-                        owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.DefaultSling);
+                        owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.SlingAction);
                     }
                     _currentIndex++;
                 }
@@ -138,7 +138,7 @@ namespace Actions.SlingAction
                 if (damageInfo.Target != null && damageInfo.Damage > 0)
                 {
                     DoHitCameraShake(damageInfo.Target);
-                    owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.DefaultSling);
+                    owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.SlingAction);
                 }
                 _currentIndex++;
             }

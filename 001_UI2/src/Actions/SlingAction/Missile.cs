@@ -120,7 +120,7 @@ namespace Actions.SlingAction
                 {
                     if (damageInfo.Target != null)
                     {
-                        owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.DefaultSling);
+                        owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.SlingAction);
                     }
                     _currentDamageIndex++;
                 }

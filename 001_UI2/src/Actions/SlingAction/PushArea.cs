@@ -112,7 +112,7 @@ namespace Actions.SlingAction
 					if (damageInfo.Target != null)
 					{
 						DoHitCameraShake(damageInfo.Target);
-						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.DefaultSling);
+						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.SlingAction);
 					}
 					_currentIndex++;
 				}
@@ -139,7 +139,7 @@ namespace Actions.SlingAction
 					var damageInfo = damageInfos[_currentIndex];
 					if (damageInfo.Target != null && damageInfo.Damage > 0)
 					{
-						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.DefaultSling);
+						owner.Hit(damageInfo.Target, damageInfo.Damage, Common.Types.AttackType.SlingAction);
 					}
 					_currentIndex++;
 				}

@@ -145,7 +145,7 @@ namespace Actions.SlingAction
                         }
 
                         owner.Hit(damageInfo.Target, damageInfo.Damage,
-                            AttackType.Rush);
+                            AttackType.SlingAction);
                     }
 
                     _currentDamageIndex++;
@@ -159,7 +159,7 @@ namespace Actions.SlingAction
             {
                 Utility.SingletonMonoBehaviour<global::Effect.EffectManager>.Instance.Detach(_trailEffectSerial);
                 _splash.Follow(
-                    owner.Team == TeamType.Team1 ? Vector3.forward : Vector3.back,
+                    owner.Team == TeamType.Black ? Vector3.forward : Vector3.back,
                     owner.IsStrongSlingAction, true);
             }
 

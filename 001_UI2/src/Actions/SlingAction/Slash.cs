@@ -68,7 +68,7 @@ namespace Actions.SlingAction
             _pushEnded = true;
             _followerEnded = false;
 
-            var index = extendInfos.FindIndex(e => e.Index == Constants.Action.PushTargetIndex);
+            var index = extendInfos.FindIndex(e => e.Index == Common.Constants.Action.PushTargetIndex);
             if (index != -1)
             {
                 _pushEnded = false;
@@ -76,14 +76,14 @@ namespace Actions.SlingAction
                 _pushTarget = extendInfos[index].Target;
             }
 
-            index = extendInfos.FindIndex(e => e.Index == Constants.Action.PushCollidedIndex);
+            index = extendInfos.FindIndex(e => e.Index == Common.Constants.Action.PushCollidedIndex);
             if (index != -1)
             {
                 _pushCollidedFrame = extendInfos[index].Frame;
                 _pushCollidePos = extendInfos[index].Position;
             }
 
-            index = extendInfos.FindIndex(e => e.Index == Constants.Action.PushEndedIndex);
+            index = extendInfos.FindIndex(e => e.Index == Common.Constants.Action.PushEndedIndex);
             if (index != -1)
             {
                 _pushEndFrame = extendInfos[index].Frame;
@@ -144,7 +144,7 @@ namespace Actions.SlingAction
                     {
                         DoHitCameraShake(damageInfo.Target);
                         
-                        owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.Rush);
+                        owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.SlingAction);
                         owner.RotateByInfo(_info.RotateInfo, damageInfo.Target.transform);
                     }
 
@@ -183,7 +183,7 @@ namespace Actions.SlingAction
  
                 if (damageInfo.Target != null && damageInfo.Damage > 0.0f)
                 {
-                    owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.Rush);
+                    owner.Hit(damageInfo.Target, damageInfo.Damage, AttackType.SlingAction);
                 }
 
                 _currentIndex++;

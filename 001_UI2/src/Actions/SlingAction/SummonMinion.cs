@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Dratavex.Common;
+using Common;
 using Controllers;
 using UnityEngine;
 

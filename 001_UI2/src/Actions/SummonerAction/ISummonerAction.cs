@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Dratavex.Network.Protocol;
-using Packet;
 
 namespace Actions.SummonerAction
 {

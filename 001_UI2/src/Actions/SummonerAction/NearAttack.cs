@@ -58,7 +58,7 @@ namespace Actions.SummonerAction
             // Damage and shake wait StartTime seconds so the hit lines up with the animation.
             yield return new WaitForSeconds(_info.StartTime);
 
-            _owner.Hit(target, result[0].Damage, Common.Types.AttackType.Summoner,
+            _owner.Hit(target, result[0].Damage, Common.Types.AttackType.SummonerAction,
                 _info.ClientInfo.HitEffectPath?.GetValue());
 
             Cameras.CameraShaker.Instance.StartShake(_info.ClientInfo.HitCameraShakeId);

@@ -66,7 +66,7 @@ namespace Skill.SummonerSkill
             base.SetSkillResult(infos);
             // Heal results are also kept for TurnStart, but the arrival handler clears this list,
             // so heals are only reapplied there when the missile has not yet arrived.
-            _hpRecoverList.AddRange(_resultInfos.FindAll(e => e.Param.Key == SkillResultParameterType.Heal));
+            _hpRecoverList.AddRange(_resultInfos.FindAll(e => e.Param.Key == SkillResultParameterType.HpDelta));
             _targetPosition = Owner.transform.position;
             _missile.Go(_targetPosition, false);
 
@@ -138,7 +138,7 @@ namespace Skill.SummonerSkill
                 {
                     target.AddBuff(_skillInfo.BuffId, _level, 1, false);
                 }
-                else if (_resultInfos[i].Param.Key == SkillResultParameterType.Heal)
+                else if (_resultInfos[i].Param.Key == SkillResultParameterType.HpDelta)
                 {
                     int hp = 0;
 

@@ -31,7 +31,7 @@ namespace Skill.SummonerSkill
         public override void SetSkillResult(List<Controllers.SkillResultInfo> infos)
         {
             base.SetSkillResult(infos);
-            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.ActionTime);
+            _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Skill.SummonerSkill
         {
             base.ActiveSkill(owner);
             _currentState = State.Ready;
-            if (_staticInfo.InstantSkillType != InstantSkillType.TargetInstant)
+            if (_staticInfo.InstantSkillType != InstantSkillType.None)
             {
                 // DoAttackSkillAction also schedules AddBuff after ProcessTime, so this path adds
                 // the buff twice: once now, once after the delay.
@@ -57,7 +57,7 @@ namespace Skill.SummonerSkill
 
         void AddBuff()
         {
-            if (_staticInfo.InstantSkillType == InstantSkillType.AreaInstant)
+            if (_staticInfo.InstantSkillType == InstantSkillType.MyTeam_Summoner)
             {
                 List<Actor> monsters = this.Owner.GetActorContainer().GetMonsters(this.Owner.Team);
                 for (int i = 0; i < monsters.Count; ++i)

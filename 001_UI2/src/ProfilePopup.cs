@@ -1,8 +1,5 @@
 using Events;
-using Common.Pc;
-using Common.SlothAPI;
 using DynamicInfo;
-using SlothAPI;
 using UI2.Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,7 +10,6 @@ using Common.StaticInfo;
 using Common.StaticData;
 using Common.StaticData.Ranking;
 using Common.StaticData.Actor;
-using Common.StaticData.Actor.Monster;
 using Common.Types;
 
 
@@ -123,7 +119,7 @@ public class ProfilePopup : PopupController
     {
 
         // Any server error closes the popup, so no partial profile is ever shown.
-        if (param.ProfileModel.ErrorCode != Net.WWW.ErrorMessageHandler.Errorcode.Success)
+        if (param.ProfileModel.ErrorCode != Types.LobbyErrors.Success)
         {
             Close();
             return;
@@ -139,7 +135,7 @@ public class ProfilePopup : PopupController
         var tierLeagueInfo = StaticInfoManager.Instance.GetTierLeagueInfo();
 
         ConsumeGrade grade = StaticInfoManager.Instance.GetTierLeagueGrade(elo);
-        if (grade != ConsumeGrade.None)
+        if (grade != ConsumeGrade.Unknown)
         {
             // The league badge prefab is named "League_" plus the grade. No badge is added when
             // the Elo has no grade.
@@ -149,7 +145,7 @@ public class ProfilePopup : PopupController
         }
 
         ConsumeGrade bestleagueGrade = StaticInfoManager.Instance.GetTierLeagueGrade(param.ProfileModel.BestElo);
-        if (bestleagueGrade != ConsumeGrade.None)
+        if (bestleagueGrade != ConsumeGrade.Unknown)
         {
             _bestElo.text = param.ProfileModel.BestElo.ToString();
 

@@ -11,7 +11,6 @@ using UI2.Lobby;
 using UI2.Lobby.Deck;
 using UI2.Lobby.Common;
 using UI2.Lobby.Models;
-using Re;
 using Net.WWW;
 using Utility;
 using Common.Types;
@@ -440,7 +439,7 @@ namespace UI2.Common
                 this._gradeField.color = grade.Color;
             }
 
-            if(_gradeImage != null && info.MonsterGrade != MonsterGrade.None)
+            if(_gradeImage != null && info.MonsterGrade != MonsterGrade.Unknown)
             {
                 this._gradeImage.color = grade.Color;
             }

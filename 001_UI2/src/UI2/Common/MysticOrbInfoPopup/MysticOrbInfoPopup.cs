@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using Events;
-using Common.Pc;
-using Common.SlothAPI;
-using SlothAPI;
 using UI2.Lobby;
 using UnityEngine;
 using UnityEngine.UI;
@@ -79,7 +76,7 @@ namespace UI2.Common.MysticOrbInfoPopup
             _element.gameObject.SetActive(false);
             ConsumeGrade grade = StaticInfoManager.Instance.GetTierLeagueGrade(_arenaPoint);
 
-            if (grade == ConsumeGrade.None)
+            if (grade == ConsumeGrade.Unknown)
             {
                 _nameField.text = Localizing.Instance.GetValue("UI.ArenaInfoWindow.Title"); ;
 

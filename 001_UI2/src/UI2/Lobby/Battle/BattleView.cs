@@ -1,7 +1,5 @@
 using System;
 using System.Text;
-using Common.StaticData.Game;
-using Common.StaticData.Quest;
 using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
@@ -9,8 +7,6 @@ using DynamicInfo;
 using Events;
 using Net.WWW;
 using Net.WWW.Model;
-using Schema.Game;
-using UI2.Inventory;
 using UI2.Lobby.Battle.View;
 using UI2.Mission;
 using UnityEngine;
@@ -225,7 +221,7 @@ namespace UI2.Lobby.Battle
                 _message.Append("\\n");
             }
 
-            var _messagebox = Common.MessageBox.Instance;
+            var _messagebox = UI2.Common.MessageBox.Instance;
             _messagebox.AddButton("Close", null, UIButton.ColorType.Blue);
             _messagebox.Open(_notice.title, _message.ToString());
         }
@@ -302,13 +298,13 @@ namespace UI2.Lobby.Battle
         [Event(EventAttributeType.OnShopBuy)]
         public void OnShopBuy(OnShopBuyParam param)
         {
-            if(param.Result.ErrorCode != global::Common.ErrorCode.None)
+            if(param.Result.ErrorCode != Types.LobbyErrors.Success)
                 return;
 
             ProductInfo _productInfo = StaticInfoManager.Instance.ShopProductInfos[param.Result.ProductId];
             // Only a successful purchase of a Fixed etc-product brings the charge button back.
             // EtcId 0 or below means the product is not an etc item.
-            if( _productInfo.EtcId > 0 && StaticInfoManager.Instance.EtcProductInfos[_productInfo.EtcId].Type == ShopEtcType.Fixed)
+            if( _productInfo.EtcId > 0 && StaticInfoManager.Instance.EtcProductInfos[_productInfo.EtcId].Type == ShopEtcType.Vip)
             {
                 _fixedChargeButton.gameObject.SetActive(true);
             }

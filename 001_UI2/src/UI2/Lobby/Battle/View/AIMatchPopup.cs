@@ -3,9 +3,7 @@ using UnityEngine.UI;
 using Common.StaticInfo;
 using Common.StaticData.Mission;
 using Common.Types;
-using UI2.Indicator;
 using UnityEngine.EventSystems;
-using UI2.Inventory;
 
 namespace UI2.Lobby.Battle.View
 {
@@ -84,7 +82,7 @@ namespace UI2.Lobby.Battle.View
                 var open = false;
                 var openLevel = 0;
 
-                MissionInfo.ActivateCondition myosuCondition = itr.ActivateConditions.Find(c => c.Type == MissionActivateConditionType.MyosuLevel);
+                MissionInfo.ActivateCondition myosuCondition = itr.ActivateConditions.Find(c => c.Type == MissionActivateConditionType.BestMysticOrbLevel);
                 if( myosuCondition != null )
                 {
                     openLevel = int.Parse(myosuCondition.Param);

@@ -5,7 +5,6 @@ using Game;
 using Google.Protobuf.Collections;
 using Net;
 using System.Collections.Generic;
-using UI2.Battle;
 using UnityEngine;
 using Utility;
 

@@ -70,7 +70,7 @@ public class CubeInfoPopup : PopupController
         // delegate target.
         GameManager.Instance.BackButtonController.OnAddBack(OnClose);
         
-        if (grade == ConsumeGrade.All)
+        if (grade == ConsumeGrade.Unknown)
         {
             // When the grade is All the title is the arena-level title. Otherwise it is the league
             // grade name, and the level is still what selects the orbs.

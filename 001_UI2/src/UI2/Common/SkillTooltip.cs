@@ -461,7 +461,7 @@ namespace UI2.Common
             }
 
             var instantSkillTypeText =
-                skillInfo.InstantSkillType == InstantSkillType.Reserve
+                skillInfo.IsTrap
                     ? Localizing.Instance.UI_Tooltip_Skill_CastType_Reserve_Name.GetValue()
                     : Localizing.Instance.UI_Tooltip_Skill_CastType_Insant_Name.GetValue();
 
@@ -472,7 +472,7 @@ namespace UI2.Common
 
             if (_skillTooltipCastTypTip != null)
             {
-                _skillTooltipCastTypTip.OnSetMessage(skillInfo.InstantSkillType == InstantSkillType.Reserve
+                _skillTooltipCastTypTip.OnSetMessage(skillInfo.IsTrap
                     ? Localizing.Instance.GetValue("UI.Tooltip.Skill.CastType.Reserve.Desc")
                     : Localizing.Instance.GetValue("UI.Tooltip.Skill.CastType.Insant.Desc"));
             }
@@ -571,15 +571,15 @@ namespace UI2.Common
             // The single-column section starts on a new row after the stat grid.
             _rowCount++;
             _columCount = 1;
-            if (tooltipTypeList.Contains(SkillTooltipType.BuffDamageByMonsterType))
+            if (tooltipTypeList.Contains(SkillTooltipType.ApplyMonsterIds))
             {
-                var tooltipInfo = tooltipInfos.Find(e => e.TooltipType == SkillTooltipType.BuffDamageByMonsterType);
-                var integerIndex = integerList.FindIndex(e => e.Key == SkillTooltipType.BuffDamageByMonsterType);
+                var tooltipInfo = tooltipInfos.Find(e => e.TooltipType == SkillTooltipType.ApplyMonsterIds);
+                var integerIndex = integerList.FindIndex(e => e.Key == SkillTooltipType.ApplyMonsterIds);
                 if (integerIndex != -1)
                 {
                     var integers = integerList[integerIndex].Value;
                     var titleObj = OnAddElement(_applyMonsterTitle, _commonInfoContainer.gameObject.transform, 0);
-                    var title = tooltipInfo.Title == null ? Localizing.Instance.GetValue("UI.Tooltip.Skill." + SkillTooltipType.BuffDamageByMonsterType + ".Title") : tooltipInfo.Title.GetValue();
+                    var title = tooltipInfo.Title == null ? Localizing.Instance.GetValue("UI.Tooltip.Skill." + SkillTooltipType.ApplyMonsterIds + ".Title") : tooltipInfo.Title.GetValue();
                     titleObj.OnSetData(title, string.Empty, string.Empty);
                     titleObj.gameObject.transform.localPosition -= new Vector3(0, yPos, 0);
                     categoryHeight = Mathf.Abs(titleObj.gameObject.transform.localPosition.y) + _tooltipElement.GetComponent<RectTransform>().sizeDelta.y + CATEGORY_INTERVAL;

@@ -272,7 +272,7 @@ namespace UI2.Lobby
                     case MissionRewardType.AwardForLeague:
                         showTierLeague.Add(mission);
                         break;
-                    case MissionRewardType.EloAchievementRewardCube:
+                    case MissionRewardType.Lobby:
                         showEloAchievement.Add(param.Result.Ids[i]);
                         break;
                     default:
@@ -364,7 +364,7 @@ namespace UI2.Lobby
                 switch (missionRewardInfo.Type)
                 {
                     case MissionRewardType.AwardForLeague:
-                    case MissionRewardType.EloAchievementRewardCube:
+                    case MissionRewardType.Lobby:
                         LobbyModel.Instance.OpenCubeInfo.Add(param);
                         _lobbyHandler._OnCubeOpenPopupClosed();
                         return;

@@ -182,7 +182,7 @@ namespace UI2.Common.MysticOrbInfoPopup
             {
                 if(OnCubeInfoButtonClick != null)
                 {
-                    OnCubeInfoButtonClick(_level, _arenaPoint, ConsumeGrade.All);
+                    OnCubeInfoButtonClick(_level, _arenaPoint, ConsumeGrade.Unknown);
                 }
             });
         }
@@ -225,7 +225,7 @@ namespace UI2.Common.MysticOrbInfoPopup
             var missionRewardId = 0;
             var enterInfo = StaticInfoManager.Instance.GetNewTierEnterRewardInfo();
             
-            if (grade == ConsumeGrade.All)
+            if (grade == ConsumeGrade.Unknown)
                 missionRewardId = enterInfo.MysticOrbLevelEnterMissions.Find(x => x.Level == _level).MissionRewardId;
             else
                 missionRewardId = enterInfo.TierLeageEnterMissions.Find(x => x.Grade.ToString() == grade.ToString()).MissionRewardId;

@@ -60,10 +60,10 @@ namespace UI2.Lobby.Craft
             // past _cubeBoxs.
             List<ConsumeGrade> types = new List<ConsumeGrade>()
             {
-                ConsumeGrade.A,
-                ConsumeGrade.S,
-                ConsumeGrade.SS,
-                ConsumeGrade.SSS
+                ConsumeGrade.Bronze,
+                ConsumeGrade.Silver,
+                ConsumeGrade.Gold,
+                ConsumeGrade.Platinum
             };
 
             for (int i = 0; i < StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Count; i++)

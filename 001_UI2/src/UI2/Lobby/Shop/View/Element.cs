@@ -149,14 +149,14 @@ namespace UI2.Lobby.Shop.View
             {
                 switch (_eventInfo.Type)
                 {
-                    case ShopEventType.ShopEventTypePurchase:
+                    case ShopEventType.Discount:
                     {
                         _eventMark.SubTitleField.text = _eventInfo.IntValue + "%";
                         _eventMark.TitleField.text = string.Format(_eventInfo.Name.GetValue(), _eventInfo.IntValue);
                         _eventMark.gameObject.SetActive(true);
                         break;
                     }
-                    case ShopEventType.ShopEventTypePackage:
+                    case ShopEventType.FirstBuy:
                     {
                         // Package bonus is the extra amount beyond the base. For example amount
                         // 100 with IntValue 3 shows "+200".
@@ -183,7 +183,7 @@ namespace UI2.Lobby.Shop.View
                 ShopEventType type = _eventInfo.Type;
                 switch (type)
                 {
-                    case ShopEventType.ShopEventTypePackage:
+                    case ShopEventType.FirstBuy:
                         {
                             _eventMark.gameObject.SetActive(false);
 

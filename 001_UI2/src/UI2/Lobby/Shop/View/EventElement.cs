@@ -155,7 +155,7 @@ namespace UI2.Lobby.Shop.View
             }
             // Products not limited by count show time left until item.EndTime. Under one day it
             // counts down each second, otherwise it shows whole days.
-            if (this._info.BuyLimitType != BuyLimitType.Count)
+            if (this._info.BuyLimitType != BuyLimitType.Permanently)
             {
                 this._endTime = item.EndTime;
                 TimeSpan period = this._endTime - DateTime.UtcNow;
@@ -299,9 +299,8 @@ namespace UI2.Lobby.Shop.View
                 {
                     this._isCountTime = false;
                     switch(this._eventInfo.Type){
-                        case ShopEventType.ShopEventTypePackage:
-                        case ShopEventType.ShopEventTypeShopDiscount:
-                        case ShopEventType.ShopEventTypeDiscountPackage:
+                        case ShopEventType.FirstBuy:
+                        case ShopEventType.Discount:
                         {
                             this.gameObject.SetActive(false);
                             return false;

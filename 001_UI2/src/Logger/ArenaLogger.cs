@@ -64,7 +64,7 @@ namespace Logger
         {
             string str = string.Empty;
             var smallCount = monsters.FindAll(m => m.Info.ActorInfo.PusingInfo.SizeType == Common.Types.SizeType.Small).Count;
-            var mediumCount = monsters.FindAll(m => m.Info.ActorInfo.PusingInfo.SizeType == Common.Types.SizeType.Mid).Count;
+            var mediumCount = monsters.FindAll(m => m.Info.ActorInfo.PusingInfo.SizeType == Common.Types.SizeType.Medium).Count;
             var largeCount = monsters.FindAll(m => m.Info.ActorInfo.PusingInfo.SizeType == Common.Types.SizeType.Large).Count;
 
             str += string.Format("Small size dead count : {0}, ", smallCount);

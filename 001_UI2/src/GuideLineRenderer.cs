@@ -43,7 +43,7 @@ public class GuideLineRenderer : MonoBehaviour
         {
             switch (_type)
             {
-                case GuideLineType.Basic:
+                case GuideLineType.Default:
                     return 0.5f;
                 case GuideLineType.Hint:
                     return 0.2f;
@@ -70,7 +70,7 @@ public class GuideLineRenderer : MonoBehaviour
 
         switch (_type)
         {
-            case GuideLineType.Basic:
+            case GuideLineType.Default:
             {
                 lineResource = BundleManager.Load<GameObject>("prefab:Arrows/GuideLine/GuideLine");
                 circlePrefab = BundleManager.Load<GameObject>("prefab:Arrows/GuideLine/Guide_HitPoint");
@@ -111,7 +111,7 @@ public class GuideLineRenderer : MonoBehaviour
             go.transform.SetParent(guideLine.transform);
             var ren = go.GetComponent<Renderer>();
 
-            if (_type == GuideLineType.Basic)
+            if (_type == GuideLineType.Default)
             {
                 ren.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
             }
@@ -124,7 +124,7 @@ public class GuideLineRenderer : MonoBehaviour
         _head.transform.SetParent(guideLine.transform);
         _headRenderer = _head.GetComponentInChildren<Renderer>();
 
-        if (_type == GuideLineType.Basic)
+        if (_type == GuideLineType.Default)
         {
             _headRenderer.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
         }
@@ -137,7 +137,7 @@ public class GuideLineRenderer : MonoBehaviour
             go.transform.SetParent(this.transform);
             var ren = go.GetComponent<LineRenderer>();
 
-            if (_type == GuideLineType.Basic)
+            if (_type == GuideLineType.Default)
             {
                 ren.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
             }
@@ -165,7 +165,7 @@ public class GuideLineRenderer : MonoBehaviour
 
         for (int i = 0; i < guidCount; i++)
         {
-            if (_type == GuideLineType.Basic)
+            if (_type == GuideLineType.Default)
             {
                 _activedElements.Add(_bounds[i]);
                 // Bounce markers sit one unit above the hit point, while lines use GuideYPosition.
@@ -364,7 +364,7 @@ public class GuideLineRenderer : MonoBehaviour
     /// </summary>
     private IEnumerator MoveColor(float delayTime)
     {
-        if (_type != GuideLineType.Basic)
+        if (_type != GuideLineType.Default)
         {
             yield break;
         }

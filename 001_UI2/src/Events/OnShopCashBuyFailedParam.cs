@@ -4,6 +4,7 @@ namespace Events
     {
         public enum ResultType
         {
+            BeforePurchase,
             AfterPurchase,
         }
 

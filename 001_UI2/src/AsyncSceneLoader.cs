@@ -19,6 +19,7 @@ public class AsyncSceneLoader : SingletonMonoBehaviour<AsyncSceneLoader>
     public float Progress;
 
     private string _mainSceneName;
+    private int _loadedCount;
 
     public void Do(string[] subSceneNames, string mainSceneName, Action onComplete)
     {
@@ -29,6 +30,7 @@ public class AsyncSceneLoader : SingletonMonoBehaviour<AsyncSceneLoader>
     {
         Progress = 0f;
         _mainSceneName = mainSceneName;
+        _loadedCount = 0;
         SceneManager.sceneLoaded += OnSceneLoaded;
 
         string[] sceneNames = new string[subSceneNames.Length + 1];
@@ -39,10 +41,12 @@ public class AsyncSceneLoader : SingletonMonoBehaviour<AsyncSceneLoader>
         LoadSceneMode loadMode = LoadSceneMode.Single;
         for (int i = 0; i < sceneNames.Length; i++)
         {
-            AsyncOperation operation = BundleManager.LoadSceneAsync(sceneNames[i], loadMode);
+            // A built-in scene loads without an operation to wait on, so each load is waited for
+            // by its sceneLoaded.
+            BundleManager.LoadSceneAsync(sceneNames[i], loadMode);
             loadMode = LoadSceneMode.Additive;
 
-            while (operation != null && !operation.isDone)
+            while (_loadedCount <= i)
             {
                 yield return null;
             }
@@ -55,6 +59,7 @@ public class AsyncSceneLoader : SingletonMonoBehaviour<AsyncSceneLoader>
 
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
+        _loadedCount++;
         if (_mainSceneName.IndexOf(scene.name) != -1)
         {
             SceneManager.SetActiveScene(scene);

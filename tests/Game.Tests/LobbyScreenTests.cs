@@ -10,6 +10,7 @@ using Net.WWW.Model;
 using UI2.Lobby;
 using UI2.Lobby.Common;
 using UnityEngine;
+using UnityEngine.Audio;
 using PointerEventData = UnityEngine.EventSystems.PointerEventData;
 using UnityEngine.UI;
 using Xunit;
@@ -198,6 +199,24 @@ namespace Game.Tests
             Assert.True(UI2.Lobby.Shop.Helper.CanBuy(sunday, Product(BuyLimitType.Weekly, 1), History(1, saturday)));
             Assert.False(UI2.Lobby.Shop.Helper.CanBuy(monday.AddYears(1), Product(BuyLimitType.Permanently, 1), History(1, saturday)));
             Assert.True(UI2.Lobby.Shop.Helper.CanBuy(monday, Product(BuyLimitType.Unlimited, 1), History(9, monday)));
+        }
+
+        [Fact]
+        public void VolumeSetInTheOptionsIsKeptAndReachesTheMixerInDecibels()
+        {
+            var config = new GameObject("GameManager").AddComponent<UserConfig>();
+            var mixer = new AudioMixer();
+            SetField(config, "_audioMixer", mixer);
+
+            config.BgmVolume = 0.5f;
+            config.SfxVolume = 0f;
+
+            float bgm, sfx;
+            Assert.True(mixer.GetFloat("BgmVolume", out bgm));
+            Assert.True(mixer.GetFloat("SfxVolume", out sfx));
+            Assert.Equal(-6.02f, bgm, 2);
+            Assert.Equal(-80f, sfx);
+            Assert.Equal(0.5f, new GameObject("Next").AddComponent<UserConfig>().BgmVolume);
         }
     }
 }

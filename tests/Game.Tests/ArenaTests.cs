@@ -62,7 +62,9 @@ namespace Game.Tests
 
         /// <summary>
         /// What the arena scene and the bundles hold: the walls, the snapping grid, the game
-        /// manager with the user's settings, and the actor and minion prefabs.
+        /// manager with the user's settings (already initialised, as it is by the lobby), and the
+        /// actor, minion and revive capsule prefabs. The user aims with the drag input, whose
+        /// controller draws no guide line.
         /// </summary>
         private static void BuildScene()
         {

@@ -3,7 +3,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
 using Net.WWW.Information;
-using Common.Localization;
 using Common.StaticInfo;
 using Utility;
 

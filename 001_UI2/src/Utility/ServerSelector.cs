@@ -32,6 +32,7 @@ namespace Utility
         WWWConnector _entryConnector;
         WWWConnector _checkConnector;
 
+        [SerializeField]
         bool _isDistribution = true;
 
         public enum ServerSelectorType

@@ -55,7 +55,7 @@ namespace Host
         {
             var prefab = NewObject("GameManager", null);
             var gameManager = prefab.AddComponent<GameManager>();
-            gameManager.StartContextType = GameContextType.LobbyGame;
+            gameManager.StartContextType = GameContextType.Lobby;
             gameManager.LobbyScene = LobbyScene;
             gameManager.MainScene = MainScene;
             prefab.AddComponent<LobbyHandler>();

@@ -193,7 +193,7 @@ public class GameManager : MonoBehaviour
             EndGame();
         }
 
-        if (GameContextType.LobbyGame == ctx)
+        if (GameContextType.Lobby == ctx)
         {
             _currentSceneContext = _lobbyContext;
             AsyncSceneLoader.Instance.DisableLoadingScene = false;

@@ -264,7 +264,7 @@ namespace Utility
             var uri = versionInfo.CheckUrl.Substring(slash + 1);
             _checkConnector = new WWWConnector(host, null, true);
 
-            StartCoroutine(_checkConnector.Request(uri, null, OnRetrieveCheckInfo));
+            StartCoroutine(_checkConnector.Request(uri, null, OnRetrieveCheckInfo, null));
         }
 
         void OnRetrieveCheckInfo(string response)

@@ -159,7 +159,7 @@ public class LobbyTutorialMessage : MonoBehaviour
 
                         _craftButtonTutorialButton.gameObject.SetActive(true);
 
-                        CubeUIInfo cubeInfo = StaticInfoManager.Instance.CubeUIInfos[ConsumeGrade.Basic];
+                        CubeUIInfo cubeInfo = StaticInfoManager.Instance.CubeUIInfos[ConsumeGrade.Bronze];
                         CraftButton c = _craftButtonTutorialButton.GetComponent<CraftButton>();
                         // The tutorial craft shows a cost of 0 elixir and 1 battery on the basic
                         // cube.
@@ -504,7 +504,7 @@ public class LobbyTutorialMessage : MonoBehaviour
     {
         // Only a successful open during the craft step plays the tutorial motion; the index
         // advances now, while the result popup waits for the motion's OnComplet.
-        if (param.Errors == MessageErrorCode.MEC_SUCCEEDED && _lobbyTutorialIndex == (int)Step.MoveToMenuCraft1)
+        if (param.Errors == Types.LobbyErrors.Success && _lobbyTutorialIndex == (int)Step.MoveToMenuCraft1)
         {
             _craftButtonTutorialButton.gameObject.SetActive(false);
             _hand.gameObject.SetActive(false);

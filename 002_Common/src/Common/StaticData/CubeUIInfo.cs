@@ -10,6 +10,7 @@ namespace Common.StaticData
         public ConsumeGrade Grade;
         public LocaleType Name;
         public VAHeader MakeEffectPathHeader;
+        public int MinCardKindCount;
 
         public ConsumeGrade Key { get { return Grade; } }
     }

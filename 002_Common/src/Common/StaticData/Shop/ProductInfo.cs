@@ -54,6 +54,10 @@ namespace Common.StaticData.Shop
         /// </summary>
         public int CubeCount;
         /// <summary>
+        /// 큐브 획득 시 이 큐브의 레벨을 넣는다.
+        /// </summary>
+        public int CubeLevel;
+        /// <summary>
         /// 큐브 구매 시 이 큐브 상품이 노출할 큐브의 Id를 넣는다.
         /// </summary>
         public int CubeDisplayId;

@@ -1,0 +1,7 @@
+namespace Types
+{
+    public enum MissionType
+    {
+        DownloadGooglePlayAccount = 3,
+    }
+}

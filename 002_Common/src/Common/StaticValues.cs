@@ -1,0 +1,10 @@
+namespace Common
+{
+    public static class StaticValues
+    {
+        public enum StaticActors
+        {
+            SUMMONER = 1,
+        }
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using GoogleMobileAds.Common;
 using GoogleMobileAds.Api;
+using DynamicInfo;
 using Net.WWW;
 using Utility;
 

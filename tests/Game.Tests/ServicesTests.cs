@@ -6,9 +6,15 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Reflection;
+using Achievement;
 using Bundle;
+using Common.Types;
 using Common.StaticInfo;
 using Common.Utility;
+using DynamicInfo;
+using Events;
+using Net.WWW;
 using Logger;
 using Net.WWW.Model;
 using Notification;
@@ -39,8 +45,10 @@ namespace Game.Tests
         {
             _server.Stop();
             FileUtil.BundleService = null;
+            typeof(PlatformAchievementManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Notifier.LocalTimezone = -99;
             Notifier.IsUseNightNotification = false;
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = false;
             EngineLoop.Reset();
         }
 
@@ -232,6 +240,171 @@ namespace Game.Tests
             Notifier.IsUseNightNotification = true;
             Manager.ReserveWhyNotMakeCube();
             Assert.NotNull(Scheduled(Notification.Types.WhyNotMakeCube));
+        }
+
+        private static Dictionary<string, double> PlatformProgress()
+        {
+            var progress = new Dictionary<string, double>();
+            UnityEngine.Social.LoadAchievements(achievements =>
+            {
+                foreach (var achievement in achievements)
+                {
+                    progress[achievement.id] = achievement.percentCompleted;
+                }
+            });
+            return progress;
+        }
+
+        private static void SignInWithStoredLink()
+        {
+            AchievementHandler.Instance.Init();
+            PlayerPrefsManager.Instance.Set(Social.Linker.LinkType.GooglePlay.ToString(), "player");
+            SingletonMonoBehaviour<Social.Linker>.Instance.Authenticate(false);
+        }
+
+        [Fact]
+        public void SigningInWithAStoredLinkLoadsThePlatformAchievementsAndEarnsTheWelcomeOne()
+        {
+            SignInWithStoredLink();
+
+            var progress = PlatformProgress();
+            Assert.Equal(100d, progress[AchievementIds.achievement_hello]);
+            Assert.Equal(0d, progress[AchievementIds.achievement_win]);
+        }
+
+        [Fact]
+        public void TotalsCountTowardEveryStepAndKillsOnlyCountForEnemiesInPlayerMatches()
+        {
+            SignInWithStoredLink();
+            var events = SingletonMonoBehaviour<EventSystem>.Instance;
+            var myInfo = SingletonMonoBehaviour<MyInfo>.Instance;
+
+            events.SendMessage(EventAttributeType.OnChangeNumericPlayerInfo, new OnChangeNumericPlayerInfoParam(new Net.WWW.Model.NumericPlayerInfoModel { Gold = 25000, Level = 4 }));
+            myInfo.MatchType = ArenaMatchType.Ai;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(1, TeamType.White));
+            myInfo.MatchType = ArenaMatchType.INDIVIDUAL;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(2, myInfo.Team));
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(3, TeamType.White));
+            myInfo.MatchType = ArenaMatchType.GuildBattle;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(4, TeamType.White));
+
+            var progress = PlatformProgress();
+            Assert.Equal(100d, progress[AchievementIds.achievement_collect_10000_gold]);
+            Assert.Equal(25d, progress[AchievementIds.achievement_collect_100000_gold]);
+            Assert.Equal(100d, progress[AchievementIds.achievement_achieve_player_level_3]);
+            Assert.Equal(80d, progress[AchievementIds.achievement_achieve_player_level_5]);
+            Assert.Equal(40d, progress[AchievementIds.achievement_kill_5_monsters], 3);
+            Assert.Equal(0.2d, progress[AchievementIds.achievement_kill_1000_monsters], 3);
+        }
+
+        private class LobbyReplies
+        {
+            public LoginResultModel Login;
+            public LinkSocialResultModel Link;
+
+            [HttpMessage("/login")]
+            public void OnLogin(LoginResultModel result)
+            {
+                Login = result;
+            }
+
+            [HttpMessage("/player/{0}/link/google")]
+            public void OnLinkGooglePlay(LinkSocialResultModel result)
+            {
+                Link = result;
+            }
+        }
+
+        private static void RunUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 10000)
+            {
+                EngineLoop.RunFrame();
+                Thread.Sleep(1);
+            }
+            Assert.True(done());
+        }
+
+        private LobbyReplies Login()
+        {
+            var web = Net.WWW.WebClient.Instance;
+            web.Init(_server.BaseUrl, false, null, null);
+            var replies = new LobbyReplies();
+            web.RegisterHandler(replies);
+            web.Request("/login", MessageData.Data("deviceId", string.Empty, "timezone", 9, "country", "ko"));
+            RunUntil(() => replies.Login != null);
+            web.SetSessionKey(replies.Login.sessionKey);
+            MyInfo.Instance.Pid = replies.Login.oidAccount;
+            return replies;
+        }
+
+        [Fact]
+        public void ALinkRequestSignsInToPlayGamesAndLinksItsPlayerToTheLobbyPlayer()
+        {
+            var replies = Login();
+
+            SingletonMonoBehaviour<Social.Linker>.Instance.Authenticate(true);
+            RunUntil(() => replies.Link != null);
+
+            Assert.Equal(Types.LobbyErrors.Success, replies.Link.ErrorCode);
+            Assert.True(replies.Link.link);
+            Assert.Equal(UnityEngine.Social.localUser.id, replies.Link.playerId);
+            Assert.Equal(replies.Login.deviceId, replies.Link.deviceId);
+        }
+
+        private class AdRewards
+        {
+            public readonly List<RewardAdsModel> Results = new List<RewardAdsModel>();
+
+            [Event(EventAttributeType.OnRewardAds)]
+            public void OnRewardAds(OnRewardAdsParam param)
+            {
+                Results.Add(param.Result);
+            }
+        }
+
+        private AdRewards EnterLobbyWithAdStatus()
+        {
+            Net.WWW.WebClient.Instance.UnregisterHandler(Login());
+            var lobby = new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
+            Net.WWW.WebClient.Instance.RegisterHandler(lobby);
+            lobby.StatusAds();
+            RunUntil(() => MyInfo.Instance.AdsStatus != null);
+            var rewards = new AdRewards();
+            EventSystem.Instance.Register(rewards);
+            return rewards;
+        }
+
+        [Fact]
+        public void AWatchedAdClaimsItsRewardFromTheLobbyServerOncePerRefill()
+        {
+            var rewards = EnterLobbyWithAdStatus();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = true;
+
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 1);
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 2);
+
+            Assert.Equal(Types.LobbyErrors.OK, rewards.Results[0].ErrorCode);
+            Assert.Equal(StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].Jewel, rewards.Results[0].NumericPlayerInfo.Jewel);
+            Assert.Equal(rewards.Results[0].LastReceive, MyInfo.Instance.AdsStatus.LastReceive);
+            Assert.Equal(Types.LobbyErrors.IntervalError, rewards.Results[1].ErrorCode);
+            Assert.False(Bgm.BgmManager.Instance.IsMuted);
+        }
+
+        [Fact]
+        public void AnAdThatFailsToLoadEndsAsAFailedRewardWithNoRequest()
+        {
+            var rewards = EnterLobbyWithAdStatus();
+
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 1);
+
+            Assert.Equal(Types.LobbyErrors.InternalError, rewards.Results[0].ErrorCode);
+            Assert.Null(rewards.Results[0].NumericPlayerInfo);
+            Assert.Equal(DateTime.MinValue, MyInfo.Instance.AdsStatus.LastReceive);
         }
     }
 }

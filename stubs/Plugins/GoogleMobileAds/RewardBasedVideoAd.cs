@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads (Api): the rewarded video ad. No ad network is reached from here,
-// so a load request is answered by OnAdFailedToLoad with no ad to show.
+// so a load request is answered by OnAdFailedToLoad with no ad to show; only a test may set
+// fillsAds to have ads loaded, and a loaded ad once shown plays through to its reward.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -8,9 +9,13 @@ namespace GoogleMobileAds.Api
     {
         private static readonly RewardBasedVideoAd _instance = new RewardBasedVideoAd();
 
+        private bool _loaded;
+
         private RewardBasedVideoAd()
         {
         }
+
+        public bool fillsAds { get; set; }
 
         public static RewardBasedVideoAd Instance
         {
@@ -27,19 +32,37 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            if (!fillsAds)
+            {
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                return;
+            }
+
+            _loaded = true;
+            OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded()
         {
-            return false;
+            return _loaded;
         }
 
         /// <summary>
-        /// Shows nothing: no ad is ever loaded.
+        /// Plays the loaded ad through: it opens, starts, grants the reward of its ad unit, which
+        /// the stand-in has none configured for, and closes.
         /// </summary>
         public void Show()
         {
+            if (!_loaded)
+            {
+                return;
+            }
+
+            _loaded = false;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+            OnAdStarted?.Invoke(this, EventArgs.Empty);
+            OnAdRewarded?.Invoke(this, new Reward { Type = string.Empty });
+            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }

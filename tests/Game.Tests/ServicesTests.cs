@@ -45,6 +45,7 @@ namespace Game.Tests
         {
             _server.Stop();
             FileUtil.BundleService = null;
+            typeof(BundleManager).GetField("_updateDone", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(PlatformAchievementManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Notifier.LocalTimezone = -99;
             Notifier.IsUseNightNotification = false;
@@ -89,12 +90,78 @@ namespace Game.Tests
             return Path.Combine(AppContext.BaseDirectory, "bundles", "Android", name);
         }
 
-        [Theory]
-        [InlineData(SystemLanguage.Korean, "_localizable/korean")]
-        [InlineData(SystemLanguage.French, "_localizable/english")]
-        public void BundleCheckFindsTheSoundLanguageBundleAndUpdateFetchesItReportingProgress(SystemLanguage soundLanguage, string expected)
+        private static T SetField<T>(object target, string name, T value)
         {
-            SingletonMonoBehaviour<PlayerPrefsManager>.Instance.Set(BundleConstants.SoundLanguageStr, soundLanguage);
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+            return value;
+        }
+
+        /// <summary>
+        /// The start screen's bundle update panel with the parts its inspector holds.
+        /// </summary>
+        private static BundleUpdate NewBundleUpdate()
+        {
+            var root = new GameObject("BundleUpdate");
+            root.SetActive(false);
+            var bundleUpdate = root.AddComponent<BundleUpdate>();
+            foreach (var name in new[] { "_additionalDescriptionOfTop", "_additionalDescriptionOfCenter", "_additionalDescriptionOfBottom", "_checkVersionText", "_buttonLabel", "_downloadRate", "_updateComplet" })
+            {
+                SetField(bundleUpdate, name, new GameObject(name).AddComponent<UnityEngine.UI.Text>());
+            }
+            foreach (var name in new[] { "_additionalMessage", "_progressBarBG", "_introPage" })
+            {
+                SetField(bundleUpdate, name, new GameObject(name));
+            }
+            SetField(bundleUpdate, "_button", new GameObject("Button").AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(bundleUpdate.OnButtonClicked);
+            SetField(bundleUpdate, "_progressBar", new GameObject("ProgressBar").AddComponent<UnityEngine.UI.Image>());
+            var video = new GameObject("Video");
+            video.AddComponent<UnityEngine.UI.Button>();
+            SetField(bundleUpdate, "_videoImage", video.AddComponent<UnityEngine.UI.RawImage>());
+            SetField(bundleUpdate, "_videoBackground", new GameObject("VideoBackground").AddComponent<UnityEngine.UI.RawImage>());
+            root.SetActive(true);
+            return bundleUpdate;
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [Fact]
+        public void BundleManagerFetchesTheSoundLanguageBundleOnceConfirmedShowingItsSizeAndProgress()
+        {
+            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.Korean);
+            var panel = NewBundleUpdate();
+            var holder = new GameObject("BundleManager");
+            holder.SetActive(false);
+            var manager = holder.AddComponent<BundleManager>();
+            manager.cdnUrl = _server.BaseUrl;
+            manager.preloadBundles = new string[0];
+            manager.bundleUpdate = panel;
+            holder.SetActive(true);
+            BundleManager.SetUrl(Path.Combine(_server.BaseUrl + "/bundles", Types.Constants.Version));
+
+            manager.StartCheckAndUpdate();
+            var confirm = Field<UnityEngine.UI.Button>(panel, "_button");
+            RunUntil(() => confirm.gameObject.activeSelf);
+            Assert.True(Field<GameObject>(panel, "_additionalMessage").activeSelf);
+            Assert.Equal("0.0 MB", Field<UnityEngine.UI.Text>(panel, "_additionalDescriptionOfCenter").text);
+            Assert.Equal(0f, Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount);
+
+            confirm.onClick.Invoke();
+            RunUntil(() => Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount >= 1f);
+
+            Assert.Equal(File.ReadAllBytes(ServedBundle("_localizable/korean")), File.ReadAllBytes(BundleManager.GetPath("_localizable/korean")));
+            Assert.False(File.Exists(BundleManager.GetPath("_localizable/english")));
+            Assert.Equal("UI.Lobby.Downloading.complete", Field<UnityEngine.UI.Text>(panel, "_updateComplet").text);
+            Assert.True(Field<GameObject>(panel, "_progressBarBG").activeSelf);
+        }
+
+        [Fact]
+        public void BundleCheckWithNoBundleOfTheSoundLanguageTakesEnglishAndFindsNothingMoreOnceUpdated()
+        {
+            string expected = "_localizable/english";
+            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.French);
             _bundles.SetUrl(Path.Combine(_server.BaseUrl + "/bundles", Types.Constants.Version));
 
             string error = "none";

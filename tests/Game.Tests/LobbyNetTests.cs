@@ -27,6 +27,26 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        [Fact]
+        public void EnterLobbyLogsInAndMyInfoHoldsThePlayer()
+        {
+            CoroutineManager.Init();
+            var handler = new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
+            bool expired = false;
+            WebClient.Instance.Init(_server.BaseUrl, false, () => expired = true, null);
+            WebClient.Instance.RegisterHandler(handler);
+
+            handler.EnterLobby();
+            RunFramesUntil(() => MyInfo.Instance.Playerinfo != null);
+
+            Assert.False(expired);
+            Assert.Equal(1, MyInfo.Instance.Pid);
+            Assert.False(string.IsNullOrEmpty(MyInfo.Instance.DeviceId));
+            Assert.Equal(1, MyInfo.Instance.DeckInfoModel.CurrentUsingDeck);
+            Assert.Equal(LobbyServer.Player.DeckCount, MyInfo.Instance.DeckInfoModel.DeckList.Count);
+            Assert.Equal(LobbyServer.Player.BatteryMax, MyInfo.Instance.BatteryModel.count);
+        }
+
         private class Receiver
         {
             public ChangeNicknameModel Received;

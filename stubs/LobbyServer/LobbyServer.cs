@@ -120,13 +120,27 @@ namespace LobbyServer
 
             var path = "/" + context.Request.Url.AbsolutePath.TrimStart('/');
             object reply;
+            Exception failure = null;
             lock (_lock)
             {
-                reply = Answer(path, string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body));
+                try
+                {
+                    reply = Answer(path, string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body));
+                }
+                catch (Exception e)
+                {
+                    reply = null;
+                    failure = e;
+                    Console.Error.WriteLine(path + ": " + e.Message);
+                }
             }
 
             var response = context.Response;
-            if (reply == null)
+            if (failure != null)
+            {
+                response.StatusCode = 500;
+            }
+            else if (reply == null)
             {
                 response.StatusCode = 404;
             }

@@ -35,6 +35,11 @@ namespace Game.Controllers
         {
             _arenaEntity.AddMissionHandler(this);
             _arenaEntity.AddAIHandler(this);
+
+            int missionId = DynamicInfo.MyInfo.Instance.SelectedMissionId;
+            string aiId = missionId != 0 ? ((Common.StaticData.Mission.ArenaMissionInfo)Common.StaticInfo.StaticInfoManager.Instance.MissionInfos[missionId]).AIId : null;
+            if (!string.IsNullOrEmpty(aiId))
+                _arenaEntity.AddAI(aiId);
         }
 
         [BindMessage]

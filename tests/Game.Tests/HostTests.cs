@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The bundles as an earlier start on this machine left them: the language bundle fetched.
+        /// The language bundle of the lobby server's manifest already fetched into the bundle folder.
         /// </summary>
         private void FetchBundles()
         {

@@ -16,7 +16,11 @@ namespace LobbyServer
     {
         public const string Prefix = "/bundles/";
 
-        private static readonly string Folder = Path.Combine(AppContext.BaseDirectory, "bundles");
+        /// <summary>
+        /// bundles/ of the output folder, whose blank placeholder bundles are empty files; a test
+        /// may point it at bundles of its own.
+        /// </summary>
+        public static string Folder { get; set; } = Path.Combine(AppContext.BaseDirectory, "bundles");
 
         /// <summary>
         /// The bytes for "&lt;version&gt;/&lt;os&gt;/manifest.json" or "&lt;version&gt;/&lt;os&gt;/&lt;bundle&gt;";

@@ -1,10 +1,12 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using Bundle;
+using Common.Locale;
+using Common.StaticInfo;
 using Common.Utility;
 using DynamicInfo;
 using Notification;
@@ -32,11 +34,11 @@ namespace Game.Tests
             _lobby.Stop();
             FileUtil.BundleService = null;
             Notifier.LocalTimezone = -99;
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
             EngineLoop.Reset();
-        }
-
-        private class Runner : MonoBehaviour
-        {
         }
 
         private static int FreePort()
@@ -48,34 +50,14 @@ namespace Game.Tests
             return port;
         }
 
-        /// <summary>
-        /// The language bundle of the lobby server's manifest already fetched into the bundle folder.
-        /// </summary>
-        private void FetchBundles()
-        {
-            var bundles = new RemoteBundleService(new string[0], _lobby.BaseUrl + "/bundles/" + Types.Constants.Version);
-            if (Directory.Exists(bundles.BundlesFolder))
-            {
-                Directory.Delete(bundles.BundlesFolder, true);
-            }
-            var runner = new GameObject("runner").AddComponent<Runner>();
-            runner.StartCoroutine(Sequence(bundles.CheckUpdate((e, s, o) => { }), bundles.Update(p => { })));
-            EngineLoop.Run(600);
-            Assert.True(File.Exists(Path.Combine(bundles.BundlesFolder, RemoteBundleService.ManifestFileName)));
-            EngineLoop.Reset();
-        }
-
-        private static IEnumerator Sequence(IEnumerator check, IEnumerator update)
-        {
-            yield return check;
-            yield return update;
-            Application.Quit();
-        }
-
         [Fact]
         public void StartGoesFromTheTitleSceneToTheLobbyWithThePlayerLoaded()
         {
-            FetchBundles();
+            var bundlesFolder = new RemoteBundleService(new string[0], _lobby.BaseUrl).BundlesFolder;
+            if (Directory.Exists(bundlesFolder))
+            {
+                Directory.Delete(bundlesFolder, true);
+            }
             Application.logMessageReceived += (message, stackTrace, type) => _log.Add(type + " " + message);
 
             Host.Program.Main(new[] { _lobby.BaseUrl, "300" });

@@ -28,10 +28,19 @@ namespace Game.Tests
     {
         private readonly LobbyServer.LobbyServer _server;
         private readonly RemoteBundleService _bundles;
+        private readonly string _servedFolder = LobbyServer.Bundles.Folder;
+        private static readonly string TestBundles = Path.Combine(AppContext.BaseDirectory, "test-bundles");
 
         public ServicesTests()
         {
             EngineLoop.Reset();
+            foreach (var language in new[] { "english", "korean" })
+            {
+                var file = ServedBundle("_localizable/" + language);
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                File.WriteAllText(file, language + " voice bundle");
+            }
+            LobbyServer.Bundles.Folder = TestBundles;
             _server = new LobbyServer.LobbyServer(FreePort(), "127.0.0.1:8081");
             _server.Start();
             _bundles = new RemoteBundleService(new string[0], _server.BaseUrl);
@@ -44,6 +53,7 @@ namespace Game.Tests
         public void Dispose()
         {
             _server.Stop();
+            LobbyServer.Bundles.Folder = _servedFolder;
             FileUtil.BundleService = null;
             typeof(BundleManager).GetField("_updateDone", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(PlatformAchievementManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
@@ -87,7 +97,7 @@ namespace Game.Tests
 
         private static string ServedBundle(string name)
         {
-            return Path.Combine(AppContext.BaseDirectory, "bundles", "Android", name);
+            return Path.Combine(TestBundles, "Android", name);
         }
 
         private static T SetField<T>(object target, string name, T value)

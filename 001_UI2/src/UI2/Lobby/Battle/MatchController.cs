@@ -96,10 +96,10 @@ namespace UI2.Lobby.Battle
         public void OnMakeMatchOrGetResult(MakeMatchOrGetResult result)
         {
             Debug.Log(string.Format("[Result] ErrorCode : {0}", result.ErrorCode));
-            // In the None state, a Matched result starts the game and switches the state to
-            // Reconnect. Any other result keeps None and stops polling, so Pending is polled only
-            // outside the None state.
-            if (Utility.SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.None)
+            // While the lobby checks for a match to rejoin, a Matched result starts the game and
+            // switches the state to Reconnect; any other result sets None, and the lobby entry
+            // goes on. Otherwise Matched starts the game and Pending polls again.
+            if (Utility.SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.Checking)
             {
                 if (result.status == Types.EloMatchStatus.Matched)
                 {

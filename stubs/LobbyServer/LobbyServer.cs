@@ -638,14 +638,14 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// Rows of nickname, country and arena point, best first.
+        /// Rows of nickname, country, arena point and player id, best first.
         /// </summary>
         private TierLeagueRankingModel TierLeague()
         {
             return new TierLeagueRankingModel
             {
                 list = _players.Values.OrderByDescending(p => p.ArenaPoint)
-                    .Select(p => new List<string> { p.Pid.ToString(), p.Info.Nickname, p.Info.Country, p.ArenaPoint.ToString() })
+                    .Select(p => new List<string> { p.Info.Nickname, p.Info.Country, p.ArenaPoint.ToString(), p.Pid.ToString() })
                     .ToList(),
             };
         }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Common.StaticInfo;
 using Net.WWW.Model;
 using Types;
 
@@ -13,7 +14,6 @@ namespace LobbyServer
         public const int DeckSlots = 9;
         public const int BatteryMax = 5;
         public const int EmptyCubeMax = 5;
-        public const int BatteryRefillSeconds = 3600;
 
         public long Pid;
         public string DeviceId;
@@ -71,21 +71,23 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// One battery comes back each BatteryRefillSeconds since the last one, up to the maximum.
+        /// One battery comes back each charge interval of the game's table since the last one, up
+        /// to the maximum.
         /// </summary>
         public void RefillBattery(DateTime now)
         {
+            int interval = StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond;
             if (Battery.count >= Battery.maxCount)
             {
                 Battery.lastReceive = now;
                 return;
             }
 
-            int refills = (int)((now - Battery.lastReceive).TotalSeconds / BatteryRefillSeconds);
+            int refills = (int)((now - Battery.lastReceive).TotalSeconds / interval);
             if (refills <= 0) return;
 
             Battery.count = Math.Min(Battery.maxCount, Battery.count + refills);
-            Battery.lastReceive = Battery.lastReceive.AddSeconds(refills * BatteryRefillSeconds);
+            Battery.lastReceive = Battery.lastReceive.AddSeconds(refills * interval);
         }
 
         public PeriodicMissionModel GetPeriodicMission(int id)

@@ -6,9 +6,15 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Reflection;
+using Achievement;
 using Bundle;
+using Common.Types;
 using Common.StaticInfo;
 using Common.Utility;
+using DynamicInfo;
+using Events;
+using Net.WWW;
 using Logger;
 using Net.WWW.Model;
 using Notification;
@@ -39,8 +45,11 @@ namespace Game.Tests
         {
             _server.Stop();
             FileUtil.BundleService = null;
+            typeof(BundleManager).GetField("_updateDone", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(PlatformAchievementManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Notifier.LocalTimezone = -99;
             Notifier.IsUseNightNotification = false;
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = false;
             EngineLoop.Reset();
         }
 
@@ -81,12 +90,78 @@ namespace Game.Tests
             return Path.Combine(AppContext.BaseDirectory, "bundles", "Android", name);
         }
 
-        [Theory]
-        [InlineData(SystemLanguage.Korean, "_localizable/korean")]
-        [InlineData(SystemLanguage.French, "_localizable/english")]
-        public void BundleCheckFindsTheSoundLanguageBundleAndUpdateFetchesItReportingProgress(SystemLanguage soundLanguage, string expected)
+        private static T SetField<T>(object target, string name, T value)
         {
-            SingletonMonoBehaviour<PlayerPrefsManager>.Instance.Set(BundleConstants.SoundLanguageStr, soundLanguage);
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+            return value;
+        }
+
+        /// <summary>
+        /// The start screen's bundle update panel with the parts its inspector holds.
+        /// </summary>
+        private static BundleUpdate NewBundleUpdate()
+        {
+            var root = new GameObject("BundleUpdate");
+            root.SetActive(false);
+            var bundleUpdate = root.AddComponent<BundleUpdate>();
+            foreach (var name in new[] { "_additionalDescriptionOfTop", "_additionalDescriptionOfCenter", "_additionalDescriptionOfBottom", "_checkVersionText", "_buttonLabel", "_downloadRate", "_updateComplet" })
+            {
+                SetField(bundleUpdate, name, new GameObject(name).AddComponent<UnityEngine.UI.Text>());
+            }
+            foreach (var name in new[] { "_additionalMessage", "_progressBarBG", "_introPage" })
+            {
+                SetField(bundleUpdate, name, new GameObject(name));
+            }
+            SetField(bundleUpdate, "_button", new GameObject("Button").AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(bundleUpdate.OnButtonClicked);
+            SetField(bundleUpdate, "_progressBar", new GameObject("ProgressBar").AddComponent<UnityEngine.UI.Image>());
+            var video = new GameObject("Video");
+            video.AddComponent<UnityEngine.UI.Button>();
+            SetField(bundleUpdate, "_videoImage", video.AddComponent<UnityEngine.UI.RawImage>());
+            SetField(bundleUpdate, "_videoBackground", new GameObject("VideoBackground").AddComponent<UnityEngine.UI.RawImage>());
+            root.SetActive(true);
+            return bundleUpdate;
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        [Fact]
+        public void BundleManagerFetchesTheSoundLanguageBundleOnceConfirmedShowingItsSizeAndProgress()
+        {
+            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.Korean);
+            var panel = NewBundleUpdate();
+            var holder = new GameObject("BundleManager");
+            holder.SetActive(false);
+            var manager = holder.AddComponent<BundleManager>();
+            manager.cdnUrl = _server.BaseUrl;
+            manager.preloadBundles = new string[0];
+            manager.bundleUpdate = panel;
+            holder.SetActive(true);
+            BundleManager.SetUrl(Path.Combine(_server.BaseUrl + "/bundles", Types.Constants.Version));
+
+            manager.StartCheckAndUpdate();
+            var confirm = Field<UnityEngine.UI.Button>(panel, "_button");
+            RunUntil(() => confirm.gameObject.activeSelf);
+            Assert.True(Field<GameObject>(panel, "_additionalMessage").activeSelf);
+            Assert.Equal("0.0 MB", Field<UnityEngine.UI.Text>(panel, "_additionalDescriptionOfCenter").text);
+            Assert.Equal(0f, Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount);
+
+            confirm.onClick.Invoke();
+            RunUntil(() => Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount >= 1f);
+
+            Assert.Equal(File.ReadAllBytes(ServedBundle("_localizable/korean")), File.ReadAllBytes(BundleManager.GetPath("_localizable/korean")));
+            Assert.False(File.Exists(BundleManager.GetPath("_localizable/english")));
+            Assert.Equal("UI.Lobby.Downloading.complete", Field<UnityEngine.UI.Text>(panel, "_updateComplet").text);
+            Assert.True(Field<GameObject>(panel, "_progressBarBG").activeSelf);
+        }
+
+        [Fact]
+        public void BundleCheckWithNoBundleOfTheSoundLanguageTakesEnglishAndFindsNothingMoreOnceUpdated()
+        {
+            string expected = "_localizable/english";
+            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.French);
             _bundles.SetUrl(Path.Combine(_server.BaseUrl + "/bundles", Types.Constants.Version));
 
             string error = "none";
@@ -232,6 +307,171 @@ namespace Game.Tests
             Notifier.IsUseNightNotification = true;
             Manager.ReserveWhyNotMakeCube();
             Assert.NotNull(Scheduled(Notification.Types.WhyNotMakeCube));
+        }
+
+        private static Dictionary<string, double> PlatformProgress()
+        {
+            var progress = new Dictionary<string, double>();
+            UnityEngine.Social.LoadAchievements(achievements =>
+            {
+                foreach (var achievement in achievements)
+                {
+                    progress[achievement.id] = achievement.percentCompleted;
+                }
+            });
+            return progress;
+        }
+
+        private static void SignInWithStoredLink()
+        {
+            AchievementHandler.Instance.Init();
+            PlayerPrefsManager.Instance.Set(Social.Linker.LinkType.GooglePlay.ToString(), "player");
+            SingletonMonoBehaviour<Social.Linker>.Instance.Authenticate(false);
+        }
+
+        [Fact]
+        public void SigningInWithAStoredLinkLoadsThePlatformAchievementsAndEarnsTheWelcomeOne()
+        {
+            SignInWithStoredLink();
+
+            var progress = PlatformProgress();
+            Assert.Equal(100d, progress[AchievementIds.achievement_hello]);
+            Assert.Equal(0d, progress[AchievementIds.achievement_win]);
+        }
+
+        [Fact]
+        public void TotalsCountTowardEveryStepAndKillsOnlyCountForEnemiesInPlayerMatches()
+        {
+            SignInWithStoredLink();
+            var events = SingletonMonoBehaviour<EventSystem>.Instance;
+            var myInfo = SingletonMonoBehaviour<MyInfo>.Instance;
+
+            events.SendMessage(EventAttributeType.OnChangeNumericPlayerInfo, new OnChangeNumericPlayerInfoParam(new Net.WWW.Model.NumericPlayerInfoModel { Gold = 25000, Level = 4 }));
+            myInfo.MatchType = ArenaMatchType.Ai;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(1, TeamType.White));
+            myInfo.MatchType = ArenaMatchType.INDIVIDUAL;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(2, myInfo.Team));
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(3, TeamType.White));
+            myInfo.MatchType = ArenaMatchType.GuildBattle;
+            events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(4, TeamType.White));
+
+            var progress = PlatformProgress();
+            Assert.Equal(100d, progress[AchievementIds.achievement_collect_10000_gold]);
+            Assert.Equal(25d, progress[AchievementIds.achievement_collect_100000_gold]);
+            Assert.Equal(100d, progress[AchievementIds.achievement_achieve_player_level_3]);
+            Assert.Equal(80d, progress[AchievementIds.achievement_achieve_player_level_5]);
+            Assert.Equal(40d, progress[AchievementIds.achievement_kill_5_monsters], 3);
+            Assert.Equal(0.2d, progress[AchievementIds.achievement_kill_1000_monsters], 3);
+        }
+
+        private class LobbyReplies
+        {
+            public LoginResultModel Login;
+            public LinkSocialResultModel Link;
+
+            [HttpMessage("/login")]
+            public void OnLogin(LoginResultModel result)
+            {
+                Login = result;
+            }
+
+            [HttpMessage("/player/{0}/link/google")]
+            public void OnLinkGooglePlay(LinkSocialResultModel result)
+            {
+                Link = result;
+            }
+        }
+
+        private static void RunUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 10000)
+            {
+                EngineLoop.RunFrame();
+                Thread.Sleep(1);
+            }
+            Assert.True(done());
+        }
+
+        private LobbyReplies Login()
+        {
+            var web = Net.WWW.WebClient.Instance;
+            web.Init(_server.BaseUrl, false, null, null);
+            var replies = new LobbyReplies();
+            web.RegisterHandler(replies);
+            web.Request("/login", MessageData.Data("deviceId", string.Empty, "timezone", 9, "country", "ko"));
+            RunUntil(() => replies.Login != null);
+            web.SetSessionKey(replies.Login.sessionKey);
+            MyInfo.Instance.Pid = replies.Login.oidAccount;
+            return replies;
+        }
+
+        [Fact]
+        public void ALinkRequestSignsInToPlayGamesAndLinksItsPlayerToTheLobbyPlayer()
+        {
+            var replies = Login();
+
+            SingletonMonoBehaviour<Social.Linker>.Instance.Authenticate(true);
+            RunUntil(() => replies.Link != null);
+
+            Assert.Equal(Types.LobbyErrors.Success, replies.Link.ErrorCode);
+            Assert.True(replies.Link.link);
+            Assert.Equal(UnityEngine.Social.localUser.id, replies.Link.playerId);
+            Assert.Equal(replies.Login.deviceId, replies.Link.deviceId);
+        }
+
+        private class AdRewards
+        {
+            public readonly List<RewardAdsModel> Results = new List<RewardAdsModel>();
+
+            [Event(EventAttributeType.OnRewardAds)]
+            public void OnRewardAds(OnRewardAdsParam param)
+            {
+                Results.Add(param.Result);
+            }
+        }
+
+        private AdRewards EnterLobbyWithAdStatus()
+        {
+            Net.WWW.WebClient.Instance.UnregisterHandler(Login());
+            var lobby = new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
+            Net.WWW.WebClient.Instance.RegisterHandler(lobby);
+            lobby.StatusAds();
+            RunUntil(() => MyInfo.Instance.AdsStatus != null);
+            var rewards = new AdRewards();
+            EventSystem.Instance.Register(rewards);
+            return rewards;
+        }
+
+        [Fact]
+        public void AWatchedAdClaimsItsRewardFromTheLobbyServerOncePerRefill()
+        {
+            var rewards = EnterLobbyWithAdStatus();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = true;
+
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 1);
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 2);
+
+            Assert.Equal(Types.LobbyErrors.OK, rewards.Results[0].ErrorCode);
+            Assert.Equal(StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].Jewel, rewards.Results[0].NumericPlayerInfo.Jewel);
+            Assert.Equal(rewards.Results[0].LastReceive, MyInfo.Instance.AdsStatus.LastReceive);
+            Assert.Equal(Types.LobbyErrors.IntervalError, rewards.Results[1].ErrorCode);
+            Assert.False(Bgm.BgmManager.Instance.IsMuted);
+        }
+
+        [Fact]
+        public void AnAdThatFailsToLoadEndsAsAFailedRewardWithNoRequest()
+        {
+            var rewards = EnterLobbyWithAdStatus();
+
+            AdMobManager.Instance.Show();
+            RunUntil(() => rewards.Results.Count == 1);
+
+            Assert.Equal(Types.LobbyErrors.InternalError, rewards.Results[0].ErrorCode);
+            Assert.Null(rewards.Results[0].NumericPlayerInfo);
+            Assert.Equal(DateTime.MinValue, MyInfo.Instance.AdsStatus.LastReceive);
         }
     }
 }

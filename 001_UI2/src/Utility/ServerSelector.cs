@@ -32,6 +32,7 @@ namespace Utility
         WWWConnector _entryConnector;
         WWWConnector _checkConnector;
 
+        [SerializeField]
         bool _isDistribution = true;
 
         public enum ServerSelectorType
@@ -263,7 +264,7 @@ namespace Utility
             var uri = versionInfo.CheckUrl.Substring(slash + 1);
             _checkConnector = new WWWConnector(host, null, true);
 
-            StartCoroutine(_checkConnector.Request(uri, null, OnRetrieveCheckInfo));
+            StartCoroutine(_checkConnector.Request(uri, null, OnRetrieveCheckInfo, null));
         }
 
         void OnRetrieveCheckInfo(string response)

@@ -96,9 +96,9 @@ namespace UI2.Lobby.Battle
         public void OnMakeMatchOrGetResult(MakeMatchOrGetResult result)
         {
             Debug.Log(string.Format("[Result] ErrorCode : {0}", result.ErrorCode));
-            // While the lobby checks for a match to rejoin, a Matched result starts the game and
-            // switches the state to Reconnect; any other result sets None, and the lobby entry
-            // goes on. Otherwise Matched starts the game and Pending polls again.
+            // In the Checking state, a Matched result starts the game and switches the state to
+            // Reconnect. Any other result sets None and stops polling, so Pending is polled only
+            // outside the Checking state.
             if (Utility.SingletonMonoBehaviour<MyInfo>.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.Checking)
             {
                 if (result.status == Types.EloMatchStatus.Matched)

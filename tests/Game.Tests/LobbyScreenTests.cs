@@ -1,24 +1,36 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
+using Bundle;
+using DynamicInfo;
 using Common.Locale;
 using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
 using Events;
+using Net.WWW;
 using Net.WWW.Model;
 using UI2.Lobby;
+using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
 using UnityEngine;
 using UnityEngine.Audio;
 using PointerEventData = UnityEngine.EventSystems.PointerEventData;
 using UnityEngine.UI;
+using Utility;
 using Xunit;
 
 namespace Game.Tests
 {
     public class LobbyScreenTests : IDisposable
     {
+        private LobbyServer.LobbyServer _server;
+        private LobbyHandler _handler;
+
         public LobbyScreenTests()
         {
             EngineLoop.Reset();
@@ -26,7 +38,9 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            _server?.Stop();
             EngineLoop.Reset();
+            typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
             {
@@ -37,6 +51,11 @@ namespace Game.Tests
         private static void SetField(object target, string name, object value)
         {
             target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        private static T GetField<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         private class MenuReceiver
@@ -217,6 +236,419 @@ namespace Game.Tests
             Assert.Equal(-6.02f, bgm, 2);
             Assert.Equal(-80f, sfx);
             Assert.Equal(0.5f, new GameObject("Next").AddComponent<UserConfig>().BgmVolume);
+        }
+
+        private class Recorder
+        {
+            public readonly Dictionary<EventAttributeType, List<EventParamType>> Received = new Dictionary<EventAttributeType, List<EventParamType>>();
+
+            public List<T> Of<T>(EventAttributeType type) where T : EventParamType
+            {
+                List<EventParamType> list;
+                return Received.TryGetValue(type, out list) ? list.Cast<T>().ToList() : new List<T>();
+            }
+
+            private void Add(EventAttributeType type, EventParamType param)
+            {
+                if (!Received.ContainsKey(type))
+                {
+                    Received.Add(type, new List<EventParamType>());
+                }
+                Received[type].Add(param);
+            }
+
+            [Event(EventAttributeType.OnInitPlayerInfo)]
+            private void OnInitPlayerInfo(EventParamType p) { Add(EventAttributeType.OnInitPlayerInfo, p); }
+
+            [Event(EventAttributeType.OnChangeDeckOk)]
+            private void OnChangeDeckOk(EventParamType p) { Add(EventAttributeType.OnChangeDeckOk, p); }
+
+            [Event(EventAttributeType.OnOpenCube)]
+            private void OnOpenCube(EventParamType p) { Add(EventAttributeType.OnOpenCube, p); }
+
+            [Event(EventAttributeType.OnMakeCube)]
+            private void OnMakeCube(EventParamType p) { Add(EventAttributeType.OnMakeCube, p); }
+
+            [Event(EventAttributeType.OnChangeNickName)]
+            private void OnChangeNickName(EventParamType p) { Add(EventAttributeType.OnChangeNickName, p); }
+
+            [Event(EventAttributeType.OnPlayerProfile)]
+            private void OnPlayerProfile(EventParamType p) { Add(EventAttributeType.OnPlayerProfile, p); }
+
+            [Event(EventAttributeType.OnRefreshBattery)]
+            private void OnRefreshBattery(EventParamType p) { Add(EventAttributeType.OnRefreshBattery, p); }
+        }
+
+        private static void RunFramesUntil(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
+                EngineLoop.RunFrame();
+                Thread.Sleep(1);
+            }
+        }
+
+        /// <summary>
+        /// A screen object as its prefab holds it: each serialized component or object field gets
+        /// a child of the field's name holding it, wired the same way a level down.
+        /// </summary>
+        private static T Screen<T>(GameObject go, int depth = 1) where T : Component
+        {
+            var screen = go.AddComponent<T>();
+            Wire(screen, depth);
+            return screen;
+        }
+
+        private static void Wire(Component owner, int depth)
+        {
+            var addComponent = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);
+            for (var type = owner.GetType(); type != null && type.Assembly != typeof(MonoBehaviour).Assembly; type = type.BaseType)
+            {
+                foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    bool isObject = field.FieldType == typeof(GameObject);
+                    bool isComponent = typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract;
+                    if ((!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) || !(isObject || isComponent) || field.GetValue(owner) as UnityEngine.Object != null)
+                    {
+                        continue;
+                    }
+                    var child = Child(owner.gameObject, field.Name);
+                    if (isObject)
+                    {
+                        field.SetValue(owner, child);
+                        continue;
+                    }
+                    var component = (Component)addComponent.MakeGenericMethod(field.FieldType).Invoke(child, null);
+                    field.SetValue(owner, component);
+                    if (depth > 0)
+                    {
+                        Wire(component, depth - 1);
+                    }
+                }
+            }
+        }
+
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.AddComponent<RectTransform>();
+            child.transform.SetParent(parent.transform);
+            return child;
+        }
+
+        private static GameObject Prefab(string path)
+        {
+            var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+            go.SetActive(false);
+            Resources.Register(path, go);
+            return go;
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private Dictionary<long, LobbyServer.Player> ServerPlayers
+        {
+            get { return GetField<Dictionary<long, LobbyServer.Player>>(_server, "_players"); }
+        }
+
+        private LobbyServer.Player ServerPlayer
+        {
+            get { return ServerPlayers[MyInfo.Instance.Pid]; }
+        }
+
+        private LobbyServer.Player AddServerPlayer(string nickname, int arenaPoint)
+        {
+            var player = new LobbyServer.Player(ServerPlayers.Keys.Max() + 1, nickname);
+            player.Info.Nickname = nickname;
+            player.ArenaPoint = arenaPoint;
+            ServerPlayers.Add(player.Pid, player);
+            return player;
+        }
+
+        /// <summary>
+        /// The first scene's game manager with the lobby handler, then the lobby entry as the lobby
+        /// context makes it once the lobby server's address is known.
+        /// </summary>
+        private Recorder EnterLobby()
+        {
+            _server = new LobbyServer.LobbyServer(FreePort(), "127.0.0.1:8081");
+            _server.Start();
+            typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new LocalBundleService(new string[0]));
+
+            var root = new GameObject("GameManager");
+            root.SetActive(false);
+            root.AddComponent<GameManager>().LobbyScene = "Lobby";
+            _handler = root.AddComponent<LobbyHandler>();
+            root.AddComponent<UserConfig>();
+            root.SetActive(true);
+            EngineLoop.RunFrame();
+            RunFramesUntil(() => !GameManager.Instance.IsLoading);
+            WebClient.Instance.Init(_server.BaseUrl, false, null, null);
+            WebClient.Instance.RegisterHandler(_handler);
+            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
+            new GameObject("MatchController").AddComponent<MatchController>();
+            EngineLoop.RunFrame();
+
+            var recorder = new Recorder();
+            EventSystem.Instance.Register(recorder);
+            _handler.EnterLobby();
+            RunFramesUntil(() => recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Count > 0);
+            return recorder;
+        }
+
+        /// <summary>
+        /// The lobby's manager with its top bar, over the model that its login step fills.
+        /// </summary>
+        private TopInfo LobbyScreen(Recorder recorder)
+        {
+            var login = recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0].LoginInfo;
+            LobbyModel.Instance.NumericPlayerInfo = login.PlayerInfo.NumericPlayerInfo;
+            LobbyModel.Instance.Nickname = login.PlayerInfo.Nickname;
+            LobbyModel.Instance.Battery = login.Battery;
+            LobbyModel.Instance.EmptyCube = login.EmptyCube;
+            LobbyModel.Instance.MissionClearList = login.CompletedMissions;
+
+            var lobby = new GameObject("Lobby");
+            lobby.SetActive(false);
+            var topInfo = GetField<TopInfo>(Screen<LobbyView>(lobby), "_topInfo");
+            Child(topInfo.gameObject, "Button").AddComponent<Button>();
+            lobby.AddComponent<LobbyManager>();
+            lobby.SetActive(true);
+            EngineLoop.RunFrame();
+            return topInfo;
+        }
+
+        private static string Field(Component owner, string name)
+        {
+            return GetField<Text>(owner, name).text;
+        }
+
+        [Fact]
+        public void DeckSlotChangeIsAppliedOnceTheServerAgrees()
+        {
+            var recorder = EnterLobby();
+            var deck = MyInfo.Instance.DeckInfoModel.GetDeckInfo(1);
+
+            _handler.UpdateDeck(1, 2, 101);
+            Assert.Equal(0, deck.SlotData[2]);
+            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
+
+            Assert.Equal(101, deck.SlotData[2]);
+            Assert.Same(deck, recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk)[0].DeckInfo);
+            Assert.Equal(101, ServerPlayer.GetDeck(1).SlotData[2]);
+        }
+
+        [Fact]
+        public void DeckSwapStaysAmongTheMonsterSlotsOrAmongTheSkillSlots()
+        {
+            var recorder = EnterLobby();
+            var deck = MyInfo.Instance.DeckInfoModel.GetDeckInfo(1);
+            _handler.UpdateDeck(1, 5, 105);
+            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
+
+            _handler.SwapDeck(1, 5, 6);
+            _handler.SwapDeck(1, 3, 5);
+            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 1);
+
+            Assert.Equal((105, 0, 0), (deck.SlotData[3], deck.SlotData[5], deck.SlotData[6]));
+            var served = ServerPlayer.GetDeck(1).SlotData;
+            Assert.Equal((105, 0, 0), (served[3], served[5], served[6]));
+        }
+
+        [Fact]
+        public void CubeBoughtWithGoldShowsTheNewGoldAndIsOpenedAtOnce()
+        {
+            var recorder = EnterLobby();
+            ServerPlayer.Numeric.Gold = 600;
+            var topInfo = LobbyScreen(recorder);
+
+            _handler.ShopBuy(3, PaymentType.Gold);
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+
+            Assert.Equal("100", Field(topInfo, "_goldField"));
+            Assert.Equal(100, LobbyModel.Instance.NumericPlayerInfo.Gold);
+            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
+            Assert.Empty(ServerPlayer.Cubes);
+        }
+
+        [Fact]
+        public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeAndABattery()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+
+            _handler.MakeCube(1, false);
+            LobbyModel.Instance.ArenaPoint = 120;
+            _handler.MakeCube(1, false);
+            RunFramesUntil(() => LobbyModel.Instance.Battery.count == 4);
+
+            var made = recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube);
+            Assert.Single(made);
+            Assert.Equal(ConsumeGrade.Bronze, made[0].Result);
+            Assert.Equal(1, MyInfo.Instance.RemainCubes);
+            Assert.Equal(4, LobbyModel.Instance.EmptyCube.count);
+            Assert.Equal(4, ServerPlayer.EmptyCube.count);
+        }
+
+        [Fact]
+        public void CubesLeftAtLobbyEntryOpenOneAtATimeAsEachPopupCloses()
+        {
+            var recorder = EnterLobby();
+            var player = ServerPlayer;
+            player.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Silver, Level = 1 });
+            player.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Gold, Level = 1 });
+
+            _handler.EnterLobby();
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+            for (int i = 0; i < 30; i++)
+            {
+                EngineLoop.RunFrame();
+            }
+            Assert.Single(recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube));
+            Assert.Equal(1, MyInfo.Instance.RemainCubes);
+
+            _handler._OnCubeOpenPopupClosed();
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 1);
+            _handler._OnCubeOpenPopupClosed();
+
+            var opened = recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube);
+            Assert.Equal(new[] { ConsumeGrade.Silver, ConsumeGrade.Gold }, opened.Select(o => o.Grade));
+            Assert.Equal(0, MyInfo.Instance.RemainCubes);
+            Assert.Empty(player.Cubes);
+        }
+
+        [Fact]
+        public void CompletedMissionPaysItsElixirAndItsCubeIsOpened()
+        {
+            var recorder = EnterLobby();
+            var topInfo = LobbyScreen(recorder);
+
+            _handler.CompleteMission(2);
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+
+            Assert.Equal("10", Field(topInfo, "_elixirField"));
+            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
+            Assert.Equal(0, MyInfo.Instance.RemainCubes);
+            Assert.True(ServerPlayer.CompletedMissions[2]);
+        }
+
+        [Fact]
+        public void NicknameChangeReachesTheLobbyModelAndThePlayerInfo()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+
+            _handler.ChangeNickname("Rin");
+            RunFramesUntil(() => recorder.Of<OnChangeNickNameParam>(EventAttributeType.OnChangeNickName).Count > 0);
+
+            Assert.Equal("Rin", LobbyModel.Instance.Nickname);
+            Assert.Equal("Rin", MyInfo.Instance.Playerinfo.Nickname);
+            Assert.Equal("Rin", ServerPlayer.Info.Nickname);
+        }
+
+        [Fact]
+        public void RankingPopupListsThePlayersBestFirst()
+        {
+            EnterLobby();
+            ServerPlayer.Info.Nickname = "Rin";
+            ServerPlayer.ArenaPoint = 150;
+            AddServerPlayer("Kai", 300);
+            var prefab = Prefab("ui2/battle/RankingPopup");
+            Screen<RankingPopup>(prefab);
+            prefab.SetActive(true);
+
+            RankingPopup.Instance.OnShow();
+            RunFramesUntil(() => RankingPopup.Instance.GetComponentsInChildren<RankingElement>().Length > 2);
+
+            var rows = RankingPopup.Instance.GetComponentsInChildren<RankingElement>().Skip(1).ToArray();
+            Assert.Equal(new[] { "Kai", "Rin" }, rows.Select(r => Field(r, "_playerName")));
+            Assert.Equal(new[] { "300", "150" }, rows.Select(r => Field(r, "_arenaPoint")));
+            Assert.Equal(new[] { "1", "2" }, rows.Select(r => Field(r, "_rankField")));
+        }
+
+        [Fact]
+        public void ProfileOfAnotherPlayerArrivesAndASecondAskWithinASecondIsRefusedAtOnce()
+        {
+            var recorder = EnterLobby();
+            var other = AddServerPlayer("Kai", 300);
+
+            _handler.PlayerProfile(other.Pid);
+            _handler.PlayerProfile(other.Pid);
+            var refused = recorder.Of<OnPlayerProfileParam>(EventAttributeType.OnPlayerProfile);
+            RunFramesUntil(() => recorder.Of<OnPlayerProfileParam>(EventAttributeType.OnPlayerProfile).Count > 1);
+
+            Assert.Equal(Types.LobbyErrors.IntervalError, Assert.Single(refused).ProfileModel.ErrorCode);
+            var profile = recorder.Of<OnPlayerProfileParam>(EventAttributeType.OnPlayerProfile)[1].ProfileModel;
+            Assert.Equal(Types.LobbyErrors.OK, profile.ErrorCode);
+            Assert.Equal(("Kai", 300), (profile.Nickname, profile.ArenaPoint));
+        }
+
+        [Fact]
+        public void GooglePlayButtonOfTheOptionsSignsOutAndLinksAgainThroughTheServer()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+            var prefab = Prefab("ui2/battle/OptionPopup");
+            prefab.AddComponent<Canvas>();
+            var options = Screen<OptionPopup>(prefab, 0);
+            var googlePlay = GetField<Button>(options, "_googlePlayButton");
+            Child(googlePlay.gameObject, "StateField").AddComponent<Text>();
+            Child(googlePlay.gameObject, "Background").AddComponent<Image>();
+            Child(googlePlay.gameObject, "Badge");
+
+            OptionPopup.Instance.OnShow();
+            var button = GetField<Button>(OptionPopup.Instance, "_googlePlayButton");
+            var state = button.transform.Find("StateField").GetComponent<Text>();
+            Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogIn"), state.text);
+
+            button.onClick.Invoke();
+            Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogOut"), state.text);
+            Assert.False(PlayerPrefsManager.Instance.Contains("GooglePlay"));
+
+            button.onClick.Invoke();
+            RunFramesUntil(() => PlayerPrefsManager.Instance.Contains("GooglePlay"));
+            Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogIn"), state.text);
+            Assert.Equal(ServerPlayer.Links["google"], PlayerPrefsManager.Instance.Get<string>("GooglePlay", null));
+        }
+
+        [Fact]
+        public void BatteryTimerAsksForTheChargeWhenDueAndThenCountsDownToTheNext()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+            var interval = StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond;
+            var lastReceive = DateTime.UtcNow.AddSeconds(-interval - 5);
+            ServerPlayer.Battery.count = 3;
+            ServerPlayer.Battery.lastReceive = lastReceive;
+            var go = new GameObject("BatteryInfo");
+            go.SetActive(false);
+            var info = Screen<BatteryInfo>(go);
+            Child(GetField<GameObject>(info, "_stack"), "Text").AddComponent<Text>();
+            go.SetActive(true);
+            var stack = go.transform.Find("_stack/Text").GetComponent<Text>();
+
+            LobbyModel.Instance.Battery = new BatteryModel { count = 3, maxCount = 5, lastReceive = lastReceive };
+            RunFramesUntil(() => stack.text == "4");
+
+            Assert.StartsWith(TimeSpan.FromSeconds(interval - 6).ToString(@"hh\:mm"), Field(info, "_timerField"));
+            Assert.Single(recorder.Of<OnRefreshBatteryParam>(EventAttributeType.OnRefreshBattery));
+
+            LobbyModel.Instance.Battery = new BatteryModel { count = 5, maxCount = 5, lastReceive = lastReceive };
+            for (int i = 0; i < 120; i++)
+            {
+                EngineLoop.RunFrame();
+            }
+            Assert.Equal(Localizing.Instance.GetValue("UI.BatteryInfo.Time.Type4"), Field(info, "_timerField"));
+            Assert.Single(recorder.Of<OnRefreshBatteryParam>(EventAttributeType.OnRefreshBattery));
         }
     }
 }

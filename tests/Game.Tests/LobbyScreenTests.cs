@@ -365,12 +365,23 @@ namespace Game.Tests
             get { return ServerPlayers[MyInfo.Instance.Pid]; }
         }
 
+        /// <summary>
+        /// Changes the stand-in's state under its lock, as requests still in flight may be read.
+        /// </summary>
+        private void OnServer(Action<LobbyServer.Player> change)
+        {
+            lock (GetField<object>(_server, "_lock"))
+            {
+                change(ServerPlayer);
+            }
+        }
+
         private LobbyServer.Player AddServerPlayer(string nickname, int arenaPoint)
         {
             var player = new LobbyServer.Player(ServerPlayers.Keys.Max() + 1, nickname);
             player.Info.Nickname = nickname;
             player.ArenaPoint = arenaPoint;
-            ServerPlayers.Add(player.Pid, player);
+            OnServer(p => ServerPlayers.Add(player.Pid, player));
             return player;
         }
 
@@ -468,7 +479,7 @@ namespace Game.Tests
         public void CubeBoughtWithGoldShowsTheNewGoldAndIsOpenedAtOnce()
         {
             var recorder = EnterLobby();
-            ServerPlayer.Numeric.Gold = 600;
+            OnServer(p => p.Numeric.Gold = 600);
             var topInfo = LobbyScreen(recorder);
 
             _handler.ShopBuy(3, PaymentType.Gold);
@@ -503,9 +514,11 @@ namespace Game.Tests
         public void CubesLeftAtLobbyEntryOpenOneAtATimeAsEachPopupCloses()
         {
             var recorder = EnterLobby();
-            var player = ServerPlayer;
-            player.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Silver, Level = 1 });
-            player.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Gold, Level = 1 });
+            OnServer(p =>
+            {
+                p.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Silver, Level = 1 });
+                p.Cubes.Add(new CubeModel { Grade = ConsumeGrade.Gold, Level = 1 });
+            });
 
             _handler.EnterLobby();
             RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
@@ -523,7 +536,7 @@ namespace Game.Tests
             var opened = recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube);
             Assert.Equal(new[] { ConsumeGrade.Silver, ConsumeGrade.Gold }, opened.Select(o => o.Grade));
             Assert.Equal(0, MyInfo.Instance.RemainCubes);
-            Assert.Empty(player.Cubes);
+            Assert.Empty(ServerPlayer.Cubes);
         }
 
         [Fact]
@@ -559,8 +572,11 @@ namespace Game.Tests
         public void RankingPopupListsThePlayersBestFirst()
         {
             EnterLobby();
-            ServerPlayer.Info.Nickname = "Rin";
-            ServerPlayer.ArenaPoint = 150;
+            OnServer(p =>
+            {
+                p.Info.Nickname = "Rin";
+                p.ArenaPoint = 150;
+            });
             AddServerPlayer("Kai", 300);
             var prefab = Prefab("ui2/battle/RankingPopup");
             Screen<RankingPopup>(prefab);
@@ -627,8 +643,11 @@ namespace Game.Tests
             LobbyScreen(recorder);
             var interval = StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond;
             var lastReceive = DateTime.UtcNow.AddSeconds(-interval - 5);
-            ServerPlayer.Battery.count = 3;
-            ServerPlayer.Battery.lastReceive = lastReceive;
+            OnServer(p =>
+            {
+                p.Battery.count = 3;
+                p.Battery.lastReceive = lastReceive;
+            });
             var go = new GameObject("BatteryInfo");
             go.SetActive(false);
             var info = Screen<BatteryInfo>(go);

@@ -266,7 +266,7 @@ public class SkillActivator
 
     var instance = GetSleepSkill(target.Team, id);
 
-    // Already reserved ids keep TOGGLE_ON and are cancelled below, turning the reservation off.
+    // Already reserved ids keep Deselect and are cancelled below, turning the reservation off.
     if(!_reservedActiveSkills.Contains(id))
     {
       // A new skill cannot be reserved while an instant skill is being picked.
@@ -311,7 +311,7 @@ public class SkillActivator
 
     var currentActor = target.GetActorContainer().CurrentTurnActor;
 
-    // Relies on the enum order: types from SummonerOfCurrent upward are cast by the current turn's
+    // Relies on the enum order: types from Enemy_Monster upward are cast by the current turn's
     // summoner, with the picked actor as the enemy.
     if ((int)info.InstantSkillType >= (int)Common.Types.InstantSkillType.Enemy_Monster)
     {

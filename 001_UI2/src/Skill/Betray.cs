@@ -36,7 +36,7 @@ namespace Skill
 			base.SetSkillResult(infos);
 
 			var info = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
-			// With no Target result, the skill ends at the next TurnEnd without applying a buff.
+			// With no LockOnTarget result, the skill ends at the next TurnEnd without applying a buff.
 			_currentState = State.End;
 			if (info != null)
 			{

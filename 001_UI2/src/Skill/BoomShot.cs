@@ -19,7 +19,7 @@ using Utility;
 namespace Skill
 {
     /// <summary>
-    /// Server-timed area skill. The target is marked, the attack waits for the AttackTarget frame,
+    /// Server-timed area skill. The target is marked, the attack waits for the Attack frame,
     /// and then an explosion freezes the target. Ready means no target is chosen yet, Hit means a
     /// target is marked and waiting, and Active means the attack has fired and damage results are
     /// being applied.
@@ -83,7 +83,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            // Only the AttackTarget entry decides when the attack starts. Without that entry, info
+            // Only the Attack entry decides when the attack starts. Without that entry, info
             // is null and reading FrameCount throws.
             var info = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Attack);
             _activeTime = info.FrameCount;

@@ -65,9 +65,9 @@ namespace Skill
 
             _attackInfo = _resultInfos.Find(e => e.Param.Key == Type.SkillResultParameterType.Attack);
 
-            // _endFrame is the later of the last result frame and the SkillEndFrame entry. For
-            // example, a last entry at 40 with SkillEndFrame at 55 gives 55. A missing
-            // SkillEndFrame entry makes Find return null and this line throws.
+            // _endFrame is the later of the last result frame and the EndFrame entry. For
+            // example, a last entry at 40 with EndFrame at 55 gives 55. A missing
+            // EndFrame entry makes Find return null and this line throws.
             _endFrame = _resultInfos[_resultInfos.Count - 1].FrameCount;
             _endFrame = Mathf.Max(_endFrame,
                 _resultInfos.Find(i => i.Param.Key == Type.SkillResultParameterType.EndFrame).FrameCount);
@@ -140,7 +140,7 @@ namespace Skill
 
             UpdateBulletPosition(frameCount);
 
-            // The bullet effect and attack coroutine start once, at the AttackTarget frame.
+            // The bullet effect and attack coroutine start once, at the Attack frame.
             // _attackInfo must exist, or reading FrameCount throws.
             if (_currentState == State.Hit && _attackInfo.FrameCount <= frameCount)
             {
@@ -173,7 +173,7 @@ namespace Skill
                 }
             }
 
-            // Each HitActor result is applied once, in frame order. The camera shake is limited to
+            // Each Damage result is applied once, in frame order. The camera shake is limited to
             // splash-phase hits and is skipped for hits before the splash.
             while (_index < _resultInfos.Count && _resultInfos[_index].FrameCount <= frameCount)
             {
@@ -194,7 +194,7 @@ namespace Skill
             if (_splashStartFrame == frameCount)
             {
                 SingletonMonoBehaviour<EffectManager>.Instance.Detach(_trailEffectserial);
-                // The splash direction depends on team. Blue goes forward and the other team goes
+                // The splash direction depends on team. Black goes forward and the other team goes
                 // back, away from the side that fired.
                 _splash.Follow(
                     Owner.Team == Type.TeamType.Black ? Vector3.forward : Vector3.back,

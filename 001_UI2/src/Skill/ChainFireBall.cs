@@ -17,8 +17,8 @@ using Utility;
 namespace Skill
 {
     /// <summary>
-    /// A chain of missiles: one projectile is launched per HitActor result, in order, after the
-    /// AttackTarget time. The skill ends when every missile has arrived.
+    /// A chain of missiles: one projectile is launched per Damage result, in order, after the
+    /// Attack time. The skill ends when every missile has arrived.
     /// </summary>
     public class ChainFireBall : SkillImpl
     {
@@ -69,7 +69,7 @@ namespace Skill
                     }
                 }
 
-                // The pool size is fixed by ActiveMoveObject.Count. More HitActor results than
+                // The pool size is fixed by ActiveMoveObject.Count. More Damage results than
                 // this stop the launch loop early.
                 for (int i = 0; i < _staticInfo.ActiveMoveObject.Count; i++)
                 {
@@ -95,7 +95,7 @@ namespace Skill
             {
                 // The active frame is converted to seconds, because UpdateAction accumulates _time
                 // in seconds. For example, frame 30 with a 0.02 step gives 0.6 s. With no
-                // AttackTarget entry, _activeTime keeps its previous value.
+                // Attack entry, _activeTime keeps its previous value.
                 _activeTime = activeInfo.FrameCount * Time.fixedDeltaTime;
             }
 

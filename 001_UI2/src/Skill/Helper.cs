@@ -38,7 +38,7 @@ namespace Skill
 
         public static bool IsCanActive(ToggleSkillResult type)
         {
-            // Active and Sum both count as activatable.
+            // Select and Instant both count as activatable.
             if (type == ToggleSkillResult.Select || type == ToggleSkillResult.Instant)
                 return true;
             return false;

@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Skill
 {
     /// <summary>
-    /// Skill that marks a target, gets its results, and later heals the owner by the RcvHp result.
+    /// Skill that marks a target, gets its results, and later heals the owner by the HpDelta result.
     /// </summary>
     class HpDrain : SkillImpl
     {
@@ -33,7 +33,7 @@ namespace Skill
         {
             base.ActiveSkill(target);
 
-            // OnlyAction skills do the attack later inside DoAction, after an animation delay.
+            // Skills of type None do the attack later inside DoAction, after an animation delay.
             if(_skillInfo.InstantSkillType != InstantSkillType.None)
                 DoAttackSkillAction();
 
@@ -73,7 +73,7 @@ namespace Skill
                 return e.Param.Key == SkillResultParameterType.HpDelta;
             });
 
-            // With no RcvHp result nothing is healed, but the target effect is still cleared.
+            // With no HpDelta result nothing is healed, but the target effect is still cleared.
             if(findInfo != null)
             {
                 Owner.RecoverHp((int)float.Parse(findInfo.Param.Value));

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 namespace Skill
 {
     /// <summary>
-    /// Skill that adds a buff for each Resurrection result and ends once a MaxStackResurrection
+    /// Skill that adds a buff for each Buff result and ends once a SkillEnd
     /// result arrives.
     /// </summary>
     class KillStack : SkillImpl

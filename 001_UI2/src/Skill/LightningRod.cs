@@ -52,7 +52,7 @@ namespace Skill
                     EventSystem.Instance.SendMessage(EventAttributeType.OnShowSkillMarking, new OnShowSkillMarkingParam(_target.Serial, _skillInfo.Id));
                 }
 
-                // Moves to SetTarget even when no Target result was found, which leaves _target
+                // Moves to SetTarget even when no LockOnTarget result was found, which leaves _target
                 // null.
                 _currentState = State.SetTarget;
                 IsDoing = false;

@@ -71,7 +71,7 @@ namespace Skill
                     ? null
                     : targetSkillResult.HitActor;
 
-                // No LockOnComboTeid result means no target, so the skill goes straight to End and
+                // No LockOnTarget result means no target, so the skill goes straight to End and
                 // is torn down at the next TurnEnd.
                 if (_target == null)
                 {

@@ -62,7 +62,7 @@ namespace Skill
 
             var targetSkillResult = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 
-            // This assumes a LockOnLaserTid result exists; Find returns null otherwise.
+            // This assumes a LockOnTarget result exists; Find returns null otherwise.
             _target = targetSkillResult.HitActor;
             _activeTime = targetSkillResult.FrameCount * Time.fixedDeltaTime;
         }

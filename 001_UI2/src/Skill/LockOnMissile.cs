@@ -51,7 +51,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            // Find returns null when LockOnMissileActiveFrame is absent, so that result must be
+            // Find returns null when the Attack result is absent, so that result must be
             // present.
             _lockOnFrameCount = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack).FrameCount;
             _attackInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);

@@ -52,7 +52,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
 
-            // At most one Active entry is expected; it gates the attack animation frame.
+            // At most one Attack entry is expected; it gates the attack animation frame.
             _attackInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Attack; });
             _lockonInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.LockOnTarget; });
             _markingInfos = _resultInfos.FindAll((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Marking; });
@@ -162,7 +162,7 @@ namespace Skill
                 _lasers[i].Update(deltaTime);
             }
 
-            // Damage entries are applied in frame order as their frames pass; non-HP entries just
+            // Damage entries are applied in frame order as their frames pass; non-Damage entries just
             // advance the cursor.
             while (_index < _resultInfos.Count && _resultInfos[_index].FrameCount <= frameCount)
             {
@@ -197,7 +197,7 @@ namespace Skill
 
         private void OnFinish()
         {
-            // Every active laser reports once; when all have, any HP entries not yet reached are
+            // Every active laser reports once; when all have, any Damage entries not yet reached are
             // flushed and the skill ends.
             ++_finishCount;
 

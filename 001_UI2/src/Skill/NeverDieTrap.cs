@@ -12,7 +12,7 @@ using Utility;
 namespace Skill
 {
     /// <summary>
-    /// Trap that revives: on its interval, each Heal target recovers exactly 1 HP rather than the
+    /// Trap that revives: on its interval, each HpDelta target recovers exactly 1 HP rather than the
     /// result's value.
     /// </summary>
     public class NeverDieTrap : SkillImpl

@@ -13,7 +13,7 @@ using Utility;
 namespace Skill
 {
     /// <summary>
-    /// Sets shields from AddShield results; applying the results also finishes the skill.
+    /// Sets shields from Shield results; applying the results also finishes the skill.
     /// </summary>
     public class PickShield : SkillImpl
     {

@@ -49,7 +49,7 @@ namespace Skill
 
             SkillResultInfo activeInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.Attack; });
 
-            // Reset first so a result set with no Active entry never keeps a target from an
+            // Reset first so a result set with no Attack entry never keeps a target from an
             // earlier cast.
             _attackInfo = null;
 
@@ -141,7 +141,7 @@ namespace Skill
             {
                 SkillResultInfo info = _resultInfos[i];
 
-                // Only HP entries with frame int.MaxValue are periodic poison ticks; framed
+                // Only Damage entries with frame int.MaxValue are periodic poison ticks; framed
                 // entries are not applied here.
                 if (info.Param.Key != Common.Types.SkillResultParameterType.Damage ||
                     info.FrameCount != int.MaxValue)

@@ -12,7 +12,7 @@ namespace Skill
 {
     /// <summary>
     /// Returns the owner to where it stood at activation, hiding and showing the model, then heals
-    /// it by its Heal result.
+    /// it by its HpDelta result.
     /// </summary>
     public class RestorePosition : SkillImpl
     {
@@ -50,13 +50,13 @@ namespace Skill
 
             if (_activeInfo == null)
             {
-                // Without an Active entry nothing plays and the skill ends at once.
+                // Without an Attack entry nothing plays and the skill ends at once.
                 _currentState = State.End;
                 IsDoing = false;
             }
             else
             {
-                // Only the owner's own Heal entry counts; none yields a zero heal.
+                // Only the owner's own HpDelta entry counts; none yields a zero heal.
                 SkillResultInfo recoverHpInfo = _resultInfos.Find((SkillResultInfo e) => { return e.Param.Key == Common.Types.SkillResultParameterType.HpDelta && e.HitActor.Serial == Owner.Serial; });
 
                 _recoverHp = recoverHpInfo != null ? float.Parse(recoverHpInfo.Param.Value) : 0f;
@@ -88,7 +88,7 @@ namespace Skill
                 DoAttackSkillAction();
             }
 
-            // End entry is required when Active exists; the skill stops on its frame even if the
+            // EndFrame entry is required when Attack exists; the skill stops on its frame even if the
             // coroutine is still running.
             if (_endInfo.FrameCount <= frameCount)
             {

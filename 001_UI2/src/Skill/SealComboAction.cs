@@ -10,7 +10,7 @@ using System.Collections;
 namespace Skill
 {
   /// <summary>
-  /// Skill that marks its first hit target, then at the HostFunction result frame applies HP
+  /// Skill that marks its first hit target, then at the Attack result frame applies HP
   /// results and seals combo attacks on each damaged actor for SealedTurn turns.
   /// </summary>
   public class SealComboAction : SkillImpl
@@ -40,7 +40,7 @@ namespace Skill
     {
       base.SetSkillResult(infos);
       _activeFrameCount = 0;
-      // Only the first HostFunction result sets the trigger frame; with none, _activeFrameCount
+      // Only the first Attack result sets the trigger frame; with none, _activeFrameCount
       // stays 0 and the attack fires on the first update after Hit.
       int attackFrameIndex = _resultInfos.FindIndex(e => e.Param.Key == Common.Types.SkillResultParameterType.Attack);
       if (attackFrameIndex != -1)
@@ -174,7 +174,7 @@ namespace Skill
       while (_index < _resultInfos.Count)
       {
         var info = _resultInfos[_index];
-        // Non-HP entries and entries without an actor are skipped permanently, even if their frame
+        // Non-Damage entries and entries without an actor are skipped permanently, even if their frame
         // is still ahead.
         if (info.HitActor == null || info.Param.Key != Common.Types.SkillResultParameterType.Damage)
         {
@@ -182,7 +182,7 @@ namespace Skill
           continue;
         }
 
-        // Results are assumed to be in frame order; the first future HP entry stops processing
+        // Results are assumed to be in frame order; the first future Damage entry stops processing
         // until a later frame.
         if (info.FrameCount > frameCount)
         {

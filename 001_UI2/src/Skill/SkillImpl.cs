@@ -26,7 +26,7 @@ namespace Skill
         public event OnSkillEndFunc OnSkillEnd = null;
 
         /// <summary>
-        /// Reused across activations so a non-Auto skill does not allocate a new event parameter
+        /// Reused across activations so a skill of any type but None does not allocate a new event parameter
         /// each time it fires.
         /// </summary>
         protected OnInstantSkillActiveParam _instantSkillActiveParam = null;
@@ -135,7 +135,7 @@ namespace Skill
             _time = 0.0f;
             _index = 0;
 
-            // Auto skills fire without the instant-skill event; every other type announces itself
+            // Skills of type None fire without the instant-skill event; every other type announces itself
             // with its team flag.
             if (_intergrateInfo.InstantSkillType != InstantSkillType.None)
             {
@@ -366,8 +366,8 @@ namespace Skill
         }
 
         /// <summary>
-        /// Applies every Move result whose frame has been reached. Results are assumed ordered by
-        /// FrameCount, because the loop stops at the first future Move. The saved index is that of
+        /// Applies every Arrive result whose frame has been reached. Results are assumed ordered by
+        /// FrameCount, because the loop stops at the first future Arrive. The saved index is that of
         /// the last applied entry, so it is applied again on the next call.
         /// </summary>
         public virtual void UpdateMove(int frameCount)
@@ -395,7 +395,7 @@ namespace Skill
 
         /// <summary>
         /// InstantSkillType is a bit flag set; each set bit adds its group, so a value with
-        /// MyMonster and MySummoner yields the allied monsters followed by the summoner.
+        /// MyTeam_Monster and MyTeam_Summoner yields the allied monsters followed by the summoner.
         /// </summary>
         public static List<Actor> GetPickableActorsDefault(SkillInfo skillInfo, ActorContainer actorContainer, TeamType ownerTeam)
         {

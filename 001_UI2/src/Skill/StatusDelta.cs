@@ -62,7 +62,7 @@ namespace Skill
 
             _currentState = State.Ready;
 
-            // Non-Auto skills buff immediately and again after ProcessTime, because
+            // Skills of any type but None buff immediately and again after ProcessTime, because
             // DoAttackSkillAction below schedules AddBuffCoroutine too.
             if (_intergrateInfo.InstantSkillType != InstantSkillType.None)
             {
@@ -99,8 +99,8 @@ namespace Skill
             if (!IsDoing)
                 return;
 
-            // Auto skills wait until the server's BuffSuccess frame before playing the action,
-            // then stay active until the BuffEnd frame.
+            // Skills of type None wait until the server's Buff frame before playing the action,
+            // then stay active until the EndFrame frame.
             if (_currentState == State.Ready && _activeInfo.FrameCount <= frameCount)
             {
                 DoAttackSkillAction();

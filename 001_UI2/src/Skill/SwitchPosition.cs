@@ -36,7 +36,7 @@ namespace Skill
             base.SetSkillResult(infos);
             _activeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.LockOnTarget);
 
-            // Without a TargetPosBind result the skill ends with no swap. RestorePositionCoroutine
+            // Without a LockOnTarget result the skill ends with no swap. RestorePositionCoroutine
             // would still dereference _targetActor if started.
             if (_activeInfo == null)
             {
@@ -53,7 +53,7 @@ namespace Skill
 
         public override ToggleSkillResult CanActive(Actor owner, Actor enemyTarget = null)
         {
-            // Returns Interactable, not Success, when the owner is the actor whose turn it is or
+            // Returns Locked, not Select, when the owner is the actor whose turn it is or
             // is the summoner, so the swap cannot start.
             if (owner.Serial == owner.GetActorContainer().CurrentTurnActor.Serial) return ToggleSkillResult.Locked;
 

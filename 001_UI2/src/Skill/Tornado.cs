@@ -12,7 +12,7 @@ using Common.StaticData.Skill;
 namespace Skill
 {
     /// <summary>
-    /// Tornado: marks a struck actor, or the owner when no hit happened, then after ActionTime
+    /// Tornado: marks a struck actor, or the owner when no hit happened, then after the Attack frame
     /// fires either a travelling projectile that explodes on arrival or an explosion at the target
     /// directly.
     /// </summary>
@@ -58,7 +58,7 @@ namespace Skill
         {
             base.SetSkillResult(infos);
             var activeTimeInfo = _resultInfos.Find(e => e.Param.Key == SkillResultParameterType.Attack);
-            // Turns the ActionTime frame into seconds, e.g. 30 frames at 0.02 s fixed step = 0.6
+            // Turns the Attack frame into seconds, e.g. 30 frames at 0.02 s fixed step = 0.6
             // s. Find returns null if absent, and this throws.
             _activeTime = activeTimeInfo.FrameCount * Time.fixedDeltaTime;
         }

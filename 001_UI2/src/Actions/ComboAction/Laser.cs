@@ -82,7 +82,7 @@ namespace Actions.ComboAction
         for (int i = 0; i < _followers.Count; i++)
         {
           Vector3 dirVec = new Vector3(_info.LaserInfos[i].WorldDirection.X, 0f, _info.LaserInfos[i].WorldDirection.Y);
-          // Beam directions are authored from the home side; Away owners mirror them so the beam
+          // Beam directions are authored from the home side; White owners mirror them so the beam
           // still points at the other team.
           if (owner.Team == Common.Types.TeamType.White)
             dirVec *= -1f;

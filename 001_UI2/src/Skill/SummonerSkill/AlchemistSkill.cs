@@ -64,7 +64,7 @@ namespace Skill.SummonerSkill
         public override void SetSkillResult(List<SkillResultInfo> infos)
         {
             base.SetSkillResult(infos);
-            // Heal results are also kept for TurnStart, but the arrival handler clears this list,
+            // HpDelta results are also kept for TurnStart, but the arrival handler clears this list,
             // so heals are only reapplied there when the missile has not yet arrived.
             _hpRecoverList.AddRange(_resultInfos.FindAll(e => e.Param.Key == SkillResultParameterType.HpDelta));
             _targetPosition = Owner.transform.position;

@@ -9,7 +9,7 @@ namespace Skill.SummonerSkill
 {
     /// <summary>
     /// Summoner buff skill: adds the damage-penalty buff either to every living monster of the
-    /// owner's team (AreaInstant) or to the owner alone. TargetInstant waits for the ActionTime
+    /// owner's team (MyTeam_Summoner) or to the owner alone. None waits for the Attack
     /// result frame before acting.
     /// </summary>
     public class LightningManSkill : SkillImpl
@@ -35,7 +35,7 @@ namespace Skill.SummonerSkill
         }
 
         /// <summary>
-        /// For non-TargetInstant skills the action fires at once and IsDoing is cleared, so
+        /// For skills of any type but None the action fires at once and IsDoing is cleared, so
         /// UpdateAction never runs its frame check for them.
         /// </summary>
         public override void ActiveSkill(Actor owner)
@@ -76,7 +76,7 @@ namespace Skill.SummonerSkill
         {
             if (this.IsDoing == false) return;
 
-            // Fires at most once: the state moves to Active, and a missing ActionTime result means
+            // Fires at most once: the state moves to Active, and a missing Attack result means
             // it never fires.
             if (this._currentState == State.Ready && _activeInfo != null && _activeInfo.FrameCount <= frameCount)
             {

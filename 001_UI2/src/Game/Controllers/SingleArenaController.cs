@@ -5,7 +5,6 @@ using Game;
 using Google.Protobuf.Collections;
 using Net;
 using System.Collections.Generic;
-using UI2.Battle;
 using UnityEngine;
 using Utility;
 
@@ -36,6 +35,11 @@ namespace Game.Controllers
         {
             _arenaEntity.AddMissionHandler(this);
             _arenaEntity.AddAIHandler(this);
+
+            int missionId = DynamicInfo.MyInfo.Instance.SelectedMissionId;
+            string aiId = missionId != 0 ? ((Common.StaticData.Mission.ArenaMissionInfo)Common.StaticInfo.StaticInfoManager.Instance.MissionInfos[missionId]).AIId : null;
+            if (!string.IsNullOrEmpty(aiId))
+                _arenaEntity.AddAI(aiId);
         }
 
         [BindMessage]

@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using Dratavex.Network.Protocol;
+using UnityEngine;
+using Xunit;
+using TeamType = Dratavex.Network.Protocol.TeamType;
+using Vector2 = Dratavex.Network.Protocol.Vector2;
+
+namespace Game.Tests
+{
+    public class ArenaTests : ArenaTestBase
+    {
+        private const int BlackSummoner = 1;
+        private const int BlackMonster = 11;
+        private const int WhiteSummoner = 2;
+        private const int WhiteMonster = 21;
+
+        private static ArenaInfo ArenaInfo()
+        {
+            var black = new ArenaInfo.Types.TeamContext
+            {
+                Team = TeamType.Black,
+                NickName = "black",
+                Summoner = Monster(BlackSummoner, 1, TeamType.Black, 0, -8, 300),
+            };
+            black.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
+            var white = new ArenaInfo.Types.TeamContext
+            {
+                Team = TeamType.White,
+                NickName = "white",
+                Summoner = Monster(WhiteSummoner, 1, TeamType.White, 0, 8, 300),
+            };
+            white.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
+            return new ArenaInfo
+            {
+                RoomId = 7,
+                TeamBlack = black,
+                TeamWhite = white,
+                Center = new Vector2(),
+                Extens = new Vector2 { X = 5, Y = 9 },
+            };
+        }
+
+        private static ShotResult.Types.PositionInfo Position(int frame, float y, float directionY, float speed)
+        {
+            return new ShotResult.Types.PositionInfo
+            {
+                FrameCount = frame,
+                OwnerSerial = BlackMonster,
+                Position = new Vector2 { X = 0, Y = y },
+                Direction = new Vector2 { X = 0, Y = directionY },
+                Speed = speed,
+            };
+        }
+
+        /// <summary>
+        /// The black monster's shot as the server works it out: up the field into the white
+        /// monster at frame 10, back to y=1 by frame 20.
+        /// </summary>
+        private static ShotResult Shot(int damage)
+        {
+            var shot = new ShotResult { Pid = 1, MonsterSerial = BlackMonster };
+            shot.Positions.Add(Position(0, -4, 1, 30));
+            shot.Positions.Add(Position(10, 3, -1, 10));
+            shot.Positions.Add(Position(20, 1, -1, 0));
+            if (damage > 0)
+            {
+                shot.HitInfos.Add(new ShotResult.Types.NormalHitDamageInfo { FrameCount = 10, TargetSerial = WhiteMonster, Damage = damage, HitPoint = new Vector2 { X = 0, Y = 3.5f } });
+            }
+            shot.MonsterSyncInfos.Add(Sync(BlackMonster, 0, 1, 100));
+            shot.MonsterSyncInfos.Add(Sync(WhiteMonster, 0, 4, 100 - damage));
+            return shot;
+        }
+
+        private void Start()
+        {
+            Deliver(new TeamInfo { Team = TeamType.Black });
+            Deliver(ArenaInfo());
+            BeginTurn(Turn(TeamType.Black, BlackMonster));
+        }
+
+        [Fact]
+        public void ArenaBuiltFromArenaInfoPlaysAShotResult()
+        {
+            Start();
+            Assert.Equal(1, _arena.TurnCount);
+            Assert.Equal(BlackMonster, _arena.CurrentTurnActor.Serial);
+            Assert.Equal(new Vector3(0, 0, -4), Actor(BlackMonster).transform.position);
+            Assert.Equal(new Vector3(0, 0, 4), Actor(WhiteMonster).transform.position);
+
+            PlayTurn(Shot(30));
+
+            Assert.Equal(new Vector3(0, 0, 1), Actor(BlackMonster).transform.position);
+            Assert.Equal(70, Actor(WhiteMonster).Hp);
+            Assert.Equal(100, Actor(BlackMonster).Hp);
+            Assert.Equal(1, ((FinishTurn)_sender.Sent.Find(m => m is FinishTurn)).TurnCount);
+
+            BeginTurn(Turn(TeamType.White, WhiteMonster));
+            Assert.Equal(2, _arena.TurnCount);
+            Assert.Equal(Common.Types.TeamType.White, _arena.CurrentTurnTeam);
+            Assert.Equal(WhiteMonster, _arena.CurrentTurnActor.Serial);
+        }
+
+        [Fact]
+        public void MonsterAtZeroHpDiesAtTheTurnEndAndItsDeathHitsItsSummoner()
+        {
+            Start();
+            var dead = new List<int>();
+            Actor(WhiteMonster).OnDead += actor => dead.Add(actor.Serial);
+
+            PlayTurn(Shot(100));
+
+            Assert.True(Actor(WhiteMonster).IsDead);
+            Assert.Equal(new[] { WhiteMonster }, dead);
+            Assert.Equal(300 - 20, Actor(WhiteSummoner).Hp);
+            Assert.False(Actor(BlackMonster).IsDead);
+            Assert.Equal(300, Actor(BlackSummoner).Hp);
+        }
+
+        [Fact]
+        public void DeadMonsterIsCapturedAndRevivedWithFullHpOnceItsTeamTurnNoLongerHoldsItBack()
+        {
+            Start();
+            PlayTurn(Shot(100));
+
+            var waiting = SkippedTurn(TeamType.White);
+            waiting.ReviveRemainTurn.WhiteTeam.Add(new SerialTurnPair { Serial = WhiteMonster, Turn = 1 });
+            PlayTurn(waiting);
+            Assert.True(Actor(WhiteMonster).IsDead);
+            PlayTurn(SkippedTurn(TeamType.Black));
+
+            BeginTurn(Turn(TeamType.White, WhiteMonster));
+
+            Assert.False(Actor(WhiteMonster).IsDead);
+            Assert.Equal(100, Actor(WhiteMonster).Hp);
+            Assert.Equal(WhiteMonster, _arena.CurrentTurnActor.Serial);
+        }
+
+        [Fact]
+        public void BuffLastsItsTurnsOfTheOwnersTeamOnly()
+        {
+            Start();
+            var buffs = new AddBuffInfo();
+            buffs.ActiveBuffInfos.Add(new BuffInfo { TargetSerial = BlackMonster, BuffId = "AttackUp", BuffLevel = 1, StackCount = 1 });
+            Deliver(buffs);
+            RunFrames(2);
+            Assert.True(Actor(BlackMonster).IsStrongNormalHit);
+
+            PlayTurn(Shot(0));
+            Assert.True(Actor(BlackMonster).IsStrongNormalHit);
+            PlayTurn(SkippedTurn(TeamType.White));
+            Assert.True(Actor(BlackMonster).IsStrongNormalHit);
+
+            PlayTurn(SkippedTurn(TeamType.Black));
+            Assert.False(Actor(BlackMonster).IsStrongNormalHit);
+        }
+    }
+}

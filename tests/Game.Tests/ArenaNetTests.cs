@@ -5,33 +5,53 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Common.Types;
+using Controllers;
 using Dratavex.Network.Protocol;
+using DynamicInfo;
+using Game.Controllers;
 using Net;
 using Net.Dispatcher;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class ArenaNetTests
+    public class ArenaNetTests : IDisposable
     {
+        public ArenaNetTests()
+        {
+            EngineLoop.Reset();
+        }
+
+        public void Dispose()
+        {
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The session controller, sending through the client, is bound to the dispatcher the client
+        /// hands the server's messages to, as the arena scene joins them.
+        /// </summary>
         [Fact]
-        public async Task WhoAmISentToTheGameServerIsAnsweredThroughTheBoundMethod()
+        public async Task WhoAmISentToTheGameServerIsAnsweredAndTheSessionControllerTakesThePid()
         {
             int port = FreePort();
             using (var server = StartGameServer(port))
             {
                 try
                 {
+                    MyInfo.Instance.MatchType = ArenaMatchType.StorySingle;
                     var dispatcher = new MessageDispatcher();
                     var client = NetClient.Create(dispatcher);
-                    var receiver = new Receiver();
-                    dispatcher.RegisterHandler(receiver);
+                    dispatcher.RegisterHandler(new SessionController(client));
 
                     Assert.Equal(ConnectResult.Success, await client.Connect("127.0.0.1", port));
                     client.Send(new WhoAmI { Pid = 42 }, true);
-                    PollUntil(dispatcher, () => receiver.Auth != null);
+                    PollUntil(dispatcher, () => MyInfo.Instance.Pid != 0);
 
-                    Assert.Equal(42, receiver.Auth.Pid);
+                    Assert.Equal(42, MyInfo.Instance.Pid);
+                    Assert.InRange(FrameController.Instance.ServerUtcDiffSeconds, float.Epsilon, 20f);
                     await client.Cleanup();
                 }
                 finally
@@ -172,6 +192,7 @@ namespace Game.Tests
             {
                 Assert.True(timeout.Elapsed < TimeSpan.FromSeconds(20), "timed out");
                 dispatcher.PollMessage(false);
+                EngineLoop.RunFrame();
                 Thread.Sleep(10);
             }
         }

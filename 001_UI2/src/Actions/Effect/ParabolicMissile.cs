@@ -23,7 +23,6 @@ namespace Actions.Effect
         private readonly GameObject _owner;
         private readonly GameObject _moveObj;
         private readonly ParabolicMissileInfo _info;
-        private readonly int _index;
 
         private Vector3 _startPosition;
         private Vector3 _targetPosition;
@@ -37,21 +36,10 @@ namespace Actions.Effect
 
         public event OnArrivedFunc OnArrived;
 
-        public int Index
-        {
-            get { return _index; }
-        }
-
-        public bool Active
-        {
-            get { return _currentState != State.Wait; }
-        }
-
         public ParabolicMissile(GameObject owner, ParabolicMissileInfo info, int index)
         {
             _owner = owner;
             _info = info;
-            _index = index;
 
             _moveObj = new GameObject("parabolic");
             _moveObj.SetActive(false);

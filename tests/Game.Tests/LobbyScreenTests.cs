@@ -17,6 +17,8 @@ using Net.WWW.Model;
 using UI2.Lobby;
 using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
+using UI2.Lobby.Deck;
+using UI2.Lobby.Deck.View;
 using UnityEngine;
 using UnityEngine.Audio;
 using PointerEventData = UnityEngine.EventSystems.PointerEventData;
@@ -42,7 +44,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel) })
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
@@ -668,6 +670,58 @@ namespace Game.Tests
             }
             Assert.Equal(Localizing.Instance.GetValue("UI.BatteryInfo.Time.Type4"), Field(info, "_timerField"));
             Assert.Single(recorder.Of<OnRefreshBatteryParam>(EventAttributeType.OnRefreshBattery));
+        }
+
+        [Fact]
+        public void DeckCardsSortUsableFirstByTheChosenKeyAndByIdOnTies()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+            var actors = StaticInfoManager.Instance.ActorInfos;
+            actors[1].SummonerSkillId = 1001;
+            (actors[101].MonsterGrade, actors[101].MinimumArena) = (MonsterGrade.Rare, 2);
+            (actors[102].MonsterGrade, actors[102].MinimumArena) = (MonsterGrade.Common, 1);
+            (actors[103].MonsterGrade, actors[103].MinimumArena, actors[103].IsUsable) = (MonsterGrade.Common, 0, false);
+            OnServer(p =>
+            {
+                p.Monsters[101] = new MonsterCapsuleModel { Id = 101, Level = 2 };
+                p.Monsters[102] = new MonsterCapsuleModel { Id = 102, Level = 2 };
+                p.Monsters[103] = new MonsterCapsuleModel { Id = 103, Level = 1 };
+            });
+            _handler.EnterLobby();
+            RunFramesUntil(() => recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Count > 1);
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[1]);
+
+            var go = new GameObject("ElementContainerList");
+            go.SetActive(false);
+            go.AddComponent<RectTransform>();
+            var list = Screen<ElementContainerList>(go, 2);
+            foreach (var template in new[] { "_skillElement", "_monsterElement", "_summonerElement" })
+            {
+                Child(GetField<GameObject>(GetField<Element>(list, template), "_mana"), "ManaText").AddComponent<Text>();
+            }
+            go.SetActive(true);
+            list.OnSetList();
+            Func<int[]> shown = () =>
+            {
+                for (int i = 0; i < 30; i++)
+                {
+                    EngineLoop.RunFrame();
+                }
+                return list.Elements.Where(e => e.Info.Type == UI2.Lobby.Models.ElementType.Monsetr)
+                    .OrderBy(e => e.transform.localPosition.x).Select(e => e.Id).ToArray();
+            };
+            var sortButton = GetField<Button>(list, "_sortButton");
+
+            Assert.Equal(new[] { 102, 101, 103 }, shown());
+            sortButton.onClick.Invoke();
+            Assert.Equal(new[] { 102, 101, 103 }, shown());
+            Assert.Equal((int)SortType.Grade, PlayerPrefs.GetInt("DeckSotType"));
+            sortButton.onClick.Invoke();
+            Assert.Equal(new[] { 101, 102, 103 }, shown());
+            sortButton.onClick.Invoke();
+            Assert.Equal(new[] { 102, 101, 103 }, shown());
+            Assert.Equal((int)SortType.Arena, PlayerPrefs.GetInt("DeckSotType"));
         }
     }
 }

@@ -678,7 +678,6 @@ namespace Game.Tests
             var recorder = EnterLobby();
             LobbyScreen(recorder);
             var actors = StaticInfoManager.Instance.ActorInfos;
-            actors[1].SummonerSkillId = 1001;
             (actors[101].MonsterGrade, actors[101].MinimumArena) = (MonsterGrade.Rare, 2);
             (actors[102].MonsterGrade, actors[102].MinimumArena) = (MonsterGrade.Common, 1);
             (actors[103].MonsterGrade, actors[103].MinimumArena, actors[103].IsUsable) = (MonsterGrade.Common, 0, false);

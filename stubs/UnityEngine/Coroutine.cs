@@ -10,8 +10,7 @@ namespace UnityEngine
         internal enum Phase
         {
             FixedUpdate,
-            Update,
-            EndOfFrame
+            Update
         }
 
         internal readonly MonoBehaviour _owner;
@@ -38,10 +37,6 @@ namespace UnityEngine
             if (_done || Time.frameCount < _resumeFrame)
             {
                 return false;
-            }
-            if (_waitFor is WaitForEndOfFrame)
-            {
-                return phase == Phase.EndOfFrame;
             }
             if (_waitFor is WaitForFixedUpdate)
             {
@@ -106,7 +101,7 @@ namespace UnityEngine
                     continue;
                 }
                 _waitFor = yielded;
-                _resumeFrame = yielded is WaitForEndOfFrame ? Time.frameCount : Time.frameCount + 1;
+                _resumeFrame = Time.frameCount + 1;
                 if (yielded is WaitForSeconds wait)
                 {
                     _resumeTime = Time.time + wait._seconds;

@@ -26,7 +26,7 @@ namespace UnityEngine
         /// <summary>
         /// Set by Application.Quit; Run stops after the frame in progress.
         /// </summary>
-        public static bool QuitRequested { get; internal set; }
+        internal static bool QuitRequested { get; set; }
 
         /// <summary>
         /// One frame: the scene load asked for, Start of new behaviours, FixedUpdate for each
@@ -193,20 +193,7 @@ namespace UnityEngine
 
         internal static IEnumerable<Type> RequiredComponents(Type componentType)
         {
-            foreach (object attribute in componentType.GetCustomAttributes(true))
-            {
-                if (attribute.GetType().Name != "RequireComponent")
-                {
-                    continue;
-                }
-                foreach (FieldInfo field in attribute.GetType().GetFields().Where(f => f.FieldType == typeof(Type)))
-                {
-                    if (field.GetValue(attribute) is Type required)
-                    {
-                        yield return required;
-                    }
-                }
-            }
+            return componentType.GetCustomAttributes(typeof(RequireComponent), true).Select(a => ((RequireComponent)a)._required);
         }
 
         /// <summary>

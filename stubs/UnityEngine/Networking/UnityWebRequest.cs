@@ -33,11 +33,6 @@ namespace UnityEngine.Networking
             }
         }
 
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, null, null);
-        }
-
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
         /// <summary>

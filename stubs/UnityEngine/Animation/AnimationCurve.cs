@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: a curve through keys, evaluated as cubic Hermite segments
-// from the keys' tangents and clamped to the first and last key outside them.
+// with flat tangents at the keys and clamped to the first and last key outside them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -71,14 +71,10 @@ namespace UnityEngine
             }
             Keyframe k0 = _keys[i - 1];
             Keyframe k1 = _keys[i];
-            float dt = k1.time - k0.time;
-            float s = (time - k0.time) / dt;
+            float s = (time - k0.time) / (k1.time - k0.time);
             float s2 = s * s;
             float s3 = s2 * s;
-            return (2f * s3 - 3f * s2 + 1f) * k0.value
-                + (s3 - 2f * s2 + s) * dt * k0.outTangent
-                + (-2f * s3 + 3f * s2) * k1.value
-                + (s3 - s2) * dt * k1.inTangent;
+            return (2f * s3 - 3f * s2 + 1f) * k0.value + (-2f * s3 + 3f * s2) * k1.value;
         }
     }
 }

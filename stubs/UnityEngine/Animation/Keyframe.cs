@@ -7,13 +7,9 @@ namespace UnityEngine
         {
             this.time = time;
             this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
         }
 
         public float time { get; set; }
         public float value { get; set; }
-        public float inTangent { get; set; }
-        public float outTangent { get; set; }
     }
 }

@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView { get; set; } = 60f;
-
         public DepthTextureMode depthTextureMode { get; set; }
 
         public bool useOcclusionCulling { get; set; } = true;
@@ -36,7 +34,9 @@ namespace UnityEngine
         {
         }
 
-        private float TanHalfFov { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad * 0.5f); } }
+        private const float FieldOfView = 60f;
+
+        private float TanHalfFov { get { return (float)Math.Tan(FieldOfView * Mathf.Deg2Rad * 0.5f); } }
 
         private float Aspect { get { return (float)Screen.width / Screen.height; } }
 

@@ -12,10 +12,6 @@ namespace UnityEngine.UI
 
         public RectTransform content { get; set; }
 
-        public RectTransform viewport { get; set; }
-
-        public bool horizontal { get; set; } = true;
-
         public bool vertical { get; set; } = true;
 
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
@@ -28,7 +24,7 @@ namespace UnityEngine.UI
         {
             get
             {
-                Rect view = (viewport != null ? viewport : (RectTransform)transform).rect;
+                Rect view = ((RectTransform)transform).rect;
                 float roomX = content.rect.width - view.width;
                 float roomY = content.rect.height - view.height;
                 Vector3 position = content.localPosition;
@@ -45,7 +41,7 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            content.localPosition += new Vector3(horizontal ? eventData.delta.x : 0f, vertical ? eventData.delta.y : 0f, 0f);
+            content.localPosition += new Vector3(eventData.delta.x, vertical ? eventData.delta.y : 0f, 0f);
             onValueChanged.Invoke(normalizedPosition);
         }
     }

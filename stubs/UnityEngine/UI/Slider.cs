@@ -11,8 +11,6 @@ namespace UnityEngine.UI
 
         private float _value;
 
-        public float minValue { get; set; } = 0f;
-
         public float maxValue { get; set; } = 1f;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
@@ -22,7 +20,7 @@ namespace UnityEngine.UI
             get { return _value; }
             set
             {
-                float clamped = Mathf.Clamp(value, minValue, maxValue);
+                float clamped = Mathf.Clamp(value, 0f, maxValue);
                 if (_value == clamped)
                 {
                     return;

@@ -5,14 +5,14 @@ namespace UnityEngine.UI
     {
         public virtual string text { get; set; } = string.Empty;
 
-        public int fontSize { get; set; } = 14;
+        private const int FontSize = 14;
 
         /// <summary>
         /// No font is loaded: each character takes half the font size in width.
         /// </summary>
         public virtual float preferredWidth
         {
-            get { return (text ?? string.Empty).Length * fontSize * 0.5f; }
+            get { return (text ?? string.Empty).Length * FontSize * 0.5f; }
         }
     }
 }

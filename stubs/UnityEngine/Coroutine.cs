@@ -10,7 +10,8 @@ namespace UnityEngine
         internal enum Phase
         {
             FixedUpdate,
-            Update
+            Update,
+            EndOfFrame
         }
 
         internal readonly MonoBehaviour _owner;
@@ -37,6 +38,10 @@ namespace UnityEngine
             if (_done || Time.frameCount < _resumeFrame)
             {
                 return false;
+            }
+            if (_waitFor is WaitForEndOfFrame)
+            {
+                return phase == Phase.EndOfFrame;
             }
             if (_waitFor is WaitForFixedUpdate)
             {
@@ -101,7 +106,7 @@ namespace UnityEngine
                     continue;
                 }
                 _waitFor = yielded;
-                _resumeFrame = Time.frameCount + 1;
+                _resumeFrame = yielded is WaitForEndOfFrame ? Time.frameCount : Time.frameCount + 1;
                 if (yielded is WaitForSeconds wait)
                 {
                     _resumeTime = Time.time + wait._seconds;

@@ -30,9 +30,10 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: the scene load asked for, Start of new behaviours, FixedUpdate for each
-        /// fixed step due, Update, await continuations, coroutines, LateUpdate and destroys.
-        /// Then time advances 1/60 s scaled by Time.timeScale. A thread with no synchronization
-        /// context of its own gets one that resumes its awaits here.
+        /// fixed step due, Update, await continuations, coroutines, LateUpdate, end-of-frame
+        /// coroutines and destroys. Then time advances 1/60 s scaled by Time.timeScale.
+        /// A thread with no synchronization context of its own gets one that resumes its awaits
+        /// here.
         /// </summary>
         public static void RunFrame()
         {
@@ -59,6 +60,7 @@ namespace UnityEngine
             }
             StepCoroutines(Coroutine.Phase.Update);
             SendToAll("LateUpdate");
+            StepCoroutines(Coroutine.Phase.EndOfFrame);
             DestroyMarked();
             Coroutines.RemoveAll(c => c._done);
             Time.Advance(FrameStep);

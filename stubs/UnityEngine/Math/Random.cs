@@ -1,11 +1,16 @@
-// Stand-in for the Unity engine: the engine's random generator.
+// Stand-in for the Unity engine: the engine's seedable random generator.
 using System;
 
 namespace UnityEngine
 {
     public static class Random
     {
-        private static readonly System.Random _generator = new System.Random();
+        private static System.Random _generator = new System.Random();
+
+        public static void InitState(int seed)
+        {
+            _generator = new System.Random(seed);
+        }
 
         // Both ends included.
         public static float Range(float min, float max)

@@ -540,28 +540,25 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// The player's history entry of the product, its count restarted when the last buy fell
-        /// in an earlier day, week or month of a limit of that kind; null when the limit is
-        /// reached.
+        /// The player's history entry of the product, its count restarted when the period of the
+        /// last buy has ended, by the shop's own rule; null when the limit is reached.
         /// </summary>
         private static ShopHistoryItem BuyableHistory(Player p, ProductInfo product)
         {
             var now = DateTime.UtcNow;
             var history = p.Histories.FirstOrDefault(h => h.numProductId == product.Id);
+            if (!UI2.Lobby.Shop.Helper.CanBuy(now, product, history)) return null;
+
             if (history == null)
             {
                 history = new ShopHistoryItem { numProductId = product.Id, dtmUpdated = now };
                 p.Histories.Add(history);
             }
-
-            var last = history.dtmUpdated;
-            bool newPeriod = product.BuyLimitType == BuyLimitType.Daily && last.Date != now.Date
-                || product.BuyLimitType == BuyLimitType.Weekly && last.Date.AddDays(-(int)last.DayOfWeek) != now.Date.AddDays(-(int)now.DayOfWeek)
-                || product.BuyLimitType == BuyLimitType.Monthly && (last.Year != now.Year || last.Month != now.Month);
-            if (newPeriod) history.numBuyCount = 0;
-
-            bool limited = product.BuyLimitType != BuyLimitType.Unknown && product.BuyLimitType != BuyLimitType.Unlimited;
-            return limited && history.numBuyCount >= product.BuyLimitCount ? null : history;
+            else if (UI2.Lobby.Shop.Helper.IsBuyLimitCounterReset(now, product, history))
+            {
+                history.numBuyCount = 0;
+            }
+            return history;
         }
 
         private static ShopBuyResponseModel Grant(Player p, ProductInfo product, ShopHistoryItem history)

@@ -14,23 +14,10 @@ namespace Notification
 
         public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, AndroidIcon smallIcon)
         {
-            return Send(new AndroidParams
-            {
-                Id = ++_lastId,
-                Delay = delay,
-                Title = title,
-                Message = message,
-                Ticker = message,
-                SmallIcon = smallIcon,
-                SmallIconColor = smallIconColor,
-            });
-        }
-
-        private static int Send(AndroidParams notificationParams)
-        {
-            _scheduled[notificationParams.Id] = DateTime.UtcNow.Add(notificationParams.Delay);
-            Debug.Log(string.Format("Android notification {0} in {1}: {2}", notificationParams.Id, notificationParams.Delay, notificationParams.Title));
-            return notificationParams.Id;
+            int id = ++_lastId;
+            _scheduled[id] = DateTime.UtcNow.Add(delay);
+            Debug.Log(string.Format("Android notification {0} in {1}: {2}", id, delay, title));
+            return id;
         }
 
         public static void Cancel(int id)

@@ -3,11 +3,8 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        internal static string AppId { get; private set; }
-
         public static void Initialize(string appId)
         {
-            AppId = appId;
         }
     }
 }

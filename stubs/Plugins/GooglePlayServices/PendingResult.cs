@@ -3,16 +3,5 @@ namespace Com.Google.Android.Gms.Common.Api
 {
     public class PendingResult<R> where R : Result
     {
-        private readonly R _result;
-
-        public PendingResult(R result)
-        {
-            _result = result;
-        }
-
-        public void setResultCallback(ResultCallback<R> callback)
-        {
-            callback.onResult(_result);
-        }
     }
 }

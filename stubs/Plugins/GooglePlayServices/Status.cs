@@ -3,16 +3,5 @@ namespace Com.Google.Android.Gms.Common.Api
 {
     public class Status
     {
-        private readonly int _statusCode;
-
-        public Status(int statusCode)
-        {
-            _statusCode = statusCode;
-        }
-
-        public int getStatusCode()
-        {
-            return _statusCode;
-        }
     }
 }

@@ -90,11 +90,7 @@ namespace SendBird
                 return;
             }
 
-            var userMessage = new UserMessage
-            {
-                Message = message,
-                Sender = SendBirdClient.CurrentUser,
-            };
+            var userMessage = new UserMessage();
             Messages.Add(userMessage);
             handler(userMessage, null);
         }

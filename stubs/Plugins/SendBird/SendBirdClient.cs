@@ -30,8 +30,6 @@ namespace SendBird
                 return;
             }
 
-            CurrentUser.Nickname = nickname;
-            CurrentUser.ProfileUrl = profileUrl;
             handler(null);
         }
     }

@@ -9,9 +9,5 @@ namespace SendBird
         }
 
         public string UserId { get; private set; }
-
-        public string Nickname { get; internal set; }
-
-        public string ProfileUrl { get; internal set; }
     }
 }

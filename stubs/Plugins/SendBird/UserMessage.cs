@@ -3,8 +3,5 @@ namespace SendBird
 {
     public class UserMessage : BaseMessage
     {
-        public string Message { get; internal set; }
-
-        public User Sender { get; internal set; }
     }
 }

@@ -33,19 +33,9 @@ namespace UnityEngine.Purchasing
 
         public ProductMetadata metadata { get; } = new ProductMetadata();
 
-        public bool availableToPurchase
-        {
-            get { return true; }
-        }
-
         public string transactionID { get; internal set; }
 
         public string receipt { get; internal set; }
-
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
     }
 
     public class ProductCollection

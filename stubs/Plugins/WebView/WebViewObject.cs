@@ -1,5 +1,5 @@
-// Stand-in for the web view plug-in (WebViewObject): keeps the page, margins and visibility it is
-// given and reports each page load as started and loaded; nothing is drawn and no script runs.
+// Stand-in for the web view plug-in (WebViewObject): reports each page load as started and loaded;
+// nothing is drawn and no script runs.
 using System;
 using UnityEngine;
 
@@ -7,10 +7,6 @@ public class WebViewObject : MonoBehaviour
 {
     private Action<string> _onLoaded;
     private Action<string> _onStarted;
-
-    public string Url { get; private set; }
-
-    public bool Visibility { get; private set; }
 
     public void Init(Action<string> cb, bool transparent, string ua, Action<string> err, Action<string> httpErr, Action<string> ld, bool enableWKWebView, Action<string> started)
     {
@@ -24,12 +20,10 @@ public class WebViewObject : MonoBehaviour
 
     public void SetVisibility(bool v)
     {
-        Visibility = v;
     }
 
     public void LoadURL(string url)
     {
-        Url = url;
         _onStarted?.Invoke(url);
         _onLoaded?.Invoke(url);
     }

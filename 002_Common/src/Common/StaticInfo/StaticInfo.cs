@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Common.NLog;
 using Common.StaticData;
-using Common.Utility;
 using Common.Utility.Serializer;
-using MessagePack;
-using UnityEngine;
 
 namespace Common.StaticInfo
 {
@@ -56,7 +51,6 @@ namespace Common.StaticInfo
         public void Init(string resourcePath, bool isBinary = false, bool truncate = true, bool isReload = false)
         {
             string filePath = resourcePath + _path;
-            bool isFail = false;
 
             _logger.Debug($"Init: {typeof(T).Name} path : {filePath}, isBinary : {isBinary}, truncate : {truncate}, isReload : {isReload}");
 
@@ -65,52 +59,24 @@ namespace Common.StaticInfo
                 Infos.Clear();
             }
 
-            try
+            StaticFile.Load(_logger, filePath, () =>
             {
                 var infoList = isBinary ? LoadBinary(filePath) : Load(filePath);
                 if (infoList != null)
                 {
                     Add(infoList, isReload);
                 }
-            }
-            catch (FileNotFoundException e)
-            {
-                isFail = true;
-                _logger.Fatal($"Resource not found : {filePath}. Message : {e.Message}");
-            }
-            catch (NullReferenceException e)
-            {
-                isFail = true;
-                _logger.Fatal(e.Message);
-            }
-
-            if (isFail)
-            {
-                throw new ResourceLoadFailedException(filePath);
-            }
+            });
         }
 
         protected virtual List<T> Load(string filePath)
         {
-            TextAsset text = FileUtil.LoadResource<TextAsset>(filePath);
-            if (filePath.EndsWith(".xml"))
-            {
-                using (var reader = new StringReader(text.text))
-                {
-                    return (List<T>)new XmlSerializer(typeof(List<T>)).Deserialize(reader);
-                }
-            }
-
-            return Newtonsoft.Json.JsonConvert.DeserializeObject<ListWrapper<T>>(text.text)?.items;
+            return filePath.EndsWith(".xml") ? StaticFile.Read<List<T>>(filePath) : StaticFile.Read<ListWrapper<T>>(filePath)?.items;
         }
 
         protected virtual List<T> LoadBinary(string filePath)
         {
-            filePath = filePath.Replace(".xml", ".bytes");
-            filePath = filePath.Replace(".json", ".bytes");
-
-            TextAsset text = FileUtil.LoadResource<TextAsset>(filePath);
-            return MessagePackSerializer.Deserialize<List<T>>(text.bytes);
+            return StaticFile.ReadBinary<List<T>>(filePath);
         }
 
         private void Add(List<T> infoList, bool isReload)

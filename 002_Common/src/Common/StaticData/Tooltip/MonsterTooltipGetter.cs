@@ -686,7 +686,6 @@ namespace Common.StaticData.Tooltip
 
             return 0;
         }
-    
 
         /// <summary>
         /// The damage of an auto action from its param table; other types return 0.
@@ -706,5 +705,5 @@ namespace Common.StaticData.Tooltip
 
             return 0;
         }
-}
+    }
 }

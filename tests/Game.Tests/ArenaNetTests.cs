@@ -14,6 +14,7 @@ using Net;
 using Net.Dispatcher;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.LiveLoop;
 
 namespace Game.Tests
 {
@@ -195,15 +196,6 @@ namespace Game.Tests
                 EngineLoop.RunFrame();
                 Thread.Sleep(10);
             }
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Bundle;
 using Common.Locale;
@@ -13,6 +11,7 @@ using Notification;
 using UnityEngine;
 using Utility;
 using Xunit;
+using static Game.Tests.LiveLoop;
 
 namespace Game.Tests
 {
@@ -39,15 +38,6 @@ namespace Game.Tests
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
             EngineLoop.Reset();
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         [Fact]

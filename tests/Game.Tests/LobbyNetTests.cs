@@ -1,12 +1,10 @@
 using System;
-using System.Diagnostics;
-using System.Net.Sockets;
-using System.Threading;
 using DynamicInfo;
 using Net.WWW;
 using Net.WWW.Model;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.LiveLoop;
 
 namespace Game.Tests
 {
@@ -93,26 +91,6 @@ namespace Game.Tests
             dispatcher.Dispatch("/player/{0}/changeNick", "{\"ErrorCode\":0,\"Nick\":\"n\"}");
             Assert.Null(first.Received);
             Assert.Equal("n", second.Received.Nick);
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static void RunFramesUntil(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
-                EngineLoop.RunFrame();
-                Thread.Sleep(1);
-            }
         }
     }
 }

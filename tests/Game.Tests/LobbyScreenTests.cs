@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using Bundle;
 using DynamicInfo;
 using Common.Locale;
@@ -25,6 +22,7 @@ using PointerEventData = UnityEngine.EventSystems.PointerEventData;
 using UnityEngine.UI;
 using Utility;
 using Xunit;
+using static Game.Tests.LiveLoop;
 
 namespace Game.Tests
 {
@@ -281,17 +279,6 @@ namespace Game.Tests
             private void OnRefreshBattery(EventParamType p) { Add(EventAttributeType.OnRefreshBattery, p); }
         }
 
-        private static void RunFramesUntil(Func<bool> done)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
-                EngineLoop.RunFrame();
-                Thread.Sleep(1);
-            }
-        }
-
         /// <summary>
         /// A screen object as its prefab holds it: each serialized component or object field gets
         /// a child of the field's name holding it, wired the same way a level down.
@@ -346,15 +333,6 @@ namespace Game.Tests
             go.SetActive(false);
             Resources.Register(path, go);
             return go;
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private Dictionary<long, LobbyServer.Player> ServerPlayers

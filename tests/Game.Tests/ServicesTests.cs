@@ -3,9 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using System.Reflection;
 using Achievement;
 using Bundle;
@@ -21,6 +18,7 @@ using Notification;
 using UnityEngine;
 using Utility;
 using Xunit;
+using static Game.Tests.LiveLoop;
 
 namespace Game.Tests
 {
@@ -71,28 +69,13 @@ namespace Game.Tests
         {
             bool done = false;
             new GameObject("runner").AddComponent<Runner>().StartCoroutine(Wrap(routine, () => done = true));
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done && clock.ElapsedMilliseconds < 10000)
-            {
-                EngineLoop.RunFrame();
-                Thread.Sleep(1);
-            }
-            Assert.True(done);
+            RunFramesUntil(() => done);
         }
 
         private static IEnumerator Wrap(IEnumerator routine, Action done)
         {
             yield return routine;
             done();
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static string ServedBundle(string name)
@@ -153,13 +136,13 @@ namespace Game.Tests
 
             manager.StartCheckAndUpdate();
             var confirm = Field<UnityEngine.UI.Button>(panel, "_button");
-            RunUntil(() => confirm.gameObject.activeSelf);
+            RunFramesUntil(() => confirm.gameObject.activeSelf);
             Assert.True(Field<GameObject>(panel, "_additionalMessage").activeSelf);
             Assert.Equal("0.0 MB", Field<UnityEngine.UI.Text>(panel, "_additionalDescriptionOfCenter").text);
             Assert.Equal(0f, Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount);
 
             confirm.onClick.Invoke();
-            RunUntil(() => Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount >= 1f);
+            RunFramesUntil(() => Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount >= 1f);
 
             Assert.Equal(File.ReadAllBytes(ServedBundle("_localizable/korean")), File.ReadAllBytes(BundleManager.GetPath("_localizable/korean")));
             Assert.False(File.Exists(BundleManager.GetPath("_localizable/english")));
@@ -392,17 +375,6 @@ namespace Game.Tests
             }
         }
 
-        private static void RunUntil(Func<bool> done)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < 10000)
-            {
-                EngineLoop.RunFrame();
-                Thread.Sleep(1);
-            }
-            Assert.True(done());
-        }
-
         private LobbyReplies Login()
         {
             var web = Net.WWW.WebClient.Instance;
@@ -410,7 +382,7 @@ namespace Game.Tests
             var replies = new LobbyReplies();
             web.RegisterHandler(replies);
             web.Request("/login", MessageData.Data("deviceId", string.Empty, "timezone", 9, "country", "ko"));
-            RunUntil(() => replies.Login != null);
+            RunFramesUntil(() => replies.Login != null);
             web.SetSessionKey(replies.Login.sessionKey);
             MyInfo.Instance.Pid = replies.Login.oidAccount;
             return replies;
@@ -422,7 +394,7 @@ namespace Game.Tests
             var replies = Login();
 
             SingletonMonoBehaviour<Social.Linker>.Instance.Authenticate(true);
-            RunUntil(() => replies.Link != null);
+            RunFramesUntil(() => replies.Link != null);
 
             Assert.Equal(Types.LobbyErrors.Success, replies.Link.ErrorCode);
             Assert.True(replies.Link.link);
@@ -447,7 +419,7 @@ namespace Game.Tests
             var lobby = new GameObject("LobbyHandler").AddComponent<LobbyHandler>();
             Net.WWW.WebClient.Instance.RegisterHandler(lobby);
             lobby.StatusAds();
-            RunUntil(() => MyInfo.Instance.AdsStatus != null);
+            RunFramesUntil(() => MyInfo.Instance.AdsStatus != null);
             var rewards = new AdRewards();
             EventSystem.Instance.Register(rewards);
             return rewards;
@@ -460,9 +432,9 @@ namespace Game.Tests
             GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = true;
 
             AdMobManager.Instance.Show();
-            RunUntil(() => rewards.Results.Count == 1);
+            RunFramesUntil(() => rewards.Results.Count == 1);
             AdMobManager.Instance.Show();
-            RunUntil(() => rewards.Results.Count == 2);
+            RunFramesUntil(() => rewards.Results.Count == 2);
 
             Assert.Equal(Types.LobbyErrors.OK, rewards.Results[0].ErrorCode);
             Assert.Equal(StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].Jewel, rewards.Results[0].NumericPlayerInfo.Jewel);
@@ -477,7 +449,7 @@ namespace Game.Tests
             var rewards = EnterLobbyWithAdStatus();
 
             AdMobManager.Instance.Show();
-            RunUntil(() => rewards.Results.Count == 1);
+            RunFramesUntil(() => rewards.Results.Count == 1);
 
             Assert.Equal(Types.LobbyErrors.InternalError, rewards.Results[0].ErrorCode);
             Assert.Null(rewards.Results[0].NumericPlayerInfo);

@@ -1,0 +1,37 @@
+using System;
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// For tests that talk to a stand-in server over the loopback: a port nothing listens on, and
+    /// frames run in real time until the replies have been handled.
+    /// </summary>
+    internal static class LiveLoop
+    {
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static void RunFramesUntil(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
+                EngineLoop.RunFrame();
+                Thread.Sleep(1);
+            }
+        }
+    }
+}

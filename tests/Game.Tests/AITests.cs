@@ -7,7 +7,6 @@ using Game.Controllers;
 using UnityEngine;
 using Xunit;
 using TeamType = Dratavex.Network.Protocol.TeamType;
-using Vector2 = Dratavex.Network.Protocol.Vector2;
 
 namespace Game.Tests
 {
@@ -37,29 +36,11 @@ namespace Game.Tests
         /// </summary>
         private static ArenaInfo Arena()
         {
-            var black = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.Black,
-                NickName = "black",
-                Summoner = Monster(BlackSummoner, 1, TeamType.Black, 0, -8, 300),
-            };
-            black.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, -3, -2, 100));
-            black.Monsters.Add(Monster(WeakBlackMonster, 101, TeamType.Black, 3, -2, 30));
-            var white = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.White,
-                NickName = "white",
-                Summoner = Monster(WhiteSummoner, 1, TeamType.White, 0, 8, 300),
-            };
-            white.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
-            return new ArenaInfo
-            {
-                RoomId = 7,
-                TeamBlack = black,
-                TeamWhite = white,
-                Center = new Vector2(),
-                Extens = new Vector2 { X = 5, Y = 9 },
-            };
+            var arena = Arena(BlackSummoner, WhiteSummoner);
+            arena.TeamBlack.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, -3, -2, 100));
+            arena.TeamBlack.Monsters.Add(Monster(WeakBlackMonster, 101, TeamType.Black, 3, -2, 30));
+            arena.TeamWhite.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
+            return arena;
         }
 
         private void Start()

@@ -121,6 +121,32 @@ namespace Game.Tests
             prefab.SetActive(true);
         }
 
+        /// <summary>
+        /// The field the server opens, 10 by 18 around the middle, with each team's summoner at
+        /// its own end; the tests add the monsters.
+        /// </summary>
+        protected static ArenaInfo Arena(int blackSummoner, int whiteSummoner)
+        {
+            return new ArenaInfo
+            {
+                RoomId = 7,
+                TeamBlack = new ArenaInfo.Types.TeamContext
+                {
+                    Team = TeamType.Black,
+                    NickName = "black",
+                    Summoner = Monster(blackSummoner, 1, TeamType.Black, 0, -8, 300),
+                },
+                TeamWhite = new ArenaInfo.Types.TeamContext
+                {
+                    Team = TeamType.White,
+                    NickName = "white",
+                    Summoner = Monster(whiteSummoner, 1, TeamType.White, 0, 8, 300),
+                },
+                Center = new Vector2(),
+                Extens = new Vector2 { X = 5, Y = 9 },
+            };
+        }
+
         protected static ArenaInfo.Types.Monster Monster(int serial, int id, TeamType team, float x, float y, float hp)
         {
             return new ArenaInfo.Types.Monster

@@ -16,28 +16,10 @@ namespace Game.Tests
 
         private static ArenaInfo ArenaInfo()
         {
-            var black = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.Black,
-                NickName = "black",
-                Summoner = Monster(BlackSummoner, 1, TeamType.Black, 0, -8, 300),
-            };
-            black.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
-            var white = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.White,
-                NickName = "white",
-                Summoner = Monster(WhiteSummoner, 1, TeamType.White, 0, 8, 300),
-            };
-            white.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
-            return new ArenaInfo
-            {
-                RoomId = 7,
-                TeamBlack = black,
-                TeamWhite = white,
-                Center = new Vector2(),
-                Extens = new Vector2 { X = 5, Y = 9 },
-            };
+            var arena = Arena(BlackSummoner, WhiteSummoner);
+            arena.TeamBlack.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
+            arena.TeamWhite.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
+            return arena;
         }
 
         private static ShotResult.Types.PositionInfo Position(int frame, float y, float directionY, float speed)

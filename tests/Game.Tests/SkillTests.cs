@@ -46,33 +46,15 @@ namespace Game.Tests
 
         private void Start()
         {
-            var black = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.Black,
-                NickName = "black",
-                Summoner = Monster(BlackSummoner, 1, TeamType.Black, 0, -8, 300),
-            };
-            black.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
-            black.Monsters.Add(Monster(BlackPartner, 103, TeamType.Black, 2, -2, 100));
-            black.Skills.Add(new ArenaInfo.Types.Skill { Id = 1002, Level = 1 });
-            black.Skills.Add(new ArenaInfo.Types.Skill { Id = 1003, Level = 1 });
-            var white = new ArenaInfo.Types.TeamContext
-            {
-                Team = TeamType.White,
-                NickName = "white",
-                Summoner = Monster(WhiteSummoner, 1, TeamType.White, 0, 8, 300),
-            };
-            white.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
+            var arena = Arena(BlackSummoner, WhiteSummoner);
+            arena.TeamBlack.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
+            arena.TeamBlack.Monsters.Add(Monster(BlackPartner, 103, TeamType.Black, 2, -2, 100));
+            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 1002, Level = 1 });
+            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 1003, Level = 1 });
+            arena.TeamWhite.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
 
             Deliver(new TeamInfo { Team = TeamType.Black });
-            Deliver(new ArenaInfo
-            {
-                RoomId = 7,
-                TeamBlack = black,
-                TeamWhite = white,
-                Center = new Vector2(),
-                Extens = new Vector2 { X = 5, Y = 9 },
-            });
+            Deliver(arena);
             BeginTurn(Turn(TeamType.Black, BlackMonster));
         }
 

@@ -39,11 +39,6 @@ namespace UI2.Lobby.Common
 
         private SceneName _currentSceneName = SceneName.Invalid;
 
-        public SceneName CurrentSceneName
-        {
-            get { return _currentSceneName; }
-        }
-
         private void Awake()
         {
             for (int i = 0; i < Buttons.Length; i++)

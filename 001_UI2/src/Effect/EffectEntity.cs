@@ -1,4 +1,5 @@
 using UnityEngine;
+using Utility;
 
 namespace Effect
 {
@@ -44,7 +45,7 @@ namespace Effect
 
 		public void Attach(GameObject obj)
 		{
-			_parent = FindBone(obj.transform, _mutation.BoneName) ?? obj.transform;
+			_parent = string.IsNullOrEmpty(_mutation.BoneName) ? obj.transform : obj.transform.FindRecursive(_mutation.BoneName) ?? obj.transform;
 		}
 
 		public void SetSpeed(float speed)
@@ -156,24 +157,6 @@ namespace Effect
 				var main = particle.main;
 				main.startColor = _color.Value;
 			}
-		}
-
-		static Transform FindBone(Transform root, string boneName)
-		{
-			if (string.IsNullOrEmpty(boneName))
-				return null;
-
-			foreach (Transform child in root)
-			{
-				if (child.name == boneName)
-					return child;
-
-				var bone = FindBone(child, boneName);
-				if (bone != null)
-					return bone;
-			}
-
-			return null;
 		}
 	}
 }

@@ -7,6 +7,7 @@ using Net.WWW.Model;
 using UI2.Lobby;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -75,11 +76,6 @@ namespace Game.Tests
 
             Assert.Same(param, Assert.Single(first.Received));
             Assert.Same(param, Assert.Single(second.Received));
-        }
-
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         private class DeadReceiver

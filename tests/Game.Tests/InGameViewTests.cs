@@ -12,6 +12,7 @@ using UI2.InGame.View;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -48,7 +49,7 @@ namespace Game.Tests
             // The game's manager as its scene holds it, without its start-up: only its back key.
             var gameManager = new GameObject("GameManager").AddComponent<GameManager>();
             gameManager.enabled = false;
-            Set(gameManager, "_backButtonController", gameManager.gameObject.AddComponent<BackButtonController>());
+            SetField(gameManager, "_backButtonController", gameManager.gameObject.AddComponent<BackButtonController>());
 
             var result = Prefab<Result>("Result");
             Wire(result.gameObject.AddComponent<ResultMotion>());
@@ -61,11 +62,11 @@ namespace Game.Tests
             _root.AddComponent<Canvas>();
             _view = _root.AddComponent<InGameViewController>();
             _root.AddComponent<InGameManager>();
-            Set(_view, "_canvas", _root.GetComponent<Canvas>());
+            SetField(_view, "_canvas", _root.GetComponent<Canvas>());
             Wire(_view);
             foreach (var team in new[] { "_redTeam", "_blueTeam" })
             {
-                Set(Field<VsTeamInfo>(Field<VS>(_view, "_vs"), team), "_flag", null);
+                SetField(Field<VsTeamInfo>(Field<VS>(_view, "_vs"), team), "_flag", null);
             }
             _root.SetActive(true);
         }
@@ -333,29 +334,6 @@ namespace Game.Tests
             var go = new GameObject(name);
             go.transform.SetParent(parent, false);
             return go.transform;
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)FieldOf(owner.GetType(), name).GetValue(owner);
-        }
-
-        private static void Set(object owner, string name, object value)
-        {
-            FieldOf(owner.GetType(), name).SetValue(owner, value);
-        }
-
-        private static FieldInfo FieldOf(Type type, string name)
-        {
-            for (; type != null; type = type.BaseType)
-            {
-                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null)
-                {
-                    return field;
-                }
-            }
-            throw new MissingFieldException(name);
         }
 
         private class MaxHp : Rule.IStatusController

@@ -23,6 +23,7 @@ using UnityEngine.UI;
 using Utility;
 using Xunit;
 using static Game.Tests.LiveLoop;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -46,16 +47,6 @@ namespace Game.Tests
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
-        }
-
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-        }
-
-        private static T GetField<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         private class MenuReceiver
@@ -337,7 +328,7 @@ namespace Game.Tests
 
         private Dictionary<long, LobbyServer.Player> ServerPlayers
         {
-            get { return GetField<Dictionary<long, LobbyServer.Player>>(_server, "_players"); }
+            get { return Field<Dictionary<long, LobbyServer.Player>>(_server, "_players"); }
         }
 
         private LobbyServer.Player ServerPlayer
@@ -350,7 +341,7 @@ namespace Game.Tests
         /// </summary>
         private void OnServer(Action<LobbyServer.Player> change)
         {
-            lock (GetField<object>(_server, "_lock"))
+            lock (Field<object>(_server, "_lock"))
             {
                 change(ServerPlayer);
             }
@@ -410,7 +401,7 @@ namespace Game.Tests
 
             var lobby = new GameObject("Lobby");
             lobby.SetActive(false);
-            var topInfo = GetField<TopInfo>(Screen<LobbyView>(lobby), "_topInfo");
+            var topInfo = Field<TopInfo>(Screen<LobbyView>(lobby), "_topInfo");
             Child(topInfo.gameObject, "Button").AddComponent<Button>();
             lobby.AddComponent<LobbyManager>();
             lobby.SetActive(true);
@@ -420,7 +411,7 @@ namespace Game.Tests
 
         private static string Field(Component owner, string name)
         {
-            return GetField<Text>(owner, name).text;
+            return Field<Text>(owner, name).text;
         }
 
         [Fact]
@@ -596,13 +587,13 @@ namespace Game.Tests
             var prefab = Prefab("ui2/battle/OptionPopup");
             prefab.AddComponent<Canvas>();
             var options = Screen<OptionPopup>(prefab, 0);
-            var googlePlay = GetField<Button>(options, "_googlePlayButton");
+            var googlePlay = Field<Button>(options, "_googlePlayButton");
             Child(googlePlay.gameObject, "StateField").AddComponent<Text>();
             Child(googlePlay.gameObject, "Background").AddComponent<Image>();
             Child(googlePlay.gameObject, "Badge");
 
             OptionPopup.Instance.OnShow();
-            var button = GetField<Button>(OptionPopup.Instance, "_googlePlayButton");
+            var button = Field<Button>(OptionPopup.Instance, "_googlePlayButton");
             var state = button.transform.Find("StateField").GetComponent<Text>();
             Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogIn"), state.text);
 
@@ -631,7 +622,7 @@ namespace Game.Tests
             var go = new GameObject("BatteryInfo");
             go.SetActive(false);
             var info = Screen<BatteryInfo>(go);
-            Child(GetField<GameObject>(info, "_stack"), "Text").AddComponent<Text>();
+            Child(Field<GameObject>(info, "_stack"), "Text").AddComponent<Text>();
             go.SetActive(true);
             var stack = go.transform.Find("_stack/Text").GetComponent<Text>();
 
@@ -675,7 +666,7 @@ namespace Game.Tests
             var list = Screen<ElementContainerList>(go, 2);
             foreach (var template in new[] { "_skillElement", "_monsterElement", "_summonerElement" })
             {
-                Child(GetField<GameObject>(GetField<Element>(list, template), "_mana"), "ManaText").AddComponent<Text>();
+                Child(Field<GameObject>(Field<Element>(list, template), "_mana"), "ManaText").AddComponent<Text>();
             }
             go.SetActive(true);
             list.OnSetList();
@@ -688,7 +679,7 @@ namespace Game.Tests
                 return list.Elements.Where(e => e.Info.Type == UI2.Lobby.Models.ElementType.Monsetr)
                     .OrderBy(e => e.transform.localPosition.x).Select(e => e.Id).ToArray();
             };
-            var sortButton = GetField<Button>(list, "_sortButton");
+            var sortButton = Field<Button>(list, "_sortButton");
 
             Assert.Equal(new[] { 102, 101, 103 }, shown());
             sortButton.onClick.Invoke();

@@ -19,6 +19,7 @@ using UnityEngine;
 using Utility;
 using Xunit;
 using static Game.Tests.LiveLoop;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -113,11 +114,6 @@ namespace Game.Tests
             SetField(bundleUpdate, "_videoBackground", new GameObject("VideoBackground").AddComponent<UnityEngine.UI.RawImage>());
             root.SetActive(true);
             return bundleUpdate;
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
         }
 
         [Fact]

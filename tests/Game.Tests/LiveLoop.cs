@@ -30,7 +30,9 @@ namespace Game.Tests
             {
                 Assert.True(clock.Elapsed < TimeSpan.FromSeconds(10), "timed out");
                 EngineLoop.RunFrame();
-                Thread.Sleep(1);
+                // A frame takes at least its 1/60 s of wall time, as in EngineLoop.Run: the
+                // connector's request timeout is counted in frame time.
+                Thread.Sleep(17);
             }
         }
     }

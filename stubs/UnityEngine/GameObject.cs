@@ -123,7 +123,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// This object first, then its children depth first.
+        /// This object first, even when inactive, then its children depth first.
         /// </summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -134,14 +134,13 @@ namespace UnityEngine
 
         private static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> result)
         {
-            if (!includeInactive && !go.activeInHierarchy)
-            {
-                return;
-            }
             result.AddRange(go._components.OfType<T>());
             foreach (Transform child in go.transform._children.ToArray())
             {
-                CollectInChildren(child.gameObject, includeInactive, result);
+                if (includeInactive || child.gameObject.activeSelf)
+                {
+                    CollectInChildren(child.gameObject, includeInactive, result);
+                }
             }
         }
 

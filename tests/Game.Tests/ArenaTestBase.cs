@@ -63,8 +63,7 @@ namespace Game.Tests
         /// <summary>
         /// What the arena scene and the bundles hold: the walls, the snapping grid, the game
         /// manager with the user's settings (already initialised, as it is by the lobby), and the
-        /// actor (on the actors' layer), minion and revive capsule prefabs. The user aims with the drag input, whose
-        /// controller draws no guide line.
+        /// actor (on the actors' layer), minion, revive capsule and guide line prefabs.
         /// </summary>
         private static void BuildScene()
         {
@@ -79,7 +78,6 @@ namespace Game.Tests
             manager.SetActive(false);
             var gameManager = manager.AddComponent<GameManager>();
             var userConfig = manager.AddComponent<UserConfig>();
-            userConfig.InputType = Common.Types.InputType.OrderByy;
             typeof(GameManager).GetField("_userConfig", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(gameManager, userConfig);
             typeof(GameManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -90,6 +88,17 @@ namespace Game.Tests
             Register<Minion>("prefab/Minion");
             RegisterReviveCapsule("prefab/ReviveCapsule_Blue");
             RegisterReviveCapsule("prefab/ReviveCapsule_Red");
+            RegisterPart<LineRenderer>("prefab/Arrows/GuideLine/GuideLine");
+            RegisterPart<Renderer>("prefab/Arrows/GuideLine/Guide_HitPoint");
+            RegisterPart<Renderer>("prefab/Arrows/GuideLine/Guide_Head");
+            RegisterDragRenderer();
+        }
+
+        private static void RegisterPart<T>(string path) where T : Renderer
+        {
+            var prefab = new GameObject(typeof(T).Name);
+            prefab.AddComponent<T>().material = new Material(Shader.Find("Standard"));
+            Resources.Register(path, prefab);
         }
 
         private static void Register<T>(string path) where T : ActorBase
@@ -118,6 +127,32 @@ namespace Game.Tests
                 part.AddComponent<Renderer>();
             }
             Resources.Register(path, prefab);
+            prefab.SetActive(true);
+        }
+
+        /// <summary>
+        /// The drag line as its bundle holds it: the press and input points and the line under a
+        /// part that is shown while the player drags.
+        /// </summary>
+        private static void RegisterDragRenderer()
+        {
+            var prefab = new GameObject("DragRenderer");
+            prefab.SetActive(false);
+            var dragRenderer = prefab.AddComponent<Input.DragRenderer>();
+            var render = new GameObject("Render");
+            render.transform.SetParent(prefab.transform);
+            PrivateFields.SetField(dragRenderer, "_renderParent", render);
+            PrivateFields.SetField(dragRenderer, "_anim", prefab.AddComponent<Animator>());
+            foreach (var name in new[] { "_pressPoint", "_inputPoint" })
+            {
+                var point = new GameObject(name);
+                point.transform.SetParent(render.transform);
+                PrivateFields.SetField(dragRenderer, name, point.AddComponent<UnityEngine.UI.Image>());
+            }
+            var line = new GameObject("Line");
+            line.transform.SetParent(render.transform);
+            PrivateFields.SetField(dragRenderer, "_line", line.AddComponent<RectTransform>());
+            Resources.Register("ui2/in_game/DragRenderer", prefab);
             prefab.SetActive(true);
         }
 

@@ -83,6 +83,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ActorOfTheDefaultInputTypeBuildsTheGuideLineWithItsHeadMaskedToTheMoveWidth()
+        {
+            Start();
+
+            var head = PrivateFields.Field<Renderer>(Object.FindObjectOfType<GuideLineRenderer>(), "_headRenderer");
+            Assert.Equal(Common.Types.InputType.Old, GameManager.Instance.UserConfig.InputType);
+            Assert.Equal(Common.StaticInfo.StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth, head.material.GetFloat("_MaskWidth"));
+        }
+
+        [Fact]
         public void MonsterAtZeroHpDiesAtTheTurnEndAndItsDeathHitsItsSummoner()
         {
             Start();

@@ -83,7 +83,7 @@ namespace UnityEngine
         /// Adds the components named by RequireComponent first. A Transform type replaces the
         /// current transform, keeping its place and values.
         /// </summary>
-        internal Component AddComponent(Type componentType)
+        public Component AddComponent(Type componentType)
         {
             if (typeof(Transform).IsAssignableFrom(componentType))
             {

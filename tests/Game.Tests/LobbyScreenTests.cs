@@ -415,6 +415,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MessageBoxOpenedOnceTheTablesAreLoadedShowsItsTitleAndText()
+        {
+            typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new LocalBundleService(new string[0]));
+            StaticInfoManager.Instance.Init("static_data/common:", false, true, false);
+            var go = new GameObject("MessageBox");
+            go.SetActive(false);
+            var box = Screen<UI2.Common.MessageBox>(go);
+
+            box.Open("Notice", "First\\nSecond");
+
+            Assert.True(go.activeSelf);
+            Assert.Equal("Notice", box._titleField.text);
+            Assert.Equal("First" + Environment.NewLine + "Second", box._textField.text);
+        }
+
+        [Fact]
         public void DeckSlotChangeIsAppliedOnceTheServerAgrees()
         {
             var recorder = EnterLobby();

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 
+using Effect;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -12,10 +14,21 @@ namespace Bundle
     /// <summary>
     /// Loads "bundle:asset" paths from the packaged Resources, where the path is the bundle's
     /// folder, the asset's name and no extension. An art asset that is not there loads as a blank
-    /// placeholder of its name; a missing text asset loads as null.
+    /// placeholder of its name, a sound or effect prefab with its controller; a missing text asset
+    /// loads as null.
     /// </summary>
     public class LocalBundleService : IBundleService
     {
+        /// <summary>
+        /// The controller that the effect manager reads from a sound or an effect prefab, by its
+        /// bundle: a blank one plays nothing and ends.
+        /// </summary>
+        private static readonly Dictionary<string, Type> PlaceholderControllers = new Dictionary<string, Type>
+        {
+            { "sound", typeof(AudioController) },
+            { "effect", typeof(EffectController) },
+        };
+
         public string LocalizableBundleType { get; protected set; } = BundleConstants.DefaultLocalizableStr;
 
         public virtual string BundlesFolder
@@ -90,6 +103,11 @@ namespace Bundle
             }
             Debug.LogWarning("Bundle asset not found, blank placeholder : " + path);
             Resources.Register(resourcePath, placeholder);
+            Type controller;
+            if (placeholder is GameObject prefab && PlaceholderControllers.TryGetValue(path.Split(':')[0], out controller))
+            {
+                prefab.AddComponent(controller);
+            }
             return (T)placeholder;
         }
 

@@ -3,14 +3,16 @@ using UI2.Common;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
+using UnityEngine.Video;
 using Utility;
 
 namespace Host
 {
     /// <summary>
-    /// The first scene's objects with the values their inspector holds, and the GameManager prefab
-    /// that the bundle update instantiates once it is done. The server selector reads the version
-    /// list of the lobby server at lobbyUrl, and the bundles come from the same server.
+    /// The first scene's objects with the values their inspector holds, the GameManager prefab
+    /// that the bundle update instantiates once it is done, and the blank intro video that plays
+    /// during a download. The server selector reads the version list of the lobby server at
+    /// lobbyUrl, and the bundles come from the same server.
     /// </summary>
     public static class TitleScene
     {
@@ -20,6 +22,7 @@ namespace Host
         public static void Load(string lobbyUrl)
         {
             RegisterGameManagerPrefab();
+            Resources.Register("Video/Intro", new VideoClip());
 
             var canvas = NewObject("Canvas", null);
             canvas.AddComponent<Canvas>();

@@ -109,18 +109,21 @@ namespace Game.Tests
             SetField(bundleUpdate, "_button", new GameObject("Button").AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(bundleUpdate.OnButtonClicked);
             SetField(bundleUpdate, "_progressBar", new GameObject("ProgressBar").AddComponent<UnityEngine.UI.Image>());
             var video = new GameObject("Video");
+            video.transform.SetParent(root.transform);
             video.AddComponent<UnityEngine.UI.Button>();
             SetField(bundleUpdate, "_videoImage", video.AddComponent<UnityEngine.UI.RawImage>());
-            SetField(bundleUpdate, "_videoBackground", new GameObject("VideoBackground").AddComponent<UnityEngine.UI.RawImage>());
+            var background = new GameObject("VideoBackground");
+            background.transform.SetParent(root.transform);
+            SetField(bundleUpdate, "_videoBackground", background.AddComponent<UnityEngine.UI.RawImage>());
             root.SetActive(true);
             return bundleUpdate;
         }
 
-        [Fact]
-        public void BundleManagerFetchesTheSoundLanguageBundleOnceConfirmedShowingItsSizeAndProgress()
+        /// <summary>
+        /// The start screen's bundle manager with its update panel, on this server's bundles.
+        /// </summary>
+        private BundleManager NewBundleManager(BundleUpdate panel)
         {
-            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.Korean);
-            var panel = NewBundleUpdate();
             var holder = new GameObject("BundleManager");
             holder.SetActive(false);
             var manager = holder.AddComponent<BundleManager>();
@@ -129,6 +132,15 @@ namespace Game.Tests
             manager.bundleUpdate = panel;
             holder.SetActive(true);
             BundleManager.SetUrl(Path.Combine(_server.BaseUrl + "/bundles", Types.Constants.Version));
+            return manager;
+        }
+
+        [Fact]
+        public void BundleManagerFetchesTheSoundLanguageBundleOnceConfirmedShowingItsSizeAndProgress()
+        {
+            PlayerPrefsManager.Instance.Set(BundleConstants.SoundLanguageStr, SystemLanguage.Korean);
+            var panel = NewBundleUpdate();
+            var manager = NewBundleManager(panel);
 
             manager.StartCheckAndUpdate();
             var confirm = Field<UnityEngine.UI.Button>(panel, "_button");
@@ -144,6 +156,28 @@ namespace Game.Tests
             Assert.False(File.Exists(BundleManager.GetPath("_localizable/english")));
             Assert.Equal("UI.Lobby.Downloading.complete", Field<UnityEngine.UI.Text>(panel, "_updateComplet").text);
             Assert.True(Field<GameObject>(panel, "_progressBarBG").activeSelf);
+        }
+
+        [Fact]
+        public void AfterTheDownloadTheIntroVideoEndsAndTheUpdateScreenGoesOnToTheGameManager()
+        {
+            Resources.Register("Video/Intro", new UnityEngine.Video.VideoClip());
+            var prefab = new GameObject("GameManager");
+            prefab.SetActive(false);
+            prefab.AddComponent<GameManager>();
+            Resources.Register("prefab/GameManager", prefab);
+            prefab.SetActive(true);
+            var panel = NewBundleUpdate();
+            var manager = NewBundleManager(panel);
+
+            manager.StartCheckAndUpdate();
+            var confirm = Field<UnityEngine.UI.Button>(panel, "_button");
+            RunFramesUntil(() => confirm.gameObject.activeSelf);
+            confirm.onClick.Invoke();
+            RunFramesUntil(() => GameManager.Instance != null);
+
+            Assert.Equal(1f, Field<UnityEngine.UI.Image>(panel, "_progressBar").fillAmount);
+            Assert.False(panel.gameObject.activeSelf);
         }
 
         [Fact]

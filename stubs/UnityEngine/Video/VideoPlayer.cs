@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: plays a video clip. Nothing is decoded here: a prepared
-// clip plays without frames (texture stays null) and never reaches its end.
+// clip plays without frames (texture stays null) and, blank, reaches its end on the next frame
+// of its active player. A MonoBehaviour here so that the frame loop runs it.
 namespace UnityEngine.Video
 {
-    public sealed class VideoPlayer : Behaviour
+    public sealed class VideoPlayer : MonoBehaviour
     {
         public delegate void EventHandler(VideoPlayer source);
 
@@ -10,9 +11,7 @@ namespace UnityEngine.Video
 
         public event ErrorEventHandler errorReceived;
         public event EventHandler prepareCompleted;
-#pragma warning disable CS0067
         public event EventHandler loopPointReached;
-#pragma warning restore CS0067
 
         public bool playOnAwake { get; set; } = true;
         public VideoSource source { get; set; }
@@ -24,6 +23,7 @@ namespace UnityEngine.Video
         public Texture texture { get { return null; } }
 
         private bool _isPrepared;
+        private bool _isPlaying;
 
         public void Prepare()
         {
@@ -42,15 +42,30 @@ namespace UnityEngine.Video
             {
                 Prepare();
             }
+            _isPlaying = _isPrepared;
         }
 
         public void Pause()
         {
+            _isPlaying = false;
         }
 
         public void Stop()
         {
             _isPrepared = false;
+            _isPlaying = false;
+        }
+
+        /// <summary>
+        /// A looping clip goes on from its start after each end.
+        /// </summary>
+        private void Update()
+        {
+            if (_isPlaying)
+            {
+                _isPlaying = isLooping;
+                loopPointReached?.Invoke(this);
+            }
         }
     }
 }

@@ -16,12 +16,15 @@ using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
 using UI2.Lobby.Deck;
 using UI2.Lobby.Deck.View;
+using UI2.Lobby.Shop;
+using UI2.Lobby.Shop.View;
 using UnityEngine;
 using UnityEngine.Audio;
 using PointerEventData = UnityEngine.EventSystems.PointerEventData;
 using UnityEngine.UI;
 using Utility;
 using Xunit;
+using Element = UI2.Lobby.Deck.View.Element;
 using static Game.Tests.LiveLoop;
 using static Game.Tests.PrivateFields;
 
@@ -537,6 +540,75 @@ namespace Game.Tests
             Assert.Equal("Rin", LobbyModel.Instance.Nickname);
             Assert.Equal("Rin", MyInfo.Instance.Playerinfo.Nickname);
             Assert.Equal("Rin", ServerPlayer.Info.Nickname);
+        }
+
+        [Fact]
+        public void QueuedCubesOpenInTheirPopupOneAfterAnotherAsEachIsTappedShut()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+            LobbyModel.Instance.ArenaPoint = 120;
+            var prefab = Prefab("ui2/common/CubeOpenPopup");
+            Screen<CubeOpenPopup>(prefab);
+            prefab.SetActive(true);
+            foreach (var grade in new[] { ConsumeGrade.Silver, ConsumeGrade.Gold })
+            {
+                Prefab("ui2/craft/" + grade).AddComponent<CubeTween>();
+                OnServer(p => p.Cubes.Add(new CubeModel { Grade = grade, Level = 1 }));
+            }
+
+            _handler.EnterLobby();
+            var opened = new List<string>();
+            for (int i = 0; i < 2; i++)
+            {
+                CubeOpenPopup popup = null;
+                RunFramesUntil(() => (popup = GameObject.Find("CubeOpenPopup(Clone)")?.GetComponent<CubeOpenPopup>()) != null);
+                opened.Add(Field<GameObject>(popup, "_cubeContainer").transform.GetChild(0).name);
+                var background = Field<Button>(popup, "_background");
+                RunFramesUntil(() =>
+                {
+                    if (popup == null)
+                    {
+                        return true;
+                    }
+                    background.onClick.Invoke();
+                    return false;
+                });
+            }
+
+            Assert.Equal(new[] { "Silver(Clone)", "Gold(Clone)" }, opened);
+            Assert.Equal(0, MyInfo.Instance.RemainCubes);
+            Assert.Empty(ServerPlayer.Cubes);
+        }
+
+        [Fact]
+        public void ShopListsTheGridsThenTheCashSectionAndTheGoldPricedCubeOnTheEventBanner()
+        {
+            EnterLobby();
+            var go = new GameObject("Shop");
+            go.SetActive(false);
+            var view = Screen<ShopView>(go);
+            Child(Field<GameObject>(view, "_title"), "Icon").AddComponent<Image>();
+            Child(Field<GameObject>(view, "_title"), "Text").AddComponent<Text>();
+            var banner = Field<EventElement>(view, "_eventElement");
+            var cubeIcon = Field<GameObject>(banner, "_cubeIcon");
+            cubeIcon.AddComponent<Button>();
+            Child(cubeIcon, "Icon").AddComponent<Image>();
+            Child(cubeIcon, "Count").AddComponent<Text>();
+            banner.gameObject.SetActive(false);
+            Field<EtcEventElement>(view, "_etcEventElement").gameObject.SetActive(false);
+            var manager = go.AddComponent<ShopManager>();
+            go.SetActive(true);
+
+            manager.Init();
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+
+            var grid = Field<List<UI2.Lobby.Shop.View.Element>>(view, "_elements");
+            Assert.Equal(new[] { 1, 2, 4 }, grid.Select(e => e.Info.Id));
+            Assert.Equal("100", Field(grid[2], "_productCount"));
+            Assert.True(Field<List<GameObject>>(view, "_titles")[2].activeSelf);
+            Assert.True(banner.gameObject.activeSelf);
+            Assert.Equal((Localizing.Instance.GetValue("Shop.Product.3.Name"), "500"), (Field(banner, "_productName"), Field(banner, "_priceField")));
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using Bundle;
 using DynamicInfo;
+using Effect;
 using Common.Locale;
 using Common.StaticData.Shop;
 using Common.StaticInfo;
@@ -25,6 +26,7 @@ using UnityEngine.UI;
 using Utility;
 using Xunit;
 using Element = UI2.Lobby.Deck.View.Element;
+using MessageBox = UI2.Common.MessageBox;
 using static Game.Tests.LiveLoop;
 using static Game.Tests.PrivateFields;
 
@@ -609,6 +611,21 @@ namespace Game.Tests
             Assert.True(Field<List<GameObject>>(view, "_titles")[2].activeSelf);
             Assert.True(banner.gameObject.activeSelf);
             Assert.Equal((Localizing.Instance.GetValue("Shop.Product.3.Name"), "500"), (Field(banner, "_productName"), Field(banner, "_priceField")));
+        }
+
+        [Fact]
+        public void NicknameOfTheShippedWordListIsRefused()
+        {
+            EnterLobby();
+            var prefab = Prefab("ui2/common/MessageBox");
+            var buttonElement = Field<Button>(Screen<MessageBox>(prefab), "_buttonElement").gameObject;
+            Child(buttonElement, "Text").AddComponent<Text>();
+            Child(buttonElement, "Background").AddComponent<Image>();
+            prefab.SetActive(true);
+            Prefab("sound/PopupShow").AddComponent<AudioController>();
+
+            Assert.True(_handler.OnCheckChangeNickName("Rin"));
+            Assert.False(_handler.OnCheckChangeNickName("운영자"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Common.Locale;
 using Common.StaticData;
@@ -60,6 +61,25 @@ namespace Game.Tests
             Assert.Equal(100, StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
             Assert.Equal(150, MonoStaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
             Assert.Equal("effect:HitWall", StaticInfoManager.Instance.EffectInfo.HitWallEffectPath.GetValue().Visual);
+        }
+
+        [Fact]
+        public void KeysTheCodeReadsShowTextInEveryShippedLocale()
+        {
+            var keys = typeof(Localizing).GetFields().Where(f => f.FieldType == typeof(LocaleType))
+                .Select(f => ((LocaleType)f.GetValue(Localizing.Instance)).Key)
+                .Concat(new[] { "UI.LobbyErrors.NotEnoughJemWindow.Title", "UI.ElixirMatchErrors.NotEnoughJemWindow.Description", "UI.LobbyErrors.Window.Ads.TimeOut", "UI.SettingWindow.DialogWindow.Locale" });
+            var titleKeys = new[] { "UI.MessageBox.OK", "UI.RunErrors.NetworkError", "UI.RunErrors.VersionUpdate" };
+
+            foreach (var (folder, isResource, read) in new[] { ("static_data/locale:", false, keys), ("locale/", true, titleKeys) })
+            {
+                LocaleManager.Instance.Init(folder, "Supported.xml", isResource);
+                foreach (var language in LocaleManager.Instance.SupportedLanguages)
+                {
+                    LocaleManager.Instance.SetLocale(language, isResource);
+                    Assert.All(read, key => Assert.NotEqual(key, Localizing.Instance.GetValue(key)));
+                }
+            }
         }
 
         [Fact]

@@ -638,7 +638,6 @@ namespace Game.Tests
             Child(buttonElement, "Text").AddComponent<Text>();
             Child(buttonElement, "Background").AddComponent<Image>();
             prefab.SetActive(true);
-            Prefab("sound/PopupShow").AddComponent<AudioController>();
 
             Assert.True(_handler.OnCheckChangeNickName("Rin"));
             Assert.False(_handler.OnCheckChangeNickName("운영자"));

@@ -1,10 +1,8 @@
-// Stands in for the game server's arena session: one player (team Black) against a second team.
+// Stands in for the game server's arena session: one player's connection to a room. Sessions take
+// their messages one at a time, so rooms and their files change under one lock.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
 using Dratavex.Network.Protocol;
 using Google.Protobuf;
@@ -14,17 +12,12 @@ namespace GameServer
 {
     public class ArenaSession
     {
-        private const int SummonerId = 1;
-        private static readonly int[] MonsterIds = { 1, 2, 3 };
-        private const int ShotFrames = 60;
-        private static int _nextRoomId;
+        private static readonly object _lock = new object();
 
         private readonly TcpClient _client;
         private readonly Stream _stream;
         private long _pid;
-        private ArenaInfo _arena;
-        private TeamType _currentTeam;
-        private readonly Dictionary<TeamType, int> _nextShooter = new Dictionary<TeamType, int>();
+        private Room _room;
 
         public ArenaSession(TcpClient client)
         {
@@ -41,11 +34,19 @@ namespace GameServer
                     IMessage message;
                     while ((message = await MessageFrame.ReadAsync(_stream)) != null)
                     {
-                        Handle(message);
+                        lock (_lock)
+                        {
+                            Handle(message);
+                            _room?.Save();
+                        }
                     }
                 }
                 catch (IOException)
                 {
+                }
+                lock (_lock)
+                {
+                    _room?.Sessions.Remove(this);
                 }
             }
         }
@@ -60,159 +61,80 @@ namespace GameServer
                     break;
                 case SingleMatch _:
                 case StartSingleArena _:
-                case ReservedMatch _:
-                    _arena = CreateArena();
-                    Send(new TeamInfo { Team = TeamType.Black });
-                    Send(_arena);
+                    Enter(Room.Open(message, _pid, 0));
                     break;
-                case ArenaReady _:
-                    _currentTeam = TeamType.Black;
-                    Send(BeginTurn());
+                case ReservedMatch match:
+                    Enter(Room.Of(match) ?? Room.Open(match, match.OidAccount1, match.OidAccount2));
+                    break;
+                case ReconnectInfo reconnect:
+                    _pid = reconnect.Pid;
+                    _room = Room.Of(_pid);
+                    _room?.Sessions.Add(this);
+                    Send(new ReconnectResult { Result = _room == null ? ReconnectResultType.NeedAuth : ReconnectResultType.Success });
+                    break;
+                case RequestArenaInfo _:
+                    Send(new TeamInfo { Team = _room.TeamOf(_pid) });
+                    Send(_room.Arena);
+                    Send(_room.SyncOf(_room.TeamOf(_pid)));
+                    break;
+                case ArenaReady _ when _room != null:
+                    if (_room.Turn == null)
+                        _room.Broadcast(_room.BeginTurn(_room.FirstTeam));
+                    else
+                        Send(_room.Turn);
                     break;
                 case ShotInfo shot:
-                    Send(Shoot(shot));
+                    _room.Broadcast(_room.Shoot(shot));
                     break;
-                case FinishTurn _:
-                    _currentTeam = Enemy(_currentTeam);
-                    Send(BeginTurn());
+                case FinishTurn finish when finish.TurnCount == _room.Arena.TurnCount + 1:
+                    _room.Arena.TurnCount = finish.TurnCount;
+                    _room.Broadcast(_room.BeginTurn(Room.Enemy(_room.Turn.CurrentTurnTeam)));
+                    break;
+                case ActiveInstanceSkill skill:
+                    _room.Broadcast(_room.Cast(skill));
+                    break;
+                case ChangeShotActor change:
+                    _room.Turn.CurrentTurnSerial = change.MonsterSerial;
+                    _room.Broadcast(change);
+                    break;
+                case SpeechInfo speech:
+                    _room.Broadcast(speech);
+                    break;
+                case ResetSingleArena reset:
+                    _room.Broadcast(_room.Reset(reset));
                     break;
                 case Surrender _:
-                    Send(new ArenaResult { Won = TeamType.White });
+                    End(Room.Enemy(_room.TeamOf(_pid)));
                     break;
                 case EndSingleArena end:
-                    Send(new ArenaResult { Won = end.IsCleared ? TeamType.Black : TeamType.White });
+                    End(end.IsCleared ? _room.TeamOf(_pid) : Room.Enemy(_room.TeamOf(_pid)));
                     break;
             }
         }
 
-        private void Send(IMessage message)
+        /// <summary>
+        /// The player learns its team and gets the room as it stands.
+        /// </summary>
+        private void Enter(Room room)
+        {
+            _room = room;
+            room.Sessions.Add(this);
+            Send(new TeamInfo { Team = room.TeamOf(_pid) });
+            Send(room.Arena);
+        }
+
+        /// <summary>
+        /// The room is over: its players get the result and it is no longer kept.
+        /// </summary>
+        private void End(TeamType won)
+        {
+            _room.Broadcast(new ArenaResult { Won = won });
+            _room.Close();
+        }
+
+        public void Send(IMessage message)
         {
             MessageFrame.Write(_stream, message);
-        }
-
-        private ArenaInfo CreateArena()
-        {
-            int serial = 1;
-            return new ArenaInfo
-            {
-                RoomId = Interlocked.Increment(ref _nextRoomId),
-                OwnerPid = (ulong)_pid,
-                TeamBlack = CreateTeam(TeamType.Black, -1f, ref serial),
-                TeamWhite = CreateTeam(TeamType.White, 1f, ref serial),
-                Center = new Vector2(),
-                Extens = new Vector2 { X = 6f, Y = 10f },
-            };
-        }
-
-        /// <summary>
-        /// Black stands on the near half (side -1) and faces White on the far half (side 1).
-        /// </summary>
-        private static ArenaInfo.Types.TeamContext CreateTeam(TeamType team, float side, ref int serial)
-        {
-            var context = new ArenaInfo.Types.TeamContext
-            {
-                Team = team,
-                NickName = team.ToString(),
-                PlayerLevel = 1,
-                Summoner = CreateMonster(SummonerId, serial++, team, new Vector2 { X = 0f, Y = side * 8f }, side),
-            };
-            for (int i = 0; i < MonsterIds.Length; ++i)
-            {
-                var position = new Vector2 { X = (i - 1) * 2f, Y = side * 4f };
-                context.Monsters.Add(CreateMonster(MonsterIds[i], serial++, team, position, side));
-            }
-            return context;
-        }
-
-        private static ArenaInfo.Types.Monster CreateMonster(int id, int serial, TeamType team, Vector2 position, float side)
-        {
-            return new ArenaInfo.Types.Monster
-            {
-                Id = id,
-                Level = 1,
-                MonsterUid = serial,
-                Team = team,
-                Position = position,
-                Direction = new Vector2 { X = 0f, Y = -side },
-                Hp = 100f,
-            };
-        }
-
-        private ArenaInfo.Types.TeamContext Team(TeamType team)
-        {
-            return team == TeamType.Black ? _arena.TeamBlack : _arena.TeamWhite;
-        }
-
-        private static TeamType Enemy(TeamType team)
-        {
-            return team == TeamType.Black ? TeamType.White : TeamType.Black;
-        }
-
-        /// <summary>
-        /// The team's monsters shoot in turn; every living monster is ready to shoot.
-        /// </summary>
-        private BeginNextTurn BeginTurn()
-        {
-            var monsters = Team(_currentTeam).Monsters;
-            int next;
-            _nextShooter.TryGetValue(_currentTeam, out next);
-            _nextShooter[_currentTeam] = (next + 1) % monsters.Count;
-
-            var turn = new BeginNextTurn
-            {
-                CurrentTurnTeam = _currentTeam,
-                CurrentTurnSerial = monsters[next].MonsterUid,
-                UtcStartTime = DateTime.UtcNow.ToBinary(),
-                ReviveRemainTurn = new TeamSerialTurnPairs(),
-                ShotRemainTurn = new TeamSerialTurnPairs(),
-            };
-            foreach (var monster in _arena.TeamBlack.Monsters.Where(m => m.Hp > 0f))
-            {
-                turn.ShotRemainTurn.BlackTeam.Add(new SerialTurnPair { Serial = monster.MonsterUid });
-            }
-            foreach (var monster in _arena.TeamWhite.Monsters.Where(m => m.Hp > 0f))
-            {
-                turn.ShotRemainTurn.WhiteTeam.Add(new SerialTurnPair { Serial = monster.MonsterUid });
-            }
-            return turn;
-        }
-
-        /// <summary>
-        /// The shot monster slides from where it stands to the position the client reports it
-        /// arrived at.
-        /// </summary>
-        private ShotResult Shoot(ShotInfo shot)
-        {
-            var monster = _arena.TeamBlack.Monsters.Concat(_arena.TeamWhite.Monsters).First(m => m.MonsterUid == shot.MonsterSerial);
-            var result = new ShotResult { Pid = shot.Pid, MonsterSerial = shot.MonsterSerial };
-            result.Positions.Add(new ShotResult.Types.PositionInfo
-            {
-                FrameCount = 0,
-                OwnerSerial = monster.MonsterUid,
-                Position = monster.Position,
-                Direction = shot.Direction,
-                Speed = shot.Power,
-            });
-            result.Positions.Add(new ShotResult.Types.PositionInfo
-            {
-                FrameCount = ShotFrames,
-                OwnerSerial = monster.MonsterUid,
-                Position = shot.ArrivedPosition,
-                Direction = shot.Direction,
-            });
-
-            monster.Position = shot.ArrivedPosition;
-            monster.Direction = shot.Direction;
-            result.MonsterSyncInfos.Add(new ShotResult.Types.MonsterSyncInfo
-            {
-                Serial = monster.MonsterUid,
-                Level = monster.Level,
-                Hp = monster.Hp,
-                Shield = monster.Shield,
-                Position = monster.Position,
-                Direction = monster.Direction,
-            });
-            return result;
         }
     }
 }

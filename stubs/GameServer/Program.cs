@@ -1,8 +1,11 @@
-// Stands in for the game server: listens on 127.0.0.1 at the port given on the command line.
+// Stands in for the game server: listens on 127.0.0.1 at the port given on the command line and
+// keeps its rooms in the temp folder, so that a restarted server on that port still holds them.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using Common.StaticInfo;
 
 namespace GameServer
 {
@@ -11,6 +14,8 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int port = int.Parse(args[0]);
+            StaticInfoManager.Instance.Init("static_data/common:");
+            Room.Load(Path.Combine(Path.GetTempPath(), "GameServer", args[0]));
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine("Game server listening on 127.0.0.1:" + port);

@@ -26,7 +26,7 @@ namespace Game.Tests
     {
         protected readonly MessageDispatcher _dispatcher = new MessageDispatcher();
         protected readonly Sender _sender = new Sender();
-        protected readonly ArenaEntity _arena;
+        protected ArenaEntity _arena;
 
         private readonly object _bundleService = BundleService.GetValue(null);
 
@@ -66,7 +66,7 @@ namespace Game.Tests
         /// actor (on the actors' layer), minion and revive capsule prefabs. The user aims with the drag input, whose
         /// controller draws no guide line.
         /// </summary>
-        private static void BuildScene()
+        protected static void BuildScene()
         {
             var walls = new GameObject("Walls");
             new GameObject("Top").transform.SetParent(walls.transform);
@@ -90,6 +90,18 @@ namespace Game.Tests
             Register<Minion>("prefab/Minion");
             RegisterReviveCapsule("prefab/ReviveCapsule_Blue");
             RegisterReviveCapsule("prefab/ReviveCapsule_Red");
+        }
+
+        /// <summary>
+        /// A skill's prefab as its bundle holds it: an object with the skill's class on it.
+        /// </summary>
+        protected static void RegisterSkill<T>(string path) where T : Skill.SkillImpl
+        {
+            var prefab = new GameObject(typeof(T).Name);
+            prefab.SetActive(false);
+            prefab.AddComponent<T>();
+            Resources.Register(path, prefab);
+            prefab.SetActive(true);
         }
 
         private static void Register<T>(string path) where T : ActorBase
@@ -240,9 +252,14 @@ namespace Game.Tests
             RunUntil(() => _sender.Sent.FindAll(m => m is FinishTurn).Count > finished);
         }
 
+        protected static Actor[] Actors()
+        {
+            return GameObject.Find("ActorGroup").GetComponentsInChildren<Actor>(true);
+        }
+
         protected static Actor Actor(int serial)
         {
-            return Array.Find(GameObject.Find("ActorGroup").GetComponentsInChildren<Actor>(true), actor => actor.Serial == serial);
+            return Array.Find(Actors(), actor => actor.Serial == serial);
         }
 
         protected class Sender : INetSender

@@ -32,18 +32,6 @@ namespace Game.Tests
             RegisterSkill<Skill.ChainFireBall>("prefab/Skill/ChainFireBall");
         }
 
-        /// <summary>
-        /// A skill's prefab as its bundle holds it: an object with the skill's class on it.
-        /// </summary>
-        private static void RegisterSkill<T>(string path) where T : Skill.SkillImpl
-        {
-            var prefab = new GameObject(typeof(T).Name);
-            prefab.SetActive(false);
-            prefab.AddComponent<T>();
-            Resources.Register(path, prefab);
-            prefab.SetActive(true);
-        }
-
         private void Start()
         {
             var arena = Arena(BlackSummoner, WhiteSummoner);

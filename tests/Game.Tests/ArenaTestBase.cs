@@ -26,7 +26,7 @@ namespace Game.Tests
     {
         protected readonly MessageDispatcher _dispatcher = new MessageDispatcher();
         protected readonly Sender _sender = new Sender();
-        protected readonly ArenaEntity _arena;
+        protected ArenaEntity _arena;
 
         private readonly object _bundleService = BundleService.GetValue(null);
 
@@ -65,7 +65,7 @@ namespace Game.Tests
         /// manager with the user's settings (already initialised, as it is by the lobby), and the
         /// actor (on the actors' layer), minion, revive capsule and guide line prefabs.
         /// </summary>
-        private static void BuildScene()
+        protected static void BuildScene()
         {
             var walls = new GameObject("Walls");
             new GameObject("Top").transform.SetParent(walls.transform);
@@ -99,6 +99,18 @@ namespace Game.Tests
             var prefab = new GameObject(typeof(T).Name);
             prefab.AddComponent<T>().material = new Material(Shader.Find("Standard"));
             Resources.Register(path, prefab);
+        }
+
+        /// <summary>
+        /// A skill's prefab as its bundle holds it: an object with the skill's class on it.
+        /// </summary>
+        protected static void RegisterSkill<T>(string path) where T : Skill.SkillImpl
+        {
+            var prefab = new GameObject(typeof(T).Name);
+            prefab.SetActive(false);
+            prefab.AddComponent<T>();
+            Resources.Register(path, prefab);
+            prefab.SetActive(true);
         }
 
         private static void Register<T>(string path) where T : ActorBase
@@ -275,9 +287,14 @@ namespace Game.Tests
             RunUntil(() => _sender.Sent.FindAll(m => m is FinishTurn).Count > finished);
         }
 
+        protected static Actor[] Actors()
+        {
+            return GameObject.Find("ActorGroup").GetComponentsInChildren<Actor>(true);
+        }
+
         protected static Actor Actor(int serial)
         {
-            return Array.Find(GameObject.Find("ActorGroup").GetComponentsInChildren<Actor>(true), actor => actor.Serial == serial);
+            return Array.Find(Actors(), actor => actor.Serial == serial);
         }
 
         protected class Sender : INetSender

@@ -341,10 +341,11 @@ public class OptionPopup : PopupController
         Debug.Log("OnLanguageChange value : " + value);
         // Cancel, OK and the close button all resolve the dialog. Cancel and close put the
         // dropdown back to the saved index.
-        MessageBox.Instance.AddButton(Localizing.Instance.MessageBox_Cancel.GetValue(), () => CancelChangeLanguage(), UIButton.ColorType.Red);
-        MessageBox.Instance.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeLanguage(value), UIButton.ColorType.Blue);
-        MessageBox.Instance.OnCloseButtonClick += CancelChangeLanguage;
-        MessageBox.Instance.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Locale"), _langaugeOptions[value]));
+        var messageBox = MessageBox.Instance;
+        messageBox.AddButton(Localizing.Instance.MessageBox_Cancel.GetValue(), () => CancelChangeLanguage(), UIButton.ColorType.Red);
+        messageBox.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeLanguage(value), UIButton.ColorType.Blue);
+        messageBox.OnCloseButtonClick += CancelChangeLanguage;
+        messageBox.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Locale"), _langaugeOptions[value]));
     }
 
     /// <summary>
@@ -388,10 +389,11 @@ public class OptionPopup : PopupController
 
         Debug.Log("OnSoundLanguageChange value : " + value);
 
-        MessageBox.Instance.AddButton(Localizing.Instance.MessageBox_Cancel.GetValue(), () => CancelChangeSoundLanguage(), UIButton.ColorType.Red);
-        MessageBox.Instance.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeSoundLanguage(value), UIButton.ColorType.Blue);
-        MessageBox.Instance.OnCloseButtonClick += CancelChangeSoundLanguage;
-        MessageBox.Instance.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.SoundLanguage"), _soundLanguageOptions[value]));
+        var messageBox = MessageBox.Instance;
+        messageBox.AddButton(Localizing.Instance.MessageBox_Cancel.GetValue(), () => CancelChangeSoundLanguage(), UIButton.ColorType.Red);
+        messageBox.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeSoundLanguage(value), UIButton.ColorType.Blue);
+        messageBox.OnCloseButtonClick += CancelChangeSoundLanguage;
+        messageBox.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.SoundLanguage"), _soundLanguageOptions[value]));
     }
 
     private void RequestChangeSoundLanguage(int value)
@@ -422,9 +424,10 @@ public class OptionPopup : PopupController
 
         Debug.Log("OnChangeGraphic value : " + value);
 
-        MessageBox.Instance.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeGraphic(value), UIButton.ColorType.Blue);
+        var messageBox = MessageBox.Instance;
+        messageBox.AddButton(Localizing.Instance.MessageBox_OK.GetValue(), () => RequestChangeGraphic(value), UIButton.ColorType.Blue);
         var graphicKey = string.Format("UI.SettingWindow.GFX.{0}", ((GraphicOption)value).ToString());
-        MessageBox.Instance.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Graphic"), Localizing.Instance.GetValue(graphicKey)));
+        messageBox.Open(string.Empty, string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Graphic"), Localizing.Instance.GetValue(graphicKey)));
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ using Common.Types;
 using Events;
 using Net.WWW;
 using Net.WWW.Model;
+using UI2.Common;
 using UI2.Lobby;
 using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
@@ -605,6 +606,37 @@ namespace Game.Tests
             RunFramesUntil(() => PlayerPrefsManager.Instance.Contains("GooglePlay"));
             Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogIn"), state.text);
             Assert.Equal(ServerPlayer.Links["google"], PlayerPrefsManager.Instance.Get<string>("GooglePlay", null));
+        }
+
+        /// <summary>
+        /// The options popup and the message box as their bundles hold them, with the popup
+        /// sounds as blank prefabs that play nothing.
+        /// </summary>
+        [Fact]
+        public void LanguageChangeAsksInOneBoxWhoseCancelPutsTheListBack()
+        {
+            EnterLobby();
+            foreach (var sound in new[] { "sound/PopupShow", "sound/PopupHide" })
+            {
+                Prefab(sound).AddComponent<Effect.AudioController>();
+            }
+            var button = Field<Button>(Screen<MessageBox>(Prefab("ui2/common/MessageBox")), "_buttonElement");
+            Child(button.gameObject, "Text").AddComponent<Text>();
+            Child(button.gameObject, "Background").AddComponent<Image>();
+            var prefab = Prefab("ui2/battle/OptionPopup");
+            prefab.AddComponent<Canvas>();
+            Screen<OptionPopup>(prefab, 0);
+            var language = Field<Dropdown>(OptionPopup.Instance, "_language");
+
+            language.value = 1;
+            var opened = UnityEngine.Object.FindObjectOfType<MessageBox>();
+            Assert.Equal(string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Locale"), language.options[1].text), opened._textField.text);
+            var buttons = Field<List<Button>>(opened, "_buttons");
+            Assert.Equal(2, buttons.Count);
+
+            buttons[0].onClick.Invoke();
+            Assert.Equal(0, language.value);
+            Assert.False(UserConfig.ChangeLanguageRequested);
         }
 
         [Fact]

@@ -6,18 +6,19 @@ using UnityEngine;
 
 public class SendBirdManager : SingletonMonoBehaviour<SendBirdManager>
 {
+    private const string AppId = "YOUR_SENDBIRD_APP_ID";
+
     private bool _isInit;
     private bool _isConnect;
     private GroupChannel _currentChannel;
 
     public override void Init()
     {
+        _isInit = SendBirdClient.Init(AppId);
     }
 
     public void Connect(long pid, string nickName)
     {
-        // Nothing in this file sets _isInit, so this check returns early unless it is set
-        // elsewhere.
         if (pid == 0 || _isInit == false)
         {
             return;

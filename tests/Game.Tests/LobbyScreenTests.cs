@@ -541,6 +541,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LobbyEntryConnectsTheChatSoAClanChannelCanBeMade()
+        {
+            EnterLobby();
+            var chat = SendBirdManager.Instance;
+
+            Assert.True(Field<bool>(chat, "_isConnect"));
+            chat.CreateClanChannel("Clan", MyInfo.Instance.Pid.ToString());
+            Assert.NotNull(Field<SendBird.GroupChannel>(chat, "_currentChannel"));
+        }
+
+        [Fact]
         public void RankingPopupListsThePlayersBestFirst()
         {
             EnterLobby();

@@ -10,8 +10,25 @@ namespace SendBird
 
         internal static User CurrentUser { get; private set; }
 
+        private static string _appId;
+
+        /// <summary>
+        /// Starts the client for an application; it connects only once started.
+        /// </summary>
+        public static bool Init(string appId)
+        {
+            _appId = appId;
+            return !string.IsNullOrEmpty(appId);
+        }
+
         public static void Connect(string userId, ConnectHandler handler)
         {
+            if (string.IsNullOrEmpty(_appId))
+            {
+                handler(null, new SendBirdException(SendBirdException.InvalidInitialization, "Init the client before connecting."));
+                return;
+            }
+
             if (string.IsNullOrEmpty(userId))
             {
                 handler(null, new SendBirdException(SendBirdException.InvalidParameter, "The user id is empty."));

@@ -5,6 +5,7 @@ namespace SendBird
 {
     public class SendBirdException : Exception
     {
+        internal const int InvalidInitialization = 800100;
         internal const int InvalidParameter = 800110;
         internal const int ConnectionRequired = 800101;
         internal const int NotAMember = 900020;

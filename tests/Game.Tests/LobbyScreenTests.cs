@@ -552,6 +552,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CardOfAnOpenedCubeShowsItsName()
+        {
+            var recorder = EnterLobby();
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var go = new GameObject("CubeOpenPopupElement");
+            go.SetActive(false);
+            var card = Screen<CubeOpenPopupElement>(go, 2);
+            Child(Field<GameObject>(Field<Element>(card, "_element"), "_mana"), "ManaText").AddComponent<Text>();
+
+            card.OnSetData(101, 2, Vector3.zero, 0);
+
+            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(card, "_nameText"));
+        }
+
+        [Fact]
         public void RankingPopupListsThePlayersBestFirst()
         {
             EnterLobby();

@@ -268,7 +268,8 @@ namespace UI2.Lobby.Deck.View
                 Grade = model.Grade,
                 MinimumArena = model.MinimumArena,
                 IsUsable = model.IsUsable,
-                Type = model.Type
+                Type = model.Type,
+                NameStr = model.NameStr
             };
 
             if (model.Type == ElementType.Summoner)

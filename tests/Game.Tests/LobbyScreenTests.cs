@@ -44,7 +44,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel) })
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager) })
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
@@ -269,6 +269,9 @@ namespace Game.Tests
 
             [Event(EventAttributeType.OnRefreshBattery)]
             private void OnRefreshBattery(EventParamType p) { Add(EventAttributeType.OnRefreshBattery, p); }
+
+            [Event(EventAttributeType.OnMonsterLevelUp)]
+            private void OnMonsterLevelUp(EventParamType p) { Add(EventAttributeType.OnMonsterLevelUp, p); }
         }
 
         /// <summary>
@@ -564,6 +567,53 @@ namespace Game.Tests
             card.OnSetData(101, 2, Vector3.zero, 0);
 
             Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(card, "_nameText"));
+        }
+
+        /// <summary>
+        /// A skill card's level-up goes as a monster level-up; its popup lists the skill's tooltip
+        /// numbers that changed and plays them one by one before the OK button shows. The shipped
+        /// tooltip row may list no number yet: the test gives it the one its buff changes.
+        /// </summary>
+        [Fact]
+        public void SkillCardLevelUpCountsUpEachChangedNumberThenShowsOk()
+        {
+            var recorder = EnterLobby();
+            var skill = StaticInfoManager.Instance.SkillInfos.GetList().OfType<Common.StaticData.Skill.StatusDelta>().First().Id;
+            var numbers = StaticInfoManager.Instance.SkillTooltipInfos[skill].TooltipParams;
+            if (numbers.Count == 0)
+            {
+                numbers.Add(new Common.StaticData.Skill.SkillTooltipInfo.TooltipInfo { SpriteName = "CardAtlas_Tooltip_Damage", TooltipType = SkillTooltipType.NormalAttackDamageRate });
+            }
+            OnServer(p =>
+            {
+                p.Monsters[skill] = new MonsterCapsuleModel { Id = skill, Level = 1, Count = 10 };
+                p.Numeric.Gold = 1000;
+            });
+            var prefab = Prefab("ui2/deck/SkillLevelUp");
+            var popup = Screen<SkillLevelUp>(prefab);
+            var motion = Screen<LevelUpMotion>(prefab);
+            SetField(motion, "_basicInfo", new BasicInfo
+            {
+                Parent = Child(prefab, "Basic"),
+                PrograssBar = Field<Image>(popup, "_levelProgressBar"),
+                CountField = Child(prefab, "Count").AddComponent<Text>(),
+                LevelField = Field<Text>(popup, "_levelField"),
+                Effect = Child(prefab, "Effect"),
+                MaxIcon = Child(prefab, "Max"),
+            });
+            Field<GameObject>(motion, "_button").SetActive(false);
+
+            _handler.LevelUpMonster(skill);
+            RunFramesUntil(() => recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp).Count > 0);
+            var result = recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp)[0].Result;
+            SkillLevelUp.Instance.OnShow(result.MonsterId, result.MonsterLevel, result.MonsterCount);
+            var ok = Field<GameObject>(SkillLevelUp.Instance.GetComponent<LevelUpMotion>(), "_button");
+            RunFramesUntil(() => ok.activeSelf);
+
+            var rows = Field<List<LevelUpStateElement>>(SkillLevelUp.Instance, "_elements");
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.True(Field<Text>(r, "_addValueField").gameObject.activeSelf));
+            Assert.Equal("2", Field(SkillLevelUp.Instance, "_levelField"));
         }
 
         [Fact]

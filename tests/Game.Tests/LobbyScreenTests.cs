@@ -12,6 +12,7 @@ using Common.Types;
 using Events;
 using Net.WWW;
 using Net.WWW.Model;
+using UI2.Common;
 using UI2.Lobby;
 using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
@@ -48,7 +49,7 @@ namespace Game.Tests
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel) })
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager) })
             {
                 type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
@@ -273,6 +274,9 @@ namespace Game.Tests
 
             [Event(EventAttributeType.OnRefreshBattery)]
             private void OnRefreshBattery(EventParamType p) { Add(EventAttributeType.OnRefreshBattery, p); }
+
+            [Event(EventAttributeType.OnMonsterLevelUp)]
+            private void OnMonsterLevelUp(EventParamType p) { Add(EventAttributeType.OnMonsterLevelUp, p); }
         }
 
         /// <summary>
@@ -644,6 +648,79 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LobbyEntryConnectsTheChatSoAClanChannelCanBeMade()
+        {
+            EnterLobby();
+            var chat = SendBirdManager.Instance;
+
+            Assert.True(Field<bool>(chat, "_isConnect"));
+            chat.CreateClanChannel("Clan", MyInfo.Instance.Pid.ToString());
+            Assert.NotNull(Field<SendBird.GroupChannel>(chat, "_currentChannel"));
+        }
+
+        [Fact]
+        public void CardOfAnOpenedCubeShowsItsName()
+        {
+            var recorder = EnterLobby();
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var go = new GameObject("CubeOpenPopupElement");
+            go.SetActive(false);
+            var card = Screen<CubeOpenPopupElement>(go, 2);
+            Child(Field<GameObject>(Field<Element>(card, "_element"), "_mana"), "ManaText").AddComponent<Text>();
+
+            card.OnSetData(101, 2, Vector3.zero, 0);
+
+            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(card, "_nameText"));
+        }
+
+        /// <summary>
+        /// A skill card's level-up goes as a monster level-up; its popup lists the skill's tooltip
+        /// numbers that changed and plays them one by one before the OK button shows. The shipped
+        /// tooltip row may list no number yet: the test gives it the one its buff changes.
+        /// </summary>
+        [Fact]
+        public void SkillCardLevelUpCountsUpEachChangedNumberThenShowsOk()
+        {
+            var recorder = EnterLobby();
+            var skill = StaticInfoManager.Instance.SkillInfos.GetList().OfType<Common.StaticData.Skill.StatusDelta>().First().Id;
+            var numbers = StaticInfoManager.Instance.SkillTooltipInfos[skill].TooltipParams;
+            if (numbers.Count == 0)
+            {
+                numbers.Add(new Common.StaticData.Skill.SkillTooltipInfo.TooltipInfo { SpriteName = "CardAtlas_Tooltip_Damage", TooltipType = SkillTooltipType.NormalAttackDamageRate });
+            }
+            OnServer(p =>
+            {
+                p.Monsters[skill] = new MonsterCapsuleModel { Id = skill, Level = 1, Count = 10 };
+                p.Numeric.Gold = 1000;
+            });
+            var prefab = Prefab("ui2/deck/SkillLevelUp");
+            var popup = Screen<SkillLevelUp>(prefab);
+            var motion = Screen<LevelUpMotion>(prefab);
+            SetField(motion, "_basicInfo", new BasicInfo
+            {
+                Parent = Child(prefab, "Basic"),
+                PrograssBar = Field<Image>(popup, "_levelProgressBar"),
+                CountField = Child(prefab, "Count").AddComponent<Text>(),
+                LevelField = Field<Text>(popup, "_levelField"),
+                Effect = Child(prefab, "Effect"),
+                MaxIcon = Child(prefab, "Max"),
+            });
+            Field<GameObject>(motion, "_button").SetActive(false);
+
+            _handler.LevelUpMonster(skill);
+            RunFramesUntil(() => recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp).Count > 0);
+            var result = recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp)[0].Result;
+            SkillLevelUp.Instance.OnShow(result.MonsterId, result.MonsterLevel, result.MonsterCount);
+            var ok = Field<GameObject>(SkillLevelUp.Instance.GetComponent<LevelUpMotion>(), "_button");
+            RunFramesUntil(() => ok.activeSelf);
+
+            var rows = Field<List<LevelUpStateElement>>(SkillLevelUp.Instance, "_elements");
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.True(Field<Text>(r, "_addValueField").gameObject.activeSelf));
+            Assert.Equal("2", Field(SkillLevelUp.Instance, "_levelField"));
+        }
+
+        [Fact]
         public void RankingPopupListsThePlayersBestFirst()
         {
             EnterLobby();
@@ -709,6 +786,32 @@ namespace Game.Tests
             RunFramesUntil(() => PlayerPrefsManager.Instance.Contains("GooglePlay"));
             Assert.Equal(Localizing.Instance.GetValue("UI.SettingWindow.Link.State.LogIn"), state.text);
             Assert.Equal(ServerPlayer.Links["google"], PlayerPrefsManager.Instance.Get<string>("GooglePlay", null));
+        }
+
+        /// <summary>
+        /// The options popup and the message box as their bundles hold them.
+        /// </summary>
+        [Fact]
+        public void LanguageChangeAsksInOneBoxWhoseCancelPutsTheListBack()
+        {
+            EnterLobby();
+            var button = Field<Button>(Screen<MessageBox>(Prefab("ui2/common/MessageBox")), "_buttonElement");
+            Child(button.gameObject, "Text").AddComponent<Text>();
+            Child(button.gameObject, "Background").AddComponent<Image>();
+            var prefab = Prefab("ui2/battle/OptionPopup");
+            prefab.AddComponent<Canvas>();
+            Screen<OptionPopup>(prefab, 0);
+            var language = Field<Dropdown>(OptionPopup.Instance, "_language");
+
+            language.value = 1;
+            var opened = UnityEngine.Object.FindObjectOfType<MessageBox>();
+            Assert.Equal(string.Format(Localizing.Instance.GetValue("UI.SettingWindow.DialogWindow.Locale"), language.options[1].text), opened._textField.text);
+            var buttons = Field<List<Button>>(opened, "_buttons");
+            Assert.Equal(2, buttons.Count);
+
+            buttons[0].onClick.Invoke();
+            Assert.Equal(0, language.value);
+            Assert.False(UserConfig.ChangeLanguageRequested);
         }
 
         [Fact]

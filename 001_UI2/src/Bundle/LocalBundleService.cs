@@ -12,7 +12,8 @@ namespace Bundle
     /// <summary>
     /// Loads "bundle:asset" paths from the packaged Resources, where the path is the bundle's
     /// folder, the asset's name and no extension. An art asset that is not there loads as a blank
-    /// placeholder of its name; a missing text asset loads as null.
+    /// placeholder of its name, an effect or a sound with the controller its loader reads; a
+    /// missing text asset loads as null.
     /// </summary>
     public class LocalBundleService : IBundleService
     {
@@ -78,6 +79,14 @@ namespace Bundle
             if (typeof(T) == typeof(GameObject))
             {
                 placeholder = new GameObject(Path.GetFileName(resourcePath));
+                if (path.StartsWith("effect:"))
+                {
+                    ((GameObject)placeholder).AddComponent<Effect.EffectController>();
+                }
+                else if (path.StartsWith("sound:"))
+                {
+                    ((GameObject)placeholder).AddComponent<Effect.AudioController>();
+                }
             }
             else if (typeof(T).IsAbstract || typeof(Component).IsAssignableFrom(typeof(T)) || typeof(T).GetConstructor(Type.EmptyTypes) == null)
             {

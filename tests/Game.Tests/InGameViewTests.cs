@@ -85,7 +85,7 @@ namespace Game.Tests
         public void ArenaEventsShowOnTheBattleScreen()
         {
             StartMatch(4);
-            var icon = SkillIcon(1002);
+            var icon = SkillIcon(10002);
             Assert.Equal("4", Field<Text>(Field<ManaGauge>(_view, "_manaGauge"), "_value").text);
             Assert.Equal("2", Field<Text>(icon, "_manaText").text);
 
@@ -111,7 +111,7 @@ namespace Game.Tests
             Assert.Equal("-60", Field<Text>(header.GetComponentInChildren<DamageFont>(), "_damage").text);
             Assert.Equal(3, Field<List<Image>>(Field<TotalDMG>(_view, "_totalDMG"), "_damageNums").FindAll(n => n.gameObject.activeSelf).Count);
 
-            Send(EventAttributeType.OnSkillCoolTimeChange, new OnSkillCoolTimeChangeParam(1002, 1));
+            Send(EventAttributeType.OnSkillCoolTimeChange, new OnSkillCoolTimeChangeParam(10002, 1));
             Assert.Equal("1", Field<Text>(icon, "_turnText").text);
             Assert.Equal(0.5f, Field<Image>(icon, "_coolDownIcon").fillAmount, 3);
 
@@ -129,26 +129,26 @@ namespace Game.Tests
         {
             StartMatch(6);
             Send(EventAttributeType.OnChangeTurn, new OnChangeTurnParam { Team = TeamType.Black });
-            var monsterSkill = SkillIcon(1002);
+            var monsterSkill = SkillIcon(10002);
             var casting = Field<InstantSkillCasting>(_view, "_instantSkillCasting");
             var prev = Field<Image>(Field<ManaGauge>(_view, "_manaGauge"), "_prevProgressBar");
 
-            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(1002, ToggleSkillResult.Select, new List<int> { 1002 }));
+            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(10002, ToggleSkillResult.Select, new List<int> { 10002 }));
             Assert.Equal(15f, monsterSkill.transform.localPosition.y, 3);
             Assert.Equal(Localizing.Instance.GetValue("UI.InGame.ToggleSkillResult.Instant"), Field<Text>(casting, "_message").text);
             Assert.Equal(0.4f, prev.fillAmount, 3);
 
             // A skill aimed at my summoner says so.
-            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(1001, ToggleSkillResult.Select, new List<int> { 1002, 1001 }));
+            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(10001, ToggleSkillResult.Select, new List<int> { 10002, 10001 }));
             Assert.Equal(Localizing.Instance.GetValue("UI.InGame.ToggleSkillResult.InstantSkillType.Summoner"), Field<Text>(casting, "_message").text);
             Assert.Equal(0.1f, prev.fillAmount, 3);
 
-            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(1002, ToggleSkillResult.Deselect, new List<int> { 1001 }));
+            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(10002, ToggleSkillResult.Deselect, new List<int> { 10001 }));
             Assert.Equal(0f, monsterSkill.transform.localPosition.y, 3);
             Assert.False(casting.gameObject.activeSelf);
             Assert.Equal(0.3f, prev.fillAmount, 3);
 
-            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(1002, ToggleSkillResult.Not_Enough_Mana, new List<int> { 1001 }));
+            Send(EventAttributeType.OnToggleSkillResult, new OnToggleSkillResultParam(10002, ToggleSkillResult.Not_Enough_Mana, new List<int> { 10001 }));
             Assert.Equal(0f, monsterSkill.transform.localPosition.y, 3);
             Assert.Equal(0.3f, prev.fillAmount, 3);
             Assert.True(Field<GameObject>(Field<StateMessage>(_view, "_stateMessage"), "_errorMessage").activeSelf);
@@ -194,8 +194,8 @@ namespace Game.Tests
             });
             var skills = new List<OnInitRoomParam.SkillInfo>
             {
-                new OnInitRoomParam.SkillInfo { Id = 1002, Level = 1 },
-                new OnInitRoomParam.SkillInfo { Id = 1001, Level = 1 },
+                new OnInitRoomParam.SkillInfo { Id = 10002, Level = 1 },
+                new OnInitRoomParam.SkillInfo { Id = 10001, Level = 1 },
             };
             Send(EventAttributeType.OnInitRoom, new OnInitRoomParam(1, MyInfo.Instance, 10, skills) { SummonerCurrentMp = mp });
             foreach (var team in new[] { TeamType.Black, TeamType.White })

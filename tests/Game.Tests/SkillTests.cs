@@ -49,8 +49,8 @@ namespace Game.Tests
             var arena = Arena(BlackSummoner, WhiteSummoner);
             arena.TeamBlack.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
             arena.TeamBlack.Monsters.Add(Monster(BlackPartner, 103, TeamType.Black, 2, -2, 100));
-            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 1002, Level = 1 });
-            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 1003, Level = 1 });
+            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 10002, Level = 1 });
+            arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 10003, Level = 1 });
             arena.TeamWhite.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
 
             Deliver(new TeamInfo { Team = TeamType.Black });
@@ -100,7 +100,7 @@ namespace Game.Tests
             Assert.False(Actor(BlackMonster).IsStrongNormalHit);
 
             int endFrame = FrameController.Instance.FrameCount + 30;
-            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackMonster, SkillId = 1002, TargetSerial = BlackMonster, SkillSerial = 5 };
+            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackMonster, SkillId = 10002, TargetSerial = BlackMonster, SkillSerial = 5 };
             result.Results.Add(Result(0, BlackMonster, SkillResultParameterType.Buff, "1"));
             result.Results.Add(Result(endFrame, BlackMonster, SkillResultParameterType.EndFrame, "0"));
             Deliver(result);
@@ -112,7 +112,7 @@ namespace Game.Tests
             Assert.False(Actor(WhiteMonster).IsStrongNormalHit);
             var spent = Assert.Single(_events.Mp, p => p.Reason == ChangeMpReason.ActiveSkill);
             Assert.Equal(3 - 2, spent.Mp);
-            Assert.Contains(_events.CoolTimes, p => p.SkillId == 1002 && p.CoolTime == 2);
+            Assert.Contains(_events.CoolTimes, p => p.SkillId == 10002 && p.CoolTime == 2);
 
             RunUntilFrame(endFrame - 1);
             Assert.True(skill.IsDoing);
@@ -167,7 +167,7 @@ namespace Game.Tests
         public void ProjectileDealsItsDamageOnlyOnReachingItsTarget()
         {
             Start();
-            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackSummoner, SkillId = 1003, TargetSerial = WhiteMonster, SkillSerial = 6 };
+            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackSummoner, SkillId = 10003, TargetSerial = WhiteMonster, SkillSerial = 6 };
             result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Attack, "0"));
             result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Damage, "40"));
             Deliver(result);

@@ -11,6 +11,7 @@ using Common.Types;
 using Events;
 using Net.WWW;
 using Net.WWW.Model;
+using UI2.Common;
 using UI2.Lobby;
 using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
@@ -268,6 +269,9 @@ namespace Game.Tests
 
             [Event(EventAttributeType.OnRefreshBattery)]
             private void OnRefreshBattery(EventParamType p) { Add(EventAttributeType.OnRefreshBattery, p); }
+
+            [Event(EventAttributeType.OnMonsterLevelUp)]
+            private void OnMonsterLevelUp(EventParamType p) { Add(EventAttributeType.OnMonsterLevelUp, p); }
         }
 
         /// <summary>
@@ -690,6 +694,152 @@ namespace Game.Tests
             sortButton.onClick.Invoke();
             Assert.Equal(new[] { 102, 101, 103 }, shown());
             Assert.Equal((int)SortType.Arena, PlayerPrefs.GetInt("DeckSotType"));
+        }
+
+        /// <summary>
+        /// The player's cards as the server now holds them, after a new lobby entry, in the deck
+        /// model and the top bar's model.
+        /// </summary>
+        private void EnterLobbyAgain(Recorder recorder)
+        {
+            var logins = recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo);
+            _handler.EnterLobby();
+            RunFramesUntil(() => recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Count > logins.Count);
+            var login = recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Last();
+            DeckModel.Instance.OnSetData(login);
+            LobbyModel.Instance.NumericPlayerInfo = login.LoginInfo.PlayerInfo.NumericPlayerInfo;
+        }
+
+        private static T Popup<T>(string path, int depth = 1) where T : Component
+        {
+            var prefab = Prefab(path);
+            var popup = Screen<T>(prefab, depth);
+            prefab.SetActive(true);
+            return popup;
+        }
+
+        /// <summary>
+        /// The card count and reward texts sit in panels of their own, which the tooltip hides
+        /// with them.
+        /// </summary>
+        private static void PanelTexts(Component tooltip)
+        {
+            foreach (var name in new[] { "_cardCountField", "_upgradeRewardTextField" })
+            {
+                Field<Text>(tooltip, name).transform.SetParent(Child(tooltip.gameObject, name + "Panel").transform);
+            }
+        }
+
+        private static string[] Rows(Component container)
+        {
+            return container.GetComponentsInChildren<TooltipElement>().Select(e => Field(e, "_titleField") + " " + Field(e, "_valueField")).ToArray();
+        }
+
+        [Fact]
+        public void SkillTooltipShowsTheSkillsStatsAndItsUpgradeReachesTheServer()
+        {
+            var recorder = EnterLobby();
+            OnServer(p =>
+            {
+                p.Numeric.Gold = 100;
+                p.Monsters[10002] = new MonsterCapsuleModel { Id = 10002, Level = 1, Count = 2 };
+            });
+            EnterLobbyAgain(recorder);
+            var template = Popup<SkillTooltip>("ui2/common/SkillTooltip", 2);
+            PanelTexts(template);
+            Screen<UpgradeButton>(Field<Button>(template, "_upgradeButton").gameObject, 0)._costField = Field<Text>(template, "_upgradeCostField");
+
+            var tooltip = SkillTooltip.Instance;
+            tooltip.OnShow(10002);
+            Assert.Equal(new LocaleType("Skill.10002.CastType").GetValue(), Field(tooltip, "_targetField"));
+            Assert.Contains(new LocaleType("Tooltip.NormalAttackDamageRate").GetValue() + " 10%", Rows(Field<GameObject>(tooltip, "_commonInfoContainer").transform));
+
+            Field<Button>(tooltip, "_upgradeButton").onClick.Invoke();
+            RunFramesUntil(() => recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp).Count > 0);
+            Assert.Equal(2, ServerPlayer.Monsters[10002].Level);
+        }
+
+        [Fact]
+        public void SummonerTooltipShowsTheShieldOfTheSummonersSkill()
+        {
+            var recorder = EnterLobby();
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var summonerTooltip = Popup<SummonerTooltip>("ui2/common/SummonerTooltip", 3);
+            var skillTooltip = Field<SkillTooltip>(summonerTooltip, "_skillTooltip");
+            PanelTexts(skillTooltip);
+
+            summonerTooltip.OnShow(1);
+
+            var rows = Rows(Field<GameObject>(skillTooltip, "_commonInfoContainer").transform);
+            Assert.Contains(new LocaleType("Tooltip.Shield").GetValue() + " 20", rows);
+            Assert.Contains(new LocaleType("Tooltip.ShieldAliveTurn").GetValue() + " 2", rows);
+        }
+
+        private static void AddManaText(Element element)
+        {
+            Child(Field<GameObject>(element, "_mana"), "ManaText").AddComponent<Text>();
+        }
+
+        /// <summary>
+        /// The deck screen as the lobby scene holds it: the card list, the battle deck with a slot
+        /// card for each deck slot and its deck index button template, and their manager.
+        /// </summary>
+        private static DeckManager DeckScreen()
+        {
+            var deck = new GameObject("Deck");
+            deck.SetActive(false);
+            var view = Screen<DeckView>(deck, 3);
+            var list = Field<ElementContainerList>(view, "_elementContainerList");
+            foreach (var template in new[] { "_skillElement", "_monsterElement", "_summonerElement" })
+            {
+                AddManaText(Field<Element>(list, template));
+            }
+            var battleDeck = Field<BattleDeck>(view, "_battleDeck");
+            var slots = new List<Element>();
+            for (int i = 0; i < LobbyServer.Player.DeckSlots; i++)
+            {
+                slots.Add(Screen<Element>(Child(battleDeck.gameObject, "Slot" + i), 1));
+                AddManaText(slots[i]);
+            }
+            SetField(battleDeck, "_lists", slots);
+            var indexButton = Field<UIButton>(battleDeck, "_indexButton").gameObject;
+            Child(indexButton, "Text").AddComponent<Text>();
+            Child(indexButton, "Select");
+            var manager = deck.AddComponent<DeckManager>();
+            deck.SetActive(true);
+            manager.Init();
+            return manager;
+        }
+
+        [Fact]
+        public void MonsterLevelUpShowsTheRaisedComboDamageAndTheDeckKeepsTheNewLevel()
+        {
+            var recorder = EnterLobby();
+            OnServer(p =>
+            {
+                p.Monsters[101] = new MonsterCapsuleModel { Id = 101, Level = 1, Count = 2 };
+                LobbyServer.Player.SetDeckSlots(p.GetDeck(1), Enumerable.Range(1, LobbyServer.Player.DeckSlots).ToDictionary(i => i, i => i == 1 ? 1 : 101 + i % 3));
+            });
+            EnterLobbyAgain(recorder);
+            var manager = DeckScreen();
+            var levelUp = Popup<MonsterLevelUp>("ui2/deck/MonsterLevelUp");
+            SetField(Screen<LevelUpMotion>(levelUp.gameObject, 0), "_basicInfo", new BasicInfo
+            {
+                Parent = levelUp.gameObject,
+                PrograssBar = Field<Image>(levelUp, "_levelProgressBar"),
+                CountField = Child(levelUp.gameObject, "Count").AddComponent<Text>(),
+                LevelField = Field<Text>(levelUp, "_levelField"),
+                Effect = Child(levelUp.gameObject, "Effect"),
+                MaxIcon = Child(levelUp.gameObject, "MaxIcon"),
+            });
+
+            manager.LevelUpMonster(101);
+            RunFramesUntil(() => recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp).Count > 0);
+
+            Assert.Equal(2, DeckModel.Instance.GetMonster(101).Level);
+            var combo = Field<LevelUpElementContainer>(MonsterLevelUp.Instance, "_comboAction").Container.GetComponentInChildren<LevelUpStateElement>(true);
+            Assert.Equal(new LocaleType("Tooltip.DamageForActor").GetValue(), Field(combo, "_titleField"));
+            Assert.Equal("20", Field(combo, "_valueField"));
         }
     }
 }

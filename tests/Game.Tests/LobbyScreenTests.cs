@@ -17,6 +17,7 @@ using UI2.Lobby.Battle;
 using UI2.Lobby.Common;
 using UI2.Lobby.Deck;
 using UI2.Lobby.Deck.View;
+using UI2.Mission;
 using UnityEngine;
 using UnityEngine.Audio;
 using PointerEventData = UnityEngine.EventSystems.PointerEventData;
@@ -840,6 +841,19 @@ namespace Game.Tests
             var combo = Field<LevelUpElementContainer>(MonsterLevelUp.Instance, "_comboAction").Container.GetComponentInChildren<LevelUpStateElement>(true);
             Assert.Equal(new LocaleType("Tooltip.DamageForActor").GetValue(), Field(combo, "_titleField"));
             Assert.Equal("20", Field(combo, "_valueField"));
+        }
+
+        [Fact]
+        public void MissionPopupListsTheTrialMissions()
+        {
+            EnterLobby();
+            var template = Popup<MissionPopup>("ui2/mission/MissionPopup");
+            Child(Field<Button>(template, "_element").gameObject, "Text").AddComponent<Text>();
+
+            MissionPopup.Instance.OnShow();
+
+            var titles = Field<GridLayoutGroup>(MissionPopup.Instance, "_grid").GetComponentsInChildren<Text>().Select(t => t.text);
+            Assert.Equal(new[] { "Mission.101.Title", "Mission.102.Title" }.Select(k => new LocaleType(k).GetValue()), titles);
         }
     }
 }

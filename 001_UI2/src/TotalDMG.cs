@@ -63,6 +63,7 @@ public class TotalDMG : MonoBehaviour
         }
 
         _damageHitMotion.HitMotion(delta);
+        _shotGradeInfo.OnShow(_delta);
     }
 
     public void OnHaveDoneAllDamage()

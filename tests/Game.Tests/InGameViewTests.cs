@@ -184,6 +184,31 @@ namespace Game.Tests
             Assert.False(Field<Image>(Field<StateMessage>(_view, "_stateMessage"), "_rangeMode").gameObject.activeSelf);
         }
 
+        /// <summary>
+        /// The popup's grades as its inspector holds them: a tenth to a half of the enemy's HP, and
+        /// a half or more.
+        /// </summary>
+        [Fact]
+        public void DamageTotalOfMyTurnShowsTheGradeOfItsShareOfTheEnemyHp()
+        {
+            StartMatch(4);
+            var grade = Field<TotalDMG>(_view, "_totalDMG").GetComponent<ShotGradeInfo>();
+            Field<List<ShotGrade>>(grade, "_shotGrades").AddRange(new[]
+            {
+                new ShotGrade { ImagePath = new GameObject("Good"), Rate = new Vector2(0.1f, 0.5f) },
+                new ShotGrade { ImagePath = new GameObject("Great"), Rate = new Vector2(0.5f, 1.1f) },
+            });
+            var shown = Field<GameObject>(grade, "_container").transform;
+            Send(EventAttributeType.OnChangeTurn, new OnChangeTurnParam { Team = TeamType.Black });
+
+            Send(EventAttributeType.OnChangeEnemySummonerHp, new OnChangeSummonerHpParam { Current = 70, Max = 100, Reason = ChangeHpReason.NormalHit });
+            Assert.Equal("Good(Clone)", shown.GetChild(0).name);
+
+            Send(EventAttributeType.OnChangeActorHp, new OnChangeActorHpParam { Serial = EnemyMonsterSerial, Current = 50, DeltaHp = -150, Max = 200 });
+            EngineLoop.RunFrame();
+            Assert.Equal("Great(Clone)", Assert.Single(shown.GetComponentsInChildren<Transform>(), t => t != shown).name);
+        }
+
         private void StartMatch(int mp)
         {
             Send(EventAttributeType.OnArenaMatchResult, new OnArenaMatchResultParam

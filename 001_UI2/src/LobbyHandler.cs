@@ -227,6 +227,7 @@ public class LobbyHandler : MonoBehaviour
 		{
 			Debug.Log($"SingleServer Address : {server.ServerUrl}");
 			serverSelector.SetMonoGameServerUrl(server.ServerUrl);
+			serverSelector.SetGameServerUrl(server.ServerUrl);
 		}
 		WebClient.Instance.Request("/player/{0}/info", MessageData.Data(), MyInfo.Instance.Pid);
 	}

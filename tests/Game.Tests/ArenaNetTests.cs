@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -196,23 +195,6 @@ namespace Game.Tests
                 EngineLoop.RunFrame();
                 Thread.Sleep(10);
             }
-        }
-
-        /// <summary>
-        /// Runs stubs/GameServer, built beside this test project, and waits for it to listen.
-        /// </summary>
-        private static Process StartGameServer(int port)
-        {
-            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
-            string root = output.Parent.Parent.Parent.Parent.Parent.FullName;
-            string server = Path.Combine(root, "stubs", "GameServer", "bin", output.Parent.Name, output.Name, "GameServer.dll");
-            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {port}")
-            {
-                RedirectStandardOutput = true,
-                UseShellExecute = false,
-            });
-            process.StandardOutput.ReadLine();
-            return process;
         }
     }
 }

@@ -68,12 +68,7 @@ namespace Game.Tests
         /// </summary>
         private static void BuildScene()
         {
-            var walls = new GameObject("Walls");
-            new GameObject("Top").transform.SetParent(walls.transform);
-            new GameObject("Bottom").transform.SetParent(walls.transform);
-            walls.transform.Find("Top").position = new Vector3(0, 0, 10);
-            walls.transform.Find("Bottom").position = new Vector3(0, 0, -10);
-            new GameObject("SnappingDebugger").AddComponent<Debugger.SnappingDebugger>();
+            BuildStage();
 
             var manager = new GameObject("GameManager");
             manager.SetActive(false);
@@ -85,6 +80,19 @@ namespace Game.Tests
             typeof(GameManager).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(gameManager, true);
             manager.SetActive(true);
+        }
+
+        /// <summary>
+        /// The stage's own objects, which the arena scene holds, and the bundles' actor prefabs.
+        /// </summary>
+        internal static void BuildStage()
+        {
+            var walls = new GameObject("Walls");
+            new GameObject("Top").transform.SetParent(walls.transform);
+            new GameObject("Bottom").transform.SetParent(walls.transform);
+            walls.transform.Find("Top").position = new Vector3(0, 0, 10);
+            walls.transform.Find("Bottom").position = new Vector3(0, 0, -10);
+            new GameObject("SnappingDebugger").AddComponent<Debugger.SnappingDebugger>();
 
             Register<Actor>("prefab/Actor");
             Register<Minion>("prefab/Minion");

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -9,8 +10,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// For tests that talk to a stand-in server over the loopback: a port nothing listens on, and
-    /// frames run in real time until the replies have been handled.
+    /// For tests that talk to a stand-in server over the loopback: a port nothing listens on, the
+    /// game server stand-in's process, and frames run in real time until the replies have been
+    /// handled.
     /// </summary>
     internal static class LiveLoop
     {
@@ -21,6 +23,23 @@ namespace Game.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
+        }
+
+        /// <summary>
+        /// Runs stubs/GameServer, built beside this test project, and waits for it to listen.
+        /// </summary>
+        public static Process StartGameServer(int port)
+        {
+            var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            string root = output.Parent.Parent.Parent.Parent.Parent.FullName;
+            string server = Path.Combine(root, "stubs", "GameServer", "bin", output.Parent.Name, output.Name, "GameServer.dll");
+            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {port}")
+            {
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            process.StandardOutput.ReadLine();
+            return process;
         }
 
         public static void RunFramesUntil(Func<bool> done)

@@ -274,7 +274,7 @@ namespace Game.Tests
         /// A screen object as its prefab holds it: each serialized component or object field gets
         /// a child of the field's name holding it, wired the same way a level down.
         /// </summary>
-        private static T Screen<T>(GameObject go, int depth = 1) where T : Component
+        internal static T Screen<T>(GameObject go, int depth = 1) where T : Component
         {
             var screen = go.AddComponent<T>();
             Wire(screen, depth);
@@ -310,7 +310,7 @@ namespace Game.Tests
             }
         }
 
-        private static GameObject Child(GameObject parent, string name)
+        internal static GameObject Child(GameObject parent, string name)
         {
             var child = new GameObject(name);
             child.AddComponent<RectTransform>();

@@ -338,7 +338,7 @@ namespace Game.Tests
             events.SendMessage(EventAttributeType.OnChangeNumericPlayerInfo, new OnChangeNumericPlayerInfoParam(new Net.WWW.Model.NumericPlayerInfoModel { Gold = 25000, Level = 4 }));
             myInfo.MatchType = ArenaMatchType.Ai;
             events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(1, TeamType.White));
-            myInfo.MatchType = ArenaMatchType.INDIVIDUAL;
+            myInfo.MatchType = ArenaMatchType.Normal;
             events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(2, myInfo.Team));
             events.SendMessage(EventAttributeType.OnDead, new OnDeadParam(3, TeamType.White));
             myInfo.MatchType = ArenaMatchType.GuildBattle;

@@ -3,7 +3,8 @@ using System;
 namespace Common.Types
 {
 	/// <summary>
-	/// One bit a match type; TEAM and ElixirMatch are the groups tested with &amp;.
+	/// One bit a match type; a lobby entry takes the value of the request it opens the arena
+	/// with; TEAM and ElixirMatch are the groups tested with &amp;.
 	/// </summary>
 	[Flags]
 	public enum ArenaMatchType
@@ -11,21 +12,21 @@ namespace Common.Types
 		None = 0,
 		Invalid = 1 << 0,
 		Tutorial = 1 << 1,
-		Ai = 1 << 2,
+		Ai = Mission,
 		Practice = 1 << 3,
-		SingleMatch = 1 << 4,
-		SinglePlay = 1 << 5,
-		SingleArena = 1 << 6,
+		SingleMatch = StorySingle,
+		SinglePlay = Mission,
+		SingleArena = Mission,
 		StorySingle = 1 << 7,
 		Mission = 1 << 8,
 		Mission2 = 1 << 9,
-		AIMatch = 1 << 10,
+		AIMatch = Mission,
 		Study = 1 << 11,
 		Event = 1 << 12,
 		Arena = 1 << 13,
 		Reservation = 1 << 14,
-		Normal = 1 << 15,
-		INDIVIDUAL = 1 << 16,
+		Normal = Reservation,
+		INDIVIDUAL = Normal,
 		Guild = 1 << 17,
 		GuildBattle = 1 << 18,
 		BasketBall = 1 << 19,

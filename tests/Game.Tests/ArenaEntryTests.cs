@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using Common.Locale;
+using Common.StaticInfo;
+using Common.Types;
+using Common.Utility;
+using Dratavex.Network.Protocol;
+using DynamicInfo;
+using Google.Protobuf;
+using Net;
+using Newtonsoft.Json.Linq;
+using Notification;
+using UI2.InGame.View;
+using UI2.Lobby.Battle;
+using UI2.Lobby.Battle.View;
+using UI2.Lobby.Common;
+using UI2.Lobby.Deck;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Game.Tests.LiveLoop;
+using static Game.Tests.LobbyScreenTests;
+using static Game.Tests.PrivateFields;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The lobby's entries to the arena, from the start that Host makes against the stand-in lobby
+    /// and game servers. The lobby hands out a relay in front of the game server, which keeps every
+    /// message that passes either way.
+    /// </summary>
+    public class ArenaEntryTests : IDisposable
+    {
+        private readonly Process _gameServer;
+        private readonly Relay _relay;
+        private readonly LobbyServer.LobbyServer _lobby;
+        private Action _lobbySceneLoaded;
+
+        public ArenaEntryTests()
+        {
+            EngineLoop.Reset();
+            int gameServerPort = FreePort();
+            _gameServer = StartGameServer(gameServerPort);
+            _relay = new Relay(gameServerPort);
+            _lobby = new LobbyServer.LobbyServer(FreePort(), "127.0.0.1:" + _relay.Port);
+            _lobby.Start();
+            SceneManager.sceneLoaded += BuildScene;
+
+            var startSound = new GameObject("StartButton");
+            startSound.SetActive(false);
+            startSound.AddComponent<Effect.AudioController>();
+            Resources.Register("sound/StartButton", startSound);
+        }
+
+        public void Dispose()
+        {
+            _lobby.Stop();
+            _relay.Dispose();
+            _gameServer.Kill();
+            _gameServer.Dispose();
+            FileUtil.BundleService = null;
+            Notifier.LocalTimezone = -99;
+            typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// What the scenes hold: the lobby its match controller, the arena its stage.
+        /// </summary>
+        private void BuildScene(Scene scene, LoadSceneMode mode)
+        {
+            if (scene.name == "Lobby")
+            {
+                new GameObject("MatchController").AddComponent<MatchController>();
+                _lobbySceneLoaded?.Invoke();
+            }
+            else
+            {
+                ArenaTestBase.BuildStage();
+            }
+        }
+
+        private void EnterLobby()
+        {
+            Host.TitleScene.Load(_lobby.BaseUrl);
+            RunFramesUntil(() => MyInfo.Instance.Playerinfo != null && MyInfo.Instance.CheckReconnect == MyInfo.ReconnectStateInfo.None);
+        }
+
+        /// <summary>
+        /// Runs frames until the client has sent the game server the request of type T, and
+        /// returns it once the client holds the room the server answered with.
+        /// </summary>
+        private T ArenaOpensWith<T>() where T : IMessage
+        {
+            RunFramesUntil(() => _relay.ToServer.OfType<T>().Any());
+            RunFramesUntil(() => _relay.ToClient.OfType<ArenaInfo>().Any() && UnityEngine.Object.FindObjectOfType<ArenaEntity>()?.RoomId != 0);
+
+            Assert.Equal(MyInfo.Instance.Pid, _relay.ToServer.OfType<WhoAmI>().Single().Pid);
+            Assert.Equal(MyInfo.Instance.Pid, _relay.ToClient.OfType<AuthResponse>().Single().Pid);
+            Assert.Single(_relay.ToServer, m => m is StartSingleArena || m is SingleMatch || m is ReservedMatch);
+            Assert.Equal(_relay.ToClient.OfType<ArenaInfo>().Single().RoomId, UnityEngine.Object.FindObjectOfType<ArenaEntity>().RoomId);
+            return _relay.ToServer.OfType<T>().Single();
+        }
+
+        [Fact]
+        public void PvpMatchOfTwoLoggedInDevicesOpensTheReservedMatchOfTheirToken()
+        {
+            var matching = new GameObject("Matching");
+            matching.SetActive(false);
+            SetField(matching.AddComponent<Matching>(), "_cancelButton", Child(matching, "Cancel").AddComponent<Button>());
+            Resources.Register("ui2/in_game/Matching", matching);
+            EnterLobby();
+            var other = Post("/login", new JObject { ["deviceId"] = "other-device" });
+            string otherApi = "/player/" + other["oidAccount"] + "/match/";
+            var otherSession = other["sessionKey"]["Key"];
+            Post(otherApi + "enqueuePlayer", new JObject { ["sessionKey"] = otherSession, ["KindMatch"] = Utility.MatchTypeConverter.ToString(ArenaMatchType.Elixir4) });
+
+            new GameObject("MatchManager").AddComponent<MatchManager>().OnEnterMatch(ArenaMatchType.Elixir4);
+            var request = ArenaOpensWith<ReservedMatch>();
+
+            var otherMatch = Post(otherApi + "makeMatchOrGet", new JObject { ["sessionKey"] = otherSession })["detail"];
+            Assert.Equal((string)otherMatch["token"], request.ArenaToken);
+            Assert.Equal(new[] { (long)other["oidAccount"], MyInfo.Instance.Pid }.OrderBy(p => p), new[] { request.OidAccount1, request.OidAccount2 }.OrderBy(p => p));
+        }
+
+        [Fact]
+        public void TrainingRoomOpensItsMissionAsASingleArena()
+        {
+            EnterLobby();
+
+            new GameObject("DeckManager").AddComponent<DeckManager>().OnEnterTrainingRoom();
+
+            Assert.Equal(99, ArenaOpensWith<StartSingleArena>().MissionId);
+        }
+
+        [Fact]
+        public void AiMatchRowOpensItsMissionAsASingleArena()
+        {
+            EnterLobby();
+            var row = new GameObject("AIMatchElement");
+            row.SetActive(false);
+            var element = Screen<AIMatchElement>(row);
+            row.SetActive(true);
+            element.OnSetData(2001, false, 0, false, 0, 0);
+
+            Field<UIButton>(element, "_button").onClick.Invoke();
+
+            Assert.Equal(2001, ArenaOpensWith<StartSingleArena>().MissionId);
+        }
+
+        /// <summary>
+        /// A new player's lobby, whose tutorial overlay sends them to the first tutorial arena.
+        /// </summary>
+        [Fact]
+        public void FirstTutorialOpensMissionOneAsASingleArena()
+        {
+            _lobbySceneLoaded = () =>
+            {
+                var overlay = new GameObject("LobbyTutorialMessage");
+                overlay.SetActive(false);
+                var tutorial = Screen<LobbyTutorialMessage>(overlay);
+                Field<BottomMenu>(tutorial, "_bottomMenu").Buttons = new Button[0];
+                Field<Button>(tutorial, "_startButton").gameObject.AddComponent<Image>();
+                overlay.SetActive(true);
+            };
+            EnterLobby();
+
+            Assert.Equal(1, ArenaOpensWith<StartSingleArena>().MissionId);
+        }
+
+        /// <summary>
+        /// A request of the second device, which logs in and queues on its own.
+        /// </summary>
+        private JObject Post(string path, JObject body)
+        {
+            using (var http = new HttpClient())
+            {
+                var response = http.Send(new HttpRequestMessage(HttpMethod.Post, _lobby.BaseUrl + path) { Content = new StringContent(body.ToString(), Encoding.UTF8, "application/json") });
+                return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+            }
+        }
+
+        /// <summary>
+        /// Passes each connection on to the game server message by message, keeping the messages.
+        /// </summary>
+        private sealed class Relay : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+
+            public readonly ConcurrentQueue<IMessage> ToServer = new ConcurrentQueue<IMessage>();
+            public readonly ConcurrentQueue<IMessage> ToClient = new ConcurrentQueue<IMessage>();
+
+            public Relay(int serverPort)
+            {
+                _listener.Start();
+                Task.Run(async () =>
+                {
+                    while (true)
+                    {
+                        TcpClient client;
+                        try
+                        {
+                            client = await _listener.AcceptTcpClientAsync();
+                        }
+                        catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                        {
+                            return;
+                        }
+                        var server = new TcpClient();
+                        await server.ConnectAsync(IPAddress.Loopback, serverPort);
+                        _ = Pass(client, server, ToServer);
+                        _ = Pass(server, client, ToClient);
+                    }
+                });
+            }
+
+            public int Port
+            {
+                get { return ((IPEndPoint)_listener.LocalEndpoint).Port; }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
+
+            private static async Task Pass(TcpClient from, TcpClient to, ConcurrentQueue<IMessage> kept)
+            {
+                try
+                {
+                    IMessage message;
+                    while ((message = await MessageFrame.ReadAsync(from.GetStream())) != null)
+                    {
+                        kept.Enqueue(message);
+                        MessageFrame.Write(to.GetStream(), message);
+                    }
+                }
+                catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is InvalidOperationException)
+                {
+                }
+                to.Close();
+            }
+        }
+    }
+}

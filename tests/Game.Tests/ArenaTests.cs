@@ -135,5 +135,23 @@ namespace Game.Tests
             PlayTurn(SkippedTurn(TeamType.Black));
             Assert.False(Actor(BlackMonster).IsStrongNormalHit);
         }
+
+        [Fact]
+        public void DragStartsOnlyFromAPressOnTheMonsterWhoseTurnItIs()
+        {
+            Start();
+            var shooter = Actor(BlackMonster);
+            Vector3 direction, position;
+            float speedRate;
+
+            shooter.Press(new Vector3(3, 0, 1.5f), 0);
+            shooter.Drag(new Vector3(3, 0, -1.5f), 0);
+            Assert.False(shooter.Release(new Vector3(3, 0, -1.5f), out direction, out speedRate, out position));
+
+            shooter.Press(shooter.transform.position, BlackMonster);
+            shooter.Drag(new Vector3(0, 0, -6), BlackMonster);
+            Assert.True(shooter.Release(new Vector3(0, 0, -6), out direction, out speedRate, out position));
+            Assert.Equal(Vector3.forward, direction);
+        }
     }
 }

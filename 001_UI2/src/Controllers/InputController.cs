@@ -1,14 +1,16 @@
 using Arrows;
 using Common.StaticData;
 using Common.StaticInfo;
+using DynamicInfo;
 using Pool;
 using UnityEngine;
 
 namespace Controllers
 {
     /// <summary>
-    /// Aims by pulling back from the monster itself: the shot goes away from the finger, shown by
-    /// the arrow that suits the monster's move, and a pull shorter than the minimum drag cancels.
+    /// Aims by pulling back from the monster itself: our press must land on it (the other team's
+    /// presses come synced without an actor), the shot goes away from the finger, shown by the
+    /// arrow that suits the monster's move, and a pull shorter than the minimum drag cancels.
     /// </summary>
     public class InputController : IInputController
     {
@@ -59,7 +61,7 @@ namespace Controllers
 
         public void Press(Vector3 worldPos, Actor pressedActor)
         {
-            _pressed = _enabled;
+            _pressed = _enabled && (pressedActor == _actor || !MyInfo.Instance.IsMyTeam(_actor));
         }
 
         public bool Drag(Vector3 worldPos, Actor pressedActor)

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using Cameras;
+using Common.StaticInfo;
 using Dratavex.Network.Protocol;
+using Pool.Info;
 using UnityEngine;
 using Xunit;
 using TeamType = Dratavex.Network.Protocol.TeamType;
@@ -152,6 +155,30 @@ namespace Game.Tests
             shooter.Drag(new Vector3(0, 0, -6), BlackMonster);
             Assert.True(shooter.Release(new Vector3(0, 0, -6), out direction, out speedRate, out position));
             Assert.Equal(Vector3.forward, direction);
+        }
+
+        /// <summary>
+        /// The shared curves asset holds the faint zoom: in to the close-up by half a second, back
+        /// home by one. The faint comes once the arena's opening zoom has run.
+        /// </summary>
+        [Fact]
+        public void FaintZoomClosesOnTheSummonerAndIsBackHomeWhenItsCurveEnds()
+        {
+            var curves = new AnimationCurves();
+            var zoomId = StaticInfoManager.Instance.DirectingInfo.CameraZoom.SummonerFaint;
+            curves.CameraZooms.Add(new CameraZoom { Id = zoomId, Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.5f, 1), new Keyframe(1, 0)) });
+            Resources.Register("static_data/common/ScriptableObject/AnimationCurves", curves);
+            Start();
+            RunFrames(60);
+            var rig = CameraManager.Instance.Director.transform;
+            var home = rig.position;
+
+            Actor(WhiteSummoner).SummonerFaintController.SetFaintTurn(2);
+            RunFrames(31);
+            Assert.InRange(Vector3.Distance(Actor(WhiteSummoner).transform.position + Vector3.up * CameraManager.Instance.Director.ZoomDistance, rig.position), 0f, 0.5f);
+
+            RunFrames(31);
+            Assert.Equal(home, rig.position);
         }
     }
 }

@@ -10,8 +10,9 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// For tests that talk to a stand-in server over the loopback: a port nothing listens on, and
-    /// frames run in real time until the replies have been handled.
+    /// For tests that talk to a stand-in server over the loopback: a port nothing listens on, the
+    /// game server stand-in's process, and frames run in real time until the replies have been
+    /// handled.
     /// </summary>
     internal static class LiveLoop
     {

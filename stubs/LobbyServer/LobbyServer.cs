@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Common.StaticData.Mission;
 using Common.StaticData.Shop;
 using Common.StaticInfo;
 using Common.Types;
@@ -35,6 +36,7 @@ namespace LobbyServer
         private readonly Dictionary<long, Player> _players = new Dictionary<long, Player>();
         private readonly Dictionary<string, PlayerApi> _playerApis;
         private readonly HashSet<string> _receipts = new HashSet<string>();
+        private readonly Random _random = new Random();
         private long _lastPid;
 
         public LobbyServer(int port, string gameServerAddress)
@@ -56,7 +58,7 @@ namespace LobbyServer
                 { RestfulAPI.Lobby.MakeCube, MakeCube },
                 { RestfulAPI.Lobby.RefreshBattery, (p, b, a) => RefreshBattery(p) },
                 { RestfulAPI.Lobby.MonsterLevelUp, LevelUp },
-                { RestfulAPI.Lobby.SummonerSkillLevelUp, LevelUp },
+                { RestfulAPI.Lobby.SummonerSkillLevelUp, LevelUpSummonerSkill },
                 { RestfulAPI.Lobby.CompleteMission, CompleteMission },
                 { RestfulAPI.Lobby.RewardCompletedMission, RewardCompletedMission },
                 { RestfulAPI.Lobby.RefreshPeriodicMission, (p, b, a) => p.GetPeriodicMission(int.Parse(a[1])) },
@@ -337,44 +339,75 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// Opens the oldest cube. The stand-in holds no cube tables, so a cube gives no monsters.
+        /// Opens the oldest cube: its cards are drawn as the orb row of its grade and level says,
+        /// and join the player's cards; a card new to the player comes at level 1.
         /// </summary>
         private DefaultResponseModel OpenCube(Player p, JObject body, string[] args)
         {
             if (p.Cubes.Count == 0) return Error<OpenCubeResultModel>(LobbyErrors.InternalError, "no cube to open");
 
             var cube = p.Cubes[0];
+            var orb = StaticInfoManager.Instance.OrbInfos.GetList().First(o => o.Arena == cube.Level && o.ConsumeGrade == cube.Grade);
             p.Cubes.RemoveAt(0);
+            var rewards = new List<MonsterCapsuleModel>();
+            foreach (var card in Cards.Draw(orb, _random).GroupBy(id => id))
+            {
+                MonsterCapsuleModel owned;
+                if (!p.Monsters.TryGetValue(card.Key, out owned))
+                {
+                    owned = p.Monsters[card.Key] = new MonsterCapsuleModel { Id = card.Key, Level = 1 };
+                }
+                owned.Count += card.Count();
+                rewards.Add(new MonsterCapsuleModel { Id = card.Key, Level = owned.Level, Count = card.Count() });
+            }
             return new OpenCubeResultModel
             {
                 Type = CubeType.Random,
                 Grade = cube.Grade,
                 Level = cube.Level,
-                RewardList = new List<MonsterCapsuleModel>(),
+                RewardList = rewards,
             };
         }
 
         /// <summary>
-        /// Making a cube of level n takes an empty cube and n batteries; with isUseJewel the
-        /// missing batteries are paid one jewel each.
+        /// Making a cube at a level of the making table takes an empty cube, a battery and the
+        /// level's gold and elixir; its grade is drawn by the level's chances, and it holds the
+        /// cards of the player's orb level. With isUseJewel what is missing is paid in jewels as
+        /// the craft screen counts them.
         /// </summary>
         private DefaultResponseModel MakeCube(Player p, JObject body, string[] args)
         {
             var level = (int)body["amountLevel"];
             var useJewel = (bool)body["isUseJewel"];
-            p.RefillBattery(DateTime.UtcNow);
+            var now = DateTime.UtcNow;
+            p.RefillBattery(now);
 
-            var missing = Math.Max(0, level - p.Battery.count);
-            if (level < 1 || p.EmptyCube.count <= 0) return Error<MakeCubeResultModel>(LobbyErrors.InternalError, "cannot make cube");
-            if (missing > 0 && (!useJewel || p.Numeric.Jewel < missing)) return Error<MakeCubeResultModel>(LobbyErrors.NotEnoughBattery, "not enough battery");
+            var rows = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Where(x => x.Level == level).ToList();
+            if (rows.Count == 0) return Error<MakeCubeResultModel>(LobbyErrors.InternalError, "no such cube level");
 
-            p.Numeric.Jewel -= missing;
-            p.Battery.count -= level - missing;
-            p.EmptyCube.count--;
-            var grade = (ConsumeGrade)Math.Min(level, (int)ConsumeGrade.Diamond);
-            p.Cubes.Add(new CubeModel { Grade = grade, Level = level });
+            var numerics = StaticInfoManager.Instance.GameLogicInfo.Numerics;
+            int missingGold = Math.Max(0, rows[0].Gold - p.Numeric.Gold), missingElixir = Math.Max(0, rows[0].Elixir - p.Numeric.Elixir);
+            var jewel = (p.EmptyCube.count > 0 ? 0 : numerics.EmptyCubeJewelCost) + (p.Battery.count > 0 ? 0 : BatteryJewelCost(p, now))
+                + Jewels(missingGold, numerics.GoldJewelExchange) + Jewels(missingElixir, numerics.ElixirJewelExchange);
+            if (jewel > 0 && !useJewel)
+            {
+                var error = missingGold > 0 ? LobbyErrors.NotEnoughGold : missingElixir > 0 ? LobbyErrors.NotEnoughElixir
+                    : p.Battery.count == 0 ? LobbyErrors.NotEnoughBattery : LobbyErrors.InternalError;
+                return Error<MakeCubeResultModel>(error, "not enough to make a cube");
+            }
+            if (jewel > p.Numeric.Jewel) return Error<MakeCubeResultModel>(LobbyErrors.InternalError, "not enough jewel");
 
-            var mission = p.GetPeriodicMission((int)PeriodMissionType.MakeCube);
+            p.Numeric.Jewel -= jewel;
+            p.Numeric.Gold -= rows[0].Gold - missingGold;
+            p.Numeric.Elixir -= rows[0].Elixir - missingElixir;
+            p.Battery.count = Math.Max(0, p.Battery.count - 1);
+            p.EmptyCube.count = Math.Max(0, p.EmptyCube.count - 1);
+            var draw = _random.NextDouble() * rows.Sum(r => r.Probability);
+            var grade = rows.First(r => (draw -= r.Probability) < 0 || r == rows.Last()).Grade;
+            p.Cubes.Add(new CubeModel { Grade = grade, Level = StaticInfoManager.Instance.GetMysticOrbLevel(p.ArenaPoint) });
+
+            var type = StaticInfoManager.Instance.PeriodicMissionInfos.GetList().First(m => m.Type == PeriodMissionType.MakeCube);
+            var mission = p.GetPeriodicMission(type.Id);
             mission.completeCount++;
             return new MakeCubeResultModel
             {
@@ -392,8 +425,9 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// A level-up takes one card of the monster (or skill) per current level; with isUseJewel
-        /// the missing cards are paid one jewel each.
+        /// A level-up takes the cards and gold of the level-up table's row for the card's grade and
+        /// level, and gives the row's exp; with isUseJewel the missing gold is paid in jewels at
+        /// the table's rate.
         /// </summary>
         private DefaultResponseModel LevelUp(Player p, JObject body, string[] args)
         {
@@ -401,23 +435,96 @@ namespace LobbyServer
             MonsterCapsuleModel monster;
             if (!p.Monsters.TryGetValue(id, out monster)) return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "monster not owned");
 
-            var missing = Math.Max(0, monster.Level - monster.Count);
-            if (missing > 0 && (!(bool)body["isUseJewel"] || p.Numeric.Jewel < missing))
+            var info = StaticInfoManager.Instance.LevelUpInfo(Cards.Grade(id), monster.Level);
+            if (info == null || monster.Count < info.MonsterCount) return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "not enough cards");
+            if (!Spend(p, ref p.Numeric.Gold, info.Gold, StaticInfoManager.Instance.GameLogicInfo.Numerics.GoldJewelExchange, (bool)body["isUseJewel"]))
             {
-                return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "not enough cards");
+                return Error<MonsterLevelUpResult>(LobbyErrors.NotEnoughGold, "not enough gold");
             }
 
-            p.Numeric.Jewel -= missing;
-            monster.Count -= monster.Level - missing;
+            monster.Count -= info.MonsterCount;
             monster.Level++;
+            p.AddExp(info.Exp);
+            return LevelUpResult(p, id, monster, true);
+        }
+
+        /// <summary>
+        /// A summoner skill takes the elixir of its level's row one deposit (PutElixir) at a time,
+        /// as the skill's count, and rises a level once NeedElixir is in, while it is below the
+        /// player's level; with isUseJewel a missing deposit is paid in jewels at the table's rate.
+        /// </summary>
+        private DefaultResponseModel LevelUpSummonerSkill(Player p, JObject body, string[] args)
+        {
+            var id = int.Parse(args[1]);
+            MonsterCapsuleModel skill;
+            var infos = StaticInfoManager.Instance.SummonerSkillLevelUpInfos;
+            if (!p.Monsters.TryGetValue(id, out skill) || !infos.Exist(skill.Level) || skill.Level >= p.Numeric.Level)
+            {
+                return Error<MonsterLevelUpResult>(LobbyErrors.InternalError, "skill cannot rise");
+            }
+
+            var info = infos[skill.Level];
+            if (!Spend(p, ref p.Numeric.Elixir, info.PutElixir, StaticInfoManager.Instance.GameLogicInfo.Numerics.ElixirJewelExchange, (bool)body["isUseJewel"]))
+            {
+                return Error<MonsterLevelUpResult>(LobbyErrors.NotEnoughElixir, "not enough elixir");
+            }
+
+            skill.Count += info.PutElixir;
+            var isLevelUp = skill.Count >= info.NeedElixir;
+            if (isLevelUp)
+            {
+                skill.Count -= info.NeedElixir;
+                skill.Level++;
+            }
+            return LevelUpResult(p, id, skill, isLevelUp);
+        }
+
+        private static MonsterLevelUpResult LevelUpResult(Player p, int id, MonsterCapsuleModel card, bool isLevelUp)
+        {
             return new MonsterLevelUpResult
             {
                 MonsterId = id,
-                MonsterCount = monster.Count,
-                MonsterLevel = monster.Level,
-                IsLevelUp = true,
+                MonsterCount = card.Count,
+                MonsterLevel = card.Level,
+                IsLevelUp = isLevelUp,
                 NumericPlayerInfo = p.Numeric,
             };
+        }
+
+        /// <summary>
+        /// Takes a cost out of a balance of the player's (gold or elixir); with useJewel what the
+        /// balance lacks is paid in jewels at the exchange rate. False, with nothing taken, when
+        /// the player can't pay.
+        /// </summary>
+        private static bool Spend(Player p, ref int balance, int cost, float rate, bool useJewel)
+        {
+            var missing = Math.Max(0, cost - balance);
+            var jewel = Jewels(missing, rate);
+            if (missing > 0 && (!useJewel || p.Numeric.Jewel < jewel)) return false;
+
+            p.Numeric.Jewel -= jewel;
+            balance -= cost - missing;
+            return true;
+        }
+
+        /// <summary>
+        /// The jewels for a missing amount at an exchange rate, rounded up as the client counts them.
+        /// </summary>
+        private static int Jewels(int missing, float rate)
+        {
+            return (int)Math.Ceiling(missing * rate);
+        }
+
+        /// <summary>
+        /// A missing battery costs the jewels of the cost units left until the next charge, at
+        /// least one unit, as the craft screen counts them.
+        /// </summary>
+        private static int BatteryJewelCost(Player p, DateTime now)
+        {
+            var numerics = StaticInfoManager.Instance.GameLogicInfo.Numerics;
+            var left = (int)(p.Battery.lastReceive.AddSeconds(numerics.BatteryChargeIntervalSecond) - now).TotalSeconds;
+            var units = (int)Math.Ceiling((float)left / Math.Max(1, numerics.BatteryJewelCostUnitSecond));
+            return Math.Max(1, units) * numerics.BatteryJewelCostForUnit;
         }
 
         private DefaultResponseModel CompleteMission(Player p, JObject body, string[] args)
@@ -439,34 +546,55 @@ namespace LobbyServer
             foreach (var id in ids)
             {
                 p.CompletedMissions[id] = true;
-                if (!StaticInfoManager.Instance.MissionRewardInfos.Exist(id)) continue;
-
-                var reward = StaticInfoManager.Instance.MissionRewardInfos[id];
-                p.Numeric.Gold += reward.Gold;
-                p.Numeric.Elixir += reward.Elixir;
-                p.Numeric.Jewel += reward.Jewel;
-                for (int i = 0; i < reward.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = reward.CubeGrade, Level = reward.CubeLevel });
-                if (reward.CubeCount > 0) result.Cubes.Add(new RewardCubeModel { grade = reward.CubeGrade, level = reward.CubeLevel, count = reward.CubeCount });
-                if (reward.EmptyCube != 0) result.EmptyCube = p.EmptyCube.count += reward.EmptyCube;
-                if (reward.Battery != 0) result.Battery = p.Battery.count += reward.Battery;
+                if (StaticInfoManager.Instance.MissionRewardInfos.Exist(id)) Pay(p, StaticInfoManager.Instance.MissionRewardInfos[id], result);
             }
             return result;
         }
 
+        private static void Pay(Player p, MissionRewardInfo reward, RewardMissionModel result)
+        {
+            p.Numeric.Gold += reward.Gold;
+            p.Numeric.Elixir += reward.Elixir;
+            p.Numeric.Jewel += reward.Jewel;
+            for (int i = 0; i < reward.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = reward.CubeGrade, Level = reward.CubeLevel });
+            if (reward.CubeCount > 0) result.Cubes.Add(new RewardCubeModel { grade = reward.CubeGrade, level = reward.CubeLevel, count = reward.CubeCount });
+            if (reward.EmptyCube != 0) result.EmptyCube = p.EmptyCube.count += reward.EmptyCube;
+            if (reward.Battery != 0) result.Battery = p.Battery.count += reward.Battery;
+        }
+
+        /// <summary>
+        /// A periodic mission pays once its count reaches the table's RepeatCount: a match quest
+        /// the complete reward of the player's orb level, a cube quest the mission reward that the
+        /// cube reward table names for that level.
+        /// </summary>
         private DefaultResponseModel RewardPeriodicMission(Player p, JObject body, string[] args)
         {
             var mission = p.GetPeriodicMission(int.Parse(args[1]));
-            if (mission.completeCount <= 0) return Error<RewardMissionModel>(LobbyErrors.InternalError, "nothing to reward");
+            var info = StaticInfoManager.Instance.PeriodicMissionInfos[mission.id];
+            if (mission.completeCount < info.RepeatCount) return Error<RewardMissionModel>(LobbyErrors.InternalError, "nothing to reward");
 
-            mission.completeCount--;
+            mission.completeCount -= info.RepeatCount;
             mission.lastReceive = DateTime.UtcNow;
-            return new RewardMissionModel
+            var result = new RewardMissionModel
             {
                 Ids = new List<int> { mission.id },
                 NumericPlayerInfo = p.Numeric,
                 Elo = p.ArenaPoint,
                 PeriodicMission = mission,
+                Cubes = new List<RewardCubeModel>(),
             };
+            int orbLevel = StaticInfoManager.Instance.GetMysticOrbLevel(p.ArenaPoint);
+            if (info.Type == PeriodMissionType.MakeCube)
+            {
+                Pay(p, StaticInfoManager.Instance.MissionRewardInfos[StaticInfoManager.Instance.MakeCubeRewardInfos[orbLevel].MissionRewardId], result);
+            }
+            else
+            {
+                var reward = StaticInfoManager.Instance.GetCompleteEloMatchRewards(orbLevel);
+                p.Numeric.Gold += reward.Gold;
+                p.Numeric.Elixir += reward.Elixir;
+            }
+            return result;
         }
 
         private static IEnumerable<ProductInfo> Products => StaticInfoManager.Instance.ShopProductInfos.GetList();
@@ -585,13 +713,15 @@ namespace LobbyServer
         }
 
         /// <summary>
-        /// An ad pays the jewels of its reward row while AdsHelper counts a reward due.
+        /// An ad pays the elixir and jewels of its reward row while AdsHelper counts a reward due.
         /// </summary>
         private DefaultResponseModel RewardAds(Player p, JObject body, string[] args)
         {
             if (AdsHelper.CalculateRewardableCount(p.AdsLastReceive) <= 0) return Error<RewardAdsModel>(LobbyErrors.IntervalError, "no ad reward due");
 
-            p.Numeric.Jewel += StaticInfoManager.Instance.AdsRewardInfos[(int)AdsRewardType.AdColony1].Jewel;
+            var reward = StaticInfoManager.Instance.AdsRewardInfos[(int)AdsRewardType.AdColony1];
+            p.Numeric.Elixir += reward.MinElixir;
+            p.Numeric.Jewel += reward.Jewel;
             p.AdsLastReceive = DateTime.UtcNow;
             return new RewardAdsModel { NumericPlayerInfo = p.Numeric, LastReceive = p.AdsLastReceive };
         }
@@ -615,16 +745,27 @@ namespace LobbyServer
             return new LinkSocialResultModel { link = true, playerId = socialId, deviceId = p.DeviceId, level = p.Numeric.Level };
         }
 
+        /// <summary>
+        /// A VIP player gets the gift of the VIP table once a day.
+        /// </summary>
         private DefaultResponseModel ReceiveVipGift(Player p, JObject body, string[] args)
         {
             if (p.Dynamic.vipExpire <= DateTime.UtcNow) return Error<VipGiftModel>(LobbyErrors.InternalError, "not a vip");
             if (!p.DailyReward.IsResetDaily(p.Info.Timezone) && p.DailyReward.paidVip) return Error<VipGiftModel>(LobbyErrors.InternalError, "gift already received");
 
+            var gift = StaticInfoManager.Instance.GetVipInfo().Vip;
+            p.Numeric.Gold += gift.GiftGold;
+            p.Numeric.Elixir += gift.GiftElixir;
+            p.Numeric.Jewel += gift.GiftJewel;
             p.DailyReward.paidVip = true;
             p.DailyReward.dtmUpdatedDaily = DateTime.UtcNow;
             return new VipGiftModel { DailyReward = p.DailyReward, NumericPlayerInfo = p.Numeric };
         }
 
+        /// <summary>
+        /// The deck's cards' levels are keyed by card id, with the level of the summoner's skill,
+        /// which the profile shows for the summoner.
+        /// </summary>
         private DefaultResponseModel PlayerProfile(Player p, JObject body, string[] args)
         {
             Player other;
@@ -643,7 +784,8 @@ namespace LobbyServer
                 {
                     MonsterIds = deck.MonsterIds,
                     SlotData = deck.SlotData,
-                    LevelData = deck.SlotData.ToDictionary(s => s.Key, s => other.Monsters.TryGetValue(s.Value, out var m) ? m.Level : 0),
+                    LevelData = deck.SlotData.Values.Append(StaticInfoManager.Instance.ActorInfos[deck.SummonerId].SummonerSkillId).Distinct()
+                        .ToDictionary(id => id, id => other.Monsters.TryGetValue(id, out var m) ? m.Level : 0),
                 },
             };
         }

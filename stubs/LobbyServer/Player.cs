@@ -12,6 +12,8 @@ namespace LobbyServer
     {
         public const int DeckCount = 3;
         public const int DeckSlots = 9;
+        public const int MonsterStartSlot = 2;
+        public const int SkillStartSlot = 6;
         public const int BatteryMax = 5;
         public const int EmptyCubeMax = 5;
 
@@ -36,22 +38,39 @@ namespace LobbyServer
         public EloMatchType? QueuedFor;
         public MatchDetail Match;
 
+        /// <summary>
+        /// A new player is called "Summoner" and its id, holds a level 1 card of every card open
+        /// at the orb level of no arena point and its summoners' skills, and has every deck full:
+        /// the first summoner, then the monsters and the skills in turn, again from the first when
+        /// the tables hold fewer cards than the deck has slots.
+        /// </summary>
         public Player(long pid, string deviceId)
         {
             Pid = pid;
             DeviceId = deviceId;
             Info = new PlayerInfoModel
             {
-                Nickname = string.Empty,
+                Nickname = "Summoner" + pid,
                 UsingDeck = 1,
                 NumericPlayerInfo = new NumericPlayerInfoModel { Level = 1 },
             };
             Battery = new BatteryModel { count = BatteryMax, maxCount = BatteryMax, lastReceive = DateTime.UtcNow };
             DailyReward = new DailyRewardInfoModel { oidAccount = pid, dtmUpdatedDaily = DateTime.UtcNow };
+
+            int orbLevel = StaticInfoManager.Instance.GetMysticOrbLevel(0);
+            var summoners = Cards.Summoners(orbLevel);
+            var monsters = Cards.Monsters(orbLevel);
+            var skills = Cards.Skills(orbLevel);
+            var summonerSkills = summoners.Select(id => StaticInfoManager.Instance.ActorInfos[id].SummonerSkillId);
+            foreach (var id in monsters.Concat(skills).Concat(summonerSkills))
+            {
+                Monsters[id] = new MonsterCapsuleModel { Id = id, Level = 1 };
+            }
             for (int deckNo = 1; deckNo <= DeckCount; ++deckNo)
             {
-                var deck = new DeckInfo { DeckNo = deckNo, SlotData = new Dictionary<int, int>() };
-                for (int slot = 1; slot <= DeckSlots; ++slot) deck.SlotData[slot] = 0;
+                var deck = new DeckInfo { DeckNo = deckNo, SlotData = new Dictionary<int, int> { [1] = summoners[0] } };
+                for (int slot = MonsterStartSlot; slot < SkillStartSlot; ++slot) deck.SlotData[slot] = monsters[(slot - MonsterStartSlot) % monsters.Count];
+                for (int slot = SkillStartSlot; slot <= DeckSlots; ++slot) deck.SlotData[slot] = skills[(slot - SkillStartSlot) % skills.Count];
                 SetDeckSlots(deck, deck.SlotData);
                 Decks.Add(deck);
             }
@@ -88,6 +107,21 @@ namespace LobbyServer
 
             Battery.count = Math.Min(Battery.maxCount, Battery.count + refills);
             Battery.lastReceive = Battery.lastReceive.AddSeconds(refills * interval);
+        }
+
+        /// <summary>
+        /// Exp counts toward the next level of the account level table; reaching it spends it and
+        /// raises the level.
+        /// </summary>
+        public void AddExp(int exp)
+        {
+            var table = StaticInfoManager.Instance.GameLogicInfo.AccountLevelTable;
+            Numeric.Exp += exp;
+            for (var next = table.Find(x => x.Level == Numeric.Level + 1); next != null && Numeric.Exp >= next.Exp; next = table.Find(x => x.Level == Numeric.Level + 1))
+            {
+                Numeric.Exp -= next.Exp;
+                Numeric.Level++;
+            }
         }
 
         public PeriodicMissionModel GetPeriodicMission(int id)

@@ -34,7 +34,7 @@ using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
-    public class LobbyScreenTests : IDisposable
+    public partial class LobbyScreenTests : IDisposable
     {
         private LobbyServer.LobbyServer _server;
         private LobbyHandler _handler;
@@ -368,9 +368,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The first scene's game manager with the lobby handler, then the lobby entry as the lobby
-        /// context makes it once the lobby server's address is known.
+        /// context makes it once the lobby server's address is known; beforeEntry builds what the
+        /// entry should find loaded.
         /// </summary>
-        private Recorder EnterLobby()
+        private Recorder EnterLobby(Action beforeEntry = null)
         {
             _server = new LobbyServer.LobbyServer(FreePort(), "127.0.0.1:8081");
             _server.Start();
@@ -392,6 +393,7 @@ namespace Game.Tests
 
             var recorder = new Recorder();
             EventSystem.Instance.Register(recorder);
+            beforeEntry?.Invoke();
             _handler.EnterLobby();
             RunFramesUntil(() => recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Count > 0);
             return recorder;
@@ -445,14 +447,15 @@ namespace Game.Tests
         {
             var recorder = EnterLobby();
             var deck = MyInfo.Instance.DeckInfoModel.GetDeckInfo(1);
+            int before = deck.SlotData[2], after = deck.SlotData[3];
 
-            _handler.UpdateDeck(1, 2, 101);
-            Assert.Equal(0, deck.SlotData[2]);
+            _handler.UpdateDeck(1, 2, after);
+            Assert.Equal(before, deck.SlotData[2]);
             RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
 
-            Assert.Equal(101, deck.SlotData[2]);
+            Assert.Equal(after, deck.SlotData[2]);
             Assert.Same(deck, recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk)[0].DeckInfo);
-            Assert.Equal(101, ServerPlayer.GetDeck(1).SlotData[2]);
+            Assert.Equal(after, ServerPlayer.GetDeck(1).SlotData[2]);
         }
 
         [Fact]
@@ -460,16 +463,15 @@ namespace Game.Tests
         {
             var recorder = EnterLobby();
             var deck = MyInfo.Instance.DeckInfoModel.GetDeckInfo(1);
-            _handler.UpdateDeck(1, 5, 105);
-            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
+            int monster3 = deck.SlotData[3], monster5 = deck.SlotData[5], skill6 = deck.SlotData[6];
 
             _handler.SwapDeck(1, 5, 6);
             _handler.SwapDeck(1, 3, 5);
-            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 1);
+            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
 
-            Assert.Equal((105, 0, 0), (deck.SlotData[3], deck.SlotData[5], deck.SlotData[6]));
+            Assert.Equal((monster5, monster3, skill6), (deck.SlotData[3], deck.SlotData[5], deck.SlotData[6]));
             var served = ServerPlayer.GetDeck(1).SlotData;
-            Assert.Equal((105, 0, 0), (served[3], served[5], served[6]));
+            Assert.Equal((monster5, monster3, skill6), (served[3], served[5], served[6]));
         }
 
         [Fact]
@@ -489,10 +491,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeAndABattery()
+        public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeABatteryAndTheLevelsGoldAndElixir()
         {
             var recorder = EnterLobby();
             LobbyScreen(recorder);
+            var levels = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.FindAll(x => x.Level == 1);
+            OnServer(p => (p.Numeric.Gold, p.Numeric.Elixir) = (levels[0].Gold + 1, levels[0].Elixir + 2));
 
             _handler.MakeCube(1, false);
             LobbyModel.Instance.ArenaPoint = 120;
@@ -501,10 +505,12 @@ namespace Game.Tests
 
             var made = recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube);
             Assert.Single(made);
-            Assert.Equal(ConsumeGrade.Bronze, made[0].Result);
+            Assert.Contains(made[0].Result, levels.Select(x => x.Grade));
+            Assert.Equal(made[0].Result, ServerPlayer.Cubes[0].Grade);
             Assert.Equal(1, MyInfo.Instance.RemainCubes);
             Assert.Equal(4, LobbyModel.Instance.EmptyCube.count);
             Assert.Equal(4, ServerPlayer.EmptyCube.count);
+            Assert.Equal((1, 2), (ServerPlayer.Numeric.Gold, ServerPlayer.Numeric.Elixir));
         }
 
         [Fact]
@@ -571,12 +577,9 @@ namespace Game.Tests
             var recorder = EnterLobby();
             LobbyScreen(recorder);
             LobbyModel.Instance.ArenaPoint = 120;
-            var prefab = Prefab("ui2/common/CubeOpenPopup");
-            Screen<CubeOpenPopup>(prefab);
-            prefab.SetActive(true);
+            CubeOpenPopupPrefab();
             foreach (var grade in new[] { ConsumeGrade.Silver, ConsumeGrade.Gold })
             {
-                Prefab("ui2/craft/" + grade).AddComponent<CubeTween>();
                 OnServer(p => p.Cubes.Add(new CubeModel { Grade = grade, Level = 1 }));
             }
 
@@ -610,16 +613,8 @@ namespace Game.Tests
             EnterLobby();
             var go = new GameObject("Shop");
             go.SetActive(false);
-            var view = Screen<ShopView>(go);
-            Child(Field<GameObject>(view, "_title"), "Icon").AddComponent<Image>();
-            Child(Field<GameObject>(view, "_title"), "Text").AddComponent<Text>();
+            var view = ShopPage(go);
             var banner = Field<EventElement>(view, "_eventElement");
-            var cubeIcon = Field<GameObject>(banner, "_cubeIcon");
-            cubeIcon.AddComponent<Button>();
-            Child(cubeIcon, "Icon").AddComponent<Image>();
-            Child(cubeIcon, "Count").AddComponent<Text>();
-            banner.gameObject.SetActive(false);
-            Field<EtcEventElement>(view, "_etcEventElement").gameObject.SetActive(false);
             var manager = go.AddComponent<ShopManager>();
             go.SetActive(true);
 
@@ -860,6 +855,7 @@ namespace Game.Tests
             (actors[103].MonsterGrade, actors[103].MinimumArena, actors[103].IsUsable) = (MonsterGrade.Common, 0, false);
             OnServer(p =>
             {
+                LobbyServer.Player.SetDeckSlots(p.GetDeck(1), p.GetDeck(1).SlotData.ToDictionary(s => s.Key, s => s.Key == 1 ? s.Value : 0));
                 p.Monsters[101] = new MonsterCapsuleModel { Id = 101, Level = 2 };
                 p.Monsters[102] = new MonsterCapsuleModel { Id = 102, Level = 2 };
                 p.Monsters[103] = new MonsterCapsuleModel { Id = 103, Level = 1 };
@@ -967,7 +963,9 @@ namespace Game.Tests
         public void SummonerTooltipShowsTheShieldOfTheSummonersSkill()
         {
             var recorder = EnterLobby();
-            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var login = recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0];
+            DeckModel.Instance.OnSetData(login);
+            LobbyModel.Instance.NumericPlayerInfo = login.LoginInfo.PlayerInfo.NumericPlayerInfo;
             var summonerTooltip = Popup<SummonerTooltip>("ui2/common/SummonerTooltip", 3);
             var skillTooltip = Field<SkillTooltip>(summonerTooltip, "_skillTooltip");
             PanelTexts(skillTooltip);
@@ -985,13 +983,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The deck screen as the lobby scene holds it: the card list, the battle deck with a slot
-        /// card for each deck slot and its deck index button template, and their manager.
+        /// The deck page as the lobby scene holds it: the card list, the battle deck with a slot
+        /// card for each deck slot and its deck index button template, and the swap board, hidden.
         /// </summary>
-        private static DeckManager DeckScreen()
+        private static DeckView DeckPage(GameObject deck)
         {
-            var deck = new GameObject("Deck");
-            deck.SetActive(false);
             var view = Screen<DeckView>(deck, 3);
             var list = Field<ElementContainerList>(view, "_elementContainerList");
             foreach (var template in new[] { "_skillElement", "_monsterElement", "_summonerElement" })
@@ -1009,6 +1005,18 @@ namespace Game.Tests
             var indexButton = Field<UIButton>(battleDeck, "_indexButton").gameObject;
             Child(indexButton, "Text").AddComponent<Text>();
             Child(indexButton, "Select");
+            Field<SwapBoard>(view, "_swapBard").gameObject.SetActive(false);
+            return view;
+        }
+
+        /// <summary>
+        /// The deck page with its manager, started.
+        /// </summary>
+        private static DeckManager DeckScreen()
+        {
+            var deck = new GameObject("Deck");
+            deck.SetActive(false);
+            DeckPage(deck);
             var manager = deck.AddComponent<DeckManager>();
             deck.SetActive(true);
             manager.Init();
@@ -1021,6 +1029,7 @@ namespace Game.Tests
             var recorder = EnterLobby();
             OnServer(p =>
             {
+                p.Numeric.Gold = StaticInfoManager.Instance.LevelUpInfo(StaticInfoManager.Instance.ActorInfos[101].MonsterGrade, 1).Gold;
                 p.Monsters[101] = new MonsterCapsuleModel { Id = 101, Level = 1, Count = 2 };
                 LobbyServer.Player.SetDeckSlots(p.GetDeck(1), Enumerable.Range(1, LobbyServer.Player.DeckSlots).ToDictionary(i => i, i => i == 1 ? 1 : 101 + i % 3));
             });

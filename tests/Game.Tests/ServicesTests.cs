@@ -467,7 +467,8 @@ namespace Game.Tests
             RunFramesUntil(() => rewards.Results.Count == 2);
 
             Assert.Equal(Types.LobbyErrors.OK, rewards.Results[0].ErrorCode);
-            Assert.Equal(StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1].Jewel, rewards.Results[0].NumericPlayerInfo.Jewel);
+            var reward = StaticInfoManager.Instance.AdsRewardInfos[(int)Types.AdsRewardType.AdColony1];
+            Assert.Equal((reward.MinElixir, reward.Jewel), (rewards.Results[0].NumericPlayerInfo.Elixir, rewards.Results[0].NumericPlayerInfo.Jewel));
             Assert.Equal(rewards.Results[0].LastReceive, MyInfo.Instance.AdsStatus.LastReceive);
             Assert.Equal(Types.LobbyErrors.IntervalError, rewards.Results[1].ErrorCode);
             Assert.False(Bgm.BgmManager.Instance.IsMuted);

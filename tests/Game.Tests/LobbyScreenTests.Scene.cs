@@ -1,0 +1,292 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Common.StaticData;
+using Common.StaticInfo;
+using Common.Types;
+using DynamicInfo;
+using Events;
+using Net.WWW.Model;
+using UI2.Lobby;
+using UI2.Lobby.Battle;
+using UI2.Lobby.Battle.View;
+using UI2.Lobby.Craft;
+using UI2.Lobby.Deck;
+using UI2.Lobby.Deck.View;
+using UI2.Lobby.Match.View;
+using UI2.Lobby.Shop;
+using UI2.Lobby.Shop.View;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Element = UI2.Lobby.Deck.View.Element;
+using static Game.Tests.LiveLoop;
+using static Game.Tests.PrivateFields;
+
+namespace Game.Tests
+{
+    public partial class LobbyScreenTests
+    {
+        private readonly List<string> _exceptions = new List<string>();
+
+        private T Page<TView, T>(GameObject lobby, int depth) where TView : Component where T : Component
+        {
+            var page = Child(lobby, typeof(TView).Name);
+            Screen<TView>(page, depth);
+            return page.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The shop page as its prefab holds it: the section title's icon and text and the event
+        /// banner's cube icon; the banners start hidden.
+        /// </summary>
+        private static ShopView ShopPage(GameObject go)
+        {
+            var view = Screen<ShopView>(go);
+            Child(Field<GameObject>(view, "_title"), "Icon").AddComponent<Image>();
+            Child(Field<GameObject>(view, "_title"), "Text").AddComponent<Text>();
+            var banner = Field<EventElement>(view, "_eventElement");
+            var cubeIcon = Field<GameObject>(banner, "_cubeIcon");
+            cubeIcon.AddComponent<Button>();
+            Child(cubeIcon, "Icon").AddComponent<Image>();
+            Child(cubeIcon, "Count").AddComponent<Text>();
+            banner.gameObject.SetActive(false);
+            Field<EtcEventElement>(view, "_etcEventElement").gameObject.SetActive(false);
+            return view;
+        }
+
+        /// <summary>
+        /// The cube open popup of the bundle, whose card templates can show a card, and the cube
+        /// of each grade that it shows.
+        /// </summary>
+        private static void CubeOpenPopupPrefab()
+        {
+            var prefab = Prefab("ui2/common/CubeOpenPopup");
+            var popup = Screen<CubeOpenPopup>(prefab, 3);
+            foreach (var template in new[] { "_capsuleElement", "_discElement" })
+            {
+                var element = Field<UI2.Lobby.Common.CubeOpenPopupElement>(popup, template);
+                element.gameObject.AddComponent<Button>();
+                AddManaText(Field<Element>(element, "_element"));
+            }
+            prefab.SetActive(true);
+            foreach (ConsumeGrade grade in Enum.GetValues(typeof(ConsumeGrade)))
+            {
+                Prefab("ui2/craft/" + grade).AddComponent<CubeTween>();
+            }
+        }
+
+        /// <summary>
+        /// The lobby scene as the engine loads it: the lobby manager with its view, each page's
+        /// manager beside its view, wired as their prefabs hold them (nine deck slots, four cube
+        /// boxes, an entry button per elixir match), the main camera and the reward motion, and
+        /// the bundle's deck images of the summoners and the elixir match lock.
+        /// </summary>
+        private LobbyManager LobbyScene()
+        {
+            var lobby = new GameObject("Lobby");
+            lobby.SetActive(false);
+            var view = lobby.AddComponent<LobbyView>();
+            SetField(view, "_bottomMenu", CreateBottomMenu(out _, out _));
+            Wire(view, 1);
+            Child(Field<TopInfo>(view, "_topInfo").gameObject, "Button").AddComponent<Button>();
+            var manager = lobby.AddComponent<LobbyManager>();
+
+            var deck = Child(lobby, "DeckView");
+            DeckPage(deck);
+            manager._deckManager = deck.AddComponent<DeckManager>();
+            manager._craftManager = Page<CraftView, CraftManager>(lobby, 2);
+            var craft = manager._craftManager.GetComponent<CraftView>();
+            SetField(craft, "_cubeBoxs", Enumerable.Range(1, 4).Select(i => Screen<CubeBox>(Child(craft.gameObject, "CubeBox" + i))).ToList());
+            var motion = manager._craftManager.gameObject.AddComponent<CraftMotion>();
+            SetField(motion, "_makeCubeMotion", Field<MakeCubeMotion>(craft, "_makeCubeMotion"));
+            manager._battleManager = Page<BattleView, BattleManager>(lobby, 2);
+            foreach (var summoner in StaticInfoManager.Instance.ActorInfos.GetList().Where(a => a.Type == ActorType.Summoner))
+            {
+                var image = Prefab("ui2/battle/DeckImageView_" + summoner.Id).AddComponent<DeckImageView>();
+                SetField(image, "_monsterImages", new List<Image>());
+            }
+            manager._matchManager = Page<MatchView, MatchManager>(lobby, 2);
+            var match = manager._matchManager.GetComponent<MatchView>();
+            SetField(match, "_enterButtns", StaticInfoManager.Instance.ElixirMatchInfos.GetList().Select(i => Screen<EnterButton>(Child(match.gameObject, "EnterButton" + i.MatchType))).ToList());
+            Screen<ElixirMatchLock>(Prefab("ui2/elixir_match/ElixirMatchLock"));
+            var shop = Child(lobby, "ShopView");
+            ShopPage(shop);
+            manager._shopManager = shop.AddComponent<ShopManager>();
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            var rewardMotion = Screen<GetRewardMotion>(Child(lobby, "GetRewardMotion"));
+            foreach (var counter in new[] { "_gold", "_elixir", "_Jewel", "_xp" })
+            {
+                Child(Field<GameObject>(rewardMotion, counter), "TextField").AddComponent<Text>();
+                Child(Field<GameObject>(rewardMotion, counter), "Icon");
+            }
+            lobby.SetActive(true);
+            return manager;
+        }
+
+        /// <summary>
+        /// Runs the lobby entry over the lobby scene and fails on any exception the engine logs
+        /// on the way (AssertNoExceptions checks again later), as a job that stops part way
+        /// leaves only a log line behind. With setUp, the entry is a returning player's: the
+        /// stand-in holds the player, set up as the test needs, and this device has its id saved.
+        /// </summary>
+        private Recorder EnterLobbyScene(out LobbyManager lobby, Action<LobbyServer.Player> setUp = null)
+        {
+            Application.logMessageReceived += (message, stackTrace, type) =>
+            {
+                if (type == LogType.Exception)
+                {
+                    _exceptions.Add(message + "\n" + stackTrace);
+                }
+            };
+            LobbyManager built = null;
+            var recorder = EnterLobby(() =>
+            {
+                built = LobbyScene();
+                if (setUp != null)
+                {
+                    var player = new LobbyServer.Player(1, "returning");
+                    setUp(player);
+                    ServerPlayers.Add(player.Pid, player);
+                    MyInfo.Instance.SetDeviceId(player.DeviceId);
+                }
+            });
+            RunFramesUntil(() => LobbyModel.Instance.ShopInfo != null);
+            AssertNoExceptions();
+            lobby = built;
+            return recorder;
+        }
+
+        private void AssertNoExceptions()
+        {
+            Assert.True(_exceptions.Count == 0, string.Join("\n", _exceptions));
+        }
+
+        private static TopInfo TopBar(LobbyManager lobby)
+        {
+            return Field<TopInfo>(lobby.GetComponent<LobbyView>(), "_topInfo");
+        }
+
+        [Fact]
+        public void NewPlayersFirstLobbyEntryFillsTheDeckAndStartsEveryPage()
+        {
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby);
+
+            var deck = MyInfo.Instance.DeckInfoModel.GetCurrentDeckInfo().SlotData;
+            var battleDeck = lobby._deckManager.GetComponent<DeckView>().BattleDeck;
+            Assert.Equal(deck.OrderBy(s => s.Key).Select(s => s.Value), battleDeck.Lists.Select(e => e.Id));
+            Assert.All(battleDeck.Lists, e => Assert.True(e.Info.Level > 0 && e.Info.IsUsable));
+            var playerInfo = Field<PlayerInfo>(lobby._battleManager.GetComponent<BattleView>(), "_playerInfo");
+            Assert.True(Field<UIButton>(playerInfo, "_renameButton").gameObject.activeSelf);
+            Assert.Equal(MyInfo.Instance.Playerinfo.Nickname, Field(playerInfo, "_nickNameField"));
+            Assert.True(TopBar(lobby).gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void MadeCubeOpensWithTheCardsOfItsOrbRowWhichThenShowInTheDeck()
+        {
+            Func<ConsumeElixirInfo> cost = () => StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Find(x => x.Level == 1);
+            LobbyManager lobby;
+            var recorder = EnterLobbyScene(out lobby, p => (p.Numeric.Gold, p.Numeric.Elixir) = (cost().Gold, cost().Elixir));
+            var box = Field<List<CubeBox>>(lobby._craftManager.GetComponent<CraftView>(), "_cubeBoxs")[0];
+            Assert.Equal((cost().Gold.ToString(), cost().Elixir.ToString()), (Field(box, "_goldField"), Field(box, "_elixirField")));
+            CubeOpenPopupPrefab();
+
+            Field<Button>(box, "_craftButton").onClick.Invoke();
+            RunFramesUntil(() => recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube).Count > 0);
+            lobby._craftManager.GetComponent<CraftMotion>().MakeCubeMotion.OnComplet.Invoke();
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+
+            var opened = recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0];
+            var orb = StaticInfoManager.Instance.OrbInfos.GetList().Single(o => o.Arena == LobbyModel.Instance.MysticOrbLevel && o.ConsumeGrade == opened.Grade);
+            Assert.Equal(recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube)[0].Result, opened.Grade);
+            Assert.Equal(orb.TotalNumCard, opened.RewardList.Sum(c => c.Count));
+            var deck = lobby._deckManager.GetComponent<DeckView>();
+            var cards = deck.BattleDeck.Lists.Concat(Field<ElementContainerList>(deck, "_elementContainerList").Elements).ToList();
+            Assert.All(opened.RewardList, c => Assert.Equal(c.Count, cards.First(e => e.Id == c.Id).Info.Count));
+            Assert.Equal(("0", "0"), (Field(TopBar(lobby), "_goldField"), Field(TopBar(lobby), "_elixirField")));
+            var quest = StaticInfoManager.Instance.PeriodicMissionInfos.GetList().Single(m => m.Type == PeriodMissionType.MakeCube);
+            Assert.Equal(1, ServerPlayer.PeriodicMissions[quest.Id].completeCount);
+            for (int i = 0; i < 30; i++)
+            {
+                EngineLoop.RunFrame();
+            }
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void MatchQuestRewardPaysTheGoldAndElixirItShows()
+        {
+            QuestWinRewardComplete quest = null;
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby, p =>
+            {
+                var info = StaticInfoManager.Instance.PeriodicMissionInfos.GetList().First(m => m.Type == PeriodMissionType.WinELOMatch);
+                p.ArenaPoint = StaticInfoManager.Instance.EloInfos.items.Last().Elo;
+                p.GetPeriodicMission(info.Id).completeCount = info.RepeatCount;
+                var go = new GameObject("QuestWinRewardComplete");
+                go.SetActive(false);
+                quest = Screen<QuestWinRewardComplete>(go);
+                SetField(quest, "_stars", Enumerable.Range(0, info.RepeatCount).Select(i => Child(go, "Star" + i)).ToList());
+                go.SetActive(true);
+            });
+            var topBar = TopBar(lobby);
+            var before = (int.Parse(Field(topBar, "_goldField")), int.Parse(Field(topBar, "_elixirField")));
+
+            Field<Button>(quest, "_receiveReward").onClick.Invoke();
+            RunFramesUntil(() => Field(topBar, "_goldField") != before.Item1.ToString());
+
+            Assert.Equal(before.Item1 + int.Parse(Field(quest, "_rewardGoldText")), int.Parse(Field(topBar, "_goldField")));
+            Assert.Equal(before.Item2 + int.Parse(Field(quest, "_rewardElixirText")), int.Parse(Field(topBar, "_elixirField")));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void VipGiftPaysWhatItsPopupShows()
+        {
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby, p => p.Dynamic.vipExpire = DateTime.UtcNow.AddDays(7));
+            var prefab = Prefab("ui2/common/FixedChargePopup");
+            prefab.AddComponent<Canvas>();
+            var items = new[] { "_goldGridItem", "_elixirGridItem", "_jewelGridItem" };
+            var popup = Screen<FixedChargePopup>(prefab);
+            foreach (var item in items)
+            {
+                Child(Field<GameObject>(popup, item), "Count").AddComponent<Text>();
+            }
+            Child(Field<Button>(popup, "_okButton").gameObject, "Background").AddComponent<Image>();
+            prefab.SetActive(true);
+            var topBar = TopBar(lobby);
+            var before = new[] { "_goldField", "_elixirField", "_gemField" }.Select(f => int.Parse(Field(topBar, f))).ToArray();
+
+            Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton").onClick.Invoke();
+            var shown = GameObject.Find("FixedChargePopup(Clone)").GetComponent<FixedChargePopup>();
+            Field<Button>(shown, "_okButton").onClick.Invoke();
+            RunFramesUntil(() => LobbyModel.Instance.dailyRewardInfoModel.paidVip);
+
+            var gift = items.Select(item => Field<GameObject>(shown, item)).Select(o => o.activeSelf ? int.Parse(o.transform.Find("Count").GetComponent<Text>().text) : 0);
+            Assert.Equal(before.Zip(gift, (had, got) => had + got), new[] { "_goldField", "_elixirField", "_gemField" }.Select(f => int.Parse(Field(topBar, f))));
+            AssertNoExceptions();
+        }
+
+        [Fact]
+        public void MonsterLevelUpTakesTheCardsAndGoldOfItsRowAndGivesItsExp()
+        {
+            var recorder = EnterLobby();
+            int id = MyInfo.Instance.DeckInfoModel.GetCurrentDeckInfo().SlotData[LobbyServer.Player.MonsterStartSlot];
+            var row = StaticInfoManager.Instance.LevelUpInfo(StaticInfoManager.Instance.ActorInfos[id].MonsterGrade, 1);
+            OnServer(p => (p.Monsters[id].Count, p.Numeric.Gold) = (row.MonsterCount + 1, row.Gold + 2));
+            LobbyScreen(recorder);
+
+            _handler.LevelUpMonster(id);
+            RunFramesUntil(() => recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp).Count > 0);
+
+            var result = recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp)[0].Result;
+            Assert.Equal((2, 1), (result.MonsterLevel, result.MonsterCount));
+            Assert.Equal((2, row.Exp), (LobbyModel.Instance.NumericPlayerInfo.Gold, LobbyModel.Instance.NumericPlayerInfo.Exp));
+        }
+    }
+}

@@ -7,6 +7,7 @@ using Common.Types;
 using DynamicInfo;
 using Events;
 using Net.WWW.Model;
+using UI2.Common;
 using UI2.Lobby;
 using UI2.Lobby.Battle;
 using UI2.Lobby.Battle.View;
@@ -287,6 +288,69 @@ namespace Game.Tests
             var result = recorder.Of<OnMonsterLevelUpParam>(EventAttributeType.OnMonsterLevelUp)[0].Result;
             Assert.Equal((2, 1), (result.MonsterLevel, result.MonsterCount));
             Assert.Equal((2, row.Exp), (LobbyModel.Instance.NumericPlayerInfo.Gold, LobbyModel.Instance.NumericPlayerInfo.Exp));
+        }
+
+        [Fact]
+        public void SummonerSkillUpgradePressDepositsItsElixirAndTheDeckShowsIt()
+        {
+            Func<SummonerSkillLevelUpInfo> levelUp = () => StaticInfoManager.Instance.SummonerSkillLevelUpInfos[1];
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby, p => (p.Numeric.Level, p.Numeric.Elixir) = (2, levelUp().PutElixir));
+            Popup<SummonerTooltip>("ui2/common/SummonerTooltip", 3);
+            var view = lobby._deckManager.GetComponent<DeckView>();
+            var summoner = view.BattleDeck.Lists[0];
+            var skill = DeckModel.Instance.GetSkill(DeckModel.Instance.GetSummoner(summoner.Id).SummonerSkillId);
+
+            summoner.OnButtonClick(summoner.Id);
+            Field<UIButton>(view.Select, "_upgradeButton").OnButtonUp.Invoke();
+            var tooltip = Field<SkillTooltip>(GameObject.Find("SummonerTooltip(Clone)").GetComponent<SummonerTooltip>(), "_skillTooltip");
+            Field<Button>(tooltip, "_upgradeButton").onClick.Invoke();
+            RunFramesUntil(() => skill.Count == levelUp().PutElixir);
+
+            Assert.Equal((1, 0), (skill.Level, ServerPlayer.Numeric.Elixir));
+            Assert.Equal(string.Format("{0}/{1}", 1, levelUp().NeedElixir / levelUp().PutElixir), Field(tooltip, "_cardCountField"));
+            AssertNoExceptions();
+        }
+
+        /// <summary>
+        /// A card of the profile's deck as the popup's prefab holds it.
+        /// </summary>
+        private static GameObject ProfileCard(GameObject popup, int slot)
+        {
+            var card = Child(popup, "Slot" + slot);
+            card.AddComponent<UIButton>();
+            Child(card, "Icon").AddComponent<Image>();
+            Child(card, "IconMask").AddComponent<Mask>();
+            Child(card, "GradeGlow").AddComponent<Image>();
+            Child(card, "GradeOutLine").AddComponent<Image>();
+            Child(card, "LevelText").AddComponent<Text>();
+            Child(card, "Max");
+            return card;
+        }
+
+        [Fact]
+        public void ProfileShowsEachCardOfTheDeckAtItsLevel()
+        {
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby, p => p.Monsters[p.GetDeck(1).SlotData[LobbyServer.Player.MonsterStartSlot]].Level = 2);
+            var prefab = Prefab("ui2/common/ProfilePopup");
+            var popup = Screen<ProfilePopup>(prefab);
+            SetField(popup, "elements", Enumerable.Range(1, LobbyServer.Player.DeckSlots).Select(slot => ProfileCard(prefab, slot)).ToList());
+            SetField(popup, "_contents", new List<GameObject>());
+            Field<CopyMessageBox>(popup, "_copyMessageBox").gameObject.SetActive(false);
+            prefab.SetActive(true);
+
+            var playerInfo = Field<PlayerInfo>(lobby._battleManager.GetComponent<BattleView>(), "_playerInfo");
+            Field<UIButton>(playerInfo, "_profileButton").onClick.Invoke();
+            var shown = GameObject.Find("ProfilePopup(Clone)").GetComponent<ProfilePopup>();
+            RunFramesUntil(() => Field(shown, "_nickName") == MyInfo.Instance.Playerinfo.Nickname);
+
+            var levels = MyInfo.Instance.DeckInfoModel.GetCurrentDeckInfo().SlotData.OrderBy(s => s.Key)
+                .Select(s => DeckModel.Instance.GetSummoner(s.Value)?.SummonerSkillId ?? s.Value)
+                .Select(id => "LV." + DeckModel.Instance.GetElementModel(id).Level).ToList();
+            Assert.Equal(levels, Field<List<GameObject>>(shown, "elements").Select(e => e.transform.Find("LevelText").GetComponent<Text>().text));
+            Assert.Contains("LV.2", levels);
+            AssertNoExceptions();
         }
     }
 }

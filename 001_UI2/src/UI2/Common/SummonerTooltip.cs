@@ -6,7 +6,8 @@ namespace UI2.Common
 {
     /// <summary>
     /// Popup for a summoner card: the summoner skill's tooltip shown inside it, whose use button
-    /// acts on the summoner's card. Closing the inner tooltip destroys this popup with it.
+    /// acts on the summoner's card and whose upgrade asks the lobby for the skill's level-up.
+    /// Closing the inner tooltip destroys this popup with it.
     /// </summary>
     public class SummonerTooltip : MonoBehaviour
     {
@@ -21,6 +22,7 @@ namespace UI2.Common
         {
             _summonerId = id;
             _skillTooltip.OnUseButtonClick += skillId => OnUseButtonClick(_summonerId);
+            _skillTooltip.OnRequestUpgrade.AddListener(FindObjectOfType<LobbyHandler>().LevelUpSummonerSkill);
             OnSetSkillInfo(false);
         }
 

@@ -671,19 +671,13 @@ namespace Game.Tests
 
         /// <summary>
         /// A skill card's level-up goes as a monster level-up; its popup lists the skill's tooltip
-        /// numbers that changed and plays them one by one before the OK button shows. The shipped
-        /// tooltip row may list no number yet: the test gives it the one its buff changes.
+        /// numbers that changed and plays them one by one before the OK button shows.
         /// </summary>
         [Fact]
         public void SkillCardLevelUpCountsUpEachChangedNumberThenShowsOk()
         {
             var recorder = EnterLobby();
             var skill = StaticInfoManager.Instance.SkillInfos.GetList().OfType<Common.StaticData.Skill.StatusDelta>().First().Id;
-            var numbers = StaticInfoManager.Instance.SkillTooltipInfos[skill].TooltipParams;
-            if (numbers.Count == 0)
-            {
-                numbers.Add(new Common.StaticData.Skill.SkillTooltipInfo.TooltipInfo { SpriteName = "CardAtlas_Tooltip_Damage", TooltipType = SkillTooltipType.NormalAttackDamageRate });
-            }
             OnServer(p =>
             {
                 p.Monsters[skill] = new MonsterCapsuleModel { Id = skill, Level = 1, Count = 10 };

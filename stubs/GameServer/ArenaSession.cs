@@ -88,10 +88,12 @@ namespace GameServer
                     break;
                 case FinishTurn finish when finish.TurnCount == _room.Arena.TurnCount + 1:
                     _room.Arena.TurnCount = finish.TurnCount;
-                    _room.Broadcast(_room.BeginTurn(Room.Enemy(_room.Turn.CurrentTurnTeam)));
+                    if (!EndIfDefeated())
+                        _room.Broadcast(_room.BeginTurn(Room.Enemy(_room.Turn.CurrentTurnTeam)));
                     break;
                 case ActiveInstanceSkill skill:
                     _room.Broadcast(_room.Cast(skill));
+                    EndIfDefeated();
                     break;
                 case ChangeShotActor change:
                     _room.Turn.CurrentTurnSerial = change.MonsterSerial;
@@ -130,6 +132,20 @@ namespace GameServer
         {
             _room.Broadcast(new ArenaResult { Won = won });
             _room.Close();
+        }
+
+        /// <summary>
+        /// A match whose summoner has fallen ends once the shot that felled it has played out (at
+        /// its FinishTurn) or at once after a skill: the other team wins.
+        /// </summary>
+        private bool EndIfDefeated()
+        {
+            var defeated = _room.Defeated;
+            if (defeated != null)
+            {
+                End(Room.Enemy(defeated.Value));
+            }
+            return defeated != null;
         }
 
         public void Send(IMessage message)

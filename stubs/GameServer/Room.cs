@@ -286,6 +286,19 @@ namespace GameServer
             return Actors(TeamType.Black).Concat(Actors(TeamType.White));
         }
 
+        /// <summary>
+        /// The team whose summoner is down to 0 HP, which loses the match; null while both stand,
+        /// and always in a mission, whose steps end it.
+        /// </summary>
+        public TeamType? Defeated
+        {
+            get
+            {
+                var summoners = Mission == null ? new[] { Arena.TeamBlack.Summoner, Arena.TeamWhite.Summoner } : new ArenaInfo.Types.Monster[0];
+                return summoners.FirstOrDefault(summoner => summoner != null && summoner.Hp <= 0f)?.Team;
+            }
+        }
+
         public static TeamType Enemy(TeamType team)
         {
             return team == TeamType.Black ? TeamType.White : TeamType.Black;
@@ -346,7 +359,9 @@ namespace GameServer
         /// table's damping says, along the shot's direction, until it stops, meets the field's
         /// edge, or reaches the first living enemy (its attack size and the enemy's defense size
         /// apart). That enemy takes the shooter's normal-hit damage from the actor table; a
-        /// monster brought to 0 HP dies and takes its death's damage off its summoner.
+        /// monster brought to 0 HP dies and takes its death's damage off its summoner. The skills
+        /// reserved for the shot are cast first, as the client starts them before the shooter
+        /// moves: each gets its serial and its results under that serial.
         /// </summary>
         public ShotResult Shoot(ShotInfo shot)
         {
@@ -359,6 +374,14 @@ namespace GameServer
             float y = shooter.Position.Y;
 
             var result = new ShotResult { Pid = shot.Pid, MonsterSerial = shooter.MonsterUid };
+            foreach (var skill in shot.SkillIds.Select(id => Spend(shooter.Team, id)).Where(skill => skill != null))
+            {
+                var active = new ShotResult.Types.ActiveSkillInfo { Serial = ++_nextSkillSerial, Id = skill.Id, Level = skill.Level };
+                var results = new SkillResultInfoList();
+                results.SkillResultInfos.AddRange(Results(skill, ShotSkillTarget(shooter, skill.Id)));
+                result.ActiveSkillInfos.Add(active);
+                result.SkillResults.Add(active.Serial, results);
+            }
             result.Positions.Add(Position(0, shooter, x, y, direction, speed));
             int frame = 0;
             ArenaInfo.Types.Monster target = null;
@@ -404,7 +427,9 @@ namespace GameServer
 
         private void Damage(ArenaInfo.Types.Monster target, float damage)
         {
-            target.Hp = Math.Max(0f, target.Hp - damage);
+            float absorbed = Math.Min(target.Shield, damage);
+            target.Shield -= absorbed;
+            target.Hp = Math.Max(0f, target.Hp - damage + absorbed);
             var summoner = Team(target.Team).Summoner;
             if (target.Hp <= 0f && !IsSummoner(target) && summoner != null)
             {
@@ -445,22 +470,43 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A skill the owner's team holds, off its cool time and within the team's MP, costs its
-        /// table's UsingCost and starts its CoolTimeTurn. A buff skill (StatusDelta) gives its
-        /// buff to the picked monster at once; a skill with nothing to hit (NextTurn) has no
-        /// result; any other hits the picked enemy (or the owner) for its skill table's value.
-        /// A skill id of 0 answers a skill that cannot be cast.
+        /// The skill, when it can be cast, acts on the picked enemy, or else on its owner (the pick
+        /// on the owner's side). A skill id of 0 answers a skill that cannot be cast.
         /// </summary>
         public ActiveInstanceSkillResult Cast(ActiveInstanceSkill request)
         {
             var owner = Actors().First(m => m.MonsterUid == request.OwnerSerial);
-            var skill = Team(owner.Team).Skills.FirstOrDefault(s => s.Id == request.SkillId);
-            var sync = SyncOf(owner.Team);
-            var coolTime = sync.CoolTimes.FirstOrDefault(pair => pair.Id == request.SkillId);
+            var skill = Spend(owner.Team, request.SkillId);
+            if (skill == null)
+            {
+                return new ActiveInstanceSkillResult();
+            }
+
+            var target = request.EnemySerial != 0 ? Actors().First(m => m.MonsterUid == request.EnemySerial) : owner;
+            var result = new ActiveInstanceSkillResult
+            {
+                OwnerSerial = owner.MonsterUid,
+                SkillId = skill.Id,
+                TargetSerial = target.MonsterUid,
+                SkillSerial = ++_nextSkillSerial,
+            };
+            result.Results.AddRange(Results(skill, target));
+            return result;
+        }
+
+        /// <summary>
+        /// A skill the team holds, off its cool time and within the team's MP, costs its table's
+        /// UsingCost and starts its CoolTimeTurn; null when it cannot be cast.
+        /// </summary>
+        private ArenaInfo.Types.Skill Spend(TeamType team, int skillId)
+        {
+            var skill = Team(team).Skills.FirstOrDefault(s => s.Id == skillId);
+            var sync = SyncOf(team);
+            var coolTime = sync.CoolTimes.FirstOrDefault(pair => pair.Id == skillId);
             var info = skill == null ? null : StaticInfoManager.Instance.SkillInfos[skill.Id];
             if (info == null || info.UsingCost > sync.Mana || (coolTime != null && coolTime.CoolTime > 0))
             {
-                return new ActiveInstanceSkillResult();
+                return null;
             }
 
             sync.Mana -= info.UsingCost;
@@ -470,30 +516,65 @@ namespace GameServer
                 sync.CoolTimes.Add(coolTime);
             }
             coolTime.CoolTime = info.CoolTimeTurn;
+            return skill;
+        }
 
-            var target = request.EnemySerial != 0 ? Actors().First(m => m.MonsterUid == request.EnemySerial) : owner;
-            var result = new ActiveInstanceSkillResult
+        /// <summary>
+        /// A buff skill (StatusDelta) gives its buff to the target at once; a shield skill
+        /// (PickShield) sets the target's shield to its skill table value; a skill with nothing to
+        /// hit (NextTurn) has no result; any other hits the target for its skill table value. No
+        /// target, no result.
+        /// </summary>
+        private List<SkillResultInfo> Results(ArenaInfo.Types.Skill skill, ArenaInfo.Types.Monster target)
+        {
+            var info = StaticInfoManager.Instance.SkillInfos[skill.Id];
+            var results = new List<SkillResultInfo>();
+            if (target == null)
             {
-                OwnerSerial = owner.MonsterUid,
-                SkillId = info.Id,
-                TargetSerial = target.MonsterUid,
-                SkillSerial = ++_nextSkillSerial,
-            };
+                return results;
+            }
+            var key = new SkillKeyType(info.Id, skill.Level, info.TableTypes?.FirstOrDefault() ?? SkillParamType.Damage);
+            var row = StaticInfoManager.Instance.SkillTable.IsExist(key) ? StaticInfoManager.Instance.SkillTable.Get(key) : null;
+            float value = row == null ? 0f : IsSummoner(target) ? row.SummonerValue : row.MonsterValue;
             if (info is StatusDelta)
             {
-                result.Results.Add(Result(target, SkillResultParameterType.Buff, ((StatusDelta)info).BuffId));
-                result.Results.Add(Result(target, SkillResultParameterType.EndFrame, "0"));
+                results.Add(Result(target, SkillResultParameterType.Buff, ((StatusDelta)info).BuffId));
+                results.Add(Result(target, SkillResultParameterType.EndFrame, "0"));
+            }
+            else if (info is PickShield)
+            {
+                target.Shield = (int)value;
+                results.Add(Result(target, SkillResultParameterType.Shield, target.Shield.ToString(System.Globalization.CultureInfo.InvariantCulture)));
             }
             else if (!(info is NextTurn))
             {
-                var key = new SkillKeyType(info.Id, skill.Level, info.TableTypes?.FirstOrDefault() ?? SkillParamType.Damage);
-                var row = StaticInfoManager.Instance.SkillTable.IsExist(key) ? StaticInfoManager.Instance.SkillTable.Get(key) : null;
-                float damage = row == null ? 0f : IsSummoner(target) ? row.SummonerValue : row.MonsterValue;
-                result.Results.Add(Result(target, SkillResultParameterType.Attack, "0"));
-                result.Results.Add(Result(target, SkillResultParameterType.Damage, damage.ToString(System.Globalization.CultureInfo.InvariantCulture)));
-                Damage(target, damage);
+                results.Add(Result(target, SkillResultParameterType.Attack, "0"));
+                results.Add(Result(target, SkillResultParameterType.Damage, value.ToString(System.Globalization.CultureInfo.InvariantCulture)));
+                Damage(target, value);
             }
-            return result;
+            return results;
+        }
+
+        /// <summary>
+        /// A skill cast with the shot has no picked target: it acts on the shooter where it may
+        /// pick it (or picks nothing), otherwise on the first living actor it may pick, in the
+        /// client's order (its summoner, the enemy's monsters, the enemy's summoner).
+        /// </summary>
+        private ArenaInfo.Types.Monster ShotSkillTarget(ArenaInfo.Types.Monster shooter, int skillId)
+        {
+            var type = StaticInfoManager.Instance.SkillInfos[skillId].InstantSkillType;
+            if ((type & (InstantSkillType.None | InstantSkillType.MyTeam_Monster)) != 0)
+            {
+                return shooter;
+            }
+            var pickable = new List<ArenaInfo.Types.Monster>();
+            if ((type & InstantSkillType.MyTeam_Summoner) != 0)
+                pickable.Add(Team(shooter.Team).Summoner);
+            if ((type & InstantSkillType.Enemy_Monster) != 0)
+                pickable.AddRange(Team(Enemy(shooter.Team)).Monsters);
+            if ((type & InstantSkillType.Enemy_Summoner) != 0)
+                pickable.Add(Team(Enemy(shooter.Team)).Summoner);
+            return pickable.FirstOrDefault(m => m != null && m.Hp > 0f);
         }
 
         private static SkillResultInfo Result(ArenaInfo.Types.Monster target, SkillResultParameterType key, string value)

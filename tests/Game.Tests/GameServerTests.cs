@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.StaticData;
@@ -10,6 +12,7 @@ using Dratavex.Network.Protocol;
 using DynamicInfo;
 using Events;
 using Game.Controllers;
+using Google.Protobuf;
 using Net;
 using Net.WWW.Model;
 using UnityEngine;
@@ -112,8 +115,7 @@ namespace Game.Tests
         private void CastBuffOnShooter()
         {
             var shooter = _arena.CurrentTurnActor;
-            int skillId = _arena.GetTeamSkillList(TeamType.Black).Select(skill => StaticInfoManager.Instance.SkillInfos[skill.Id])
-                .First(info => info is Common.StaticData.Skill.StatusDelta).Id;
+            int skillId = BuffSkill().Id;
             Assert.False(shooter.IsStrongNormalHit);
 
             _arenaController.OnPressActiveSkill(skillId);
@@ -125,6 +127,25 @@ namespace Game.Tests
             Assert.True(shooter.IsStrongNormalHit);
         }
 
+        private Common.StaticData.Skill.SkillInfo BuffSkill()
+        {
+            return _arena.GetTeamSkillList(TeamType.Black).Select(skill => StaticInfoManager.Instance.SkillInfos[skill.Id])
+                .First(info => info is Common.StaticData.Skill.StatusDelta);
+        }
+
+        private static Actor NearestEnemy(Actor shooter)
+        {
+            return Actors().Where(actor => actor.Team != shooter.Team && !actor.IsSummoner)
+                .OrderBy(actor => (actor.transform.position - shooter.transform.position).magnitude).First();
+        }
+
+        private void Release(Actor shooter, Actor target)
+        {
+            var aim = (target.transform.position - shooter.transform.position).normalized;
+            _arena.OnShotReleased(aim, 1f, shooter.transform.position);
+            _arenaController.OnShotReleased(aim, 1f, shooter.transform.position);
+        }
+
         /// <summary>
         /// Aims the shooter at the nearest enemy monster with full power and plays the shot until
         /// the next turn begins; returns the enemy.
@@ -132,13 +153,10 @@ namespace Game.Tests
         private Actor ShootNearestEnemy()
         {
             var shooter = _arena.CurrentTurnActor;
-            var target = Actors().Where(actor => actor.Team != shooter.Team && !actor.IsSummoner)
-                .OrderBy(actor => (actor.transform.position - shooter.transform.position).magnitude).First();
+            var target = NearestEnemy(shooter);
             int hp = target.Hp;
-            var aim = (target.transform.position - shooter.transform.position).normalized;
 
-            _arena.OnShotReleased(aim, 1f, shooter.transform.position);
-            _arenaController.OnShotReleased(aim, 1f, shooter.transform.position);
+            Release(shooter, target);
             Live(() => _arena.TurnCount == 2 && !_arena.IsChangeTurnProcessing);
 
             var move = StaticInfoManager.Instance.MoveInfos[int.Parse(shooter.Info.ActorInfo.MoveInfoId)];
@@ -146,6 +164,41 @@ namespace Game.Tests
             Assert.Equal(hp - damage, target.Hp);
             Assert.InRange((target.transform.position - shooter.transform.position).magnitude, 0f, move.AttackSize + target.Info.ActorInfo.DefenseSize);
             return target;
+        }
+
+        /// <summary>
+        /// Stops the server and starts it again on the rooms it saved, ours changed as given; the
+        /// lost session reloads the arena scene, which reconnects with ReconnectInfo.
+        /// </summary>
+        private void RestartServerAndReconnect(Action<ArenaInfo> change, int turn)
+        {
+            _server.Kill();
+            _server.WaitForExit();
+            string path = Path.Combine(Path.GetTempPath(), "GameServer", _port.ToString(), _arena.RoomId + ".room");
+            var messages = new List<IMessage>();
+            using (var file = File.OpenRead(path))
+            {
+                IMessage message;
+                while ((message = MessageFrame.ReadAsync(file).Result) != null)
+                {
+                    messages.Add(message);
+                }
+            }
+            change((ArenaInfo)messages[1]);
+            using (var file = File.Create(path))
+            {
+                messages.ForEach(message => MessageFrame.Write(file, message));
+            }
+
+            SceneManager.LoadScene("Arena");
+            EngineLoop.RunFrame();
+            BuildScene();
+            RegisterSkill<Skill.StatusDelta>("prefab/Skill/StatusDelta");
+            _arena = ArenaEntity.CreateArena();
+            _server = StartGameServer(_port);
+            Connect();
+            _client.Send(new ReconnectInfo { Pid = MyInfo.Instance.Pid }, true);
+            StartCountdownAndWaitForTurn(turn);
         }
 
         [Fact]
@@ -207,22 +260,73 @@ namespace Game.Tests
             var target = ShootNearestEnemy();
             int serial = target.Serial;
             int hp = target.Hp;
-            _server.Kill();
-            _server.WaitForExit();
-
-            SceneManager.LoadScene("Arena");
-            EngineLoop.RunFrame();
-            BuildScene();
-            RegisterSkill<Skill.StatusDelta>("prefab/Skill/StatusDelta");
-            _arena = ArenaEntity.CreateArena();
-            _server = StartGameServer(_port);
-            Connect();
-            _client.Send(new ReconnectInfo { Pid = MyInfo.Instance.Pid }, true);
-            StartCountdownAndWaitForTurn(2);
+            RestartServerAndReconnect(arena => { }, 2);
 
             Assert.Equal(roomId, _arena.RoomId);
             Assert.Equal(hp, Actor(serial).Hp);
             Assert.Equal(TeamType.White, _arena.CurrentTurnTeam);
+        }
+
+        /// <summary>
+        /// The buff skill pressed before the shot has no target picked: it goes with the shot,
+        /// which casts it on the shooter and pays its MP.
+        /// </summary>
+        [Fact]
+        public void SkillPressedBeforeTheShotIsCastWithIt()
+        {
+            Matched();
+            Enter();
+            var shooter = _arena.CurrentTurnActor;
+            var buff = BuffSkill();
+            var skills = PrivateFields.Field<SkillActivator>(_arena, "_skillActivator");
+            int mp = skills.MyMp;
+
+            _arenaController.OnPressActiveSkill(buff.Id);
+            Assert.Equal(new[] { buff.Id }, _arena.GetReservedSkillId());
+            ShootNearestEnemy();
+
+            Assert.True(shooter.IsStrongNormalHit);
+            Assert.Equal(mp - buff.UsingCost, skills.MyMp);
+            Assert.Empty(_arena.GetReservedSkillId());
+        }
+
+        /// <summary>
+        /// Late in a match (the saved room's enemy summoner down to what a monster's death costs
+        /// it, and the nearest enemy monster to one hit), the shot that kills the monster fells
+        /// the summoner: the match ends in our win.
+        /// </summary>
+        [Fact]
+        public void ShotThatFellsTheEnemySummonerEndsTheMatch()
+        {
+            Matched();
+            Enter();
+            var shooter = _arena.CurrentTurnActor;
+            var target = NearestEnemy(shooter);
+            int serial = target.Serial;
+            RestartServerAndReconnect(arena =>
+            {
+                arena.TeamWhite.Monsters.Single(monster => monster.MonsterUid == serial).Hp = StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(shooter.Id, shooter.Level)).HitDamage;
+                arena.TeamWhite.Summoner.Hp = StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(target.Id, target.Level)).ReduceSummonerHpWhenDead;
+            }, 1);
+            var ends = new StageEnds();
+            EventSystem.Instance.Register(ends);
+
+            Release(_arena.CurrentTurnActor, Actor(serial));
+            Live(() => ends.Won != null);
+
+            Assert.Equal(TeamType.Black, ends.Won);
+            Assert.True(Actors().Single(actor => actor.IsSummoner && actor.Team == TeamType.White).IsDead);
+        }
+
+        private class StageEnds
+        {
+            public TeamType? Won;
+
+            [Event(EventAttributeType.OnStageEnd)]
+            private void OnStageEnd(OnStageEndParam param)
+            {
+                Won = param.WonTeam;
+            }
         }
 
         private class Speeches

@@ -15,6 +15,7 @@ namespace UnityEngine.Networking
 
         private readonly HttpRequestMessage _request;
         private Task _task;
+        private int _sentFrame;
         private long _bytesDownloaded;
 
         internal UnityWebRequest(string url, byte[] postData, Dictionary<string, string> headers)
@@ -40,9 +41,13 @@ namespace UnityEngine.Networking
         /// </summary>
         public string error { get; private set; }
 
+        /// <summary>
+        /// As in the engine, which updates requests between frames, a request is done at the
+        /// earliest on the frame after the one that sent it.
+        /// </summary>
         public bool isDone
         {
-            get { return _task != null && _task.IsCompleted; }
+            get { return _task != null && _task.IsCompleted && Time.frameCount > _sentFrame; }
         }
 
         internal long bytesDownloaded
@@ -56,6 +61,7 @@ namespace UnityEngine.Networking
         {
             if (_task == null)
             {
+                _sentFrame = Time.frameCount;
                 _task = Task.Run(Transfer);
             }
             return new AsyncOperation(() => isDone);

@@ -66,10 +66,7 @@ namespace Game.Tests
             FileUtil.BundleService = null;
             Notifier.LocalTimezone = -99;
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
             EngineLoop.Reset();
         }
 

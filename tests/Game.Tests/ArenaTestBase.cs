@@ -14,6 +14,7 @@ using UnityEngine;
 using Xunit;
 using TeamType = Dratavex.Network.Protocol.TeamType;
 using Vector2 = Dratavex.Network.Protocol.Vector2;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -54,10 +55,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             BundleService.SetValue(null, _bundleService);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Common.Types;
 using Events;
 using Net.WWW.Model;
@@ -21,7 +20,7 @@ namespace Game.Tests
         public void Dispose()
         {
             EngineLoop.Reset();
-            typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ResetInstances(typeof(LobbyModel));
         }
 
         [Fact]

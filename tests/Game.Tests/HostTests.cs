@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using Bundle;
 using Common.Locale;
 using Common.StaticInfo;
@@ -12,6 +11,7 @@ using UnityEngine;
 using Utility;
 using Xunit;
 using static Game.Tests.LiveLoop;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -33,10 +33,7 @@ namespace Game.Tests
             _lobby.Stop();
             FileUtil.BundleService = null;
             Notifier.LocalTimezone = -99;
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
             EngineLoop.Reset();
         }
 

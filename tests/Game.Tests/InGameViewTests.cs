@@ -75,10 +75,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             BundleService.SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(LocaleManager), typeof(InGameModel), typeof(UI2.Lobby.LobbyModel) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(StaticInfoManager), typeof(LocaleManager), typeof(InGameModel), typeof(UI2.Lobby.LobbyModel));
         }
 
         [Fact]

@@ -49,11 +49,7 @@ namespace Game.Tests
             _server?.Stop();
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            typeof(LobbyModel).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(LobbyModel), typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager));
         }
 
         private class MenuReceiver

@@ -19,6 +19,17 @@ namespace Game.Tests
             FieldOf(owner.GetType(), name).SetValue(owner, value);
         }
 
+        /// <summary>
+        /// Drops the singletons' instances, so that the next use makes a new one.
+        /// </summary>
+        public static void ResetInstances(params Type[] types)
+        {
+            foreach (var type in types)
+            {
+                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+        }
+
         private static FieldInfo FieldOf(Type type, string name)
         {
             for (; type != null; type = type.BaseType)

@@ -55,7 +55,7 @@ namespace Game.Tests
             LobbyServer.Bundles.Folder = _servedFolder;
             FileUtil.BundleService = null;
             typeof(BundleManager).GetField("_updateDone", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(PlatformAchievementManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ResetInstances(typeof(PlatformAchievementManager));
             Notifier.LocalTimezone = -99;
             Notifier.IsUseNightNotification = false;
             GoogleMobileAds.Api.RewardBasedVideoAd.Instance.fillsAds = false;

@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Common.Locale;
 using Common.StaticData;
 using Common.StaticData.Actor;
 using Common.StaticInfo;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -39,10 +39,7 @@ namespace Game.Tests
                 Directory.Delete(FolderPath, true);
             }
 
-            foreach (var type in new[] { typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager) })
-            {
-                type.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            }
+            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
         }
 
         [Fact]

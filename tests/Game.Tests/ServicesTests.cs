@@ -84,12 +84,6 @@ namespace Game.Tests
             return Path.Combine(TestBundles, "Android", name);
         }
 
-        private static T SetField<T>(object target, string name, T value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-            return value;
-        }
-
         /// <summary>
         /// The start screen's bundle update panel with the parts its inspector holds.
         /// </summary>
@@ -106,7 +100,9 @@ namespace Game.Tests
             {
                 SetField(bundleUpdate, name, new GameObject(name));
             }
-            SetField(bundleUpdate, "_button", new GameObject("Button").AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(bundleUpdate.OnButtonClicked);
+            var button = new GameObject("Button").AddComponent<UnityEngine.UI.Button>();
+            button.onClick.AddListener(bundleUpdate.OnButtonClicked);
+            SetField(bundleUpdate, "_button", button);
             SetField(bundleUpdate, "_progressBar", new GameObject("ProgressBar").AddComponent<UnityEngine.UI.Image>());
             var video = new GameObject("Video");
             video.transform.SetParent(root.transform);

@@ -90,7 +90,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Drops every object, coroutine and static engine state (time, prefs, registered
-        /// resources, scenes, quit request) without running any message.
+        /// resources, scenes, input, quit request) without running any message.
         /// </summary>
         public static void Reset()
         {
@@ -113,6 +113,7 @@ namespace UnityEngine
             Resources.ResetRegistry();
             SceneManager.ResetScenes();
             Application.ResetEvents();
+            Input.ResetInput();
             Social.Active = null;
         }
 

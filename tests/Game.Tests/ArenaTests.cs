@@ -169,6 +169,35 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The arena scene's ground, which the pointer's ray meets: a sphere so large that its top
+        /// is flat around the field, on the layer the input reads.
+        /// </summary>
+        [Fact]
+        public void PointerPressedOnOurMonsterDraggedBackAndReleasedSendsTheShot()
+        {
+            var ground = new GameObject("Ground");
+            ground.layer = LayerMask.NameToLayer("InputRaycastable");
+            ground.transform.position = new Vector3(0, -1000, 0);
+            ground.AddComponent<SphereCollider>().radius = 1000;
+            GameManager.Instance.UserConfig.InputType = Common.Types.InputType.OrderByy;
+            Start();
+            var camera = CameraManager.Instance.GetActiveCamera();
+            var input = Object.FindObjectOfType<Input.InputHandler>();
+
+            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(Actor(BlackMonster).transform.position);
+            UnityEngine.Input.PressMouseButton(0);
+            RunUntil(() => input.CurrentState == Input.InputHandler.State.Sliding);
+            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(new Vector3(0, 0, -7));
+            RunFrames(3);
+            UnityEngine.Input.ReleaseMouseButton(0);
+            RunUntil(() => _sender.Sent.Exists(m => m is ShotInfo));
+
+            var shot = (ShotInfo)_sender.Sent.Find(m => m is ShotInfo);
+            Assert.Equal(BlackMonster, shot.MonsterSerial);
+            Assert.InRange(shot.Direction.Y, 0.99f, 1f);
+        }
+
+        /// <summary>
         /// The shared curves asset holds the faint zoom: in to the close-up by half a second, back
         /// home by one. The faint comes once the arena's opening zoom has run.
         /// </summary>

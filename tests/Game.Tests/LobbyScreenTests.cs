@@ -1057,5 +1057,27 @@ namespace Game.Tests
             var titles = Field<GridLayoutGroup>(MissionPopup.Instance, "_grid").GetComponentsInChildren<Text>().Select(t => t.text);
             Assert.Equal(new[] { "Mission.101.Title", "Mission.102.Title" }.Select(k => new LocaleType(k).GetValue()), titles);
         }
+
+        [Fact]
+        public void BackKeyClosesThePopupThatOpenedLast()
+        {
+            EnterLobby();
+            var template = Popup<MissionPopup>("ui2/mission/MissionPopup");
+            Child(Field<Button>(template, "_element").gameObject, "Text").AddComponent<Text>();
+            Popup<UI2.Lobby.Battle.View.AIMatchPopup>("ui2/common/AIMatchPopup");
+            var missions = MissionPopup.Instance;
+            missions.OnShow();
+            var aiMatches = UI2.Lobby.Battle.View.AIMatchPopup.Instance;
+            aiMatches.OnShow();
+
+            UnityEngine.Input.PressKey(KeyCode.Escape);
+            EngineLoop.RunFrame();
+            Assert.True(aiMatches == null);
+            Assert.False(missions == null);
+
+            UnityEngine.Input.PressKey(KeyCode.Escape);
+            EngineLoop.RunFrame();
+            Assert.True(missions == null);
+        }
     }
 }

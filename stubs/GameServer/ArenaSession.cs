@@ -1,6 +1,7 @@
 // Stands in for the game server's arena session: one player's connection to a room. Sessions take
 // their messages one at a time, so rooms and their files change under one lock.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -126,11 +127,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The room is over: its players get the result and it is no longer kept.
+        /// The room is over: its players get their results and it is no longer kept.
         /// </summary>
         private void End(TeamType won)
         {
-            _room.Broadcast(new ArenaResult { Won = won });
+            var results = Lobby.Results(_room, won);
+            foreach (var session in _room.Sessions)
+            {
+                var result = results.GetValueOrDefault(session._pid) ?? new ArenaResult();
+                result.Won = won;
+                session.Send(result);
+            }
             _room.Close();
         }
 

@@ -162,6 +162,7 @@ namespace LobbyServer
             if (path.StartsWith(Bundles.Prefix)) return Bundles.Answer(path.Substring(Bundles.Prefix.Length));
             if (path == CheckPath) return new CheckInfo { CheckState = CheckInfo.CheckStateInfo.Pass };
             if (path == RestfulAPI.Lobby.Login) return Login(body);
+            if (path == MatchEnd.Path) return MatchEnd.Answer(_players.Values, body);
             if (Match(RestfulAPI.Lobby.ListTierLeague, path) != null) return TierLeague();
 
             foreach (var api in _playerApis)

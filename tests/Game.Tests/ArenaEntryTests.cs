@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,7 @@ using Common.Types;
 using Common.Utility;
 using Dratavex.Network.Protocol;
 using DynamicInfo;
+using Events;
 using Google.Protobuf;
 using Net;
 using Newtonsoft.Json.Linq;
@@ -50,9 +52,10 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             int gameServerPort = FreePort();
-            _gameServer = StartGameServer(gameServerPort);
+            int lobbyPort = FreePort();
+            _gameServer = StartGameServer(gameServerPort, "127.0.0.1:" + lobbyPort);
             _relay = new Relay(gameServerPort);
-            _lobby = new LobbyServer.LobbyServer(FreePort(), "127.0.0.1:" + _relay.Port);
+            _lobby = new LobbyServer.LobbyServer(lobbyPort, "127.0.0.1:" + _relay.Port);
             _lobby.Start();
             SceneManager.sceneLoaded += BuildScene;
         }
@@ -108,25 +111,68 @@ namespace Game.Tests
             return _relay.ToServer.OfType<T>().Single();
         }
 
+        /// <summary>
+        /// The other device joins the match's room and surrenders: this device, one step short of
+        /// the first elo mission, wins; the other, less than a step above 0, loses.
+        /// </summary>
         [Fact]
-        public void PvpMatchOfTwoLoggedInDevicesOpensTheReservedMatchOfTheirToken()
+        public void PvpMatchOfTwoLoggedInDevicesOpensTheReservedMatchOfTheirTokenAndItsEndIsPaidAndCounted()
         {
             var matching = new GameObject("Matching");
             matching.SetActive(false);
             SetField(matching.AddComponent<Matching>(), "_cancelButton", Child(matching, "Cancel").AddComponent<Button>());
             Resources.Register("ui2/in_game/Matching", matching);
             EnterLobby();
+            var recorder = new Recorder();
+            EventSystem.Instance.Register(recorder);
             var other = Post("/login", new JObject { ["deviceId"] = "other-device" });
-            string otherApi = "/player/" + other["oidAccount"] + "/match/";
+            long otherPid = (long)other["oidAccount"];
+            string otherApi = "/player/" + otherPid + "/match/";
             var otherSession = other["sessionKey"]["Key"];
             Post(otherApi + "enqueuePlayer", new JObject { ["sessionKey"] = otherSession, ["KindMatch"] = Utility.MatchTypeConverter.ToString(ArenaMatchType.Elixir4) });
+            var eloMission = StaticInfoManager.Instance.GetEloAchievementMissionInfo().MissionInfos.OrderBy(m => m.MinEloPoint).First();
+            lock (Field<object>(_lobby, "_lock"))
+            {
+                var players = Field<Dictionary<long, LobbyServer.Player>>(_lobby, "_players");
+                players[MyInfo.Instance.Pid].ArenaPoint = eloMission.MinEloPoint - LobbyServer.MatchEnd.ArenaPointStep;
+                players[otherPid].ArenaPoint = LobbyServer.MatchEnd.ArenaPointStep / 3;
+            }
+            var win = StaticInfoManager.Instance.GetWinEloMatchRewards(StaticInfoManager.Instance.GetMysticOrbLevel(eloMission.MinEloPoint - LobbyServer.MatchEnd.ArenaPointStep));
 
             new GameObject("MatchManager").AddComponent<MatchManager>().OnEnterMatch(ArenaMatchType.Elixir4);
             var request = ArenaOpensWith<ReservedMatch>();
 
             var otherMatch = Post(otherApi + "makeMatchOrGet", new JObject { ["sessionKey"] = otherSession })["detail"];
             Assert.Equal((string)otherMatch["token"], request.ArenaToken);
-            Assert.Equal(new[] { (long)other["oidAccount"], MyInfo.Instance.Pid }.OrderBy(p => p), new[] { request.OidAccount1, request.OidAccount2 }.OrderBy(p => p));
+            Assert.Equal(new[] { otherPid, MyInfo.Instance.Pid }.OrderBy(p => p), new[] { request.OidAccount1, request.OidAccount2 }.OrderBy(p => p));
+
+            ArenaResult lost;
+            using (var otherDevice = new TcpClient())
+            {
+                otherDevice.Connect(IPAddress.Loopback, _relay.Port);
+                var stream = otherDevice.GetStream();
+                MessageFrame.Write(stream, new WhoAmI { Pid = otherPid });
+                MessageFrame.Write(stream, request);
+                MessageFrame.Write(stream, new Surrender());
+                while ((lost = MessageFrame.ReadAsync(stream).Result as ArenaResult) == null)
+                {
+                }
+            }
+            RunFramesUntil(() => recorder.Of<OnStageResultParam>(EventAttributeType.OnStageResult).Count > 0);
+            var shown = recorder.Of<OnStageResultParam>(EventAttributeType.OnStageResult).Single();
+            Assert.Equal((true, LobbyServer.MatchEnd.ArenaPointStep, win.Gold, win.Elixir), (shown.IsWin, shown.EloDelta, shown.Gold, shown.Elixir));
+            Assert.Equal((-LobbyServer.MatchEnd.ArenaPointStep / 3, 0, 0), (lost.EloDelta, lost.RewardGold, lost.RewardElixir));
+
+            MyInfo.Instance.CheckReconnect = MyInfo.ReconnectStateInfo.NoNeedReconnect;
+            GameManager.Instance.LoadGameContext(GameContextType.Lobby);
+            RunFramesUntil(() => recorder.Of<OnRewardCompletedMissionParam>(EventAttributeType.OnRewardCompletedMission).Count > 0);
+            var login = recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo).Last().LoginInfo;
+            Assert.Equal((eloMission.MinEloPoint, eloMission.MinEloPoint, win.Gold, win.Elixir), (login.ArenaPoint, login.BestArenaPoint, login.PlayerInfo.NumericPlayerInfo.Gold, login.PlayerInfo.NumericPlayerInfo.Elixir));
+            Assert.Equal(1, login.PeriodicMissions.Single(m => StaticInfoManager.Instance.PeriodicMissionInfos[m.id].Type == PeriodMissionType.WinELOMatch).completeCount);
+            var claimed = recorder.Of<OnRewardCompletedMissionParam>(EventAttributeType.OnRewardCompletedMission).Single().Result;
+            Assert.Contains(eloMission.MissionRewardId, claimed.Ids);
+            Assert.Equal(win.Gold + StaticInfoManager.Instance.MissionRewardInfos[eloMission.MissionRewardId].Gold, claimed.NumericPlayerInfo.Gold);
+            Assert.Equal(0, (int)Post("/player/" + otherPid + "/info", new JObject { ["sessionKey"] = otherSession })["ArenaPoint"]);
         }
 
         [Fact]

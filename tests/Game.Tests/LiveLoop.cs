@@ -26,14 +26,15 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Runs stubs/GameServer, built beside this test project, and waits for it to listen.
+        /// Runs stubs/GameServer, built beside this test project, and waits for it to listen; the
+        /// lobby server's address, if given, gets the ends of its matches.
         /// </summary>
-        public static Process StartGameServer(int port)
+        public static Process StartGameServer(int port, string lobby = null)
         {
             var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
             string root = output.Parent.Parent.Parent.Parent.Parent.FullName;
             string server = Path.Combine(root, "stubs", "GameServer", "bin", output.Parent.Name, output.Name, "GameServer.dll");
-            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {port}")
+            var process = Process.Start(new ProcessStartInfo("dotnet", $"\"{server}\" {port} {lobby}")
             {
                 RedirectStandardOutput = true,
                 UseShellExecute = false,

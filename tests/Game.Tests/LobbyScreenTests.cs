@@ -232,7 +232,7 @@ namespace Game.Tests
             Assert.Equal(0.5f, new GameObject("Next").AddComponent<UserConfig>().BgmVolume);
         }
 
-        private class Recorder
+        internal class Recorder
         {
             public readonly Dictionary<EventAttributeType, List<EventParamType>> Received = new Dictionary<EventAttributeType, List<EventParamType>>();
 
@@ -274,6 +274,12 @@ namespace Game.Tests
 
             [Event(EventAttributeType.OnMonsterLevelUp)]
             private void OnMonsterLevelUp(EventParamType p) { Add(EventAttributeType.OnMonsterLevelUp, p); }
+
+            [Event(EventAttributeType.OnStageResult)]
+            private void OnStageResult(EventParamType p) { Add(EventAttributeType.OnStageResult, p); }
+
+            [Event(EventAttributeType.OnRewardCompletedMission)]
+            private void OnRewardCompletedMission(EventParamType p) { Add(EventAttributeType.OnRewardCompletedMission, p); }
         }
 
         /// <summary>

@@ -171,7 +171,7 @@ namespace Game.Tests
             Assert.Equal(1, login.PeriodicMissions.Single(m => StaticInfoManager.Instance.PeriodicMissionInfos[m.id].Type == PeriodMissionType.WinELOMatch).completeCount);
             var claimed = recorder.Of<OnRewardCompletedMissionParam>(EventAttributeType.OnRewardCompletedMission).Single().Result;
             Assert.Contains(eloMission.MissionRewardId, claimed.Ids);
-            Assert.Equal(win.Gold + StaticInfoManager.Instance.MissionRewardInfos[eloMission.MissionRewardId].Gold, claimed.NumericPlayerInfo.Gold);
+            Assert.Equal(win.Gold + claimed.Ids.Sum(id => StaticInfoManager.Instance.MissionRewardInfos[id].Gold), claimed.NumericPlayerInfo.Gold);
             Assert.Equal(0, (int)Post("/player/" + otherPid + "/info", new JObject { ["sessionKey"] = otherSession })["ArenaPoint"]);
         }
 

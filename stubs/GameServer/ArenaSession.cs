@@ -2,6 +2,7 @@
 // their messages one at a time, so rooms and their files change under one lock.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using Dratavex.Network.Protocol;
@@ -18,6 +19,8 @@ namespace GameServer
         private readonly Stream _stream;
         private long _pid;
         private Room _room;
+        private int _finishedTurn;
+        private bool _recovering;
 
         public ArenaSession(TcpClient client)
         {
@@ -47,6 +50,8 @@ namespace GameServer
                 lock (_lock)
                 {
                     _room?.Sessions.Remove(this);
+                    if (_room != null && Room.Of(_pid) == _room && _room.Sessions.All(session => session._pid != _pid))
+                        _room.Broadcast(new ArenaResult { ConnectionLost = true });
                 }
             }
         }
@@ -73,23 +78,34 @@ namespace GameServer
                     Send(new ReconnectResult { Result = _room == null ? ReconnectResultType.NeedAuth : ReconnectResultType.Success });
                     break;
                 case RequestArenaInfo _:
+                    _recovering = true;
+                    Send(new StartRecovery { UtcServerTime = DateTime.UtcNow.ToBinary() });
                     Send(new TeamInfo { Team = _room.TeamOf(_pid) });
                     Send(_room.Arena);
-                    Send(_room.SyncOf(_room.TeamOf(_pid)));
                     break;
                 case ArenaReady _ when _room != null:
                     if (_room.Turn == null)
                         _room.Broadcast(_room.BeginTurn(_room.FirstTeam));
                     else
                         Send(_room.Turn);
+                    if (_recovering)
+                    {
+                        _recovering = false;
+                        Send(new WaitForRecovery());
+                        Send(_room.SyncOf(_room.TeamOf(_pid)));
+                    }
                     break;
                 case ShotInfo shot:
                     _room.Broadcast(_room.Shoot(shot));
                     break;
                 case FinishTurn finish when finish.TurnCount == _room.Arena.TurnCount + 1:
-                    _room.Arena.TurnCount = finish.TurnCount;
-                    if (!EndIfDefeated())
-                        _room.Broadcast(_room.BeginTurn(Room.Enemy(_room.Turn.CurrentTurnTeam)));
+                    _finishedTurn = finish.TurnCount;
+                    if (_room.Sessions.All(session => session._finishedTurn == finish.TurnCount))
+                    {
+                        _room.Arena.TurnCount = finish.TurnCount;
+                        if (!EndIfDefeated())
+                            _room.Broadcast(_room.BeginTurn(Room.Enemy(_room.Turn.CurrentTurnTeam)));
+                    }
                     break;
                 case ActiveInstanceSkill skill:
                     _room.Broadcast(_room.Cast(skill));

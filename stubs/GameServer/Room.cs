@@ -306,7 +306,8 @@ namespace GameServer
 
         /// <summary>
         /// The team's dead monsters come back at full HP, its MP rises by the turn's amount up to
-        /// the table's maximum, its cool times count down, and its monsters shoot in turn.
+        /// the table's maximum, its cool times count down, and its monsters shoot in turn. The turn
+        /// of a mission's side that no player and no AI plays is skipped.
         /// </summary>
         public BeginNextTurn BeginTurn(TeamType team)
         {
@@ -326,6 +327,7 @@ namespace GameServer
             int next;
             _nextShooter.TryGetValue(team, out next);
             _nextShooter[team] = (next + 1) % monsters.Count;
+            bool skipped = sync.Pid == 0 && Mission != null && string.IsNullOrEmpty(Mission.AIId);
 
             Turn = new BeginNextTurn
             {
@@ -337,6 +339,8 @@ namespace GameServer
                 NextTurnChangeMpAmount = TurnChangeMp,
                 ReviveRemainTurn = new TeamSerialTurnPairs(),
                 ShotRemainTurn = ShotRemainTurn(),
+                TurnSkipped = skipped,
+                SkipTurnResult = skipped ? new ShotResult() : null,
             };
             var delta = new BeginNextTurn.Types.MpDelta { Delta = sync.Mana - mana, Reason = (int)ChangeMpReason.ChangeTurn };
             (team == TeamType.Black ? Turn.BlackTeamMpDelta : Turn.WhiteTeamMpDelta).Add(delta);

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Common.StaticData;
 using Common.StaticData.Mission;
@@ -30,6 +33,7 @@ namespace Game.Tests
     /// </summary>
     public class GameServerTests : ArenaTestBase, IDisposable
     {
+        private const int TutorialMission = 1;
         private const int TrainingMission = 99;
         private const long Pid = 42;
 
@@ -42,6 +46,7 @@ namespace Game.Tests
         {
             RegisterSkill<Skill.StatusDelta>("prefab/Skill/StatusDelta");
             _server = StartGameServer(_port);
+            EventSystem.Instance.Register(this);
         }
 
         void IDisposable.Dispose()
@@ -68,28 +73,35 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Enters the arena as ArenaSceneContext does, with the player the lobby signed in, ends
-        /// the countdown as the battle screen does once the room has come, and waits for the turn.
+        /// Enters the arena as ArenaSceneContext does, with the player the lobby signed in, and
+        /// waits for the turn.
         /// </summary>
         private void Enter()
         {
             MyInfo.Instance.Pid = Pid;
             Connect();
             _client.Send(new WhoAmI { Pid = Pid }, true);
-            StartCountdownAndWaitForTurn(1);
+            WaitForTurn(1);
         }
 
-        private void StartCountdownAndWaitForTurn(int turn)
+        private void WaitForTurn(int turn)
         {
-            Live(() => _arena.RoomId != 0);
-            _arenaController.SetCountdownFinish();
             Live(() => _arena.TurnCount == turn && !_arena.IsChangeTurnProcessing);
+        }
+
+        /// <summary>
+        /// The battle screen ends the countdown once the room's match-up has been shown.
+        /// </summary>
+        [Event(EventAttributeType.OnArenaMatchResult)]
+        private void OnArenaMatchResult(OnArenaMatchResultParam param)
+        {
+            _arenaController.SetCountdownFinish();
         }
 
         /// <summary>
         /// The match the lobby hands out: this player first, so on Black, against a second one.
         /// </summary>
-        private static void Matched()
+        private static MatchInfo Matched()
         {
             MyInfo.Instance.MatchType = ArenaMatchType.Reservation;
             MyInfo.Instance.NormalMatchInfo = new MatchInfo
@@ -98,6 +110,7 @@ namespace Game.Tests
                 Player1 = new SimplePlayerInfo { oidAccount = Pid },
                 Player2 = new SimplePlayerInfo { oidAccount = Pid + 1 },
             };
+            return MyInfo.Instance.NormalMatchInfo;
         }
 
         private void Live(Func<bool> done)
@@ -156,8 +169,9 @@ namespace Game.Tests
             var target = NearestEnemy(shooter);
             int hp = target.Hp;
 
+            int turn = _arena.TurnCount;
             Release(shooter, target);
-            Live(() => _arena.TurnCount == 2 && !_arena.IsChangeTurnProcessing);
+            WaitForTurn(turn + 1);
 
             var move = StaticInfoManager.Instance.MoveInfos[int.Parse(shooter.Info.ActorInfo.MoveInfoId)];
             var damage = StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(shooter.Id, shooter.Level)).HitDamage;
@@ -168,9 +182,10 @@ namespace Game.Tests
 
         /// <summary>
         /// Stops the server and starts it again on the rooms it saved, ours changed as given; the
-        /// lost session reloads the arena scene, which reconnects with ReconnectInfo.
+        /// lost session reloads the arena scene, which reconnects with ReconnectInfo. Returns the
+        /// saved room's sync of our team.
         /// </summary>
-        private void RestartServerAndReconnect(Action<ArenaInfo> change, int turn)
+        private PlayerSyncInfo RestartServerAndReconnect(Action<ArenaInfo> change, int turn)
         {
             _server.Kill();
             _server.WaitForExit();
@@ -198,7 +213,8 @@ namespace Game.Tests
             _server = StartGameServer(_port);
             Connect();
             _client.Send(new ReconnectInfo { Pid = MyInfo.Instance.Pid }, true);
-            StartCountdownAndWaitForTurn(turn);
+            WaitForTurn(turn);
+            return (PlayerSyncInfo)messages[2];
         }
 
         [Fact]
@@ -215,16 +231,52 @@ namespace Game.Tests
             ShootNearestEnemy();
         }
 
+        /// <summary>
+        /// The tutorial names no AI, so no one plays White: its turn is skipped and ours comes back.
+        /// </summary>
         [Fact]
-        public void MatchedArenaPlaysABuffAndAShotThatHits()
+        public void TutorialsTurnOfTheSideNoOnePlaysIsSkipped()
         {
-            Matched();
+            MissionTests.RegisterMissionStateMessage();
+            MyInfo.Instance.MatchType = ArenaMatchType.SingleArena;
+            MyInfo.Instance.SelectedMissionId = TutorialMission;
             Enter();
 
-            Assert.Equal(TeamType.Black, MyInfo.Instance.Team);
-            CastBuffOnShooter();
-            ShootNearestEnemy();
-            Assert.Equal(TeamType.White, _arena.CurrentTurnTeam);
+            Release(_arena.CurrentTurnActor, NearestEnemy(_arena.CurrentTurnActor));
+            WaitForTurn(3);
+            Assert.Equal(TeamType.Black, _arena.CurrentTurnTeam);
+        }
+
+        /// <summary>
+        /// The other device finishes each turn as soon as the shot comes, before ours has played
+        /// it out; every turn waits for both. Its connection lost, we are told.
+        /// </summary>
+        [Fact]
+        public void MatchedArenaOfTwoDevicesPlaysABuffAndSixTurnsOfShots()
+        {
+            var ends = new StageEnds();
+            EventSystem.Instance.Register(ends);
+            using (var white = new OtherDevice(_port, Matched()))
+            {
+                Enter();
+
+                Assert.Equal(TeamType.Black, MyInfo.Instance.Team);
+                CastBuffOnShooter();
+                ShootNearestEnemy();
+                for (int turn = 2; turn <= 6; ++turn)
+                {
+                    if (turn % 2 == 0)
+                        white.Shoot();
+                    else
+                        Release(_arena.CurrentTurnActor, NearestEnemy(_arena.CurrentTurnActor));
+                    WaitForTurn(turn + 1);
+                }
+
+                Live(() => white.Turns.Count == 7);
+                Assert.Equal(Enumerable.Range(0, 7).Select(turn => (TeamType)(turn % 2)), white.Turns.Select(turn => (TeamType)turn.CurrentTurnTeam));
+                Assert.Equal(TeamType.Black, _arena.CurrentTurnTeam);
+            }
+            Live(() => ends.ConnectionLost);
         }
 
         /// <summary>
@@ -249,7 +301,8 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The lost session reloads the arena scene, which reconnects with ReconnectInfo.
+        /// The lost session reloads the arena scene, which reconnects with ReconnectInfo; the
+        /// recovery replays our turn under way and leaves the room's MP and cool times.
         /// </summary>
         [Fact]
         public void RestartedGameServerGivesTheReconnectingClientItsRoomBack()
@@ -257,13 +310,15 @@ namespace Game.Tests
             Matched();
             Enter();
             int roomId = _arena.RoomId;
-            var target = ShootNearestEnemy();
-            int serial = target.Serial;
-            int hp = target.Hp;
-            RestartServerAndReconnect(arena => { }, 2);
+            CastBuffOnShooter();
+            var sync = RestartServerAndReconnect(arena => { }, 1);
+            var skills = PrivateFields.Field<SkillActivator>(_arena, "_skillActivator");
 
             Assert.Equal(roomId, _arena.RoomId);
-            Assert.Equal(hp, Actor(serial).Hp);
+            Assert.Equal(sync.Mana, skills.MyMp);
+            var coolTime = sync.CoolTimes.Single();
+            Assert.Equal(coolTime.CoolTime, PrivateFields.Field<Dictionary<int, int>>(skills, "_coolTimes")[coolTime.Id]);
+            ShootNearestEnemy();
             Assert.Equal(TeamType.White, _arena.CurrentTurnTeam);
         }
 
@@ -321,11 +376,71 @@ namespace Game.Tests
         private class StageEnds
         {
             public TeamType? Won;
+            public bool ConnectionLost;
 
             [Event(EventAttributeType.OnStageEnd)]
             private void OnStageEnd(OnStageEndParam param)
             {
                 Won = param.WonTeam;
+            }
+
+            [Event(EventAttributeType.OnLostConnection)]
+            private void OnLostConnection(OnLostConnectionParam param)
+            {
+                ConnectionLost = true;
+            }
+        }
+
+        /// <summary>
+        /// The other device of the match, on White, as its client speaks to the server: it keeps
+        /// the turns begun, shoots its turn's monster at our side, and finishes a shot's turn with
+        /// the count of turns begun as soon as the shot comes.
+        /// </summary>
+        private sealed class OtherDevice : IDisposable
+        {
+            private readonly TcpClient _client = new TcpClient();
+            private readonly long _pid;
+            public readonly ConcurrentQueue<BeginNextTurn> Turns = new ConcurrentQueue<BeginNextTurn>();
+
+            public OtherDevice(int port, MatchInfo match)
+            {
+                _pid = match.Player2.oidAccount;
+                _client.Connect(IPAddress.Loopback, port);
+                var stream = _client.GetStream();
+                Send(new WhoAmI { Pid = _pid });
+                Send(new ReservedMatch { ArenaToken = match.ArenaToken, OidAccount1 = match.Player1.oidAccount, OidAccount2 = match.Player2.oidAccount });
+                while (!(MessageFrame.ReadAsync(stream).Result is ArenaInfo))
+                {
+                }
+                Task.Run(async () =>
+                {
+                    IMessage message;
+                    while ((message = await MessageFrame.ReadAsync(stream)) != null)
+                    {
+                        if (message is BeginNextTurn)
+                            Turns.Enqueue((BeginNextTurn)message);
+                        else if (message is ShotResult)
+                            Send(new FinishTurn { Pid = _pid, TurnCount = Turns.Count });
+                    }
+                });
+            }
+
+            public void Shoot()
+            {
+                Send(new ShotInfo { Pid = _pid, MonsterSerial = Turns.Last().CurrentTurnSerial, Direction = new Dratavex.Network.Protocol.Vector2 { Y = -1f }, Power = 1f });
+            }
+
+            private void Send(IMessage message)
+            {
+                lock (_client)
+                {
+                    MessageFrame.Write(_client.GetStream(), message);
+                }
+            }
+
+            public void Dispose()
+            {
+                _client.Close();
             }
         }
 

@@ -40,7 +40,7 @@ namespace Game.Tests
         /// <summary>
         /// The mission panel as its bundle holds it, with the step message it hides or shows.
         /// </summary>
-        private static void RegisterMissionStateMessage()
+        internal static void RegisterMissionStateMessage()
         {
             var prefab = new GameObject("MissionStateMessage");
             prefab.SetActive(false);

@@ -38,6 +38,12 @@ namespace GameServer
         private readonly Dictionary<TeamType, int> _nextShooter = new Dictionary<TeamType, int>();
 
         /// <summary>
+        /// Dead monsters that their team's turn start has taken up, as the client's capsules do;
+        /// they come back at the team's next.
+        /// </summary>
+        private readonly HashSet<int> _captured = new HashSet<int>();
+
+        /// <summary>
         /// The turn under way, sent again to a player who comes back; null until the first.
         /// </summary>
         public BeginNextTurn Turn;
@@ -305,7 +311,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The team's dead monsters come back at full HP, its MP rises by the turn's amount up to
+        /// The team's dead monsters are taken up, or come back at full HP once taken up, its MP rises by the turn's amount up to
         /// the table's maximum, its cool times count down, and its monsters shoot in turn. The turn
         /// of a mission's side that no player and no AI plays is skipped.
         /// </summary>
@@ -313,7 +319,10 @@ namespace GameServer
         {
             foreach (var monster in Team(team).Monsters.Where(m => m.Hp <= 0f))
             {
-                monster.Hp = Table(monster.Id, monster.Level).Hp;
+                if (_captured.Remove(monster.MonsterUid))
+                    monster.Hp = Table(monster.Id, monster.Level).Hp;
+                else
+                    _captured.Add(monster.MonsterUid);
             }
             var sync = SyncOf(team);
             int mana = sync.Mana;

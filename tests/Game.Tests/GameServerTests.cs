@@ -233,18 +233,32 @@ namespace Game.Tests
 
         /// <summary>
         /// The tutorial names no AI, so no one plays White: its turn is skipped and ours comes back.
+        /// The White monster that our first shot fells is taken up at White's turn and comes back
+        /// at the next, in the room as in the client: our shot between goes through where it lies.
         /// </summary>
         [Fact]
-        public void TutorialsTurnOfTheSideNoOnePlaysIsSkipped()
+        public void TutorialsTurnOfTheSideNoOnePlaysIsSkippedAndItsFelledMonsterComesBackAfterItsCapsule()
         {
             MissionTests.RegisterMissionStateMessage();
             MyInfo.Instance.MatchType = ArenaMatchType.SingleArena;
             MyInfo.Instance.SelectedMissionId = TutorialMission;
             Enter();
+            var shooter = _arena.CurrentTurnActor;
+            int serial = NearestEnemy(shooter).Serial;
+            int hit = StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(shooter.Id, shooter.Level)).HitDamage;
+            RestartServerAndReconnect(arena => arena.TeamWhite.Monsters.Single(monster => monster.MonsterUid == serial).Hp = hit, 1);
 
-            Release(_arena.CurrentTurnActor, NearestEnemy(_arena.CurrentTurnActor));
+            Release(_arena.CurrentTurnActor, Actor(serial));
             WaitForTurn(3);
             Assert.Equal(TeamType.Black, _arena.CurrentTurnTeam);
+            Assert.True(Actor(serial).IsDead);
+
+            Release(_arena.CurrentTurnActor, Actor(serial));
+            WaitForTurn(5);
+            Assert.False(Actor(serial).IsDead);
+            float hp = 0;
+            RestartServerAndReconnect(arena => hp = arena.TeamWhite.Monsters.Single(monster => monster.MonsterUid == serial).Hp, 5);
+            Assert.Equal(Actor(serial).MaxHp, hp);
         }
 
         /// <summary>

@@ -218,6 +218,44 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>
+        /// The buy box of the bundle, whose item and price button templates show an icon and a
+        /// count or price.
+        /// </summary>
+        private static void BuyMessageBoxPrefab()
+        {
+            var prefab = Prefab("ui2/common/BuyMessageBox");
+            var box = Screen<BuyMessageBox>(prefab);
+            Child(Field<GameObject>(box, "_item"), "Count").AddComponent<Text>();
+            Child(Field<GameObject>(box, "_item"), "Icon").AddComponent<Image>();
+            var button = Field<Button>(box, "_button").gameObject;
+            Child(button, "Price").AddComponent<Text>();
+            Child(button, "Background").AddComponent<Image>();
+            Child(button, "Icon").AddComponent<Image>();
+            prefab.SetActive(true);
+        }
+
+        [Fact]
+        public void EventBannersCubeIsBoughtWithGoldWhateverTheJewelsAndOpenedAtOnce()
+        {
+            LobbyManager lobby;
+            var recorder = EnterLobbyScene(out lobby, p => (p.Numeric.Gold, p.Numeric.Jewel) = (600, 25));
+            BuyMessageBoxPrefab();
+            Popup<SystemMessage>("ui2/common/SystemMessage");
+            CubeOpenPopupPrefab();
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+
+            Field<Button>(Field<EventElement>(lobby._shopManager.GetComponent<ShopView>(), "_eventElement"), "_buyButton").onClick.Invoke();
+            var box = GameObject.Find("BuyMessageBox(Clone)").GetComponent<BuyMessageBox>();
+            Field<GridLayoutGroup>(box, "_buttonGrid").GetComponentInChildren<Button>().onClick.Invoke();
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+
+            Assert.Equal(("100", 100), (Field(TopBar(lobby), "_goldField"), LobbyModel.Instance.NumericPlayerInfo.Gold));
+            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
+            Assert.Empty(ServerPlayer.Cubes);
+            AssertNoExceptions();
+        }
+
         [Fact]
         public void MatchQuestRewardPaysTheGoldAndElixirItShows()
         {

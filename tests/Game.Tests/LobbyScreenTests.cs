@@ -471,22 +471,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CubeBoughtWithGoldShowsTheNewGoldAndIsOpenedAtOnce()
-        {
-            var recorder = EnterLobby();
-            OnServer(p => p.Numeric.Gold = 600);
-            var topInfo = LobbyScreen(recorder);
-
-            _handler.ShopBuy(3, PaymentType.Gold);
-            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
-
-            Assert.Equal("100", Field(topInfo, "_goldField"));
-            Assert.Equal(100, LobbyModel.Instance.NumericPlayerInfo.Gold);
-            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
-            Assert.Empty(ServerPlayer.Cubes);
-        }
-
-        [Fact]
         public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeABatteryAndTheLevelsGoldAndElixir()
         {
             var recorder = EnterLobby();

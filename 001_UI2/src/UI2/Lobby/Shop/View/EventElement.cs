@@ -245,7 +245,7 @@ namespace UI2.Lobby.Shop.View
                 messageBox.AddButton(this._priceField.text, paymentType).onClick .AddListener(
                     () =>
                     {
-                        if (price > LobbyModel.Instance.NumericPlayerInfo.Jewel)
+                        if (price > (paymentType == PaymentType.Gold ? LobbyModel.Instance.NumericPlayerInfo.Gold : paymentType == PaymentType.Elixir ? LobbyModel.Instance.NumericPlayerInfo.Elixir : LobbyModel.Instance.NumericPlayerInfo.Jewel))
                         {
                             MessageBox needJewelMessageBox = MessageBox.Instance;
                             needJewelMessageBox.AddButton(Localizing.Instance.GetValue("UI.LobbyErrors.NotEnoughJemWindow.Button.Shop"), () => { this.GotoShop(needJewelMessageBox); }, UIButton.ColorType.Blue);

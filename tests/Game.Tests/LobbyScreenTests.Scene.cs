@@ -256,6 +256,78 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>
+        /// The stand-in's chance, always at one point of its range.
+        /// </summary>
+        private class FixedDraw : System.Random
+        {
+            private readonly double _at;
+
+            public FixedDraw(double at)
+            {
+                _at = at;
+            }
+
+            protected override double Sample()
+            {
+                return _at;
+            }
+        }
+
+        /// <summary>
+        /// A cube made at the first level in a grade other than the level's own plays the shuffle
+        /// through the level's grades (six pieces, a cube row with an icon and an arrow) before
+        /// it opens.
+        /// </summary>
+        [Fact]
+        public void CubeOfEachGradeOfTheFirstLevelIsMadeThroughTheShuffleAndOpens()
+        {
+            Func<List<ConsumeElixirInfo>> rows = () => StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.FindAll(x => x.Level == 1);
+            LobbyManager lobby;
+            var recorder = EnterLobbyScene(out lobby, p => (p.Numeric.Gold, p.Numeric.Elixir) = (rows().Sum(r => r.Gold), rows().Sum(r => r.Elixir)));
+            CubeOpenPopupPrefab();
+            var motion = lobby._craftManager.GetComponent<CraftMotion>().MakeCubeMotion;
+            var shuffle = Field<MakeCubeWhite>(motion, "_makeCubeWhite");
+            SetField(shuffle, "_cubePieces", Enumerable.Range(0, 6).Select(i => Child(shuffle.gameObject, "Piece" + i).AddComponent<Image>()).ToList());
+            var cubeRow = Field<ProbablityCubeList>(shuffle, "_probablityCubeList");
+            SetField(cubeRow, "_cubeElement", Child(cubeRow.gameObject, "CubeElement"));
+            Child(Field<GameObject>(cubeRow, "_cubeElement"), "Icon").AddComponent<Image>();
+            Child(Field<GameObject>(cubeRow, "_cubeElement"), "Arrow");
+            var button = Field<Button>(motion, "_button");
+            button.gameObject.SetActive(false);
+            int motionsDone = 0;
+            motion.OnComplet.AddListener(() => motionsDone++);
+            var craft = Field<List<CubeBox>>(lobby._craftManager.GetComponent<CraftView>(), "_cubeBoxs")[0];
+
+            foreach (var row in rows())
+            {
+                SetField(_server, "_random", new FixedDraw(rows().TakeWhile(r => r != row).Sum(r => r.Probability) + row.Probability / 2));
+                int made = motionsDone;
+                RunFramesUntil(() =>
+                {
+                    if (recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube).Count > made)
+                    {
+                        return true;
+                    }
+                    Field<Button>(craft, "_craftButton").onClick.Invoke();
+                    return false;
+                });
+                motion.OnMotionComplet();
+                for (int frame = 0; frame < 1200 && motionsDone == made; frame++)
+                {
+                    if (button.gameObject.activeSelf)
+                    {
+                        button.onClick.Invoke();
+                    }
+                    EngineLoop.RunFrame();
+                }
+                RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > made);
+                Assert.Equal(row.Grade, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Last().Grade);
+            }
+            Assert.Equal(1, rows().Sum(r => r.Probability), 6);
+            AssertNoExceptions();
+        }
+
         [Fact]
         public void MatchQuestRewardPaysTheGoldAndElixirItShows()
         {

@@ -634,19 +634,39 @@ namespace Game.Tests
             Assert.NotNull(Field<SendBird.GroupChannel>(chat, "_currentChannel"));
         }
 
-        [Fact]
-        public void CardOfAnOpenedCubeShowsItsName()
+        private static CubeOpenPopupElement CubeCard()
         {
-            var recorder = EnterLobby();
-            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
             var go = new GameObject("CubeOpenPopupElement");
             go.SetActive(false);
             var card = Screen<CubeOpenPopupElement>(go, 2);
             Child(Field<GameObject>(Field<Element>(card, "_element"), "_mana"), "ManaText").AddComponent<Text>();
+            return card;
+        }
 
-            card.OnSetData(101, 2, Vector3.zero, 0);
+        /// <summary>
+        /// A card new to the player, as the first copy of a skill that the cube brought, shows the
+        /// new card popup once it is turned over.
+        /// </summary>
+        [Fact]
+        public void CardOfAnOpenedCubeShowsItsNameAndANewSkillCardTheNewCardPopup()
+        {
+            var recorder = EnterLobby();
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var popup = Popup<NewMonsterOrDisk>("ui2/deck/NewMonsterOrDisk");
+            SetField(popup, "_elementContainers", new List<LevelUpElementContainer> { Screen<LevelUpElementContainer>(Child(popup.gameObject, "Container")) });
+            var monster = CubeCard();
+            monster.OnSetData(101, 2, Vector3.zero, 0);
+            int skill = MyInfo.Instance.DeckInfoModel.GetCurrentDeckInfo().SlotData[LobbyServer.Player.SkillStartSlot];
+            DeckModel.Instance.OnAddCount(skill, 1);
+            var card = CubeCard();
+            card.OnSetData(skill, 1, Vector3.zero, 0);
 
-            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(card, "_nameText"));
+            card.OnClick();
+            NewMonsterOrDisk shown = null;
+            RunFramesUntil(() => (shown = GameObject.Find("NewMonsterOrDisk(Clone)")?.GetComponent<NewMonsterOrDisk>()) != null);
+
+            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(monster, "_nameText"));
+            Assert.Equal(StaticInfoManager.Instance.SkillInfos[skill].Name.GetValue(), Field(shown, "_nameField"));
         }
 
         /// <summary>

@@ -89,6 +89,11 @@ namespace Game.Tests
             Assert.False(table.IsExist(new IntegerKeyType(101, 2)));
             Assert.Throws<StaticInfoNotFoundException<ActorTable>>(() => table.Get(new IntegerKeyType(101, 2)));
             Assert.Equal("UI.NoSuchText", new LocaleType("UI.NoSuchText").GetValue());
+            WriteResource("Moves.xml", "<ArrayOfMoveInfo><MoveInfo><Id>1</Id></MoveInfo></ArrayOfMoveInfo>");
+            var moves = new StaticInfo<int, MoveInfo>("Moves.xml");
+            moves.Init(Folder + ":");
+            Assert.Null(moves[2]);
+            Assert.Throws<StaticInfoNotFoundException<MoveInfo>>(() => moves.Get(2));
 
             var missing = new StaticInfo<int, MoveInfo>("NoSuchFile.xml");
             Assert.Throws<ResourceLoadFailedException>(() => missing.Init(Folder + ":"));

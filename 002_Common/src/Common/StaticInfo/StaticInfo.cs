@@ -35,7 +35,7 @@ namespace Common.StaticInfo
 
         public T this[TKey key]
         {
-            get { return Get(key); }
+            get { return Exist(key) ? Infos[key] : default(T); }
         }
 
         public Dictionary<TKey, T>.ValueCollection GetList()

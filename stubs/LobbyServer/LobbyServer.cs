@@ -616,6 +616,7 @@ namespace LobbyServer
                     : product.JewelAmount > 0 ? ShopTabType.Jewel
                     : ShopTabType.Event,
                 Events = new List<int> { 0 },
+                Description = product.Description?.Key,
             }).ToList();
         }
 
@@ -697,6 +698,11 @@ namespace LobbyServer
             for (int i = 0; i < product.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = product.CubeGrade, Level = 1 });
             p.EmptyCube.count += product.EmptyCube;
             p.Battery.count += product.Battery;
+            var etc = StaticInfoManager.Instance.EtcProductInfos[product.EtcId];
+            if (etc?.Type == ShopEtcType.Vip)
+            {
+                p.Dynamic.vipExpire = (p.Dynamic.vipExpire > DateTime.UtcNow ? p.Dynamic.vipExpire : DateTime.UtcNow).AddDays(etc.IntValues[0]);
+            }
             history.numBuyCount++;
             history.dtmUpdated = DateTime.UtcNow;
 

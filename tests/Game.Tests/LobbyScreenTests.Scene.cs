@@ -355,11 +355,23 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>
+        /// The VIP product, a cash one, is bought on its banner through a store that pays; its
+        /// days bring the fixed-charge button, whose popup gives the gift.
+        /// </summary>
         [Fact]
-        public void VipGiftPaysWhatItsPopupShows()
+        public void VipBoughtThroughAPayingStoreBringsTheGiftThatPaysWhatItsPopupShows()
         {
             LobbyManager lobby;
-            EnterLobbyScene(out lobby, p => p.Dynamic.vipExpire = DateTime.UtcNow.AddDays(7));
+            EnterLobbyScene(out lobby);
+            Popup<SystemMessage>("ui2/common/SystemMessage");
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+            var fixedCharge = Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton");
+            Assert.False(fixedCharge.gameObject.activeSelf);
+            var banner = Field<EtcEventElement>(lobby._shopManager.GetComponent<ShopView>(), "_etcEventElement");
+            UnityEngine.Purchasing.StandardPurchasingModule.Instance().paysPurchases = true;
+            Field<Button>(banner, "_buyButton").onClick.Invoke();
+            RunFramesUntil(() => fixedCharge.gameObject.activeSelf);
             var prefab = Prefab("ui2/common/FixedChargePopup");
             prefab.AddComponent<Canvas>();
             var items = new[] { "_goldGridItem", "_elixirGridItem", "_jewelGridItem" };
@@ -373,8 +385,10 @@ namespace Game.Tests
             var topBar = TopBar(lobby);
             var before = new[] { "_goldField", "_elixirField", "_gemField" }.Select(f => int.Parse(Field(topBar, f))).ToArray();
 
-            Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton").onClick.Invoke();
+            fixedCharge.onClick.Invoke();
             var shown = GameObject.Find("FixedChargePopup(Clone)").GetComponent<FixedChargePopup>();
+            var days = StaticInfoManager.Instance.EtcProductInfos[banner.Info.EtcId].IntValues[0];
+            Assert.Equal(string.Format(Localizing.Instance.GetValue("UI.Lobby.DailyGive.RemainDay"), days), Field(shown, "_leftDays"));
             Field<Button>(shown, "_okButton").onClick.Invoke();
             RunFramesUntil(() => LobbyModel.Instance.dailyRewardInfoModel.paidVip);
 

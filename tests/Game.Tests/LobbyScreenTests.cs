@@ -47,6 +47,7 @@ namespace Game.Tests
         public void Dispose()
         {
             _server?.Stop();
+            UnityEngine.Purchasing.StandardPurchasingModule.Instance().paysPurchases = false;
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             ResetInstances(typeof(LobbyModel), typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager));

@@ -160,7 +160,7 @@ namespace LobbyServer
         {
             if (path == VersionInfoPath) return VersionInfos();
             if (path.StartsWith(Bundles.Prefix)) return Bundles.Answer(path.Substring(Bundles.Prefix.Length));
-            if (path == CheckPath) return new CheckInfo { CheckState = CheckInfo.CheckStateInfo.Pass };
+            if (path == CheckPath) return new CheckInfo { CheckState = Check.Read().CheckState };
             if (path == RestfulAPI.Lobby.Login) return Login(body);
             if (Match(RestfulAPI.Lobby.ListTierLeague, path) != null) return TierLeague();
 
@@ -211,7 +211,7 @@ namespace LobbyServer
                 new VersionInfo
                 {
                     Platform = "android",
-                    Versions = new List<string> { Constants.Version },
+                    Versions = Check.Read().Versions,
                     Url = BaseUrl,
                     AssetBundleUrl = BaseUrl + "/bundles",
                     CheckUrl = BaseUrl + CheckPath,

@@ -20,6 +20,7 @@ namespace Game.Tests
         private readonly LobbyServer.LobbyServer _lobby;
         private readonly int _gameServerPort = FreePort();
         private readonly List<string> _log = new List<string>();
+        private readonly string _checkFile = LobbyServer.Check.FilePath;
 
         public HostTests()
         {
@@ -31,6 +32,7 @@ namespace Game.Tests
         public void Dispose()
         {
             _lobby.Stop();
+            LobbyServer.Check.FilePath = _checkFile;
             FileUtil.BundleService = null;
             Notifier.LocalTimezone = -99;
             ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
@@ -62,6 +64,28 @@ namespace Game.Tests
             Assert.NotEqual(0, SingletonMonoBehaviour<MyInfo>.Instance.Pid);
             var gameServer = GameManager.Instance.GarbevexServerSelector.GetGameServer(Common.Types.ArenaMatchType.Normal);
             Assert.Equal(("127.0.0.1", _gameServerPort), (gameServer.IPAddress, gameServer.Port));
+        }
+
+        /// <summary>
+        /// The stand-in's check file set to maintenance (Error), then to a version list without
+        /// the client's version, each read by a fresh start.
+        /// </summary>
+        [Fact]
+        public void StartShowsTheMaintenancePageThenAsksForAnUpdateAsTheCheckFileSays()
+        {
+            LobbyServer.Check.FilePath = Path.Combine(Path.GetTempPath(), "HostTests.check.json");
+            File.WriteAllText(LobbyServer.Check.FilePath, "{ \"CheckState\": \"Error\", \"Versions\": [ \"" + Types.Constants.Version + "\" ] }");
+            Host.TitleScene.Load(_lobby.BaseUrl);
+            var prepareManager = UnityEngine.Object.FindObjectOfType<PrepareManager>();
+            RunFramesUntil(() => prepareManager.UnderConstructionUI.activeSelf);
+
+            EngineLoop.Reset();
+            File.WriteAllText(LobbyServer.Check.FilePath, "{ \"CheckState\": \"Pass\", \"Versions\": [ \"0.9.0\" ] }");
+            Host.TitleScene.Load(_lobby.BaseUrl);
+            var messageBox = UnityEngine.Object.FindObjectOfType<ServerSelector>().MessageBox;
+            RunFramesUntil(() => messageBox.gameObject.activeSelf);
+
+            Assert.Equal(Localizing.Instance.GetValue("UI.RunErrors.VersionUpdate"), messageBox._textField.text);
         }
     }
 }

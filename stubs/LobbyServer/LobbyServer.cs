@@ -160,7 +160,7 @@ namespace LobbyServer
         {
             if (path == VersionInfoPath) return VersionInfos();
             if (path.StartsWith(Bundles.Prefix)) return Bundles.Answer(path.Substring(Bundles.Prefix.Length));
-            if (path == CheckPath) return new CheckInfo { CheckState = CheckInfo.CheckStateInfo.Pass };
+            if (path == CheckPath) return new CheckInfo { CheckState = Check.Read().CheckState };
             if (path == RestfulAPI.Lobby.Login) return Login(body);
             if (path == MatchEnd.Path) return MatchEnd.Answer(_players.Values, body);
             if (Match(RestfulAPI.Lobby.ListTierLeague, path) != null) return TierLeague();
@@ -212,7 +212,7 @@ namespace LobbyServer
                 new VersionInfo
                 {
                     Platform = "android",
-                    Versions = new List<string> { Constants.Version },
+                    Versions = Check.Read().Versions,
                     Url = BaseUrl,
                     AssetBundleUrl = BaseUrl + "/bundles",
                     CheckUrl = BaseUrl + CheckPath,
@@ -617,6 +617,7 @@ namespace LobbyServer
                     : product.JewelAmount > 0 ? ShopTabType.Jewel
                     : ShopTabType.Event,
                 Events = new List<int> { 0 },
+                Description = product.Description?.Key,
             }).ToList();
         }
 
@@ -698,6 +699,11 @@ namespace LobbyServer
             for (int i = 0; i < product.CubeCount; ++i) p.Cubes.Add(new CubeModel { Grade = product.CubeGrade, Level = 1 });
             p.EmptyCube.count += product.EmptyCube;
             p.Battery.count += product.Battery;
+            var etc = StaticInfoManager.Instance.EtcProductInfos[product.EtcId];
+            if (etc?.Type == ShopEtcType.Vip)
+            {
+                p.Dynamic.vipExpire = (p.Dynamic.vipExpire > DateTime.UtcNow ? p.Dynamic.vipExpire : DateTime.UtcNow).AddDays(etc.IntValues[0]);
+            }
             history.numBuyCount++;
             history.dtmUpdated = DateTime.UtcNow;
 

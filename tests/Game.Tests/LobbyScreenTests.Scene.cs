@@ -218,6 +218,116 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>
+        /// The buy box of the bundle, whose item and price button templates show an icon and a
+        /// count or price.
+        /// </summary>
+        private static void BuyMessageBoxPrefab()
+        {
+            var prefab = Prefab("ui2/common/BuyMessageBox");
+            var box = Screen<BuyMessageBox>(prefab);
+            Child(Field<GameObject>(box, "_item"), "Count").AddComponent<Text>();
+            Child(Field<GameObject>(box, "_item"), "Icon").AddComponent<Image>();
+            var button = Field<Button>(box, "_button").gameObject;
+            Child(button, "Price").AddComponent<Text>();
+            Child(button, "Background").AddComponent<Image>();
+            Child(button, "Icon").AddComponent<Image>();
+            prefab.SetActive(true);
+        }
+
+        [Fact]
+        public void EventBannersCubeIsBoughtWithGoldWhateverTheJewelsAndOpenedAtOnce()
+        {
+            LobbyManager lobby;
+            var recorder = EnterLobbyScene(out lobby, p => (p.Numeric.Gold, p.Numeric.Jewel) = (600, 25));
+            BuyMessageBoxPrefab();
+            Popup<SystemMessage>("ui2/common/SystemMessage");
+            CubeOpenPopupPrefab();
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+
+            Field<Button>(Field<EventElement>(lobby._shopManager.GetComponent<ShopView>(), "_eventElement"), "_buyButton").onClick.Invoke();
+            var box = GameObject.Find("BuyMessageBox(Clone)").GetComponent<BuyMessageBox>();
+            Field<GridLayoutGroup>(box, "_buttonGrid").GetComponentInChildren<Button>().onClick.Invoke();
+            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
+
+            Assert.Equal(("100", 100), (Field(TopBar(lobby), "_goldField"), LobbyModel.Instance.NumericPlayerInfo.Gold));
+            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
+            Assert.Empty(ServerPlayer.Cubes);
+            AssertNoExceptions();
+        }
+
+        /// <summary>
+        /// The stand-in's chance, always at one point of its range.
+        /// </summary>
+        private class FixedDraw : System.Random
+        {
+            private readonly double _at;
+
+            public FixedDraw(double at)
+            {
+                _at = at;
+            }
+
+            protected override double Sample()
+            {
+                return _at;
+            }
+        }
+
+        /// <summary>
+        /// A cube made at the first level in a grade other than the level's own plays the shuffle
+        /// through the level's grades (six pieces, a cube row with an icon and an arrow) before
+        /// it opens.
+        /// </summary>
+        [Fact]
+        public void CubeOfEachGradeOfTheFirstLevelIsMadeThroughTheShuffleAndOpens()
+        {
+            Func<List<ConsumeElixirInfo>> rows = () => StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.FindAll(x => x.Level == 1);
+            LobbyManager lobby;
+            var recorder = EnterLobbyScene(out lobby, p => (p.Numeric.Gold, p.Numeric.Elixir) = (rows().Sum(r => r.Gold), rows().Sum(r => r.Elixir)));
+            CubeOpenPopupPrefab();
+            var motion = lobby._craftManager.GetComponent<CraftMotion>().MakeCubeMotion;
+            var shuffle = Field<MakeCubeWhite>(motion, "_makeCubeWhite");
+            SetField(shuffle, "_cubePieces", Enumerable.Range(0, 6).Select(i => Child(shuffle.gameObject, "Piece" + i).AddComponent<Image>()).ToList());
+            var cubeRow = Field<ProbablityCubeList>(shuffle, "_probablityCubeList");
+            SetField(cubeRow, "_cubeElement", Child(cubeRow.gameObject, "CubeElement"));
+            Child(Field<GameObject>(cubeRow, "_cubeElement"), "Icon").AddComponent<Image>();
+            Child(Field<GameObject>(cubeRow, "_cubeElement"), "Arrow");
+            var button = Field<Button>(motion, "_button");
+            button.gameObject.SetActive(false);
+            int motionsDone = 0;
+            motion.OnComplet.AddListener(() => motionsDone++);
+            var craft = Field<List<CubeBox>>(lobby._craftManager.GetComponent<CraftView>(), "_cubeBoxs")[0];
+
+            foreach (var row in rows())
+            {
+                SetField(_server, "_random", new FixedDraw(rows().TakeWhile(r => r != row).Sum(r => r.Probability) + row.Probability / 2));
+                int made = motionsDone;
+                RunFramesUntil(() =>
+                {
+                    if (recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube).Count > made)
+                    {
+                        return true;
+                    }
+                    Field<Button>(craft, "_craftButton").onClick.Invoke();
+                    return false;
+                });
+                motion.OnMotionComplet();
+                for (int frame = 0; frame < 1200 && motionsDone == made; frame++)
+                {
+                    if (button.gameObject.activeSelf)
+                    {
+                        button.onClick.Invoke();
+                    }
+                    EngineLoop.RunFrame();
+                }
+                RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > made);
+                Assert.Equal(row.Grade, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Last().Grade);
+            }
+            Assert.Equal(1, rows().Sum(r => r.Probability), 6);
+            AssertNoExceptions();
+        }
+
         [Fact]
         public void MatchQuestRewardPaysTheGoldAndElixirItShows()
         {
@@ -245,11 +355,23 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        /// <summary>
+        /// The VIP product, a cash one, is bought on its banner through a store that pays; its
+        /// days bring the fixed-charge button, whose popup gives the gift.
+        /// </summary>
         [Fact]
-        public void VipGiftPaysWhatItsPopupShows()
+        public void VipBoughtThroughAPayingStoreBringsTheGiftThatPaysWhatItsPopupShows()
         {
             LobbyManager lobby;
-            EnterLobbyScene(out lobby, p => p.Dynamic.vipExpire = DateTime.UtcNow.AddDays(7));
+            EnterLobbyScene(out lobby);
+            Popup<SystemMessage>("ui2/common/SystemMessage");
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+            var fixedCharge = Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton");
+            Assert.False(fixedCharge.gameObject.activeSelf);
+            var banner = Field<EtcEventElement>(lobby._shopManager.GetComponent<ShopView>(), "_etcEventElement");
+            UnityEngine.Purchasing.StandardPurchasingModule.Instance().paysPurchases = true;
+            Field<Button>(banner, "_buyButton").onClick.Invoke();
+            RunFramesUntil(() => fixedCharge.gameObject.activeSelf);
             var prefab = Prefab("ui2/common/FixedChargePopup");
             prefab.AddComponent<Canvas>();
             var items = new[] { "_goldGridItem", "_elixirGridItem", "_jewelGridItem" };
@@ -263,8 +385,10 @@ namespace Game.Tests
             var topBar = TopBar(lobby);
             var before = new[] { "_goldField", "_elixirField", "_gemField" }.Select(f => int.Parse(Field(topBar, f))).ToArray();
 
-            Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton").onClick.Invoke();
+            fixedCharge.onClick.Invoke();
             var shown = GameObject.Find("FixedChargePopup(Clone)").GetComponent<FixedChargePopup>();
+            var days = StaticInfoManager.Instance.EtcProductInfos[banner.Info.EtcId].IntValues[0];
+            Assert.Equal(string.Format(Localizing.Instance.GetValue("UI.Lobby.DailyGive.RemainDay"), days), Field(shown, "_leftDays"));
             Field<Button>(shown, "_okButton").onClick.Invoke();
             RunFramesUntil(() => LobbyModel.Instance.dailyRewardInfoModel.paidVip);
 

@@ -47,6 +47,7 @@ namespace Game.Tests
         public void Dispose()
         {
             _server?.Stop();
+            UnityEngine.Purchasing.StandardPurchasingModule.Instance().paysPurchases = false;
             EngineLoop.Reset();
             typeof(BundleManager).GetField("_bundleService", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             ResetInstances(typeof(LobbyModel), typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(DeckModel), typeof(Common.SkillTooltip.SkillTooltipManager));
@@ -477,22 +478,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CubeBoughtWithGoldShowsTheNewGoldAndIsOpenedAtOnce()
-        {
-            var recorder = EnterLobby();
-            OnServer(p => p.Numeric.Gold = 600);
-            var topInfo = LobbyScreen(recorder);
-
-            _handler.ShopBuy(3, PaymentType.Gold);
-            RunFramesUntil(() => recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube).Count > 0);
-
-            Assert.Equal("100", Field(topInfo, "_goldField"));
-            Assert.Equal(100, LobbyModel.Instance.NumericPlayerInfo.Gold);
-            Assert.Equal(ConsumeGrade.Bronze, recorder.Of<OnOpenCubeParam>(EventAttributeType.OnOpenCube)[0].Grade);
-            Assert.Empty(ServerPlayer.Cubes);
-        }
-
-        [Fact]
         public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeABatteryAndTheLevelsGoldAndElixir()
         {
             var recorder = EnterLobby();
@@ -656,19 +641,39 @@ namespace Game.Tests
             Assert.NotNull(Field<SendBird.GroupChannel>(chat, "_currentChannel"));
         }
 
-        [Fact]
-        public void CardOfAnOpenedCubeShowsItsName()
+        private static CubeOpenPopupElement CubeCard()
         {
-            var recorder = EnterLobby();
-            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
             var go = new GameObject("CubeOpenPopupElement");
             go.SetActive(false);
             var card = Screen<CubeOpenPopupElement>(go, 2);
             Child(Field<GameObject>(Field<Element>(card, "_element"), "_mana"), "ManaText").AddComponent<Text>();
+            return card;
+        }
 
-            card.OnSetData(101, 2, Vector3.zero, 0);
+        /// <summary>
+        /// A card new to the player, as the first copy of a skill that the cube brought, shows the
+        /// new card popup once it is turned over.
+        /// </summary>
+        [Fact]
+        public void CardOfAnOpenedCubeShowsItsNameAndANewSkillCardTheNewCardPopup()
+        {
+            var recorder = EnterLobby();
+            DeckModel.Instance.OnSetData(recorder.Of<OnInitPlayerInfoParam>(EventAttributeType.OnInitPlayerInfo)[0]);
+            var popup = Popup<NewMonsterOrDisk>("ui2/deck/NewMonsterOrDisk");
+            SetField(popup, "_elementContainers", new List<LevelUpElementContainer> { Screen<LevelUpElementContainer>(Child(popup.gameObject, "Container")) });
+            var monster = CubeCard();
+            monster.OnSetData(101, 2, Vector3.zero, 0);
+            int skill = MyInfo.Instance.DeckInfoModel.GetCurrentDeckInfo().SlotData[LobbyServer.Player.SkillStartSlot];
+            DeckModel.Instance.OnAddCount(skill, 1);
+            var card = CubeCard();
+            card.OnSetData(skill, 1, Vector3.zero, 0);
 
-            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(card, "_nameText"));
+            card.OnClick();
+            NewMonsterOrDisk shown = null;
+            RunFramesUntil(() => (shown = GameObject.Find("NewMonsterOrDisk(Clone)")?.GetComponent<NewMonsterOrDisk>()) != null);
+
+            Assert.Equal(StaticInfoManager.Instance.ActorInfos[101].CharacterName.GetValue(), Field(monster, "_nameText"));
+            Assert.Equal(StaticInfoManager.Instance.SkillInfos[skill].Name.GetValue(), Field(shown, "_nameField"));
         }
 
         /// <summary>

@@ -75,6 +75,7 @@ namespace GameServer
                 case ReconnectInfo reconnect:
                     _pid = reconnect.Pid;
                     _room = Room.Of(_pid);
+                    _room?.Sessions.RemoveAll(session => session._pid == _pid);
                     _room?.Sessions.Add(this);
                     Send(new ReconnectResult { Result = _room == null ? ReconnectResultType.NeedAuth : ReconnectResultType.Success });
                     break;

@@ -311,9 +311,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The team's dead monsters are taken up, or come back at full HP once taken up, its MP rises by the turn's amount up to
-        /// the table's maximum, its cool times count down, and its monsters shoot in turn. The turn
-        /// of a mission's side that no player and no AI plays is skipped.
+        /// The team's dead monsters are taken up, or come back at full HP once taken up, its MP
+        /// rises by the turn's amount up to the table's maximum, its cool times count down, and its
+        /// monsters shoot in turn. The turn of a mission's side that no player and no AI plays is
+        /// skipped.
         /// </summary>
         public BeginNextTurn BeginTurn(TeamType team)
         {

@@ -407,8 +407,7 @@ namespace LobbyServer
             var grade = rows.First(r => (draw -= r.Probability) < 0 || r == rows.Last()).Grade;
             p.Cubes.Add(new CubeModel { Grade = grade, Level = StaticInfoManager.Instance.GetMysticOrbLevel(p.ArenaPoint) });
 
-            var type = StaticInfoManager.Instance.PeriodicMissionInfos.GetList().First(m => m.Type == PeriodMissionType.MakeCube);
-            var mission = p.GetPeriodicMission(type.Id);
+            var mission = p.GetPeriodicMission(PeriodMissionType.MakeCube);
             mission.completeCount++;
             return new MakeCubeResultModel
             {

@@ -41,8 +41,7 @@ namespace LobbyServer
             var reward = StaticInfoManager.Instance.GetWinEloMatchRewards(StaticInfoManager.Instance.GetMysticOrbLevel(p.ArenaPoint));
             p.Numeric.Gold += reward.Gold;
             p.Numeric.Elixir += reward.Elixir;
-            var type = StaticInfoManager.Instance.PeriodicMissionInfos.GetList().First(m => m.Type == PeriodMissionType.WinELOMatch);
-            p.GetPeriodicMission(type.Id).completeCount++;
+            p.GetPeriodicMission(PeriodMissionType.WinELOMatch).completeCount++;
 
             var result = Move(p, ArenaPointStep);
             result.RewardGold = reward.Gold;

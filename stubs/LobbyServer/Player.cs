@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common.StaticInfo;
+using Common.Types;
 using Net.WWW.Model;
 using Types;
 
@@ -133,6 +134,14 @@ namespace LobbyServer
                 PeriodicMissions.Add(id, mission);
             }
             return mission;
+        }
+
+        /// <summary>
+        /// The periodic mission of the table's first row of that type.
+        /// </summary>
+        public PeriodicMissionModel GetPeriodicMission(PeriodMissionType type)
+        {
+            return GetPeriodicMission(StaticInfoManager.Instance.PeriodicMissionInfos.GetList().First(m => m.Type == type).Id);
         }
 
         public MatchPlayer ToMatchPlayer()

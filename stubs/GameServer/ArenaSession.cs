@@ -22,6 +22,7 @@ namespace GameServer
         private Room _room;
         private int _finishedTurn;
         private bool _recovering;
+        private bool _ready;
 
         public ArenaSession(TcpClient client)
         {
@@ -86,10 +87,11 @@ namespace GameServer
                     Send(_room.Arena);
                     break;
                 case ArenaReady _ when _room != null:
-                    if (_room.Turn == null)
-                        _room.Broadcast(_room.BeginTurn(_room.FirstTeam));
-                    else
+                    _ready = true;
+                    if (_room.Turn != null && _recovering)
                         Send(_room.Turn);
+                    else if (_room.Turn == null && _room.Players.All(pid => _room.Sessions.Any(session => session._pid == pid && session._ready)))
+                        _room.Broadcast(_room.BeginTurn(_room.FirstTeam));
                     if (_recovering)
                     {
                         _recovering = false;

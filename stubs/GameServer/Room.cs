@@ -151,6 +151,11 @@ namespace GameServer
             File.Delete(FilePath);
         }
 
+        /// <summary>
+        /// The pids of the players in the room; White's is left out when no player plays it.
+        /// </summary>
+        public IEnumerable<long> Players => new[] { _black.Pid, _white.Pid }.Where(pid => pid != 0);
+
         private bool Has(long pid)
         {
             return _black.Pid == pid || _white.Pid == pid;

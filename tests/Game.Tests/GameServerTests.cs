@@ -41,6 +41,8 @@ namespace Game.Tests
         private Process _server;
         private NetClient _client;
         private ArenaController _arenaController;
+        private bool _matchUpShown;
+        private OtherDevice _white;
 
         public GameServerTests()
         {
@@ -51,6 +53,7 @@ namespace Game.Tests
 
         void IDisposable.Dispose()
         {
+            _white?.Dispose();
             _server.Kill();
             _server.Dispose();
             Dispose();
@@ -74,13 +77,20 @@ namespace Game.Tests
 
         /// <summary>
         /// Enters the arena as ArenaSceneContext does, with the player the lobby signed in, and
-        /// waits for the turn.
+        /// waits for the turn; the other device of a match is ready after us, once our ArenaReady
+        /// has gone out in the frame after the match-up.
         /// </summary>
         private void Enter()
         {
             MyInfo.Instance.Pid = Pid;
             Connect();
             _client.Send(new WhoAmI { Pid = Pid }, true);
+            if (_white != null)
+            {
+                int frames = 0;
+                Live(() => _matchUpShown && ++frames > 1);
+                _white.Ready();
+            }
             WaitForTurn(1);
         }
 
@@ -96,6 +106,7 @@ namespace Game.Tests
         private void OnArenaMatchResult(OnArenaMatchResultParam param)
         {
             _arenaController.SetCountdownFinish();
+            _matchUpShown = true;
         }
 
         /// <summary>
@@ -262,34 +273,34 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The other device finishes each turn as soon as the shot comes, before ours has played
-        /// it out; every turn waits for both. Its connection lost, we are told.
+        /// The other device, ready after ours, finishes each turn as soon as the shot comes, before
+        /// ours has played it out; every turn waits for both, and each counts the room's turns.
+        /// Its connection lost, we are told.
         /// </summary>
         [Fact]
         public void MatchedArenaOfTwoDevicesPlaysABuffAndSixTurnsOfShots()
         {
             var ends = new StageEnds();
             EventSystem.Instance.Register(ends);
-            using (var white = new OtherDevice(_port, Matched()))
+            _white = new OtherDevice(_port, Matched());
+            Enter();
+
+            Assert.Equal(TeamType.Black, MyInfo.Instance.Team);
+            CastBuffOnShooter();
+            ShootNearestEnemy();
+            for (int turn = 2; turn <= 6; ++turn)
             {
-                Enter();
-
-                Assert.Equal(TeamType.Black, MyInfo.Instance.Team);
-                CastBuffOnShooter();
-                ShootNearestEnemy();
-                for (int turn = 2; turn <= 6; ++turn)
-                {
-                    if (turn % 2 == 0)
-                        white.Shoot();
-                    else
-                        Release(_arena.CurrentTurnActor, NearestEnemy(_arena.CurrentTurnActor));
-                    WaitForTurn(turn + 1);
-                }
-
-                Live(() => white.Turns.Count == 7);
-                Assert.Equal(Enumerable.Range(0, 7).Select(turn => (TeamType)(turn % 2)), white.Turns.Select(turn => (TeamType)turn.CurrentTurnTeam));
-                Assert.Equal(TeamType.Black, _arena.CurrentTurnTeam);
+                if (turn % 2 == 0)
+                    _white.Shoot();
+                else
+                    Release(_arena.CurrentTurnActor, NearestEnemy(_arena.CurrentTurnActor));
+                WaitForTurn(turn + 1);
             }
+
+            Live(() => _white.Turns.Count == 7);
+            Assert.Equal(Enumerable.Range(0, 7).Select(turn => (TeamType)(turn % 2)), _white.Turns.Select(turn => (TeamType)turn.CurrentTurnTeam));
+            Assert.Equal(TeamType.Black, _arena.CurrentTurnTeam);
+            _white.Dispose();
             Live(() => ends.ConnectionLost);
         }
 
@@ -300,7 +311,7 @@ namespace Game.Tests
         [Fact]
         public void EmotionPressedComesBackAsOurSummonersSpeech()
         {
-            Matched();
+            _white = new OtherDevice(_port, Matched());
             Enter();
             var summoner = Actors().Single(actor => actor.IsSummoner && actor.Team == TeamType.Black);
             MyInfo.Instance.Playerinfo = new PlayerInfoModel { SummonerId = summoner.Id };
@@ -321,7 +332,7 @@ namespace Game.Tests
         [Fact]
         public void RestartedGameServerGivesTheReconnectingClientItsRoomBack()
         {
-            Matched();
+            _white = new OtherDevice(_port, Matched());
             Enter();
             int roomId = _arena.RoomId;
             CastBuffOnShooter();
@@ -343,7 +354,7 @@ namespace Game.Tests
         [Fact]
         public void SkillPressedBeforeTheShotIsCastWithIt()
         {
-            Matched();
+            _white = new OtherDevice(_port, Matched());
             Enter();
             var shooter = _arena.CurrentTurnActor;
             var buff = BuffSkill();
@@ -367,7 +378,7 @@ namespace Game.Tests
         [Fact]
         public void ShotThatFellsTheEnemySummonerEndsTheMatch()
         {
-            Matched();
+            _white = new OtherDevice(_port, Matched());
             Enter();
             var shooter = _arena.CurrentTurnActor;
             var target = NearestEnemy(shooter);
@@ -437,6 +448,11 @@ namespace Game.Tests
                             Send(new FinishTurn { Pid = _pid, TurnCount = Turns.Count });
                     }
                 });
+            }
+
+            public void Ready()
+            {
+                Send(new ArenaReady { Pid = _pid });
             }
 
             public void Shoot()

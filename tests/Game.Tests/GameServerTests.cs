@@ -110,9 +110,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The match the lobby hands out: this player first, so on Black, against a second one.
+        /// The match the lobby hands out: this player first, so on Black, against the other device.
         /// </summary>
-        private static MatchInfo Matched()
+        private void Matched()
         {
             MyInfo.Instance.MatchType = ArenaMatchType.Reservation;
             MyInfo.Instance.NormalMatchInfo = new MatchInfo
@@ -121,7 +121,7 @@ namespace Game.Tests
                 Player1 = new SimplePlayerInfo { oidAccount = Pid },
                 Player2 = new SimplePlayerInfo { oidAccount = Pid + 1 },
             };
-            return MyInfo.Instance.NormalMatchInfo;
+            _white = new OtherDevice(_port, MyInfo.Instance.NormalMatchInfo);
         }
 
         private void Live(Func<bool> done)
@@ -282,7 +282,7 @@ namespace Game.Tests
         {
             var ends = new StageEnds();
             EventSystem.Instance.Register(ends);
-            _white = new OtherDevice(_port, Matched());
+            Matched();
             Enter();
 
             Assert.Equal(TeamType.Black, MyInfo.Instance.Team);
@@ -311,7 +311,7 @@ namespace Game.Tests
         [Fact]
         public void EmotionPressedComesBackAsOurSummonersSpeech()
         {
-            _white = new OtherDevice(_port, Matched());
+            Matched();
             Enter();
             var summoner = Actors().Single(actor => actor.IsSummoner && actor.Team == TeamType.Black);
             MyInfo.Instance.Playerinfo = new PlayerInfoModel { SummonerId = summoner.Id };
@@ -332,7 +332,7 @@ namespace Game.Tests
         [Fact]
         public void RestartedGameServerGivesTheReconnectingClientItsRoomBack()
         {
-            _white = new OtherDevice(_port, Matched());
+            Matched();
             Enter();
             int roomId = _arena.RoomId;
             CastBuffOnShooter();
@@ -354,7 +354,7 @@ namespace Game.Tests
         [Fact]
         public void SkillPressedBeforeTheShotIsCastWithIt()
         {
-            _white = new OtherDevice(_port, Matched());
+            Matched();
             Enter();
             var shooter = _arena.CurrentTurnActor;
             var buff = BuffSkill();
@@ -378,7 +378,7 @@ namespace Game.Tests
         [Fact]
         public void ShotThatFellsTheEnemySummonerEndsTheMatch()
         {
-            _white = new OtherDevice(_port, Matched());
+            Matched();
             Enter();
             var shooter = _arena.CurrentTurnActor;
             var target = NearestEnemy(shooter);

@@ -414,7 +414,7 @@ namespace AI
                 }
             }
 
-            return 0;
+            return point;
         }
     }
 }

@@ -73,11 +73,13 @@ namespace Achievement
             {
                 Log(string.Format("{0}Achievement list :", LogPrefix));
 
-                // With an empty list the loaded event is never sent, so handlers waiting for it,
-                // such as the welcome award, never run.
+                // With an empty list the loaded event is still sent, so handlers waiting for it,
+                // such as the welcome award, run.
                 if (achievements.Length == 0)
                 {
                     Log(string.Format("{0}No Achievements.", LogPrefix));
+
+                    Utility.SingletonMonoBehaviour<EventSystem>.Instance.SendMessage(EventAttributeType.OnPlatformAchievementLoaded, new EventParamType());
 
                     return;
                 }
@@ -86,9 +88,9 @@ namespace Achievement
                 {
                     Log(string.Format("{0}Achievement loaded, {1}", LogPrefix, achievement));
 
-                    // Add throws if an id is already present, for example when this is called
-                    // again after Initialize.
-                    _progressValues.Add(achievement.id, achievement.percentCompleted);
+                    // Assigning replaces an id that is already present, for example when this is
+                    // called again after Initialize.
+                    _progressValues[achievement.id] = achievement.percentCompleted;
                 }
 
                 // NOTE : After achievement received, Fire event.

@@ -157,8 +157,8 @@ namespace Actions.AutoAction
 			}
 			
 			Actor enemySummoner = owner.GetActorContainer().GetSummoner(owner.OtherTeam);
-			// Find returns null when the enemy summoner is not among the targets, so reading
-			// .Target on that result throws before the null check below.
+			// Find returns the default entry, whose Target is null, when the enemy summoner is not
+			// among the targets.
 			Actor targetSummoner = damageInfos.Find(i => i.Target == enemySummoner).Target as Actor;
 			bool summoner = targetSummoner != null && targetSummoner.SummonerFaintTurn > 0;
 

@@ -161,9 +161,8 @@ namespace Actions.ComboAction
 			}
 
 			Actor enemySummoner = owner.GetActorContainer().GetSummoner(owner.OtherTeam);
-			// Find returns null when the summoner is not among the targets, and then reading
-			// .Target on it throws. The summoner must be in the list whenever the list is not
-			// empty.
+			// Find returns the default entry, whose Target is null, when the summoner is not among
+			// the targets, and the hit is then treated as a non-stun hit.
 			Actor target        = damageInfos.Find(i => i.Target == enemySummoner).Target as Actor;
 
 			bool isStunSummoner = target != null && target.SummonerFaintTurn > 0;

@@ -129,9 +129,8 @@ namespace Actions.ComboAction
 
 			float deltaTime = Time.fixedDeltaTime;
 
-			// At most one damage entry is dealt per frame. Several entries planned for the same
-			// frame are spread over the frames that follow.
-			if (damageInfos != null && damageInfos.Count > _currentIndex)
+			// Every damage entry whose frame has been reached is dealt in this frame.
+			while (damageInfos != null && damageInfos.Count > _currentIndex)
 			{
 				ActionDamageInfo info = damageInfos[_currentIndex];
 				if (info.Target != null)
@@ -147,6 +146,8 @@ namespace Actions.ComboAction
 
 					_currentIndex++;
 				}
+				else
+					break;
 			}
 
 			_follower.Update(deltaTime);

@@ -69,9 +69,8 @@ namespace Actions.ComboAction
 						}
 					}
 					
-					// This loop sends the matched missiles to the same targets a second time, and
-					// it logs any extra targets that have no missile.
-					for (int i = 0; i < damageInfos.Count; i++)
+					// This loop logs any extra targets that have no missile.
+					for (int i = _missiles.Count; i < damageInfos.Count; i++)
 					{
 						if (i >= _missiles.Count)
 						{

@@ -173,8 +173,10 @@ namespace Actions.ComboAction
 
     private void InitLockOnTargets()
     {
-      // If no lock-on entry exists, Find returns the default, so Target is null and the earlier
-      // target and frame stay as they were.
+      // If no lock-on entry exists, Find returns the default, so Target is null and the lock-on
+      // target stays cleared.
+      _lockOnTarget = null;
+      _lockOnFrame = 0;
       var info = extendInfos.Find(e => e.Index == Common.Constants.Action.LockOnIndex);
       if (info.Target != null)
       {
@@ -186,6 +188,12 @@ namespace Actions.ComboAction
     private void DoAction()
     {
       _currentState = State.Active;
+      if (_lockOnTarget == null)
+      {
+        _renderer.Stop(_info.LaserInfo.StartTime);
+        OnFinish();
+        return;
+      }
       OnSetTarget(_lockOnTarget);
     }
   }

@@ -150,6 +150,8 @@ namespace Actions.ComboAction
     private void InitTarget()
     {
       var info = extendInfos.Find(e => e.Index == Common.Constants.Action.LockOnIndex);
+      _missileTarget = null;
+      _shootFrame = 0;
       if (info.Target != null)
       {
         _missileTarget = info.Target;
@@ -196,14 +198,15 @@ namespace Actions.ComboAction
     private void DoAction()
     {
       _currentState = State.Active;
-      owner.RotateByInfo(_info.RotateInfo, _missileTarget.transform);
+      if (_missileTarget != null)
+        owner.RotateByInfo(_info.RotateInfo, _missileTarget.transform);
       // The first missiles take the fixed positions in order; any beyond them home on the target.
       // Example: 2 positions and 3 missiles means missile 2 homes.
       for (int i = 0; i < _missiles.Count; i++)
       {
         if (i < _missilePositions.Count)
           _missiles[i].Go(_missilePositions[i], owner.IsStrongComboAction);
-        else
+        else if (_missileTarget != null)
           _missiles[i].Go(_missileTarget.transform, GetMissileEndFrame(i), owner.IsStrongComboAction);
       }
       owner.PlayComboActionAnimation();

@@ -108,10 +108,10 @@ namespace Actions.ComboAction
       if (_currentState != State.Active)
         return;
 
-      if (damageInfos != null && damageInfos.Count > _currentDamageIndex)
+      while (damageInfos != null && damageInfos.Count > _currentDamageIndex && damageInfos[_currentDamageIndex].Frame <= frameCount)
       {
         var damageInfo = damageInfos[_currentDamageIndex];
-        // At most one hit is applied per update, even when several are already due.
+        // Every hit that is already due is applied in this update.
         if (damageInfo.Frame <= frameCount)
         {
           if (damageInfo.Target != null && damageInfo.Damage > 0f)
@@ -168,7 +168,8 @@ namespace Actions.ComboAction
     private void DoAction()
     {
       _currentState = State.Active;
-      owner.RotateByInfo(_info.RotateInfo, _rushTarget.transform);
+      if (_rushTarget != null)
+        owner.RotateByInfo(_info.RotateInfo, _rushTarget.transform);
       owner.PlayComboActionAnimation();
       ShowBodyEffect();
 

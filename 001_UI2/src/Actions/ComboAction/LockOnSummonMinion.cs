@@ -77,6 +77,7 @@ namespace Actions.ComboAction
 
       // Minions from an earlier activation are removed before the new set is built.
       ClearMinions();
+      _summonData = new List<SummonElement>();
       _remainTurn = _info.AliveTurn;
       _endFrame = 0;
       ActorBase target = null;
@@ -130,9 +131,12 @@ namespace Actions.ComboAction
 
     private IEnumerator WaitForLockOnRoutine()
     {
+      var summonData = _summonData;
       while (true)
       {
         yield return new WaitForFixedUpdate();
+        if (summonData != _summonData)
+          yield break;
         if (FrameController.Instance.FrameCount >= _lockOnFrame)
         {
           Debug.LogError("TargetLine SetTarget");
@@ -146,9 +150,12 @@ namespace Actions.ComboAction
     private IEnumerator SummonRoutine()
     {
       int currentSummonIndex = 0;
-      while (true)
+      var summonData = _summonData;
+      while (currentSummonIndex < summonData.Count)
       {
         yield return new WaitForFixedUpdate();
+        if (summonData != _summonData)
+          yield break;
         var frame = FrameController.Instance.FrameCount;
         // Every summon whose frame has passed is spawned this step; the list is kept in extend
         // order, so that order must follow frame.

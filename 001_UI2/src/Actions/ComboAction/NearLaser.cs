@@ -153,8 +153,8 @@ namespace Actions.ComboAction
 
         void InitTarget()
         {
-            // Find returns null when no lock-on entry exists, which would throw on the Target
-            // access.
+            // Find returns the default entry, with no target, when no lock-on entry exists.
+            _lockOnTarget = null;
             var lookOnInfo = extendInfos.Find(e => e.Index == Common.Constants.Action.LockOnIndex);
             if (lookOnInfo.Target != null)
             {

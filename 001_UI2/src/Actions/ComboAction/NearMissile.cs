@@ -65,9 +65,9 @@ namespace Actions.ComboAction
                 if (doActionFrame <= frameCount)
                 {
                     _currentState = State.Active;
-                    // Needs a target in extend info 0; without one _missileTarget is null and this
-                    // throws.
-                    owner.RotateByInfo(_info.RotateInfo, _missileTarget.transform);
+                    // Rotates toward the target in extend info 0 only when one is present.
+                    if (_missileTarget != null)
+                        owner.RotateByInfo(_info.RotateInfo, _missileTarget.transform);
                     owner.PlayComboActionAnimation();
                     ShowBodyEffect();
 
@@ -141,6 +141,7 @@ namespace Actions.ComboAction
         {
             // Assumes at least one extend info exists; an empty list throws.
             var lookOnInfo = extendInfos[0];
+            _missileTarget = null;
             if (lookOnInfo.Target != null)
             {
                 _missileTarget = lookOnInfo.Target;

@@ -115,8 +115,9 @@ namespace Actions.ComboAction
             ApplyExtendInfo(frameCount);
 
             // Ending waits for the later of the last damage frame and the last extend frame, both
-            // set in DoAction.
-            if (_currentFrame >= _endFrame)
+            // set in DoAction, and for every damage entry to be applied.
+            if (_currentFrame >= _endFrame &&
+                (damageInfos == null || _currentDamageIndex >= damageInfos.Count))
             {
                 IsDoing = false;
 				global::Effect.EffectManager.Instance.Detach(_trailEffectSerial);
@@ -158,8 +159,9 @@ namespace Actions.ComboAction
             if (extendInfos.Count > 0)
             {
                 _endFrame = Mathf.Max(_endFrame, extendInfos[extendInfos.Count - 1].Frame);
-                // Throws when InitTarget found no target, since _rushTarget is then null.
-                owner.RotateByInfo(_info.RotateInfo, _rushTarget.transform);
+                // Rotation is skipped when InitTarget found no target, since _rushTarget is then null.
+                if (_rushTarget != null)
+                    owner.RotateByInfo(_info.RotateInfo, _rushTarget.transform);
                 currentExtendIndex++;
             }
             owner.PlayComboActionAnimation();

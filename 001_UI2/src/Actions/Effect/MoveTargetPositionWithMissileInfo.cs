@@ -199,7 +199,7 @@ namespace Actions.Effect
                     _moveObj.transform.position += new Vector3(_info.Offset.X, _info.Offset.Y, _info.Offset.Z);
                 _prevPosition = _moveObj.transform.position;
 
-                Vector3 _target = _targetTransform?.position ?? _targetPosition;
+                Vector3 _target = _targetTransform != null ? _targetTransform.position : _targetPosition;
                 _dir = (_target - _moveObj.transform.position);
                 // Direction is flattened to the ground plane, so a target above or below the
                 // launch point does not tilt the flight.

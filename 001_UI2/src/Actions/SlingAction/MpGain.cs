@@ -29,8 +29,7 @@ namespace Actions.SlingAction
 		public override void Init(Actor owner, List<ActionDamageInfo> damageInfos, List<ActionExtendInfo> extendInfos)
 		{
 			base.Init(owner, damageInfos, extendInfos);
-			// Fixed pool of 5 orbs; a sixth hit with a target in one activation would index past
-			// it.
+			// Pool starts with 5 orbs; it grows when one activation has more hits with targets.
 			for (int i = 0; i < 5; i++)
 			{
 				_missiles.Add(new MoveTargetWithCurvedMissileInfo(_info.MpEffect.Projectile, ComboActionController.ComboActionCurvedParent));
@@ -68,6 +67,11 @@ namespace Actions.SlingAction
 					{
 						// Effect is picked by whether the owner's team is the local player's team.
 						var effect = (owner.Team == DynamicInfo.MyInfo.Instance.Team) ? _info.MpEffect.MyTeamEffect : _info.MpEffect.EnemyTeamEffect;
+						if (_missileIndex >= _missiles.Count)
+						{
+							_missiles.Add(new MoveTargetWithCurvedMissileInfo(_info.MpEffect.Projectile, ComboActionController.ComboActionCurvedParent));
+							_missiles[_missileIndex].OnArrived += OnMissileArrived;
+						}
 						_missiles[_missileIndex].AttachEffectFirst(damageInfo.Target.gameObject, false, effect?.GetValue());
 						_missiles[_missileIndex].Go(damageInfo.Target.gameObject, owner.GetActorContainer().GetSummoner(owner.Team).gameObject, 0, false, 0, owner.Team);
 						_missileIndex++;

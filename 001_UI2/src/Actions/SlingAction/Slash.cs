@@ -51,13 +51,6 @@ namespace Actions.SlingAction
             // hits, and OnEffectAttach shakes the camera only in that case.
             _follower.Follow(Vector3.forward, owner.IsStrongSlingAction, damageInfos.Count > 0);
 
-            if (damageInfos.Count == 0)
-            {
-                // With no damage the push fields keep their previous values, and _pushEnded and
-                // _followerEnded are not reset here.
-                return;
-            }
-
             // -1 never equals a frame count, so a missing push entry leaves its step in
             // UpdateAction unused.
             _pushFrame = -1;
@@ -67,6 +60,11 @@ namespace Actions.SlingAction
             // follower alone.
             _pushEnded = true;
             _followerEnded = false;
+
+            if (damageInfos.Count == 0)
+            {
+                return;
+            }
 
             var index = extendInfos.FindIndex(e => e.Index == Common.Constants.Action.PushTargetIndex);
             if (index != -1)

@@ -109,7 +109,7 @@ public class ActorContainer
     }
 
     /// <summary>
-    /// Throws KeyNotFoundException unless both teams have a summoner and a monster list. Summoners
+    /// Throws KeyNotFoundException unless both teams have a monster list. Summoners
     /// go first, then the leftover monsters, then whatever is still in _allActors, such as minions.
     /// </summary>
     void RemoveAllActors()
@@ -319,8 +319,11 @@ public class ActorContainer
 
     public void RemoveSummonerAll()
     {
-        RemoveSummoner(_summoners[TeamType.Black]);
-        RemoveSummoner(_summoners[TeamType.White]);
+        Actor summoner;
+        if (_summoners.TryGetValue(TeamType.Black, out summoner))
+            RemoveSummoner(summoner);
+        if (_summoners.TryGetValue(TeamType.White, out summoner))
+            RemoveSummoner(summoner);
     }
 
     /// <summary>
@@ -732,12 +735,13 @@ public class ActorContainer
         List<Actor> actors = new List<Actor>();
         actors.AddRange(_monsters[TeamType.Black]);
         actors.AddRange(_monsters[TeamType.White]);
-        actors.Add(_summoners[TeamType.Black]);
-        actors.Add(_summoners[TeamType.White]);
+        actors.AddRange(_summoners.Values);
         // Sorts by z, front to back, with the direction flipped for a White player. Equal z values
-        // are ordered by the else branch, which breaks Sort's consistency rules.
+        // compare as equal.
         actors.Sort((lhs, rhs) =>
         {
+            if (lhs.transform.position.z == rhs.transform.position.z)
+                return 0;
             return lhs.transform.position.z > rhs.transform.position.z ? (MyInfo.Instance.Team == TeamType.Black ? -1 : 1) : (MyInfo.Instance.Team == TeamType.Black ? 1 : -1);
         });
 

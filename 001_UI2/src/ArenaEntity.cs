@@ -547,9 +547,11 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         foreach (var skillResultPair in shotResult.SkillResults)
         {
             int serial = (int)skillResultPair.Key;
-            // GetActiveSkill may return null for an unknown serial. This loop does not check for
-            // that, unlike DoIntervalAction.
+            // GetActiveSkill may return null for an unknown serial. Such serials are skipped, as in
+            // DoIntervalAction.
             SkillImpl skill = _skillActivator.GetActiveSkill(serial);
+            if (skill == null)
+                continue;
             var skillResultInfos = new List<Controllers.SkillResultInfo>();
 
             for (int j = 0; j < skillResultPair.Value.SkillResultInfos.Count; ++j)
@@ -745,6 +747,8 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
             int serial = (int)skillResultPair.Key;
             Debug.Log(string.Format("SkillResults Serial : {0}", serial));
             SkillImpl skill = _skillActivator.GetActiveSkill(serial);
+            if (skill == null)
+                continue;
             var skillResultInfos = new List<Controllers.SkillResultInfo>();
 
             for (int j = 0; j < skillResultPair.Value.SkillResultInfos.Count; ++j)

@@ -299,13 +299,14 @@ public static class ArenaHelper
         }
 
         Vector3 result = Vector3.zero;
-        // Samples random points in the rect until one lies outside every box; if the boxes cover
-        // the whole rect this never ends.
+        // Samples random points in the rect until one lies outside every box; after a bounded
+        // number of tries the last sample is returned even if it overlaps an actor.
+        int attempts = 0;
         do
         {
             result = new Vector3(UnityEngine.Random.Range(rect.xMin, rect.xMax), 0, UnityEngine.Random.Range(rect.yMin, rect.yMax));
         }
-        while (!CanDraggable(avoidPositons, result));
+        while (!CanDraggable(avoidPositons, result) && ++attempts < 100);
 
         return result;
     }

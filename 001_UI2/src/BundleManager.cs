@@ -75,6 +75,9 @@ public class BundleManager : MonoBehaviour
         else
         {
             //기존에 떠 있는 번들을 유지하고 은신처용 번들만 교체해서 쓰도록 했다.
+            bundleUpdate.OnVideoStarted = _instance.bundleUpdate.OnVideoStarted;
+            bundleUpdate.OnVideoFinished = _instance.bundleUpdate.OnVideoFinished;
+            bundleUpdate.OnVideoSkipClicked = _instance.bundleUpdate.OnVideoSkipClicked;
             _instance.bundleUpdate = bundleUpdate;
             Destroy(gameObject);                    
         }

@@ -250,7 +250,7 @@ namespace Controllers
 
             this._currentModel.SetActive(isVisible);
 
-            var renderers = this._currentModel.GetComponentsInChildren<Renderer>();
+            var renderers = this._currentModel.GetComponentsInChildren<Renderer>(true);
             for(int i = 0; i < renderers.Length; ++i)
             {
                 renderers[i].enabled = isVisible;

@@ -275,6 +275,8 @@ namespace Controllers
                 {
                     // Each material blends from its own original tint, not from its current
                     // colour.
+                    if (CurrentType != ActorMaterialType.Main)
+                        break;
                     SetColor(info.Key, Color.Lerp(info.Value.Color, color, elapsedTime / duration));
                 }
                 yield return null;
@@ -290,6 +292,8 @@ namespace Controllers
                 elapsedTime += Time.deltaTime;
                 foreach (var info in _originMaterialInfos)
                 {
+                    if (CurrentType != ActorMaterialType.Main)
+                        break;
                     SetColor(info.Key, Color.Lerp(color, info.Value.Color, elapsedTime / duration));
                 }
                 yield return null;
@@ -299,7 +303,8 @@ namespace Controllers
             // overshoot 1.
             foreach (var info in _originMaterialInfos)
             {
-                SetColor(info.Key, info.Value.Color);
+                if (CurrentType == ActorMaterialType.Main)
+                    SetColor(info.Key, info.Value.Color);
             }
 
             task.IsEnd = true;

@@ -396,9 +396,9 @@ namespace Controllers {
                     if(interval <= 0) {
                         interval = 1;
                     }
-                    // Normalized as absolute frameCount over the waypoint interval, e.g. frame 15
-                    // of a 30-frame interval gives 0.5.
-                    var normalizedTime = (float)frameCount / (float)interval;
+                    // Normalized as frames since the previous waypoint over the waypoint interval,
+                    // e.g. frame 15 of a 30-frame interval gives 0.5.
+                    var normalizedTime = (float)(frameCount - prev.FrameCount) / (float)interval;
                     nextPos.y = this.GetHeightByGraph(normalizedTime);
                     _actor.SetMoveSpeedRate(1);
 

@@ -38,8 +38,9 @@ namespace Controllers {
         }
 
         public void GoHit(ShotResult shotResult) {
-            // Hits are appended, not replaced, while index is reset to 0, so hits left from an
-            // earlier shot would play again.
+            // Hits left from an earlier shot are dropped before the new hits are added, so index
+            // can restart at 0.
+            _hitInfos.Clear();
             for (int i=0; i<shotResult.HitInfos.Count; ++i) {
                 var info = shotResult.HitInfos[i];
 

@@ -214,7 +214,7 @@ public class CoroutineManager : MonoBehaviour
 
                 // A yielded CoroutineInstance blocks this routine until that child finishes.
                 var instance = _instance._currentUpdateRoutine.Enumerator.Current as CoroutineInstance;
-                if (instance != null)
+                if (instance != null && instance.IsFinished == false && _instance._routines.Contains(instance))
                 {
                     if (_instance._currentUpdateRoutine.ChildSerials == null)
                     {

@@ -41,6 +41,7 @@ namespace Effect
 		float _currentSpeed = 1f;
 		float _elapsedTime;
 		bool _isPlaying;
+		bool _isPaused;
 		
 		public bool IsPlaying
 		{
@@ -223,7 +224,7 @@ namespace Effect
 		/// </summary>
 		public void FinishAudio(bool force)
 		{
-			if (!_isPlaying)
+			if (!_isPlaying && !_isPaused)
 				return;
 
 			for (int i = 0; i < _audioList.Count; i++)
@@ -236,17 +237,19 @@ namespace Effect
 
 			_elapsedTime = 0;
 			_isPlaying = false;
+			_isPaused = false;
 
 			if (OnFinishAudio != null)
 				OnFinishAudio(this);
 		}
 
 		/// <summary>
-		/// Pausing clears _isPlaying, so a FinishAudio issued while paused does nothing.
+		/// Pausing clears _isPlaying and marks the controller as paused, so a FinishAudio issued while paused still finishes.
 		/// </summary>
 		public void Pause()
 		{
 			_isPlaying = false;
+			_isPaused = true;
 			for (int i = 0; i < _audioList.Count; i++)
 			{
 				if (_audioList[i] == null)
@@ -259,6 +262,7 @@ namespace Effect
 		public void Resume()
 		{
 			_isPlaying = true;
+			_isPaused = false;
 			for (int i = 0; i < _audioList.Count; i++)
 			{
 				if (_audioList[i] == null)

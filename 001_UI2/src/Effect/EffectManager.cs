@@ -111,7 +111,7 @@ namespace Effect
             // 사운드를 attach한다.
             GameObject audioObj = _pool.Take(pathInfo.Audio);
             // The audio object is taken from the pool before CanPlay is checked. When playback is
-            // refused, that instance is never attached, registered or destroyed here.
+            // refused, that instance is destroyed here.
             if (audioObj != null && _audioDuplicationManmager.CanPlay(pathInfo.Audio))
             {
                 AudioController audioc = audioObj.GetComponent<AudioController>();
@@ -123,6 +123,10 @@ namespace Effect
                 _audioDuplicationManmager.AddPlayingController(pathInfo.Audio, audioc);              
 
                 _controllers.Add(audioc);
+            }
+            else if (audioObj != null)
+            {
+                Destroy(audioObj);
             }
 
             // The context is registered even when both the visual and the audio failed to load, so
@@ -188,6 +192,10 @@ namespace Effect
 
                 _controllers.Add(audioc);
             }
+            else if (audioObj != null)
+            {
+                Destroy(audioObj);
+            }
 
             _effects.Add(seiral, vaContext);
             // The first attachment on an object creates its list. Later ones append to it.
@@ -231,8 +239,9 @@ namespace Effect
             effectCont.Attach(parent);
             
             _effects.Add(seiral, vaContext);
-            // The new "effectParent" is keyed into _managedEffects here, but it is not added to
-            // _unmanagedObjects, so Remove does not destroy it.
+            _unmanagedObjects.Add(seiral, parent);
+            // The new "effectParent" is keyed into _managedEffects here and also added to
+            // _unmanagedObjects, so Remove destroys it.
             if (_managedEffects.ContainsKey(parent) == false)
             {
                 _managedEffects.Add(parent, new List<VaContext>());
@@ -269,6 +278,7 @@ namespace Effect
             audioCont.OnFinishAudio += OnFinishAudio;
             vaContext.Audio = audioCont;
             audioCont.Attach(parent);
+            _unmanagedObjects.Add(seiral, parent);
             
             _effects.Add(seiral, vaContext);
             if (_managedEffects.ContainsKey(parent) == false)
@@ -430,9 +440,13 @@ namespace Effect
 
             for (int i = 0; i < serials.Count; ++i)
             {
+                VaContext ctx = _effects[serials[i]];
+                if (ctx.Effect != null) { Destroy(ctx.Effect.gameObject); }
+                if (ctx.Audio != null) { Destroy(ctx.Audio.gameObject); }
                 Remove(serials[i]);
             }
 
+            _controllers.Clear();
             _managedEffects.Clear();
             _unmanagedObjects.Clear();
             _effects.Clear();
@@ -507,8 +521,12 @@ namespace Effect
                     if (_managedEffects.ContainsKey(parent) != false)
                     {
                         // The context object itself is removed from the parent's list. The
-                        // parent's key stays in _managedEffects, even when its list becomes empty.
+                        // parent's key is removed from _managedEffects once its list becomes empty.
                         _managedEffects[parent].Remove(_effects[serial]);
+                        if (_managedEffects[parent].Count == 0)
+                        {
+                            _managedEffects.Remove(parent);
+                        }
                     }
                 }
 

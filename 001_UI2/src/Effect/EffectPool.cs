@@ -12,12 +12,14 @@ namespace Effect
 
         private Dictionary<int, GameObject> _prefabTable;
         private Dictionary<int, Queue<GameObject>> _cache;
+        private Dictionary<int, int> _instancePrefab;
         private GameObject _objPool;
 
         public EffectPool()
         {
             _prefabTable = new Dictionary<int, GameObject>();
             _cache = new Dictionary<int, Queue<GameObject>>();
+            _instancePrefab = new Dictionary<int, int>();
             _objPool = new GameObject("EffectPool");
             UnityEngine.Object.DontDestroyOnLoad(_objPool);
         }
@@ -54,6 +56,7 @@ namespace Effect
 
             GameObject g = UnityEngine.Object.Instantiate(prefab);
             g.name = prefab.name;
+            _instancePrefab[g.GetInstanceID()] = prefab.GetInstanceID();
             g.SetActive(true);
 
             return g;
@@ -66,19 +69,22 @@ namespace Effect
             obj.SetActive(false);
 
             Queue<GameObject> queue = null;
+            int key;
+            if (_instancePrefab.TryGetValue(obj.GetInstanceID(), out key) == false)
+                key = obj.GetInstanceID();
 
             // 캐싱풀에 해당 이펙트의 캐쉬가 존재이 하지 않다면 
-            if (_cache.ContainsKey(obj.GetInstanceID()) == false)
+            if (_cache.ContainsKey(key) == false)
             {
                 // 캐싱풀에 해당 이펙트의 캐쉬 생성
                 queue = new Queue<GameObject>();
-                _cache.Add(obj.GetInstanceID(), queue);
+                _cache.Add(key, queue);
             }
 
             else
             {
                 // 캐싱풀에 있는 해당 이펙트의 캐쉬를 불러옴
-                queue = _cache[obj.GetInstanceID()];
+                queue = _cache[key];
             }
 
             // 해당 이펙트를 캐싱풀에 반환
@@ -95,6 +101,7 @@ namespace Effect
                 while(effects.Value.Count > 0)
                 {
                     GameObject g = effects.Value.Dequeue();
+                    _instancePrefab.Remove(g.GetInstanceID());
                     UnityEngine.Object.Destroy(g);
                 }
             }

@@ -176,6 +176,7 @@ namespace Effect
                     if (typeof(IList).IsAssignableFrom(f.FieldType))
                     {
                         object list = f.GetValue(info);
+                        if (list == null) { continue; }
                         foreach (var o in (list as IList))
                         {
                             AddEffectListRecursive(o, result);

@@ -71,10 +71,11 @@ public class EloMissionNextInfo : MonoBehaviour {
 		_nextElo.gameObject.transform.localScale = new Vector3 (2, 2, 2); 
 
 		Sequence sq = DOTween.Sequence();
-		// Reads localPosition.y while moving along X, so the shake offsets are based on the Y
-		// value.
-		sq.Append(_ing.transform.DOLocalMoveX(_ing.transform.localPosition.y - 20f, 0.5f).SetEase(Ease.InCubic));
-		sq.Append(_ing.transform.DOLocalMoveX(_ing.transform.localPosition.y + 20f, 0.3f).SetEase(Ease.OutCubic));
+		// Reads localPosition.x while moving along X, so the shake offsets are based on the X
+		// value and the badge returns to where it started.
+		float startX = _ing.transform.localPosition.x;
+		sq.Append(_ing.transform.DOLocalMoveX(startX - 20f, 0.5f).SetEase(Ease.InCubic));
+		sq.Append(_ing.transform.DOLocalMoveX(startX, 0.3f).SetEase(Ease.OutCubic));
 		sq.OnComplete(delegate {
 			_nextElo.gameObject.SetActive (true);
 			Sequence sq2 = DOTween.Sequence();

@@ -61,14 +61,14 @@ namespace Game.Controllers
                 // open cannot send the same token again.
                 if (SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.NormalMatchInfo != null)
                 {
-                    // A null NormalMatchInfo leaves message null, and it is still passed to Send
-                    // below.
+                    // A null NormalMatchInfo returns below without sending anything.
                     message = new Dratavex.Network.Protocol.ReservedMatch() { ArenaToken = SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.NormalMatchInfo.ArenaToken, OidAccount1 = SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.NormalMatchInfo.Player1.oidAccount, OidAccount2 = SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.NormalMatchInfo.Player2.oidAccount };
                     SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.NormalMatchInfo = null;
                 }
                 else
                 {
                     Debug.LogError(string.Format("MatchResult is null."));
+                    return;
                 }
             }
             else if((SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.MatchType & Common.Types.ArenaMatchType.ElixirMatch) != 0)
@@ -80,8 +80,8 @@ namespace Game.Controllers
                 else
                 {
                     Debug.LogError(string.Format("Elixir MatchResult is null."));
+                    return;
                 }
-                // Cleared whether or not it was present.
                 SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.ElixirMatchInfo = null;
             }
             else

@@ -381,11 +381,18 @@ public class GuideLineRenderer : MonoBehaviour
                 break;
             }
 
-            // Wraps around, also when SetPosition shrinks the list mid-sweep; an empty list would
-            // fail on the index below.
+            // Wraps around, also when SetPosition shrinks the list mid-sweep; an empty list waits
+            // a frame until it is filled again.
             if (currentIndex >= _activedElements.Count)
             {
                 currentIndex = 0;
+            }
+
+            if (_activedElements.Count == 0)
+            {
+                progress = 0;
+                yield return null;
+                continue;
             }
 
             var distance = 1f;

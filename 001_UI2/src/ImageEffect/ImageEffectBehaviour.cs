@@ -139,7 +139,7 @@ namespace ImageEffect
                 return false;
             }
 
-            return version[1] == "2";
+            return version.Length > 2 && version[1] == "ES" && version[2] == "2";
         }
 
         private void InitializeUniforms()
@@ -174,6 +174,7 @@ namespace ImageEffect
             {
                 Awake();
             }
+            Apply();
 
             // Depth buffer bits for the main target.
             int depthBuffer = 8;

@@ -63,7 +63,7 @@ namespace Input
             }
 
             Touch touch = UnityEngine.Input.GetTouch(touchId);
-            return ForceTouchable && touch.pressure >= touch.maximumPossiblePressure - 0.3f;
+            return ForceTouchable && Mathf.Abs(1f - touch.maximumPossiblePressure) >= 0.1f && touch.pressure >= touch.maximumPossiblePressure - 0.3f;
         }
     }
 }

@@ -176,6 +176,22 @@ namespace Input
             _currentState = State.Cant;
         }
 
+        private bool _mouseDownLatched;
+        private bool _mouseUpLatched;
+
+        private void Update()
+        {
+            // Button edges last one frame, so they are held here until a physics step reads them.
+            if (UnityEngine.Input.GetMouseButtonDown(0))
+            {
+                _mouseDownLatched = true;
+            }
+            if (UnityEngine.Input.GetMouseButtonUp(0))
+            {
+                _mouseUpLatched = true;
+            }
+        }
+
         private void FixedUpdate()
         {
             InputData data = CreateInputData();
@@ -245,16 +261,18 @@ namespace Input
             {
                 data.Position = UnityEngine.Input.mousePosition;
 
-                if (UnityEngine.Input.GetMouseButtonDown(0))
+                if (_mouseDownLatched)
                 {
+                    _mouseDownLatched = false;
                     data.State = InputData.InputState.Down;
                 }
                 else if (UnityEngine.Input.GetMouseButton(0))
                 {
                     data.State = InputData.InputState.Press;
                 }
-                else if (UnityEngine.Input.GetMouseButtonUp(0))
+                else if (_mouseUpLatched)
                 {
+                    _mouseUpLatched = false;
                     data.State = InputData.InputState.Up;
                 }
             }

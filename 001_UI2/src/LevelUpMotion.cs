@@ -46,9 +46,9 @@ public class LevelUpMotion : MonoBehaviour
         int toCardCount = currentCount - needLevelUpCount;
         float currentPer = (float)currentCount / (float)needLevelUpCount;
         float toPer = (float)toCardCount / (float)needLevelUpCount;
-        // Count removed per frame, assuming 60 frames per second. For example, 20 cards over 0.7 s
-        // gives 20 / 42 ≈ 0.48, below 0.5, so time becomes 0.4 and the step becomes 20 / 24 ≈
-        // 0.83.
+        // Count per frame at 60 frames per second, which picks the bar's length. For example, 20
+        // cards over 0.7 s gives 20 / 42 ≈ 0.48, below 0.5, so time becomes 0.4 and the step
+        // becomes 20 / 24 ≈ 0.83.
         float durationPerCountPiece = (float)needLevelUpCount / (60.0f * time);
         if (durationPerCountPiece < 0.5f)
         {
@@ -63,7 +63,7 @@ public class LevelUpMotion : MonoBehaviour
         _basicInfo.PrograssBar.DOFillAmount(toPer, time).SetEase(Ease.Linear)
             .OnUpdate(() => 
             {
-                count -= durationPerCountPiece;
+                count -= needLevelUpCount * Time.deltaTime / time;
                 _basicInfo.CountField.text = string.Format("{0}/{1}", Mathf.CeilToInt(count), needLevelUpCount) ;
             })
             .OnComplete(() =>
@@ -78,6 +78,7 @@ public class LevelUpMotion : MonoBehaviour
                 else
                 {
                     _basicInfo.MaxIcon.SetActive(true);
+                    _basicInfo.CountField.text = string.Format("{0}/{1}", toCardCount, needLevelUpCount);
                 }
                 _basicInfo.Effect.SetActive(true);
                 _basicInfo.LevelField.text = (level + 1).ToString();

@@ -50,6 +50,8 @@ public class LobbyHandler : MonoBehaviour
     private AchieveShop.ListManager _achieveShopListManager;
     private Utility.WordChecker _wordChecker;
     private IntervalChecker _intervalChecker;
+    private int _updateDeckNo;
+    private int _updateAllDeckNo;
     
 	private void Awake()
 	{
@@ -237,7 +239,7 @@ public class LobbyHandler : MonoBehaviour
 	{
 		if (loginInfo.ErrorCode != Types.LobbyErrors.OK)
 		{
-			Debug.Log($"GetPlayerInfo Failed. Nickname : {loginInfo.PlayerInfo.Nickname}, ErrorText : {loginInfo.ErrorText}");
+			Debug.Log($"GetPlayerInfo Failed. Nickname : {loginInfo.PlayerInfo?.Nickname}, ErrorText : {loginInfo.ErrorText}");
 			
 			MessageBox messageBox = MessageBox.Instance;
 
@@ -343,6 +345,7 @@ public class LobbyHandler : MonoBehaviour
 	public void UpdateDeck(int deckNo, int slot, int monsterId)
 	{
 		Debug.Log("DeckUpdateTestMethod : " + deckNo);
+		_updateDeckNo = deckNo;
         
 		WebClient.Instance.Request("/player/{0}/deck/{1}/update", MessageData.Data("SlotIndex", slot, "MonsterId", monsterId),
 			MyInfo.Instance.Pid, deckNo);
@@ -359,6 +362,7 @@ public class LobbyHandler : MonoBehaviour
 	public void UpdatelDeckAll(int deckNo, Dictionary<int, int> monsterList)
 	{
 		Debug.Log("DeckUpdateRequest : " + deckNo);
+		_updateAllDeckNo = deckNo;
 
 		WebClient.Instance.Request("/player/{0}/deck/{1}/updateAll", MessageData.Data(
 			"MonsterList", monsterList),
@@ -372,7 +376,7 @@ public class LobbyHandler : MonoBehaviour
 	
 
 	/// <summary>
-	/// On OK, the pending candidate is applied to the deck currently in use.
+	/// On OK, the pending candidate is applied to the deck that was updated.
 	/// </summary>
 	[HttpMessage("/player/{0}/deck/{1}/updateAll")]
 	public void _DeckUpdateAllOK(DefaultResponseModel defaultResponseModel)
@@ -381,7 +385,7 @@ public class LobbyHandler : MonoBehaviour
 		{
 			Debug.Log( "DeckUpdateAllOK Update done.");
 			// 임시저장했던 변경사항 실제 반영.
-			DeckInfo deckInfo = MyInfo.Instance.DeckInfoModel.GetDeckInfo(MyInfo.Instance.DeckInfoModel.CurrentUsingDeck);
+			DeckInfo deckInfo = MyInfo.Instance.DeckInfoModel.GetDeckInfo(_updateAllDeckNo);
 			deckInfo.ApplyCandidate();
 
 			EventSystem.Instance.SendMessage(EventAttributeType.OnChangeDeckOk, new OnChangeDeckOkParam(deckInfo));
@@ -412,7 +416,7 @@ public class LobbyHandler : MonoBehaviour
 		{
 			Debug.Log( "DeckUpdateOK Update done.");
 			// 임시저장했던 변경사항 실제 반영.
-			DeckInfo deckInfo = MyInfo.Instance.DeckInfoModel.GetDeckInfo(MyInfo.Instance.DeckInfoModel.CurrentUsingDeck);
+			DeckInfo deckInfo = MyInfo.Instance.DeckInfoModel.GetDeckInfo(_updateDeckNo);
 			deckInfo.ApplyCandidate();
 
 			EventSystem.Instance.SendMessage(EventAttributeType.OnChangeDeckOk, new OnChangeDeckOkParam(deckInfo));

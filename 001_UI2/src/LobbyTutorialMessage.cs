@@ -462,11 +462,13 @@ public class LobbyTutorialMessage : MonoBehaviour
                     else if (param.LoginInfo.CompletedMissions.ContainsKey(3) == false)
                     {
                         PlayerPrefsManager.Instance.Set<int>("LobbyTutorial", (int)Step.Complete);
+                        _lobbyTutorialIndex = (int)Step.Complete;
                     }
                     else
                     {
                         PlayerPrefsManager.Instance.Set<int>("LobbyTutorialVersion", 1);
                         PlayerPrefsManager.Instance.Set<int>("LobbyTutorial", (int)Step.EndTutoial);
+                        _lobbyTutorialIndex = (int)Step.EndTutoial;
                     }
 
                 }

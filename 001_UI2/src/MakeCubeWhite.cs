@@ -118,9 +118,10 @@ public class MakeCubeWhite : MonoBehaviour
                 _orgPosition.Add(_cubePieces[i].transform.localPosition);
                 int index = i;
                 // Pieces start 0.05 s apart, at colour index 1. The next step uses colour index 2.
-                OnTween(index, 1, speed, index * speed).OnComplete(() =>
+                // Both wrap to the number of selected colours.
+                OnTween(index, 1 % _selectColors.Count, speed, index * speed).OnComplete(() =>
                 {
-                    OnTweenComplete(index, 2, speed);
+                    OnTweenComplete(index, 2 % _selectColors.Count, speed);
                 });
             }
         });
@@ -130,10 +131,10 @@ public class MakeCubeWhite : MonoBehaviour
     /// </summary>
     private int GetLastChangeIndex(List<ConsumeGrade> consumeGradeList)
     {
-        // The integer Range excludes its max, so the last grade in the list is never picked as the
-        // decoy. If only the result grade is eligible, this recursion never ends.
-        var result = Random.Range(0, consumeGradeList.Count - 1);
-        if (consumeGradeList[result] == _grade)
+        // The integer Range excludes its max, so passing Count lets any grade be picked as the
+        // decoy. If only the result grade is eligible, its index is returned.
+        var result = Random.Range(0, consumeGradeList.Count);
+        if (consumeGradeList.Count > 1 && consumeGradeList[result] == _grade)
             return GetLastChangeIndex(consumeGradeList);
         else
             return result;
@@ -167,8 +168,8 @@ public class MakeCubeWhite : MonoBehaviour
     /// </summary>
     private void OnTweenComplete(int index, int colorIndex, float speed)
     {
-        // After the last colour the cycle wraps to index 1, not 0.
-        var colorNextIndex = colorIndex + 1 == _selectColors.Count ? 1 : colorIndex + 1;
+        // After the last colour the cycle wraps to index 1, not 0 (0 when there is only one colour).
+        var colorNextIndex = colorIndex + 1 >= _selectColors.Count ? 1 % _selectColors.Count : colorIndex + 1;
         // Each step is 20% slower. Starting at 0.05, the speeds go 0.06, 0.072, 0.0864, and then
         // 0.104, which passes 0.1 and steers every piece toward _firstIndex.
         float nextSpeed = speed + speed / 5;

@@ -39,6 +39,7 @@ public class Minion : ActorBase
     private int _level;
     private int _hp;
     private TeamType _team;
+    private int _syncPosVersion = 0;
 
     private GameObject _modelInstance = null;
 
@@ -102,6 +103,7 @@ public class Minion : ActorBase
     IEnumerator SyncPos(Vector3 position)
     {
         float speed = StaticInfoManager.Instance.DirectingInfo.SanpingMoveSpeed;
+        int version = ++_syncPosVersion;
         IsSyncPositionDone = false;
 
         float distance = Vector3.Distance(transform.position, position);
@@ -110,6 +112,8 @@ public class Minion : ActorBase
             transform.position = Vector3.Lerp(transform.position, position, speed);
             distance = Vector3.Distance(transform.position, position);
             yield return null;
+            if (version != _syncPosVersion)
+                yield break;
         }
 
         transform.position = position;

@@ -179,7 +179,7 @@ namespace Mission.Conditions
         {
             base.Init(param, eventHandler, actorContainer, stepController);
 
-            _targetMonsters.AddRange(actorContainer.GetMonsters(SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.GetEnemyTeamType()));
+            _targetMonsters.AddRange(actorContainer.GetMonsters(SingletonMonoBehaviour<DynamicInfo.MyInfo>.Instance.GetEnemyTeamType()).FindAll(mon => !mon.IsDead));
 
             foreach (var monster in _targetMonsters)
                 monster.OnDead += OnDead;

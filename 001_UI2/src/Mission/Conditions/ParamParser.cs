@@ -36,7 +36,7 @@ namespace Mission.Conditions
         public static float GetFloat(this List<ConditionParam> param, ConditionParamType type)
         {
             ConditionParam condition = Find(param, type);
-            return float.Parse(condition.Value);
+            return float.Parse(condition.Value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static bool GetBool(this List<ConditionParam> param, ConditionParamType type)

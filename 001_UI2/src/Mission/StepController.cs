@@ -119,7 +119,7 @@ namespace Mission
         }
 
         /// <summary>
-        /// Resumes once ShotAllowable becomes false.
+        /// Resumes once ShotAllowable becomes true.
         /// </summary>
         private IEnumerator WaitForShotAllowableAndRetry()
         {

@@ -134,9 +134,11 @@ namespace Net.WWW
                 }
             }
 
-            // After a timeout neither onError nor onResponse runs.
+            // After a timeout onResponse does not run; onError gets a timeout message.
             if (state == State.TimeOut)
             {
+                response.Dispose();
+                if (onError != null) onError("Request timed out");
                 yield break;
             }
 

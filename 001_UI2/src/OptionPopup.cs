@@ -173,6 +173,7 @@ public class OptionPopup : PopupController
         _soundLanguageOptions.Add(Localizing.Instance.GetValue("UI.SettingWindow.Locale.English"));
         _soundLanguage.ClearOptions();
         _soundLanguage.AddOptions(_soundLanguageOptions);
+        _selectSoundLanguage = Mathf.Min(_selectSoundLanguage, _soundLanguageOptions.Count - 1);
         _soundLanguage.value = _selectSoundLanguage;
 
         List<string> inputTypeOptions = new List<string>();

@@ -95,13 +95,17 @@ namespace Projectile
 
         private IEnumerator UpdateProjectile()
         {
-            // Ends quietly when the target is gone, without reporting arrival.
+            // Ends when the target is gone, detaching the effect and reporting arrival.
             while (_isActive)
             {
                 yield return null;
 
                 if (_target == null)
                 {
+                    EffectManager.Instance.Detach(_effectSerial);
+                    _effectSerial = 0;
+                    _isActive = false;
+                    OnArrived?.Invoke(_target, Vector3.zero, _damage);
                     yield break;
                 }
 

@@ -58,6 +58,8 @@ namespace Projectile
 
         public void Follow(Vector3 worldDirection, bool isStrong)
         {
+            if (_isActive && _effectSerial != 0)
+                EffectManager.Instance.Detach(_effectSerial);
             _worldDirection = worldDirection;
             _passedTime = 0;
             _isActive = true;

@@ -46,7 +46,8 @@ namespace Projectile
 
             transform.position = owner.transform.position;
             
-            // Stops a pending delayed start so repeated Active calls leave one flight loop.
+            // Stops a pending delayed start or a running flight so repeated Active calls leave one
+            // flight loop.
             CoroutineManager.StopCoroutine(_activeCoroutine);
             _activeCoroutine = CoroutineManager.StartCoroutine(DelayActive(_info.StartTime));
         }
@@ -73,7 +74,7 @@ namespace Projectile
             _speed        = _distance / _info.AirTime;
             _activeCoroutine = null;
 
-            CoroutineManager.StartCoroutine(UpdateProjectile());
+            _activeCoroutine = CoroutineManager.StartCoroutine(UpdateProjectile());
         }
 
         private IEnumerator UpdateProjectile()
@@ -94,7 +95,9 @@ namespace Projectile
 
                 // Arrival is within 1 unit horizontally of the target, regardless of the curve
                 // height.
-                if ((newPos - _target.transform.position).sqrMagnitude < 1f)
+                var toTarget = newPos - _target.transform.position;
+                toTarget.y = 0;
+                if (toTarget.sqrMagnitude < 1f)
                 {
                     if (_effectSerial != 0)
                     {

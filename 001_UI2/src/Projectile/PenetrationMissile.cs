@@ -61,11 +61,9 @@ namespace Projectile
             
             _time += Time.deltaTime;
 
-            // The per-frame step grows by deltaTime each frame, e.g. speed 0.5 moves 0.5 plus
-            // about 0.016 in the first frame.
-            var c = _speed + Time.deltaTime;
-            _speed = c;
+            // The per-frame step is speed scaled by deltaTime, limited to the remaining distance.
             var p = transform.position;
+            var c = Mathf.Min(_speed * Time.deltaTime, Vector3.Distance(p, _targetPosition));
             transform.position = p + _direction * c;
             // The check uses the position before this frame's move, and finishes within about 1.41
             // units (squared distance below 2).

@@ -292,7 +292,7 @@ public class QuestWinRewardComplete : MonoBehaviour {
 
 	[Event(EventAttributeType.OnRewardPeriodicMission)]
 	public void OnUpdatePeriodicMission(OnRewardPeriodicMissionParam param) {
-		if (param.Id != _model.id) {
+		if (_model == null || param.Id != _model.id) {
 			return;
 		}
 

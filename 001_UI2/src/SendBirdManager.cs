@@ -139,8 +139,13 @@ public class SendBirdManager : SingletonMonoBehaviour<SendBirdManager>
             return;
         }
 
-        // This assumes a channel was already selected or created. _currentChannel is left set
+        // This returns early if no channel was selected or created. _currentChannel is left set
         // after leaving.
+        if (_currentChannel == null)
+        {
+            return;
+        }
+
         _currentChannel.Leave((e) =>
         {
             if (e != null)

@@ -57,8 +57,8 @@ namespace Skill
         {
             base.ReadyToActive(target);
                 
-            // Anchors are built only on the first call, so enemies that join the team later get no
-            // anchor and would make the lookup below throw.
+            // Anchors are built for every enemy on the first call; enemies that join the team later
+            // get theirs when their marker is attached below.
             if (_backAttackParents.Count == 0)
             {
                 var monsters = target.GetActorContainer().GetMonsters(Types.Helper.GetEnemyTeam(target.Team));
@@ -86,6 +86,9 @@ namespace Skill
                         continue;
                     if (actor.IsSummoner)
                         continue;
+
+                    if (!_backAttackParents.ContainsKey(actor))
+                        _backAttackParents.Add(actor, CreateBackAttackParent(actor));
 
                     _backAttackSerials.Add(Effect.EffectManager.Instance.Attach(_backAttackParents[actor], _staticInfo.WeakpointEffectPath?.GetValue()));                        
                 }

@@ -51,15 +51,16 @@ namespace Skill
             
             base.UpdateAction(frameCount);
 
-            // Walks through all results in one call; a damage result whose frame has not come yet
-            // is skipped and never hit later.
+            // Walks through the results in order; it stops at a damage result whose frame has not
+            // come yet and resumes there on a later call.
             while (_index < _resultInfos.Count)
             {
                 var info = _resultInfos[_index];
                 if (info.Param.Key == SkillResultParameterType.Damage)
                 {
-                    if (info.FrameCount <= frameCount)
-                        Owner.Hit(info.HitActor, float.Parse(info.Param.Value), AttackType.Skill, _skillInfo.HitEffectPath?.GetValue(), Id);
+                    if (info.FrameCount > frameCount)
+                        break;
+                    Owner.Hit(info.HitActor, float.Parse(info.Param.Value), AttackType.Skill, _skillInfo.HitEffectPath?.GetValue(), Id);
                 }                    
 
                 _index++;

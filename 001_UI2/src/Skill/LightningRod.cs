@@ -112,10 +112,13 @@ namespace Skill
 
             _resultInfos.Clear();
             // Ending sends OnSkillAttack and resets to Ready so the next use picks a new target.
-            if (_remainTurn <= 0 || _target.IsDead)
+            if (_remainTurn <= 0 || _target == null || _target.IsDead)
             {
-                EventSystem.Instance.SendMessage(EventAttributeType.OnSkillAttack, new OnSkillAttackParam(_skillInfo.Id, _target.Serial));
-                EffectManager.Instance.Detach(_targetEffectSerial);
+                if (_target != null)
+                {
+                    EventSystem.Instance.SendMessage(EventAttributeType.OnSkillAttack, new OnSkillAttackParam(_skillInfo.Id, _target.Serial));
+                    EffectManager.Instance.Detach(_targetEffectSerial);
+                }
                 _target = null;
                 _currentState = State.Ready;
                 SkillEnd();

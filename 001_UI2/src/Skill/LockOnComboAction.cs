@@ -100,8 +100,8 @@ namespace Skill
             
             _remainTurn = _info.AliveTurn;
             _actors.Clear();
-            // Renderers are built only when the dictionary is empty, so monsters that join the
-            // team later get no renderer.
+            // Renderers are built here only when the dictionary is empty; monsters that join the
+            // team later get one when they are chosen as actors.
             if (_targetLineRenderers.Count == 0)
             {
                 var monsters = Owner.GetActorContainer().GetMonsters(Owner.Team);
@@ -251,6 +251,12 @@ namespace Skill
                     if (!_info.ApplyComboActionTypes.Contains(monster.GetComboActionType()))
                     {
                         continue;
+                    }
+                    if (!_targetLineRenderers.ContainsKey(monster))
+                    {
+                        var renderer = new TargetLineRenderer();
+                        renderer.Init(gameObject);
+                        _targetLineRenderers.Add(monster, renderer);
                     }
                     _actors.Add(monster);
                 }

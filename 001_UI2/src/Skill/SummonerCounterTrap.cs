@@ -127,6 +127,7 @@ namespace Skill
             else
             {
                 Debug.Log($"Counter Action. Too Many DamageInfo Count : {_resultInfos.Count}");
+                _isIntervalActionDone = true;
             }
 
             yield return null;
@@ -181,7 +182,7 @@ namespace Skill
         public override IEnumerator DoIntervalAction()
         {
             // When there are no results, the wait loop below exits at once. Otherwise it polls
-            // every 0.1 seconds until the last projectile's arrival sets the flag.
+            // every 0.1 seconds until the last projectile's arrival, or a launch that fires nothing, sets the flag.
             _isIntervalActionDone = true;
 
             if (_resultInfos.Count != 0)

@@ -44,9 +44,8 @@ namespace Skill.SummonerSkill
             _currentState = State.Ready;
             if (_staticInfo.InstantSkillType != InstantSkillType.None)
             {
-                // DoAttackSkillAction also schedules AddBuff after ProcessTime, so this path adds
-                // the buff twice: once now, once after the delay.
-                DoAttackSkillAction();
+                // The base action runs here without the delayed AddBuff, so the buff is added once, now.
+                base.DoAttackSkillAction();
 
                 AddBuff();
 

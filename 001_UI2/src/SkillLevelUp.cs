@@ -64,9 +64,8 @@ public class SkillLevelUp : PopupController
                 .GetCurrentDeckInfo();
             var hasSkill = deckInfo.MonsterIds.Contains(_skillId);
             var skillTooltip = SkillTooltip.Instance;
-            // The handler is added with += every time, so the tooltip singleton keeps any handlers
-            // added before.
-            skillTooltip.OnUseButtonClick += OnUseButtonClick;
+            // The handler is assigned, so the tooltip singleton holds only this popup's handler.
+            skillTooltip.OnUseButtonClick = OnUseButtonClick;
             skillTooltip.OnShow(_skillId);
             GetRewardMotion.Instance.LevelUpXpShow();
         }

@@ -235,8 +235,8 @@ namespace UI2.Common
             
             MonsterTooltipInfo info = StaticInfoManager.Instance.MonsterTooltipInfos[this._monsterId];
 
-            // Entered when either a description or params exist, but the next lines dereference
-            // the description, so data should carry a description whenever this block runs.
+            // Entered when either a description or params exist; a missing description shows as
+            // empty text.
             if (info.SlingActionDescription != null || info.SlingActionParams.Count != 0)
             {
                 Toggle tabButton = OnAddTabButton(Localizing.Instance.UI_Tooltip_SlingAction_Title.GetValue());
@@ -244,7 +244,7 @@ namespace UI2.Common
 
                 TooltipElementContainer container = OnAddContainer(this._slingActionInfo.CommonInfo.transform);
 
-                container.OnSetData(info.SlingActionDescription.Name.GetValue(), info.SlingActionDescription.Description.GetValue(), Localizing.Instance.UI_Tooltip_SlingAction_Title.GetValue(), index % 2 == 0);
+                container.OnSetData(info.SlingActionDescription != null ? info.SlingActionDescription.Name.GetValue() : string.Empty, info.SlingActionDescription != null ? info.SlingActionDescription.Description.GetValue() : string.Empty, Localizing.Instance.UI_Tooltip_SlingAction_Title.GetValue(), index % 2 == 0);
                 int count = info.SlingActionParams.Count;
 
                 // A sling section with no params of its own shows the auto-action params instead,
@@ -297,7 +297,7 @@ namespace UI2.Common
 
                 TooltipElementContainer container = OnAddContainer(this._comboActionInfo.CommonInfo.transform);
 
-                container.OnSetData(info.ComboActionDescription.Name.GetValue(), info.ComboActionDescription.Description.GetValue(), Localizing.Instance.UI_Tooltip_ComboAction_Title.GetValue(), index % 2 == 0);
+                container.OnSetData(info.ComboActionDescription != null ? info.ComboActionDescription.Name.GetValue() : string.Empty, info.ComboActionDescription != null ? info.ComboActionDescription.Description.GetValue() : string.Empty, Localizing.Instance.UI_Tooltip_ComboAction_Title.GetValue(), index % 2 == 0);
                 int count = info.ComboActionParams.Count;
 
                 if (count == 0)

@@ -554,7 +554,7 @@ namespace UI2.InGame
 		public void OnChangeActorHp(int serial, int current, int deltaHP, int max, int shield, int deltaShield)
 		{
 			var target = _monsterHeaders.Find(x => x.Info.Serial == serial);
-			if (target.Info.IsMyTeam == false && deltaHP < 0 && InGameModel.Instance.IsMyTurn)
+			if (target != null && target.Info.IsMyTeam == false && deltaHP < 0 && InGameModel.Instance.IsMyTurn)
 				_totalDMG.OnSetAddValue(Mathf.Abs((deltaHP + deltaShield)));
 
 			target?.OnSetHp(current);

@@ -128,7 +128,7 @@ namespace UI2.Lobby.Battle.View
             if (rewardInfo.EmptyCube > 0)
             {
                 _rewardEmptyCube.SetActive(true);
-                _rewardCube.transform.Find("Count").GetComponent<Text>().text = rewardInfo.EmptyCube.ToString();
+                _rewardEmptyCube.transform.Find("Count").GetComponent<Text>().text = rewardInfo.EmptyCube.ToString();
             }
             if (rewardInfo.Battery > 0 )
             {

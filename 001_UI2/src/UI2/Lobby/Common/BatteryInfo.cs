@@ -41,6 +41,8 @@ namespace UI2.Lobby.Common {
 
 		public void OnDestroy() {
 			EventSystem.Instance.Unregister(this);
+			CoroutineManager.StopCoroutine(_timeChecker);
+			_timeChecker = null;
 		}
 
 		public void SetBatteryInfo(int count, int maxCount, DateTime dtmLastReceive) {

@@ -126,10 +126,11 @@ namespace UI2.Lobby.Deck.View
                 int dataId = _slotData[i];
 
                 Element element = _lists.Find(x => x.Index == i);
-                if (element != null)
+                if (element == null)
                 {
-                    element.OnSetData(dataId);
+                    continue;
                 }
+                element.OnSetData(dataId);
 
                 if(element.Info.Type == ElementType.Summoner)
                 {

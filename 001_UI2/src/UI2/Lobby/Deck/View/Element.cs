@@ -369,7 +369,7 @@ namespace UI2.Lobby.Deck.View
                 {
                     // A not-found but usable card keeps its current outline colour. Only unusable
                     // cards get the grey frame.
-                    if (!this.info.IsUsable)
+                    if (!this.info.IsUsable && this._gradeOutLine != null)
                     {
                         this._gradeOutLine.color = new Color(0.2980392f, 0.3137255f, 0.3137255f);
                     }

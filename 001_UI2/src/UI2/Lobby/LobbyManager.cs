@@ -288,6 +288,7 @@ namespace UI2.Lobby
                 {
                     // The cube popup is chained to the league popup's GetReward only when this
                     // result actually granted cubes.
+                    leagueRewardPopup.GetReward -= OnShowRewardCubePopup;
                     leagueRewardPopup.GetReward += OnShowRewardCubePopup;
                 }
             }

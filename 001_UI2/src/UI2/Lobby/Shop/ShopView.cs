@@ -166,17 +166,19 @@ namespace UI2.Lobby.Shop
                 }
 
                 // There is one banner of each kind, not one per offer. A later matching offer
-                // overwrites the banner's data and subscribes the handlers again, so a banner
-                // bound n times fires OnBuy n times.
+                // overwrites the banner's data; OnBuy is removed before being added, so one tap
+                // buys once.
                 if (productInfo.EtcId > 0)
                 {
                     _etcEventElement.OnSetData(item, productInfo, eventInfo, hisory);
+                    _etcEventElement.OnBuy -= _shopManager.OnShopBuy;
                     _etcEventElement.OnBuy += _shopManager.OnShopBuy;
                     _etcEventElement.GotoType += OnSelectTab;
                 }
                 else
                 {
                     _eventElement.OnSetData(item, productInfo, eventInfo, hisory);
+                    _eventElement.OnBuy -= _shopManager.OnShopBuy;
                     _eventElement.OnBuy += _shopManager.OnShopBuy;
                     _eventElement.GotoType += OnSelectTab;
 
@@ -258,7 +260,7 @@ namespace UI2.Lobby.Shop
 
         private void GotoJewel(bool isSelect)
         {
-            if (!isSelect)
+            if (!isSelect || _jewelContainer == null)
             {
                 return;
             }

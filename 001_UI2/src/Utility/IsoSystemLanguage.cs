@@ -129,7 +129,7 @@ namespace Utility
 					country = "SI";
 					break;
 				case SystemLanguage.Spanish:
-					country = "EG";
+					country = "ES";
 					break;
 				case SystemLanguage.Swedish:
 					country = "SE";

@@ -39,7 +39,7 @@ namespace Utility
 				}
 
 				// Blank lines are kept as empty entries because of StringSplitOptions.None.
-				fuckingWordList.AddRange(_swearAsset.text.Split(new string[] { Environment.NewLine, "\n" }, StringSplitOptions.None));
+				fuckingWordList.AddRange(_swearAsset.text.Split(new string[] { "\r\n", Environment.NewLine, "\n" }, StringSplitOptions.None));
 			}
 		}
 

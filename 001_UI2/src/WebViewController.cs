@@ -47,12 +47,15 @@ public class WebViewController : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		Destroy(webViewObject);
+		if (webViewObject != null)
+			Destroy(webViewObject.gameObject);
 	}
 
 	IEnumerator OpenProcess(string url, bool visibility)
 	{
 		// Each call creates a new web view object.
+		if (webViewObject != null)
+			Destroy(webViewObject.gameObject);
 		webViewObject = (new GameObject("WebViewObject")).AddComponent<WebViewObject>();
 		webViewObject.Init(
 			(msg) =>

@@ -50,9 +50,9 @@ namespace Common.StaticData.Skill
                 if (_instantSkillType != InstantSkillType.None)
                     return _instantSkillType;
 
-                // Throws if InstantSkillTypes is null, which is the case when the XML has no
-                // InstantSkillType element and nothing else assigned it.
-                for (var i = 0; i < InstantSkillTypes.Count; ++i)
+                // InstantSkillTypes is null when the XML has no InstantSkillType element and
+                // nothing else assigned it; the result is then None.
+                for (var i = 0; InstantSkillTypes != null && i < InstantSkillTypes.Count; ++i)
                 {
                     // The first element replaces the None start value and later elements are ORed
                     // in, so flags 1 and 4 combine to 5.

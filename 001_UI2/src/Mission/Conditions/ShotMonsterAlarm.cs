@@ -38,7 +38,7 @@ namespace Mission.Conditions
             var delayTime = param.Find(p => p.Type == Common.Types.ConditionParamType.GetTime);
             if(null != delayTime)
             {
-                DelayTime = float.Parse(delayTime.Value);
+                DelayTime = float.Parse(delayTime.Value, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {

@@ -68,7 +68,8 @@ namespace Projectile
                     : Quaternion.LookRotation(-dir);
             }
 
-            // Stops a pending delayed start so calling Active twice does not run two flight loops.
+            // Stops a pending delayed start or a running flight so calling Active twice does not run
+            // two flight loops.
             CoroutineManager.StopCoroutine(_activeCoroutine);
             _activeCoroutine = CoroutineManager.StartCoroutine(DelayActive(_info.StartTime));
         }
@@ -90,7 +91,7 @@ namespace Projectile
             EffectManager.Instance.TryApplyTeamColor(_effectSerial, _owner ? _owner.gameObject : null);
             _activeCoroutine = null;
             
-            CoroutineManager.StartCoroutine(UpdateProjectile());
+            _activeCoroutine = CoroutineManager.StartCoroutine(UpdateProjectile());
         }
 
         private IEnumerator UpdateProjectile()

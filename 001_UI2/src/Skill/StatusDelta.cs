@@ -62,11 +62,11 @@ namespace Skill
 
             _currentState = State.Ready;
 
-            // Skills of any type but None buff immediately and again after ProcessTime, because
-            // DoAttackSkillAction below schedules AddBuffCoroutine too.
+            // Skills of any type but None buff once, immediately; the base action runs without
+            // the delayed AddBuffCoroutine.
             if (_intergrateInfo.InstantSkillType != InstantSkillType.None)
             {
-                DoAttackSkillAction();
+                base.DoAttackSkillAction();
                 AddBuff();
                 _currentState = State.Active;
                 IsDoing = false;

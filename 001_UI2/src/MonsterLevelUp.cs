@@ -70,7 +70,7 @@ public class MonsterLevelUp : PopupController
 
         // Passes the use-button callback through to the tooltip that opens after this popup
         // closes.
-        tooltip.OnUseButtonClick += this.OnUseButtonClick;
+        tooltip.OnUseButtonClick = this.OnUseButtonClick;
         tooltip.OnShow(_monsterId);
 		GameManager.Instance.BackButtonController.OnRemoveBack(Close);
         GetRewardMotion.Instance.LevelUpXpShow();

@@ -171,6 +171,23 @@ namespace Game.Tests
             Assert.True((projectile.transform.position - Actor(WhiteMonster).transform.position).magnitude < 1f);
         }
 
+        [Fact]
+        public void ProjectileWhoseTargetIsGoneStillEndsItsSkill()
+        {
+            Start();
+            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackSummoner, SkillId = 10003, TargetSerial = WhiteMonster, SkillSerial = 6 };
+            result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Attack, "0"));
+            result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Damage, "40"));
+            Deliver(result);
+
+            var skill = RunningSkill<Skill.ChainFireBall>();
+            var projectile = skill.GetComponentInChildren<Projectile.HomingMissile>(true);
+            RunUntil(() => (projectile.transform.position - Actor(BlackSummoner).transform.position).magnitude > 1f);
+            Object.Destroy(Actor(WhiteMonster).gameObject);
+
+            RunUntil(() => !skill.IsDoing);
+        }
+
         private class Receiver
         {
             public readonly List<OnChangeMpParam> Mp = new List<OnChangeMpParam>();

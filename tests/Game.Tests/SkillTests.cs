@@ -8,6 +8,7 @@ using Xunit;
 using SkillResultInfo = Dratavex.Network.Protocol.SkillResultInfo;
 using TeamType = Dratavex.Network.Protocol.TeamType;
 using Vector2 = Dratavex.Network.Protocol.Vector2;
+using static Game.Tests.PrivateFields;
 
 namespace Game.Tests
 {
@@ -186,6 +187,20 @@ namespace Game.Tests
             Object.Destroy(Actor(WhiteMonster).gameObject);
 
             RunUntil(() => !skill.IsDoing);
+        }
+
+        [Fact]
+        public void InstantBuffSkillStacksItsBuffOnce()
+        {
+            Start();
+            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackMonster, SkillId = 10002, TargetSerial = BlackMonster, SkillSerial = 5 };
+            result.Results.Add(Result(0, BlackMonster, SkillResultParameterType.Buff, "1"));
+            result.Results.Add(Result(FrameController.Instance.FrameCount + 30, BlackMonster, SkillResultParameterType.EndFrame, "0"));
+            Deliver(result);
+            RunFrames(10);
+
+            var buffs = Field<System.Collections.IList>(Field<BuffController>(Actor(BlackMonster), "_buffCont"), "_buffs");
+            Assert.Equal(1, Field<int>(Assert.Single(buffs), "StackCount"));
         }
 
         private class Receiver

@@ -198,6 +198,37 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// At 60 frames a second and a fixed step of 0.02 s, one frame in six runs no fixed step; a
+        /// frame after the time scale went to 0 runs none either, and the release falls in it.
+        /// </summary>
+        [Fact]
+        public void ShotReleasedInAFrameWithNoFixedStepIsStillSent()
+        {
+            var ground = new GameObject("Ground");
+            ground.layer = LayerMask.NameToLayer("InputRaycastable");
+            ground.transform.position = new Vector3(0, -1000, 0);
+            ground.AddComponent<SphereCollider>().radius = 1000;
+            GameManager.Instance.UserConfig.InputType = Common.Types.InputType.OrderByy;
+            Start();
+            var camera = CameraManager.Instance.GetActiveCamera();
+            var input = Object.FindObjectOfType<Input.InputHandler>();
+
+            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(Actor(BlackMonster).transform.position);
+            UnityEngine.Input.PressMouseButton(0);
+            RunUntil(() => input.CurrentState == Input.InputHandler.State.Sliding);
+            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(new Vector3(0, 0, -7));
+            RunFrames(3);
+            Time.timeScale = 0f;
+            RunFrames(1);
+            UnityEngine.Input.ReleaseMouseButton(0);
+            RunFrames(1);
+            Time.timeScale = 1f;
+            RunUntil(() => _sender.Sent.Exists(m => m is ShotInfo));
+
+            Assert.Equal(BlackMonster, ((ShotInfo)_sender.Sent.Find(m => m is ShotInfo)).MonsterSerial);
+        }
+
+        /// <summary>
         /// The shared curves asset holds the faint zoom: in to the close-up by half a second, back
         /// home by one. The faint comes once the arena's opening zoom has run.
         /// </summary>

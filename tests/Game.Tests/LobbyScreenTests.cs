@@ -462,6 +462,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DeckCopiedIntoAnotherDeckThanTheOneInUseIsAppliedToThatDeck()
+        {
+            var recorder = EnterLobby();
+            var inUse = MyInfo.Instance.DeckInfoModel.GetDeckInfo(1);
+            var copied = MyInfo.Instance.DeckInfoModel.GetDeckInfo(2);
+            var inUseSlots = new Dictionary<int, int>(inUse.SlotData);
+            var slots = new Dictionary<int, int>(copied.SlotData) { [2] = copied.SlotData[3], [3] = copied.SlotData[2] };
+
+            _handler.UpdatelDeckAll(2, slots);
+            RunFramesUntil(() => recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk).Count > 0);
+
+            Assert.Equal(1, MyInfo.Instance.DeckInfoModel.CurrentUsingDeck);
+            Assert.Equal(slots, copied.SlotData);
+            Assert.Equal(inUseSlots, inUse.SlotData);
+            Assert.Same(copied, recorder.Of<OnChangeDeckOkParam>(EventAttributeType.OnChangeDeckOk)[0].DeckInfo);
+        }
+
+        [Fact]
         public void DeckSwapStaysAmongTheMonsterSlotsOrAmongTheSkillSlots()
         {
             var recorder = EnterLobby();

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Common.StaticData.Mission;
@@ -8,6 +10,7 @@ using Dratavex.Network.Protocol;
 using DynamicInfo;
 using Game.Controllers;
 using Mission;
+using Mission.Conditions;
 using UI2.Mission;
 using UnityEngine;
 using Xunit;
@@ -160,6 +163,22 @@ namespace Game.Tests
 
             Assert.True(Actor(BlackMonster).IsDead);
             Assert.Equal(0, Steps.CurrentStepIndex);
+        }
+
+        [Fact]
+        public void ConditionTimeWrittenWithADotReadsTheSameUnderAGermanCulture()
+        {
+            var param = new List<ConditionParam> { new ConditionParam { Type = ConditionParamType.GetTime, Value = "1.5" } };
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1.5f, param.GetFloat(ConditionParamType.GetTime));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

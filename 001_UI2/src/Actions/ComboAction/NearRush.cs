@@ -49,6 +49,7 @@ namespace Actions.ComboAction
 
             _currentState = State.Wait_Active;
             _currentFrame = 0;
+            _rushTarget = null;
             _lockOnFrame = 0;
             _rushStartFrame = 0;
             _endFrame = 0;

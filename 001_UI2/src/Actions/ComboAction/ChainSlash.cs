@@ -40,6 +40,7 @@ namespace Actions.ComboAction
 			// Push Target Info
 			_pushFrame         = -1;
 			_pushEndFrame      = -1;
+			_pushCollidedFrame = -1;
 			_pushEnded         = true;
 			_followerEnded     = false;
 
@@ -56,8 +57,6 @@ namespace Actions.ComboAction
 			index = extendInfos.FindIndex(e => e.Index == Common.Constants.Action.PushCollidedIndex);
 			if (index != -1)
 			{
-				// When the collided marker is missing, this frame keeps its value from the
-				// previous activation.
 				_pushCollidedFrame = extendInfos[index].Frame;
 				_pushCollidePos    = extendInfos[index].Position;
 			}

@@ -70,6 +70,11 @@ namespace Actions.SlingAction
             if (_currentState != State.Wait_Arrive)
                 return;
             _currentState = State.Active;
+            if (_lockOnTarget == null)
+            {
+                OnFinish();
+                return;
+            }
 
             owner.RotateByInfo(_info.RotateInfo, _lockOnTarget.transform);
             owner.PlaySlingActionAnimation();
@@ -151,6 +156,8 @@ namespace Actions.SlingAction
             // Requires at least one extend info; the first one supplies the target and lock-on
             // frame.
             var extendInfo = extendInfos[0];
+            _lockOnTarget = null;
+            _lockOnFrame = 0;
             if (extendInfo.Target != null)
             {
                 _lockOnTarget = extendInfo.Target;

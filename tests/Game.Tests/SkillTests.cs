@@ -153,6 +153,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SlashThatHitsNothingStillEndsAndTheTurnFinishes()
+        {
+            Start();
+            var shot = Shot(100);
+            shot.SlingActionActivates.Add(new ShotResult.Types.SlingActionActivateInfo { FrameCount = 10, TargetSerial = WhiteMonster });
+            Deliver(shot);
+
+            RunUntilFrame(10);
+            Assert.Equal(BlackMonster, Assert.Single(_events.Slings).Serial);
+            RunUntil(() => _sender.Sent.Exists(m => m is FinishTurn));
+            Assert.Equal(100, Actor(WhiteMonster).Hp);
+        }
+
+        [Fact]
         public void ProjectileDealsItsDamageOnlyOnReachingItsTarget()
         {
             Start();

@@ -33,11 +33,11 @@ namespace Game.Tests
             RegisterSkill<Skill.ChainFireBall>("prefab/Skill/ChainFireBall");
         }
 
-        private void Start()
+        private void Start(int partnerId = 103)
         {
             var arena = Arena(BlackSummoner, WhiteSummoner);
             arena.TeamBlack.Monsters.Add(Monster(BlackMonster, 101, TeamType.Black, 0, -4, 100));
-            arena.TeamBlack.Monsters.Add(Monster(BlackPartner, 103, TeamType.Black, 2, -2, 100));
+            arena.TeamBlack.Monsters.Add(Monster(BlackPartner, partnerId, TeamType.Black, 2, -2, 100));
             arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 10002, Level = 1 });
             arena.TeamBlack.Skills.Add(new ArenaInfo.Types.Skill { Id = 10003, Level = 1 });
             arena.TeamWhite.Monsters.Add(Monster(WhiteMonster, 102, TeamType.White, 0, 4, 100));
@@ -129,6 +129,23 @@ namespace Game.Tests
 
             RunUntil(() => _sender.Sent.Exists(m => m is FinishTurn));
             Assert.Equal(85, Actor(WhiteMonster).Hp);
+        }
+
+        [Fact]
+        public void ChainSlashDealsBothHitsDueOnItsLastFrame()
+        {
+            Start(102);
+            var shot = Shot(100 - 15 - 10);
+            shot.ComboActionActivates.Add(new ShotResult.Types.ComboActionActivateInfo { FrameCount = 5, TargetSerial = BlackPartner });
+            shot.ComboActionExtends.Add(new ShotResult.Types.ComboActionExtendInfo { FrameCount = 8, OwnerSerial = BlackPartner, Index = Common.Constants.Action.DoActionIndex, Position = new Vector2() });
+            shot.ComboActionDamages.Add(new ShotResult.Types.ComboActionDamageInfo { FrameCount = 12, OwnerSerial = BlackPartner, Index = 0, TargetSerial = WhiteMonster, Damage = 15 });
+            shot.ComboActionDamages.Add(new ShotResult.Types.ComboActionDamageInfo { FrameCount = 12, OwnerSerial = BlackPartner, Index = 1, TargetSerial = WhiteMonster, Damage = 10 });
+            Deliver(shot);
+
+            RunUntilFrame(11);
+            Assert.Equal(100, Actor(WhiteMonster).Hp);
+            RunUntilFrame(20);
+            Assert.Equal(75, Actor(WhiteMonster).Hp);
         }
 
         [Fact]

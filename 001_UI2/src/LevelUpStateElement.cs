@@ -62,9 +62,9 @@ public class LevelUpStateElement : MonoBehaviour
         }
         gameObject.SetActive(true);
         float time = 0.8f;
-        // Increase per frame, assuming 60 frames per second. For example, a gain of 30 over 0.8 s
-        // gives 30 / 48 = 0.625, which keeps 0.8 s. A gain of 10 gives about 0.21, so time drops
-        // to 0.4 and the step becomes about 0.42.
+        // Increase per frame at 60 frames per second, which picks the motion's length. For
+        // example, a gain of 30 over 0.8 s gives 30 / 48 = 0.625, which keeps 0.8 s. A gain of 10
+        // gives about 0.21, so time drops to 0.4 and the step becomes about 0.42.
         float durationPerCountPiece = _addCount / (60.0f * time);
         if (durationPerCountPiece < 0.5f)
         {
@@ -77,7 +77,7 @@ public class LevelUpStateElement : MonoBehaviour
         _motion.AppendInterval(time);
         _motion.OnUpdate(() =>
         {
-            motionValue += durationPerCountPiece;
+            motionValue += _addCount * Time.deltaTime / time;
             _valueField.text = Mathf.CeilToInt(motionValue).ToString(_numberForamt);
         });
         _motion.OnComplete(

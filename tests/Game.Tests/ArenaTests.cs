@@ -86,6 +86,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShotTurnEndsWhenATeamHasNoSummoner()
+        {
+            var arena = ArenaInfo();
+            arena.TeamWhite.Summoner = null;
+            Deliver(new TeamInfo { Team = TeamType.Black });
+            Deliver(arena);
+            BeginTurn(Turn(TeamType.Black, BlackMonster));
+
+            PlayTurn(Shot(30));
+
+            Assert.Equal(70, Actor(WhiteMonster).Hp);
+            Assert.False(_arena.IsTurnProcessing);
+        }
+
+        [Fact]
         public void ActorOfTheDefaultInputTypeBuildsTheGuideLineWithItsHeadMaskedToTheMoveWidth()
         {
             Start();

@@ -101,6 +101,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SkippedTurnWithAResultOfAnUnknownSkillSerialStillFinishes()
+        {
+            Start();
+            PlayTurn(Shot(30));
+
+            var skipped = SkippedTurn(TeamType.White);
+            skipped.SkipTurnResult.SkillResults.Add(99, new SkillResultInfoList());
+            PlayTurn(skipped);
+
+            Assert.Equal(2, _sender.Sent.FindAll(m => m is FinishTurn).Count);
+        }
+
+        [Fact]
         public void ActorOfTheDefaultInputTypeBuildsTheGuideLineWithItsHeadMaskedToTheMoveWidth()
         {
             Start();

@@ -113,6 +113,37 @@ namespace Game.Tests
             Assert.Equal(2, _sender.Sent.FindAll(m => m is FinishTurn).Count);
         }
 
+        /// <summary>
+        /// Nine monsters whose 10-unit boxes cover the whole field that the drag hint is drawn on.
+        /// </summary>
+        [Fact]
+        public void ShotDragHintPositionIsStillFoundWhenTheActorsCoverTheField()
+        {
+            var walls = GameObject.Find("Walls").transform;
+            new GameObject("Left").transform.SetParent(walls);
+            new GameObject("Right").transform.SetParent(walls);
+            var arena = Arena(BlackSummoner, WhiteSummoner);
+            int serial = BlackMonster;
+            foreach (var x in new[] { -6.5f, 0, 6.5f })
+            {
+                foreach (var y in new[] { -10f, 0, 10f })
+                {
+                    arena.TeamBlack.Monsters.Add(Monster(serial++, 101, TeamType.Black, x, y, 100));
+                }
+            }
+            Deliver(new TeamInfo { Team = TeamType.Black });
+            Deliver(arena);
+            BeginTurn(Turn(TeamType.Black, BlackMonster));
+
+            var position = Vector3.positiveInfinity;
+            var search = new System.Threading.Thread(() => position = ArenaHelper.GetShotDraggablePosition()) { IsBackground = true };
+            search.Start();
+
+            Assert.True(search.Join(5000));
+            Assert.InRange(position.x, -11.25f, 11.25f);
+            Assert.InRange(position.z, -15f, 15f);
+        }
+
         [Fact]
         public void ActorOfTheDefaultInputTypeBuildsTheGuideLineWithItsHeadMaskedToTheMoveWidth()
         {

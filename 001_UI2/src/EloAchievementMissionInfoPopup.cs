@@ -209,6 +209,7 @@ public class EloAchievementMissionInfoPopup : PopupController {
 			// Cube rewards subscribe to GetReward so the cube open popup appears once the reward
 			// popup reports its id.
 			if (info.CubeCount > 0) {
+				popup.GetReward -= OnShowRewardCubePopup;
 				popup.GetReward += OnShowRewardCubePopup;
 			}
 		}

@@ -52,8 +52,11 @@ public class LeagueRewardPopup : MonoBehaviour {
 
     public void OnShow(Common.StaticData.Mission.MissionRewardInfo rewardInfo) {
         // The back button, OK and a tap on the blank area all close the popup.
+        GameManager.Instance.BackButtonController.OnRemoveBack(Close);
         GameManager.Instance.BackButtonController.OnAddBack(Close);
+        _okButton.onClick.RemoveListener(Close);
         _okButton.onClick.AddListener(Close);
+        _blank.onClick.RemoveListener(Close);
         _blank.onClick.AddListener(Close);
 
         // Message holds the league grade key. It drives the title text, the mark asset name and

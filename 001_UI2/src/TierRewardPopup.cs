@@ -42,8 +42,11 @@ public class TierRewardPopup : MonoBehaviour
 
     public void OnShow(int missionRewardId, bool isGet)
     {
+        GameManager.Instance.BackButtonController.OnRemoveBack(Close);
         GameManager.Instance.BackButtonController.OnAddBack(Close);
+        _okButton.onClick.RemoveListener(Close);
         _okButton.onClick.AddListener(Close);
+        _blank.onClick.RemoveListener(Close);
         _blank.onClick.AddListener(Close);
 
         _missionRewardId = missionRewardId;

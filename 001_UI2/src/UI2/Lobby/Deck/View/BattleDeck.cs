@@ -60,6 +60,11 @@ namespace UI2.Lobby.Deck.View
             }
         }
 
+        private void OnDestroy()
+        {
+            CoroutineManager.StopCoroutine(_warningRoutine);
+        }
+
         public void OnUpInfo(List<ElementModel> updateElements)
         {
             for (int i = 0; i < updateElements.Count; i++)

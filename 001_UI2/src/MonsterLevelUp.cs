@@ -179,7 +179,7 @@ public class MonsterLevelUp : PopupController
         }
         if (slingActionCount != 0)
         {
-            _slingAction.NameField.text = monsterTooltipInfo.SlingActionDescription.Name.GetValue();
+            _slingAction.NameField.text = monsterTooltipInfo.SlingActionDescription != null ? monsterTooltipInfo.SlingActionDescription.Name.GetValue() : string.Empty;
 			// Two elements per row, with at least one row. The panel height is rows × 108 + 60.
 			int height = slingActionCount == 1 ? 1 : Mathf.CeilToInt(slingActionCount/2f);
             _slingAction.BackgroundRt.sizeDelta = new Vector2(_slingAction.BackgroundRt.sizeDelta.x, height * _elementHight + 60);
@@ -216,7 +216,7 @@ public class MonsterLevelUp : PopupController
 
         if (slingActionCount != 0)
         {
-            _comboAction.NameField.text = monsterTooltipInfo.ComboActionDescription.Name.GetValue();
+            _comboAction.NameField.text = monsterTooltipInfo.ComboActionDescription != null ? monsterTooltipInfo.ComboActionDescription.Name.GetValue() : string.Empty;
             if (_comboAction.BackgroundRt != null)
             {
 				int height = slingActionCount == 1 ? 1 : Mathf.CeilToInt(slingActionCount/2f);

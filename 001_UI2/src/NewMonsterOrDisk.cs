@@ -85,7 +85,7 @@ public class NewMonsterOrDisk : PopupController
                 index++;
             }
 
-            OnSetElementContainer(_elementContainers[index], Localizing.Instance.GetValue("UI.Tooltip.ComboAction.Title"), tooltipInfo.ComboActionDescription.Name.GetValue(), tooltipInfo.ComboActionDescription.Description.GetValue());
+            OnSetElementContainer(_elementContainers[index], Localizing.Instance.GetValue("UI.Tooltip.ComboAction.Title"), tooltipInfo.ComboActionDescription != null ? tooltipInfo.ComboActionDescription.Name.GetValue() : string.Empty, tooltipInfo.ComboActionDescription != null ? tooltipInfo.ComboActionDescription.Description.GetValue() : string.Empty);
             // Returns here so a monster id never also fills in the skill view.
             return;
         }

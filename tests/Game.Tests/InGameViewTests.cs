@@ -206,6 +206,17 @@ namespace Game.Tests
             Assert.Equal("Great(Clone)", Assert.Single(shown.GetComponentsInChildren<Transform>(), t => t != shown).name);
         }
 
+        [Fact]
+        public void HpChangeOfAnActorWithNoHeaderAddsNothingToTheTotal()
+        {
+            StartMatch(4);
+            Send(EventAttributeType.OnChangeTurn, new OnChangeTurnParam { Team = TeamType.Black });
+
+            Send(EventAttributeType.OnChangeActorHp, new OnChangeActorHpParam { Serial = 99, Current = 10, DeltaHp = -20, Max = 30 });
+
+            Assert.Empty(Field<List<Image>>(Field<TotalDMG>(_view, "_totalDMG"), "_damageNums").FindAll(n => n.gameObject.activeSelf));
+        }
+
         private void StartMatch(int mp)
         {
             Send(EventAttributeType.OnArenaMatchResult, new OnArenaMatchResultParam

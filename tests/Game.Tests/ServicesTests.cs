@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -426,6 +427,29 @@ namespace Game.Tests
             Assert.True(replies.Link.link);
             Assert.Equal(UnityEngine.Social.localUser.id, replies.Link.playerId);
             Assert.Equal(replies.Login.deviceId, replies.Link.deviceId);
+        }
+
+        [Fact]
+        public void ASpanishDeviceLogsInWithSpainAsItsCountry()
+        {
+            var culture = CultureInfo.CurrentUICulture;
+            CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
+            try
+            {
+                var web = Net.WWW.WebClient.Instance;
+                web.Init(_server.BaseUrl, false, null, null);
+                var replies = new LobbyReplies();
+                web.RegisterHandler(replies);
+
+                new GameObject("LobbyHandler").AddComponent<LobbyHandler>().EnterLobby();
+                RunFramesUntil(() => replies.Login != null);
+
+                Assert.Equal("ES", Field<Dictionary<long, LobbyServer.Player>>(_server, "_players")[replies.Login.oidAccount].Info.Country);
+            }
+            finally
+            {
+                CultureInfo.CurrentUICulture = culture;
+            }
         }
 
         private class AdRewards

@@ -68,8 +68,8 @@ namespace UI2.Lobby.Shop.View
         }
 
         /// <summary>
-        /// Icons are reset first because instances get reused. Click listeners on the buy button
-        /// and the cube icon pile up with each call.
+        /// Icons are reset first because instances get reused. The buy button's click listener is
+        /// added once; those on the cube icon pile up with each call.
         /// </summary>
         public void OnSetData(ShopListItem item, ProductInfo info, EventInfo eventInfo, ShopHistoryItem history)
         {
@@ -183,6 +183,7 @@ namespace UI2.Lobby.Shop.View
                 this._limitCountField.text = string.Format(Localizing.Instance.GetValue("UI.Shop.EventProduct.BuyLimitCount"), this._info.BuyLimitCount);
             }
 
+            this._buyButton.onClick.RemoveListener(this.OnClick);
             this._buyButton.onClick.AddListener(this.OnClick);
         }
 

@@ -91,8 +91,8 @@ namespace UI2.Lobby.Shop.View
         }
 
         /// <summary>
-        /// Each call adds another click listener to _buyButton, so calling it again on the same
-        /// instance makes one tap fire OnClick several times.
+        /// The click listener is removed from _buyButton before it is added, so calling this again
+        /// on the same instance still makes one tap fire OnClick once.
         /// </summary>
         public void OnSetData(ShopListItem item, ProductInfo product, EventInfo @event, ShopHistoryItem history)
         {
@@ -164,6 +164,7 @@ namespace UI2.Lobby.Shop.View
                 this._limitCountField.text = string.Format(Localizing.Instance.GetValue("UI.Shop.EventProduct.BuyLimitCount"), this._product.BuyLimitCount);
             }
 
+            this._buyButton.onClick.RemoveListener(this.OnClick);
             this._buyButton.onClick.AddListener(this.OnClick);
         }
 

@@ -257,6 +257,38 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A second offer of a product: a copy of it under another id, so the shop binds that
+        /// product's banner twice.
+        /// </summary>
+        private static void AddSecondOffer(int of, int id)
+        {
+            var clone = typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var product = (Common.StaticData.Shop.ProductInfo)clone.Invoke(StaticInfoManager.Instance.ShopProductInfos[of], null);
+            product.Id = id;
+            Field<Dictionary<int, Common.StaticData.Shop.ProductInfo>>(StaticInfoManager.Instance.ShopProductInfos, "Infos").Add(id, product);
+        }
+
+        [Fact]
+        public void OneTapOnTheBannerOfTwoCashOffersBuysOnceWithNoFailureBox()
+        {
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby, p => AddSecondOffer(5, 6));
+            Popup<SystemMessage>("ui2/common/SystemMessage");
+            var button = Field<Button>(Screen<MessageBox>(Prefab("ui2/common/MessageBox")), "_buttonElement");
+            Child(button.gameObject, "Text").AddComponent<Text>();
+            Child(button.gameObject, "Background").AddComponent<Image>();
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+            var fixedCharge = Field<Button>(lobby._battleManager.GetComponent<BattleView>(), "_fixedChargeButton");
+            UnityEngine.Purchasing.StandardPurchasingModule.Instance().paysPurchases = true;
+
+            Field<Button>(Field<EtcEventElement>(lobby._shopManager.GetComponent<ShopView>(), "_etcEventElement"), "_buyButton").onClick.Invoke();
+            RunFramesUntil(() => fixedCharge.gameObject.activeSelf);
+
+            Assert.Null(GameObject.Find("MessageBox(Clone)"));
+            AssertNoExceptions();
+        }
+
+        /// <summary>
         /// The stand-in's chance, always at one point of its range.
         /// </summary>
         private class FixedDraw : System.Random

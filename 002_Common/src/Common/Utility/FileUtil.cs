@@ -5,7 +5,7 @@ namespace Common.Utility
 {
     /// <summary>
     /// Loads an asset by a "folder:file" path: through the bundle service once one is set
-    /// (FileUtil.2.cs), otherwise from the packaged Resources, where the path is the folder, the
+    /// (FileUtil.BundleService.cs), otherwise from the packaged Resources, where the path is the folder, the
     /// file name and no extension.
     /// </summary>
     public static partial class FileUtil

@@ -80,13 +80,13 @@ namespace UI2.Lobby.Craft
                 builder.Append(string.Format(Localizing.Instance.GetValue("NotEnough.Battery") ) );
 
                 // Seconds until the next battery charge, measured from its last receipt.
-                var chargeIntervalSecond = LobbyModel.Instance.Battery.lastReceive.AddSeconds((double)StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond);
-                var elapsedSeconds = (int)((TimeSpan)(chargeIntervalSecond - System.DateTime.UtcNow)).TotalSeconds;
+                var nextChargeTime = LobbyModel.Instance.Battery.lastReceive.AddSeconds((double)StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryChargeIntervalSecond);
+                var remainingSeconds = (int)(nextChargeTime - System.DateTime.UtcNow).TotalSeconds;
 
                 var costUnitSeconds = Mathf.Max(1, StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryJewelCostUnitSecond);
                 // Rounds up to whole cost units. Example: 250 seconds left at a 100-second unit
                 // gives 3 units.
-                var count = Mathf.CeilToInt((float)elapsedSeconds / (float)costUnitSeconds);
+                var count = Mathf.CeilToInt((float)remainingSeconds / (float)costUnitSeconds);
                 // Charges at least one unit even when the refill time has already passed and the
                 // result is zero or negative.
                 _needJewel += Mathf.Max(1, count) * StaticInfoManager.Instance.GameLogicInfo.Numerics.BatteryJewelCostForUnit;

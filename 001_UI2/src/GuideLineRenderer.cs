@@ -113,7 +113,7 @@ public class GuideLineRenderer : MonoBehaviour
 
             if (_type == GuideLineType.Default)
             {
-                ren.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
+                ren.material.SetFloat("_MaskWidth", StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
             }
 
             _bounds.Add(ren);
@@ -126,7 +126,7 @@ public class GuideLineRenderer : MonoBehaviour
 
         if (_type == GuideLineType.Default)
         {
-            _headRenderer.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
+            _headRenderer.material.SetFloat("_MaskWidth", StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
         }
 
         _guildeLines = new List<LineRenderer>();
@@ -139,7 +139,7 @@ public class GuideLineRenderer : MonoBehaviour
 
             if (_type == GuideLineType.Default)
             {
-                ren.material.SetFloat("_MaskWidth", (float)StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
+                ren.material.SetFloat("_MaskWidth", StaticInfoManager.Instance.ArrowInfo.GuideLine.MoveWidth);
             }
 
             _guildeLines.Add(ren);

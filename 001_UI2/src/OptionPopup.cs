@@ -97,7 +97,7 @@ public class OptionPopup : PopupController
             // camera is set from Camera.main, so a main camera must exist at first access.
             if (_instance == null)
             {
-                GameObject go = Instantiate((GameObject)BundleManager.Load<GameObject>("ui2/battle:OptionPopup"));
+                GameObject go = Instantiate(BundleManager.Load<GameObject>("ui2/battle:OptionPopup"));
                 Canvas canvas = go.GetComponent<Canvas>();
                 canvas.worldCamera = Camera.main;
                 _instance = go.GetComponent<OptionPopup>();

@@ -16,7 +16,7 @@ public class VsTeamInfo : MonoBehaviour
     public void OnSetData(VSInfo info)
     {
         //캐릭터 셋팅
-        var texture = LoadAllSprite.Instance.GetSummonerTexture("Summoner_" + info.SummonerId) as Texture;
+        var texture = LoadAllSprite.Instance.GetSummonerTexture("Summoner_" + info.SummonerId);
 
         //이름
         _nickName.text = info.NickName;

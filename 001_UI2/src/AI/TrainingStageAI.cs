@@ -303,7 +303,7 @@ namespace AI
                 return point;
             }
 
-            ComboActionInfo info = activatedMonster.Info.ComboActionInfo as ComboActionInfo;
+            ComboActionInfo info = activatedMonster.Info.ComboActionInfo;
             if (info == null)
             {
                 return point;

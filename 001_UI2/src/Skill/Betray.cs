@@ -45,7 +45,7 @@ namespace Skill
 				_target = info.HitActor as Actor;
 				_target.AddBuff(_staticInfo.BuffId, Level, 1);
 
-				EventSystem.Instance.SendMessage(EventAttributeType.OnShowSkillMarking, new OnShowSkillMarkingParam(_target.Serial, (_staticInfo as IntegerKeyData).Id) );
+				EventSystem.Instance.SendMessage(EventAttributeType.OnShowSkillMarking, new OnShowSkillMarkingParam(_target.Serial, _staticInfo.Id) );
 			}
 
 			IsDoing = false;
@@ -71,7 +71,7 @@ namespace Skill
 			{
 				if (_target != null)
 				{
-					EventSystem.Instance.SendMessage(EventAttributeType.OnSkillAttack, new OnSkillAttackParam( (_staticInfo as IntegerKeyData).Id, _target.Serial));
+					EventSystem.Instance.SendMessage(EventAttributeType.OnSkillAttack, new OnSkillAttackParam( _staticInfo.Id, _target.Serial));
 				}
 				SkillEnd();
 			}

@@ -99,7 +99,7 @@ namespace Actions.ComboAction
         {
           Serial = damageInfo.Index,
           Id = _info.SummonInfos[extendInfo.Index].Id,
-          Hp = (int) damageInfo.Damage,
+          Hp = damageInfo.Damage,
           Position = extendInfo.Position,
           Target = damageInfo.Target,
           FrameCount = extendInfo.Frame - (int) (_info.ThrowTime / Time.fixedDeltaTime)

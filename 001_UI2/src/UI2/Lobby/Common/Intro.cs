@@ -161,7 +161,7 @@ namespace UI2.Lobby.Common
             // settings below are written onto it.
             while (MyInfo.Instance.Playerinfo == null)
                 yield return new WaitForSeconds(0.1f);
-            GameObject loading = Instantiate(BundleManager.Load<GameObject>("ui2/mission:MissionLoading"), this.transform, false) as GameObject;
+            GameObject loading = Instantiate(BundleManager.Load<GameObject>("ui2/mission:MissionLoading"), this.transform, false);
             MyInfo.Instance.SelectedMissionId = 1;
             MyInfo.Instance.MatchType = global::Common.Types.ArenaMatchType.SinglePlay;
             GameManager.Instance.SetArenaContextMainScene(StageSelector.GetStageIdInTutorial());

@@ -497,7 +497,7 @@ namespace UI2.Lobby.Shop
 
             // The banner's Info is cast to read the product id. The id is compared against the
             // purchased product.
-            if (_eventElement.gameObject.activeSelf && ((global::Common.StaticData.IntegerKeyData)_eventElement.Info).Id == history.numProductId)
+            if (_eventElement.gameObject.activeSelf && _eventElement.Info.Id == history.numProductId)
             {
                 // When the banner reports it is no longer active, the product is removed from the
                 // list and the page is laid out again to close the gap.
@@ -511,7 +511,7 @@ namespace UI2.Lobby.Shop
                 return;
             }
 
-            if (_etcEventElement.gameObject.activeSelf && ((global::Common.StaticData.IntegerKeyData)_etcEventElement.Info).Id == history.numProductId)
+            if (_etcEventElement.gameObject.activeSelf && _etcEventElement.Info.Id == history.numProductId)
             {
                 var isActive = _etcEventElement.OnSetHistory(history);
                 if (!isActive)

@@ -75,8 +75,7 @@ namespace Bundle
 
         public string ToJsonString()
         {
-            var jsonString = JsonConvert.SerializeObject(Items, Formatting.Indented);
-            return jsonString;
+            return JsonConvert.SerializeObject(Items, Formatting.Indented);
         }
 
         public void Add(Item item)

@@ -62,8 +62,7 @@ namespace Skill
                 return Vector3.zero;
             }
 
-            Vector3 result = new Vector3(array[0], 0, array[1]);
-            return result;
+            return new Vector3(array[0], 0, array[1]);
         }
 
 

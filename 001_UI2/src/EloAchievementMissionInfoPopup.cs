@@ -128,7 +128,7 @@ public class EloAchievementMissionInfoPopup : PopupController {
 		_myElo.transform.localPosition = pos;
 
 		for (int i = 0; i < infos.Count; i ++) {
-			GameObject obj = (GameObject)GameObject.Instantiate (_element.gameObject, _element.gameObject.transform.parent.transform);
+			GameObject obj = GameObject.Instantiate (_element.gameObject, _element.gameObject.transform.parent.transform);
 			EloAchievementMissionInfoPopupElement data = obj.GetComponent<EloAchievementMissionInfoPopupElement> ();
 			Vector3 p = obj.transform.localPosition;
 			// Milestone y uses the same scale as the marker, so a milestone of 100 with 5 per

@@ -80,9 +80,9 @@ public class EloAchievementMissionInfoPopupElement : MonoBehaviour {
 				} else {
 					GameObject obj;
 					if (_isComplet) {
-						obj = (GameObject)GameObject.Instantiate (_cubeComplet, _grid.transform);
+						obj = GameObject.Instantiate (_cubeComplet, _grid.transform);
 					} else {
-						obj = (GameObject)GameObject.Instantiate (_cube, _grid.transform);
+						obj = GameObject.Instantiate (_cube, _grid.transform);
 					}
 
 					obj.transform.Find ("Icon").GetComponent<Image> ().sprite = LoadAllSprite.Instance.GetLobbyUIAtlas ("LobbyAtlas_Cube_" + rewardInfo.CubeGrade.ToString ());
@@ -104,7 +104,7 @@ public class EloAchievementMissionInfoPopupElement : MonoBehaviour {
 		if (count == 0) {
 			return; 
 		}
-		GameObject resource = (GameObject)GameObject.Instantiate (obj, _grid.transform);
+		GameObject resource = GameObject.Instantiate (obj, _grid.transform);
 		resource.transform.Find ("Count").GetComponent<Text> ().text = count.ToString ();
 	}
 
@@ -117,9 +117,9 @@ public class EloAchievementMissionInfoPopupElement : MonoBehaviour {
 		GradeModel model = GradeInfo.Instance.GetInfo (monsterInfo.MonsterGrade);
 		GameObject obj;
 		if (_isComplet) {
-			obj = (GameObject)GameObject.Instantiate (_monsterComplet, _grid.transform);
+			obj = GameObject.Instantiate (_monsterComplet, _grid.transform);
 		} else {
-			obj = (GameObject)GameObject.Instantiate (_monster, _grid.transform);
+			obj = GameObject.Instantiate (_monster, _grid.transform);
 		}
 		obj.transform.Find ("Icon").GetComponent<Image> ().sprite = LoadAllSprite.Instance.GetMonsterOrSkillAtlas (id);
 		obj.transform.Find ("Count").GetComponent<Text> ().text = "x" + count.ToString ();
@@ -138,9 +138,9 @@ public class EloAchievementMissionInfoPopupElement : MonoBehaviour {
 		GradeModel model = GradeInfo.Instance.GetInfo (skillInfo.SkillGrade);
 		GameObject obj;
 		if (_isComplet) {
-			obj = (GameObject)GameObject.Instantiate (_skillComplet, _grid.transform);
+			obj = GameObject.Instantiate (_skillComplet, _grid.transform);
 		} else {
-			obj = (GameObject)GameObject.Instantiate (_skill, _grid.transform);
+			obj = GameObject.Instantiate (_skill, _grid.transform);
 		}
 		obj.transform.Find ("Icon").GetComponent<Image> ().sprite = LoadAllSprite.Instance.GetMonsterOrSkillAtlas (id);
 		obj.transform.Find ("Count").GetComponent<Text> ().text = "x" + count.ToString ();

@@ -109,7 +109,7 @@ namespace Actions.ComboAction
       if (_currentState != State.Active)
         return;
 
-      while (damageInfos != null && damageInfos.Count > _currentDamageIndex && damageInfos[_currentDamageIndex].Frame <= frameCount)
+      while (damageInfos != null && damageInfos.Count > _currentDamageIndex)
       {
         var damageInfo = damageInfos[_currentDamageIndex];
         // Every hit that is already due is applied in this update.
@@ -130,6 +130,8 @@ namespace Actions.ComboAction
 
           _currentDamageIndex++;
         }
+        else
+          break;
       }
 
       ApplyExtendInfo(frameCount);

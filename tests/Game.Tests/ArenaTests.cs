@@ -229,10 +229,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The arena scene's ground, which the pointer's ray meets: a sphere so large that its top
-        /// is flat around the field, on the layer the input reads.
+        /// is flat around the field, on the layer the input reads. The pointer is pressed on our
+        /// monster and dragged back behind it, still held.
         /// </summary>
-        [Fact]
-        public void PointerPressedOnOurMonsterDraggedBackAndReleasedSendsTheShot()
+        private void PressOurMonsterAndDragBack()
         {
             var ground = new GameObject("Ground");
             ground.layer = LayerMask.NameToLayer("InputRaycastable");
@@ -248,6 +248,12 @@ namespace Game.Tests
             RunUntil(() => input.CurrentState == Input.InputHandler.State.Sliding);
             UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(new Vector3(0, 0, -7));
             RunFrames(3);
+        }
+
+        [Fact]
+        public void PointerPressedOnOurMonsterDraggedBackAndReleasedSendsTheShot()
+        {
+            PressOurMonsterAndDragBack();
             UnityEngine.Input.ReleaseMouseButton(0);
             RunUntil(() => _sender.Sent.Exists(m => m is ShotInfo));
 
@@ -263,20 +269,7 @@ namespace Game.Tests
         [Fact]
         public void ShotReleasedInAFrameWithNoFixedStepIsStillSent()
         {
-            var ground = new GameObject("Ground");
-            ground.layer = LayerMask.NameToLayer("InputRaycastable");
-            ground.transform.position = new Vector3(0, -1000, 0);
-            ground.AddComponent<SphereCollider>().radius = 1000;
-            GameManager.Instance.UserConfig.InputType = Common.Types.InputType.OrderByy;
-            Start();
-            var camera = CameraManager.Instance.GetActiveCamera();
-            var input = Object.FindObjectOfType<Input.InputHandler>();
-
-            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(Actor(BlackMonster).transform.position);
-            UnityEngine.Input.PressMouseButton(0);
-            RunUntil(() => input.CurrentState == Input.InputHandler.State.Sliding);
-            UnityEngine.Input.mousePosition = camera.WorldToScreenPoint(new Vector3(0, 0, -7));
-            RunFrames(3);
+            PressOurMonsterAndDragBack();
             Time.timeScale = 0f;
             RunFrames(1);
             UnityEngine.Input.ReleaseMouseButton(0);

@@ -183,8 +183,10 @@ namespace Game.Tests
             Assert.Equal(100, Actor(WhiteMonster).Hp);
         }
 
-        [Fact]
-        public void ProjectileDealsItsDamageOnlyOnReachingItsTarget()
+        /// <summary>
+        /// Our summoner's fire ball, 40 damage on the white monster, once its projectile is on its way.
+        /// </summary>
+        private Skill.ChainFireBall FireBallInFlight()
         {
             Start();
             var result = new ActiveInstanceSkillResult { OwnerSerial = BlackSummoner, SkillId = 10003, TargetSerial = WhiteMonster, SkillSerial = 6 };
@@ -195,6 +197,14 @@ namespace Game.Tests
             var skill = RunningSkill<Skill.ChainFireBall>();
             var projectile = skill.GetComponentInChildren<Projectile.HomingMissile>(true);
             RunUntil(() => (projectile.transform.position - Actor(BlackSummoner).transform.position).magnitude > 1f);
+            return skill;
+        }
+
+        [Fact]
+        public void ProjectileDealsItsDamageOnlyOnReachingItsTarget()
+        {
+            var skill = FireBallInFlight();
+            var projectile = skill.GetComponentInChildren<Projectile.HomingMissile>(true);
             Assert.Equal(100, Actor(WhiteMonster).Hp);
             Assert.True(skill.IsDoing);
 
@@ -206,15 +216,7 @@ namespace Game.Tests
         [Fact]
         public void ProjectileWhoseTargetIsGoneStillEndsItsSkill()
         {
-            Start();
-            var result = new ActiveInstanceSkillResult { OwnerSerial = BlackSummoner, SkillId = 10003, TargetSerial = WhiteMonster, SkillSerial = 6 };
-            result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Attack, "0"));
-            result.Results.Add(Result(0, WhiteMonster, SkillResultParameterType.Damage, "40"));
-            Deliver(result);
-
-            var skill = RunningSkill<Skill.ChainFireBall>();
-            var projectile = skill.GetComponentInChildren<Projectile.HomingMissile>(true);
-            RunUntil(() => (projectile.transform.position - Actor(BlackSummoner).transform.position).magnitude > 1f);
+            var skill = FireBallInFlight();
             Object.Destroy(Actor(WhiteMonster).gameObject);
 
             RunUntil(() => !skill.IsDoing);

@@ -39,7 +39,7 @@ public class PlayerLevelTip : MonoBehaviour
             // The next level's table Exp is the total needed, so the remaining amount is that
             // minus current Exp. For example, 500 needed minus 320 held leaves 180.
             int exp = currentLevelExp - LobbyModel.Instance.NumericPlayerInfo.Exp;
-            float nextLevelAttack=  MonoStaticInfoManager.Instance.SummonerActionParamTable.Get(new IntegerKeyType(1, nextLevel)).Damage;
+            float nextLevelAttack=  StaticInfoManager.Instance.SummonerActionParamTable.Get(new IntegerKeyType(1, nextLevel)).Damage;
             
             string format = Localizing.Instance.GetValue("UI.Tooltip.AccountLevel");
             message = string.Format(format, exp, nextLevelAttack, nextLevelHp);

@@ -288,6 +288,29 @@ namespace Game.Tests
             AssertNoExceptions();
         }
 
+        [Fact]
+        public void EventBannerBoundAgainAfterACountdownWithAnOfferOfNoEndStaysShown()
+        {
+            LobbyManager lobby;
+            EnterLobbyScene(out lobby);
+            RunFramesUntil(() => LobbyModel.Instance.ShopCashInfo != null);
+            var banner = Field<EventElement>(lobby._shopManager.GetComponent<ShopView>(), "_eventElement");
+            var product = StaticInfoManager.Instance.ShopProductInfos[3];
+            var eventInfo = StaticInfoManager.Instance.ShopEventInfos[3];
+            bool timeOver = false;
+            banner.OnTimeOver.AddListener(() => timeOver = true);
+
+            product.BuyLimitType = BuyLimitType.Daily;
+            banner.OnSetData(new ShopListItem { Id = 3, ProductId = 3, EndTime = DateTime.UtcNow.AddSeconds(1) }, product, eventInfo, null);
+            product.BuyLimitType = BuyLimitType.Permanently;
+            banner.OnSetData(new ShopListItem { Id = 3, ProductId = 3 }, product, eventInfo, null);
+            System.Threading.Thread.Sleep(2100);
+            EngineLoop.RunFrame();
+
+            Assert.True(banner.gameObject.activeSelf);
+            Assert.False(timeOver);
+        }
+
         /// <summary>
         /// The stand-in's chance, always at one point of its range.
         /// </summary>

@@ -519,6 +519,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EmptyCubeCountShownFallsWhenACubeIsMade()
+        {
+            CubeInfo cubeInfo = null;
+            var recorder = EnterLobby(() => cubeInfo = Screen<CubeInfo>(new GameObject("CubeInfo")));
+            LobbyScreen(recorder);
+            var level = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Find(x => x.Level == 1);
+            OnServer(p => (p.Numeric.Gold, p.Numeric.Elixir) = (level.Gold, level.Elixir));
+            LobbyModel.Instance.ArenaPoint = 120;
+            Assert.Equal("5", Field(cubeInfo, "_countField"));
+
+            _handler.MakeCube(1, false);
+            RunFramesUntil(() => recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube).Count > 0);
+
+            Assert.Equal("4", Field(cubeInfo, "_countField"));
+        }
+
+        [Fact]
+        public void LevelTipShowsTheNextLevelsAttackAndHpOfTheLobbysTables()
+        {
+            var recorder = EnterLobby();
+            LobbyScreen(recorder);
+            var go = new GameObject("PlayerLevelTip");
+            go.SetActive(false);
+            var tip = Screen<PlayerLevelTip>(go);
+            go.SetActive(true);
+            EngineLoop.RunFrame();
+
+            Field<Button>(tip, "_button").onClick.Invoke();
+
+            int next = LobbyModel.Instance.NumericPlayerInfo.Level + 1;
+            var key = new Common.StaticData.IntegerKeyType(1, next);
+            int exp = StaticInfoManager.Instance.GameLogicInfo.AccountLevelTable.Find(x => x.Level == next).Exp - LobbyModel.Instance.NumericPlayerInfo.Exp;
+            string expected = string.Format(Localizing.Instance.GetValue("UI.Tooltip.AccountLevel"), exp,
+                StaticInfoManager.Instance.SummonerActionParamTable.Get(key).Damage, StaticInfoManager.Instance.ActorTable.Get(key).Hp);
+            Assert.Equal(expected, Field(Field<TipMessage>(tip, "_tipMessage"), "_messageField"));
+        }
+
+        [Fact]
         public void CubesLeftAtLobbyEntryOpenOneAtATimeAsEachPopupCloses()
         {
             var recorder = EnterLobby();

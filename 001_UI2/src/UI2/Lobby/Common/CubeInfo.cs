@@ -36,11 +36,6 @@ namespace UI2.Lobby.Common
 
         public void SetCubeInfo(int count, int maxCount)
         {
-            // Counts that drop below the stored value are ignored, so the display only rises until
-            // the component is rebuilt.
-            if (_count > count)
-                return;
-
             _count = count;
             _maxCount = maxCount;
             // Stored but not read in the code shown here.

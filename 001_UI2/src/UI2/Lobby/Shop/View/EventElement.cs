@@ -82,6 +82,7 @@ namespace UI2.Lobby.Shop.View
             this._buyId = item.Id;
             this._info = info;
             this._eventInfo = eventInfo;
+            this._isCountTime = false;
 
             this._productName.text = this._info.Name?.GetValue();
 

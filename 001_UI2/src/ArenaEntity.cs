@@ -49,7 +49,10 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
         get { return _actorContainer.CurrentTurnActor; }
         private set
         {
-            _actorContainer.SetCurrentTurnActor(value.Team, value.Serial);
+            if (value != null)
+            {
+                _actorContainer.SetCurrentTurnActor(value.Team, value.Serial);
+            }
         }
     }
     public TeamType CurrentTurnTeam { get; private set; }
@@ -706,7 +709,7 @@ public class ArenaEntity : MonoBehaviour, ITouchHandler
 
         Debug.Log("OnShotStart Progress : 02");
         // If the server's shooter differs from the local turn actor, the server wins and the local
-        // actor is replaced.
+        // actor is replaced, unless no monster here has the server's serial.
         if (CurrentTurnActor == null || CurrentTurnActor.Serial != info.MonsterSerial)
         {
             Debug.LogError(string.Format("Invalid Monster Serial on shot, Original : {0}, Shot : {1}", CurrentTurnActor?.Serial ?? 0, info.MonsterSerial));

@@ -101,6 +101,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ShotNamingAMonsterSerialNotHereIsPlayedAndItsTurnFinishes()
+        {
+            Start();
+            var shot = Shot(30);
+            shot.MonsterSerial = 99;
+
+            PlayTurn(shot);
+
+            Assert.Equal(70, Actor(WhiteMonster).Hp);
+            Assert.Equal(BlackMonster, _arena.CurrentTurnActor.Serial);
+        }
+
+        [Fact]
         public void SkippedTurnWithAResultOfAnUnknownSkillSerialStillFinishes()
         {
             Start();

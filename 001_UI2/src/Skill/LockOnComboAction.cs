@@ -269,6 +269,7 @@ namespace Skill
                 _currentState = State.Ready;
                 _target = null;
                 Utility.SingletonMonoBehaviour<EffectManager>.Instance.Detach(_targetEffectSerial);
+                Utility.SingletonMonoBehaviour<EffectManager>.Instance.Detach(_markingEffectSerial);
                 for (var i = 0; i < _actors.Count; i++)
                 {
                     var actor = _actors[i];

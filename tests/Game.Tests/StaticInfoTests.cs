@@ -39,7 +39,7 @@ namespace Game.Tests
                 Directory.Delete(FolderPath, true);
             }
 
-            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager));
+            ResetInstances(typeof(StaticInfoManager), typeof(MonoStaticInfoManager), typeof(LocaleManager), typeof(Common.SkillTooltip.SkillTooltipManager));
         }
 
         [Fact]
@@ -58,6 +58,18 @@ namespace Game.Tests
             Assert.Equal(100, StaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
             Assert.Equal(150, MonoStaticInfoManager.Instance.ActorTable.Get(new IntegerKeyType(101, 1)).Hp);
             Assert.Equal("effect:HitWall", StaticInfoManager.Instance.EffectInfo.HitWallEffectPath.GetValue().Visual);
+        }
+
+        [Fact]
+        public void SwitchPositionTooltipShowsTheNumbersOfItsBuff()
+        {
+            StaticInfoManager.Instance.Init("static_data/common:", false, true, false);
+            Field<System.Collections.Generic.Dictionary<int, Common.StaticData.Skill.SkillInfo>>(StaticInfoManager.Instance.SkillInfos, "Infos")[10002]
+                = new Common.StaticData.Skill.SwitchPosition { Id = 10002, BuffId = "AttackUp" };
+
+            var numbers = Common.SkillTooltip.SkillTooltipManager.Instance.GetTooltipNumbers(10002, 1, false);
+
+            Assert.Equal(new[] { 0.1f, 2f }, numbers.Select(n => n.Value));
         }
 
         [Fact]

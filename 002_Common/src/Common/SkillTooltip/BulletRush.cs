@@ -6,9 +6,17 @@ namespace Common.SkillTooltip
     class BulletRush : ISkillTooltip
     {
         /// <summary>
-        /// Starts null; MaxHitCount and Radius throw until it is assigned.
+        /// Set at construction; MaxHitCount and Radius read its rush info.
         /// </summary>
         private Common.StaticData.Skill.BulletRush _staticInfo = null;
+
+        public BulletRush(Common.StaticData.Skill.BulletRush info, int level, bool isMono)
+        {
+            dt = info;
+            _staticInfo = info;
+            _level = level;
+            _isMono = isMono;
+        }
 
         /// <summary>
         /// This skill shows no damage-rate stats; only hit count and radius come from data.

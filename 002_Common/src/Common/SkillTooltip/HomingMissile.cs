@@ -6,9 +6,17 @@ namespace Common.SkillTooltip
     class HomingMissile : ISkillTooltip
     {
         /// <summary>
-        /// Starts null; Count throws until it is assigned.
+        /// Set at construction; Count reads its missiles.
         /// </summary>
         private Common.StaticData.Skill.HomingMissile _staticInfo = null;
+
+        public HomingMissile(Common.StaticData.Skill.HomingMissile info, int level, bool isMono)
+        {
+            dt = info;
+            _staticInfo = info;
+            _level = level;
+            _isMono = isMono;
+        }
 
         /// <summary>
         /// Apart from Count, every stat is fixed at zero or null for this skill.

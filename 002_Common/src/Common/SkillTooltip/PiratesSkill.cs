@@ -8,6 +8,14 @@ namespace Common.SkillTooltip {
     class PiratesSkill : ISkillTooltip {
         private StaticData.Skill.PiratesSkill _staticInfo;
 
+        public PiratesSkill(StaticData.Skill.PiratesSkill info, int level, bool isMono)
+        {
+            dt = info;
+            _staticInfo = info;
+            _level = level;
+            _isMono = isMono;
+        }
+
         public override float NormalAttackDamageRate
         {
             get { return 0f; }

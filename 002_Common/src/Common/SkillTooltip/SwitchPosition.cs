@@ -7,13 +7,22 @@ namespace Common.SkillTooltip
     class SwitchPosition : ISkillTooltip
     {
         /// <summary>
-        /// Starts null; every buff-table getter dereferences it, so assign it before reading stats.
+        /// Set at construction; every buff-table getter reads its BuffId.
         /// </summary>
         private Common.StaticData.Skill.SwitchPosition _staticInfo = null;
         /// <summary>
         /// Only AliveTurn reads this, and shows 0 while it is null.
         /// </summary>
         private BuffInfo _buffInfo = null;
+
+        public SwitchPosition(Common.StaticData.Skill.SwitchPosition info, int level, bool isMono)
+        {
+            dt = info;
+            _staticInfo = info;
+            _level = level;
+            _isMono = isMono;
+            _buffInfo = Common.StaticInfo.StaticInfoManager.Instance.BuffInfos[_staticInfo.BuffId];
+        }
 
         /// <summary>
         /// Each damage stat is looked up in the buff table by BuffId and its matching status type.

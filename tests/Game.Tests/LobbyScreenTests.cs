@@ -498,7 +498,8 @@ namespace Game.Tests
         [Fact]
         public void CubeIsMadeOnlyWithAMysticOrbAndTakesAnEmptyCubeABatteryAndTheLevelsGoldAndElixir()
         {
-            var recorder = EnterLobby();
+            CubeInfo cubeInfo = null;
+            var recorder = EnterLobby(() => cubeInfo = Screen<CubeInfo>(new GameObject("CubeInfo")));
             LobbyScreen(recorder);
             var levels = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.FindAll(x => x.Level == 1);
             OnServer(p => (p.Numeric.Gold, p.Numeric.Elixir) = (levels[0].Gold + 1, levels[0].Elixir + 2));
@@ -514,25 +515,9 @@ namespace Game.Tests
             Assert.Equal(made[0].Result, ServerPlayer.Cubes[0].Grade);
             Assert.Equal(1, MyInfo.Instance.RemainCubes);
             Assert.Equal(4, LobbyModel.Instance.EmptyCube.count);
+            Assert.Equal("4", Field(cubeInfo, "_countField"));
             Assert.Equal(4, ServerPlayer.EmptyCube.count);
             Assert.Equal((1, 2), (ServerPlayer.Numeric.Gold, ServerPlayer.Numeric.Elixir));
-        }
-
-        [Fact]
-        public void EmptyCubeCountShownFallsWhenACubeIsMade()
-        {
-            CubeInfo cubeInfo = null;
-            var recorder = EnterLobby(() => cubeInfo = Screen<CubeInfo>(new GameObject("CubeInfo")));
-            LobbyScreen(recorder);
-            var level = StaticInfoManager.Instance.MakeCubeInfos.ConsumeElixirInfos.Find(x => x.Level == 1);
-            OnServer(p => (p.Numeric.Gold, p.Numeric.Elixir) = (level.Gold, level.Elixir));
-            LobbyModel.Instance.ArenaPoint = 120;
-            Assert.Equal("5", Field(cubeInfo, "_countField"));
-
-            _handler.MakeCube(1, false);
-            RunFramesUntil(() => recorder.Of<OnMakeCubeParam>(EventAttributeType.OnMakeCube).Count > 0);
-
-            Assert.Equal("4", Field(cubeInfo, "_countField"));
         }
 
         [Fact]
